@@ -1,0 +1,10 @@
+using Borland.Vcl.Classes;
+using Borland.Vcl.Forms;
+using Borland.Vcl.Graphics;
+using Borland.Vcl.Menus;
+using Borland.Vcl.Range;
+using Borland.Vcl.StdCtrls;
+using Borland.Vcl.SysUtils;
+using Borland.Vcl.Types;
+using Borland.Delphi.System;
+using System.Runtime.InteropServices;

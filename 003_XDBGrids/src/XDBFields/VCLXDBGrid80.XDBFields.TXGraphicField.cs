@@ -1,0 +1,43 @@
+namespace XDBFields
+{
+    using System;
+
+    using Borland.Delphi;
+    using Borland.Delphi.Arrays;
+    using Borland.Delphi.Classes;
+    using Borland.Delphi.Consts;
+    using Borland.Delphi.Dbconsts;
+    using Borland.Delphi.Imports;
+    using Borland.Delphi.Strings;
+    using Borland.Delphi.Sysconst;
+    using Borland.Delphi.System;
+
+    using Borland.Vcl;
+    using XDBGrids;
+    [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+    public partial class TXGraphicField : XDBFields.TXBlobField
+    {
+        [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+        [System.CLSCompliantAttribute(false)]
+        public partial class w : XDBFields.TXBlobField.x
+        {
+            /// <summary>
+            /// Creates the single shared instance in cx, then forces TXGraphicField's own static
+            /// constructor to run. The outer class's static state is then initialised before
+            /// anything uses this instance.
+            /// </summary>
+            [System.Diagnostics.DebuggerHidden()]
+            static w() { cx = new w(); System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBFields.TXGraphicField).TypeHandle); }
+            /// <summary>
+            /// Reading TXBlobField.x.cy runs x's static constructor first, so the parent link is
+            /// never left null here.
+            /// </summary>
+            [System.Diagnostics.DebuggerHidden()]
+            public w() { FInstanceTypeHandle = typeof(XDBFields.TXGraphicField).TypeHandle; FClassParent = XDBFields.TXBlobField.x.cy; }
+            /// <summary>
+            /// Factory that builds a TXGraphicField for the given owner.
+            /// </summary>
+            public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) => new TXGraphicField(AOwner);
+        }
+    }
+}

@@ -1,0 +1,40 @@
+namespace XDBGrids
+{
+    using System;
+
+    using Borland.Delphi;
+    using Borland.Delphi.Arrays;
+    using Borland.Delphi.Classes;
+    using Borland.Delphi.Consts;
+    using Borland.Delphi.Dbconsts;
+    using Borland.Delphi.Imports;
+    using Borland.Delphi.Strings;
+    using Borland.Delphi.Sysconst;
+    using Borland.Delphi.System;
+
+    using Borland.Vcl;
+    [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+    internal partial class TXDisplay : Borland.Vcl.ExtCtrls.TShape
+    {
+        [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+        [System.CLSCompliantAttribute(false)]
+        protected internal partial class al : Borland.Vcl.ExtCtrls.TShape.__n3a9c3bd391576e5d3407e733
+        {
+            /// <summary>
+            /// Keeps the shared instance in dm and forces TXDisplay's static constructor to run
+            /// first.
+            /// </summary>
+            [System.Diagnostics.DebuggerHidden()]
+            static al() { dm = new al(); System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBGrids.TXDisplay).TypeHandle); }
+            /// <summary>
+            /// Links the TXDisplay type to the TShape entry as its parent.
+            /// </summary>
+            [System.Diagnostics.DebuggerHidden()]
+            public al() { FInstanceTypeHandle = typeof(XDBGrids.TXDisplay).TypeHandle; FClassParent = Borland.Vcl.ExtCtrls.TShape.__n3a9c3bd391576e5d3407e733.__nb235c1e93c71e7796b98d39c; }
+            /// <summary>
+            /// Builds a TXDisplay owned by AOwner.
+            /// </summary>
+            public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) => new TXDisplay(AOwner);
+        }
+    }
+}

@@ -1,0 +1,40 @@
+namespace XDBGrids
+{
+    using System;
+
+    using Borland.Delphi;
+    using Borland.Delphi.Arrays;
+    using Borland.Delphi.Classes;
+    using Borland.Delphi.Consts;
+    using Borland.Delphi.Dbconsts;
+    using Borland.Delphi.Imports;
+    using Borland.Delphi.Strings;
+    using Borland.Delphi.Sysconst;
+    using Borland.Delphi.System;
+
+    using Borland.Vcl;
+    [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+    internal partial class TXHintWindow : Borland.Vcl.Controls.THintWindow
+    {
+        [System.CLSCompliantAttribute(false)]
+        [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+        protected internal partial class ap : Borland.Vcl.Controls.THintWindow.__n217e352e9b8b2769e62aaf87
+        {
+            /// <summary>
+            /// Keeps the shared instance in dr and runs TXHintWindow's static constructor, so its
+            /// static state exists when the entry is read.
+            /// </summary>
+            [System.Diagnostics.DebuggerHidden()]
+            static ap() { dr = new ap(); System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBGrids.TXHintWindow).TypeHandle); }
+            /// <summary>
+            /// Records the TXHintWindow type, with the THintWindow entry as its parent.
+            /// </summary>
+            [System.Diagnostics.DebuggerHidden()]
+            public ap() { FInstanceTypeHandle = typeof(XDBGrids.TXHintWindow).TypeHandle; FClassParent = Borland.Vcl.Controls.THintWindow.__n217e352e9b8b2769e62aaf87.__nb235c1e93c71e7796b98d39c; }
+            /// <summary>
+            /// Builds a TXHintWindow owned by AOwner.
+            /// </summary>
+            public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) => new TXHintWindow(AOwner);
+        }
+    }
+}

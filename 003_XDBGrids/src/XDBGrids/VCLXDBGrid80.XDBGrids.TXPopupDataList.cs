@@ -1,0 +1,40 @@
+namespace XDBGrids
+{
+    using System;
+
+    using Borland.Delphi;
+    using Borland.Delphi.Arrays;
+    using Borland.Delphi.Classes;
+    using Borland.Delphi.Consts;
+    using Borland.Delphi.Dbconsts;
+    using Borland.Delphi.Imports;
+    using Borland.Delphi.Strings;
+    using Borland.Delphi.Sysconst;
+    using Borland.Delphi.System;
+
+    using Borland.Vcl;
+    [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+    internal partial class TXPopupDataList : Borland.Vcl.DBCtrls.TPopupDataList
+    {
+        [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+        [System.CLSCompliantAttribute(false)]
+        protected internal partial class am : Borland.Vcl.DBCtrls.TPopupDataList.__nfafad9cefdd9d1f2894e8bb1
+        {
+            /// <summary>
+            /// Stores the shared instance in dn and runs TXPopupDataList's static initialisation
+            /// before use.
+            /// </summary>
+            [System.Diagnostics.DebuggerHidden()]
+            static am() { dn = new am(); System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBGrids.TXPopupDataList).TypeHandle); }
+            /// <summary>
+            /// Ties this instance to TXPopupDataList and chains it to the TPopupDataList entry.
+            /// </summary>
+            [System.Diagnostics.DebuggerHidden()]
+            public am() { FInstanceTypeHandle = typeof(XDBGrids.TXPopupDataList).TypeHandle; FClassParent = Borland.Vcl.DBCtrls.TPopupDataList.__nfafad9cefdd9d1f2894e8bb1.__nb235c1e93c71e7796b98d39c; }
+            /// <summary>
+            /// Builds a TXPopupDataList owned by AOwner.
+            /// </summary>
+            public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) => new TXPopupDataList(AOwner);
+        }
+    }
+}

@@ -1,0 +1,40 @@
+namespace XDBGrids
+{
+    using System;
+
+    using Borland.Delphi;
+    using Borland.Delphi.Arrays;
+    using Borland.Delphi.Classes;
+    using Borland.Delphi.Consts;
+    using Borland.Delphi.Dbconsts;
+    using Borland.Delphi.Imports;
+    using Borland.Delphi.Strings;
+    using Borland.Delphi.Sysconst;
+    using Borland.Delphi.System;
+
+    using Borland.Vcl;
+    [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+    internal partial class TXPopupListBox : Borland.Vcl.StdCtrls.TCustomListBox
+    {
+        [System.CLSCompliantAttribute(false)]
+        [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+        protected internal partial class ai : Borland.Vcl.StdCtrls.TCustomListBox.__n5afdc34f78a814b0e2751639
+        {
+            /// <summary>
+            /// Stores the shared instance in dj and forces TXPopupListBox's static initialisation
+            /// to run before any use.
+            /// </summary>
+            [System.Diagnostics.DebuggerHidden()]
+            static ai() { dj = new ai(); System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBGrids.TXPopupListBox).TypeHandle); }
+            /// <summary>
+            /// Links the TXPopupListBox type to the TCustomListBox entry as its parent.
+            /// </summary>
+            [System.Diagnostics.DebuggerHidden()]
+            public ai() { FInstanceTypeHandle = typeof(XDBGrids.TXPopupListBox).TypeHandle; FClassParent = Borland.Vcl.StdCtrls.TCustomListBox.__n5afdc34f78a814b0e2751639.__nb235c1e93c71e7796b98d39c; }
+            /// <summary>
+            /// Builds a TXPopupListBox owned by AOwner.
+            /// </summary>
+            public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) => new TXPopupListBox(AOwner);
+        }
+    }
+}

@@ -1,0 +1,1008 @@
+namespace XDBGrids
+{
+  using System.Runtime.InteropServices;
+  using System.Runtime.CompilerServices;
+  using System.ComponentModel;
+  using Borland.Delphi;
+  using Borland.Delphi.System;
+  using Borland.Vcl;
+  using System.Reflection;
+
+  public partial class TXDBGridColumns : Borland.Vcl.Classes.TCollection
+  {
+    private const ushort fmOpenRead = 0;
+    private const ushort fmCreate = 65535;
+
+    internal TXColumn GetColumn(int Index)
+    {
+      return base[Index] as TXColumn;
+    }
+    
+    internal TXColumn InternalAdd()
+    {
+      TXColumn result;
+      result = Add();
+      result.IsStored = false;
+      return result;
+    }
+    
+    internal void SetColumn(int Index, TXColumn Value)
+    {
+      this[Index].Assign(Value);
+    }
+    
+    internal void SetState(TDBGridColumnsState NewState)
+    {
+      if (NewState != State)
+        if (NewState == TDBGridColumnsState.csDefault)
+          Clear();
+        else
+          RebuildColumns();
+    }
+    
+    internal TDBGridColumnsState GetState()
+    {
+      TDBGridColumnsState result;
+      if (Count > 0 && this[0].IsStored)
+        result = TDBGridColumnsState.csCustomized;
+      else
+        result = TDBGridColumnsState.csDefault;
+      return result;
+    }
+
+    internal Borland.Vcl.Classes.TList Order
+    {
+      get
+      {
+        return FOrder;
+      }
+    }
+
+    protected override System.MarshalByRefObject GetOwner()
+    {
+      return FGrid;
+    }
+
+    public TXDBGridColumns(TXCustomDBGrid Grid, [TAliasType(typeof(TXColumnClass))] TXColumn.z ColumnClass) : base((Borland.Vcl.Classes.TCollectionItem.__n60825413b35711fca7359582)ColumnClass)
+    {
+      FGrid = Grid;
+      FOrder = new Borland.Vcl.Classes.TList();
+    }
+    
+    public override void Destroy()
+    {
+      if (!Disposed_)
+      {
+        FOrder.Free();
+        FOrder = null;
+        base.Destroy();
+        Disposed_ = true;
+      }
+    }
+    
+    public TXColumn Add()
+    {
+      return base.Add() as TXColumn;
+    }
+    
+    public void LoadFromFile([In] string Filename)
+    {
+      Borland.Vcl.Classes.TFileStream Stream = new Borland.Vcl.Classes.TFileStream(Filename, fmOpenRead);
+      try {
+        LoadFromStream(Stream);
+      }
+      finally {
+        Stream.Free();
+      }
+    }
+    
+    public void LoadFromStream(Borland.Vcl.Classes.TStream S)
+    {
+      TXColumnsWrapper Wrapper = new TXColumnsWrapper(null);
+      try
+      {
+        Wrapper.Columns = FGrid.CreateColumns();
+        FGrid.BeginOrderUpdate();
+        try
+        {
+          Order.Clear();
+          S.ReadComponent(Wrapper);
+          Order.Clear();
+          Assign(Wrapper.Columns);
+          FGrid.OrderFields = Wrapper.OrderFields;
+        }
+        finally
+        {
+          FGrid.EndOrderUpdate();
+        }
+      }
+      finally
+      {
+        Wrapper.Columns.Free();
+        Wrapper.Free();
+      }
+    }
+    
+    public void RestoreDefaults()
+    {
+      BeginUpdate();
+      try
+      {
+        for (int Index = 0; Index < Count; Index++)
+          this[Index].RestoreDefaults();
+      }
+      finally
+      {
+        EndUpdate();
+      }
+    }
+    
+    public void RebuildColumns()
+    {
+      if (FGrid != null && FGrid.DataSource != null && FGrid.DataSource.DataSet != null)
+      {
+        FGrid.BeginLayout();
+        try
+        {
+          Clear();
+          RecurseFields(this, FGrid.DataSource.DataSet.Fields, 0);
+        }
+        finally
+        {
+          FGrid.EndLayout();
+        }
+      }
+      else
+        Clear();
+    }
+    
+    public void RemoveMarkers()
+    {
+      if (FGrid != null)
+      {
+        FGrid.BeginOrderUpdate();
+        try
+        {
+          for (int Index = 0; Index < Count; Index++)
+            this[Index].Title.Marker = TMarker.tmNone;
+        }
+        finally
+        {
+          FGrid.EndOrderUpdate();
+        }
+      }
+    }
+    
+    public void SaveToFile([In] string Filename)
+    {
+      Borland.Vcl.Classes.TStream Stream = new Borland.Vcl.Classes.TFileStream(Filename, fmCreate);
+      try
+      {
+        SaveToStream(Stream);
+      }
+      finally
+      {
+        Stream.Free();
+      }
+    }
+    
+    public void SaveToStream(Borland.Vcl.Classes.TStream S)
+    {
+      TXColumnsWrapper Wrapper = new TXColumnsWrapper(null);
+      try
+      {
+        Wrapper.Columns = this;
+        Wrapper.OrderFields = FGrid.OrderFields;
+        S.WriteComponent(Wrapper);
+      }
+      finally
+      {
+        Wrapper.Free();
+      }
+    }
+
+    public void UpdateMarkers()
+    {
+      if (FGrid != null)
+      {
+        FGrid.BeginOrderUpdate();
+        try
+        {
+          int i;
+          bool Descend;
+          TXColumnTitle Title;
+          Descend = !((FGrid.Options & TXDBGridOptions.dgMarkerAscendOnly) != (TXDBGridOptions)0);
+          if (((FGrid.Options & TXDBGridOptions.dgMarkerAutoSwitch) != (TXDBGridOptions)0) && Order.Count > 0)
+          {
+            Title = (Order[0] as TXColumn).Title;
+            Descend = Title.Marker == TMarker.tmDescend && Descend;
+            RemoveMarkers();
+            Title.MarkerIndex = (sbyte)(Descend ? 1 : 0);
+          }
+          else
+            if ((FGrid.Options & TXDBGridOptions.dgMarkerAutoToggle) != (TXDBGridOptions)0)
+          {
+            for (i = 0; i < Order.Count; i++)
+            {
+              Title = (Order[i] as TXColumn).Title;
+              Title.MarkerIndex = (sbyte)(2 + 2 * i + (Title.Marker == TMarker.tmDescend && Descend ? 1 : 0));
+            }
+          }
+          else
+            if ((FGrid.Options & TXDBGridOptions.dgMarkerAscendOnly) != (TXDBGridOptions)0)
+          {
+            for (i = 0; i < Order.Count; i++)
+              (Order[i] as TXColumn).Title.Marker = TMarker.tmAscend;
+          }
+        }
+        finally
+        {
+          FGrid.EndOrderUpdate();
+        }
+      }
+    }
+
+    [Browsable(false)]
+    public TDBGridColumnsState State
+    {
+      get
+      {
+        return GetState();
+      }
+      set
+      {
+        SetState(value);
+      }
+    }
+
+    [Browsable(false)]
+    public TXCustomDBGrid Grid
+    {
+      get
+      {
+        return FGrid;
+      }
+    }
+
+    [Browsable(false)]
+    [IndexerName("Items")]
+    public TXColumn this[int Index]
+    {
+      get
+      {
+        return GetColumn(Index);
+      }
+      set
+      {
+        SetColumn(Index, value);
+      }
+    }
+
+    private static void RecurseFields([In] TXDBGridColumns Self, Borland.Vcl.Db.TFields Fields, int Depth)
+    {
+      Depth++;
+      for (int Index = 0; Index < Fields.Count; Index++)
+      {
+        Self.Add().FieldName = Fields[Index].FullName;
+        Borland.Vcl.Db.TFieldType DataType = Fields[Index].DataType;
+        if (DataType == Borland.Vcl.Db.TFieldType.ftADT || DataType == Borland.Vcl.Db.TFieldType.ftArray)
+          RecurseFields(Self, ((Borland.Vcl.Db.TObjectField)Fields[Index]).Fields, Depth);
+      }
+    }
+
+    [ComVisible(false)]
+    [CLSCompliant(false)]
+    public partial class ac : Borland.Vcl.Classes.TCollection.__n9b6f30f05d18bef4c68d63d9
+    {
+      public ac() : base()
+      {
+        FInstanceTypeHandle = typeof(TXDBGridColumns).TypeHandle;
+        FClassParent = Borland.Vcl.Classes.TCollection.__n9b6f30f05d18bef4c68d63d9.__nb235c1e93c71e7796b98d39c;
+      }
+      static ac()
+      {
+        dd = new TXDBGridColumns.ac();
+        System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TXDBGridColumns).TypeHandle);
+      }
+      public override object __n44d8890f883820620ec58307(TXCustomDBGrid Grid, [TAliasType(typeof(TXColumnClass))] TXColumn.z ColumnClass)
+      {
+        return new TXDBGridColumns(Grid, ColumnClass);
+      }
+    }
+
+    #region STATIC CONSTRUCTOR
+
+    static TXDBGridColumns()
+    {
+      System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Unit).TypeHandle);
+    }
+      
+    #endregion
+  }
+  
+  public partial class TXScrollProp : System.MarshalByRefObject, Borland.Vcl.Classes.__n25f2fd84ce619450d147d096
+  {
+    private const int clBtnHighlight = -16777196;
+
+    internal bool IsStyleStored()
+    {
+      return !FParentStyle;
+    }
+    
+    internal void SetAutoHidden(Borland.Vcl.StdCtrls.TScrollStyle Value)
+    {
+      if (Value != FAutoHidden)
+      {
+        FAutoHidden = Value;
+        Grid.UpdateScrollBar();
+        Grid.UpdateHorzFlatSB();
+      }
+    }
+    
+    internal void SetColor(Borland.Vcl.Graphics.TColor Value)
+    {
+      if (Value != FColor)
+      {
+        FColor = Value;
+        FParentColor = false;
+        UpdateFlatSB();
+      }
+    }
+    
+    internal void SetParentColor(bool Value)
+    {
+      if (Value != FParentColor)
+      {
+        FParentColor = Value;
+        if (Value && FColor != (Borland.Vcl.Graphics.TColor)clBtnHighlight)
+        {
+          FColor = (Borland.Vcl.Graphics.TColor)clBtnHighlight;
+          UpdateFlatSB();
+        }
+      }
+    }
+    
+    internal void SetParentStyle(bool Value)
+    {
+      if (Value != FParentStyle)
+      {
+        FParentStyle = Value;
+        if (Value)
+          AdjustStyle();
+      }
+    }
+    
+    internal void SetStyle(Borland.Vcl.Forms.TScrollBarStyle Value)
+    {
+      if (Value != FStyle)
+      {
+        FStyle = Value;
+        FParentStyle = false;
+        UpdateFlatSB();
+      }
+    }
+    
+    internal void SetThumbBar(Borland.Vcl.StdCtrls.TScrollStyle Value)
+    {
+      if (Value != FThumbBar)
+      {
+        FThumbBar = Value;
+        Grid.UpdateScrollBar();
+        Grid.UpdateHorzFlatSB();
+      }
+    }
+    
+    internal void SetWinXPMode(bool Value)
+    {
+      if (Value != FWinXPMode)
+      {
+        FWinXPMode = Value;
+        if (!Grid.UseRightToLeftScrollBar())
+          Grid.RecreateWnd();
+      }
+    }
+
+    protected internal void AdjustStyle()
+    {
+      Borland.Vcl.Forms.TScrollBarStyle AStyle;
+      AStyle = b.DefaultStyle[(int)Grid.FFixedStyle];
+      if (AStyle != FStyle)
+      {
+        FStyle = AStyle;
+        UpdateFlatSB();
+      }
+    }
+    
+    protected internal void ChangeFlatSB(Borland.Vcl.Controls.TWinControl Control)
+    {
+      if (Control != null && Control.HandleAllocated() && Grid.FlatSBMode)
+      {
+        Borland.Vcl.FlatSB.Unit.FlatSB_SetScrollProp(Control.Handle, 128, Borland.Vcl.Graphics.Unit.ColorToRGB(Color), true);
+        Borland.Vcl.FlatSB.Unit.FlatSB_SetScrollProp(Control.Handle, 64, Borland.Vcl.Graphics.Unit.ColorToRGB(Color), true);
+        Borland.Vcl.FlatSB.Unit.FlatSB_SetScrollProp(Control.Handle, 512, c.Styles[(int)get_Style()], true);
+        Borland.Vcl.FlatSB.Unit.FlatSB_SetScrollProp(Control.Handle, 256, c.Styles[(int)get_Style()], true);
+      }
+    }
+    
+    protected internal virtual void UpdateFlatSB()
+    {
+      ChangeFlatSB(Grid);
+      if (Grid.InplaceEditor != null)
+        (Grid.InplaceEditor as TXDBGridInplaceEdit).UpdateFlatSB();
+    }
+    
+    public TXScrollProp(TXCustomDBGrid AGrid)
+    {
+      Borland.Vcl.Classes.TPersistentHelper.Create(this);
+      FGrid = AGrid;
+      FAutoHidden = Borland.Vcl.StdCtrls.TScrollStyle.ssHorizontal;
+      FColor = (Borland.Vcl.Graphics.TColor)clBtnHighlight;
+      FParentColor = true;
+      FParentStyle = true;
+      FStyle = Borland.Vcl.Forms.TScrollBarStyle.ssRegular;
+      FThumbBar = Borland.Vcl.StdCtrls.TScrollStyle.ssBoth;
+      FWinXPMode = false;
+    }
+
+    [Browsable(false)]
+    public TXCustomDBGrid Grid
+    {
+      get
+      {
+        return FGrid;
+      }
+    }
+
+    [DefaultValue(Borland.Vcl.StdCtrls.TScrollStyle.ssHorizontal)]
+    [Browsable(true)]
+    public Borland.Vcl.StdCtrls.TScrollStyle AutoHidden
+    {
+      get
+      {
+        return FAutoHidden;
+      }
+      set
+      {
+        SetAutoHidden(value);
+      }
+    }
+
+    [DefaultValue(clBtnHighlight)]
+    [Browsable(true)]
+    public Borland.Vcl.Graphics.TColor Color
+    {
+      get
+      {
+        return FColor;
+      }
+      set
+      {
+        SetColor(value);
+      }
+    }
+
+    [Browsable(true)]
+    [DefaultValue(true)]
+    public bool ParentColor
+    {
+      get
+      {
+        return FParentColor;
+      }
+      set
+      {
+        SetParentColor(value);
+      }
+    }
+
+    [Browsable(true)]
+    [DefaultValue(true)]
+    public bool ParentStyle
+    {
+      get
+      {
+        return FParentStyle;
+      }
+      set
+      {
+        SetParentStyle(value);
+      }
+    }
+
+    [SpecialName]
+    public Borland.Vcl.Forms.TScrollBarStyle get_Style()
+    {
+      return FStyle;
+    }
+              
+    [SpecialName]
+    public void set_Style(Borland.Vcl.Forms.TScrollBarStyle Value)
+    {
+      SetStyle(Value);
+    }
+              
+    public bool stored_Style()
+    {
+      return IsStyleStored();
+    }
+
+    [Browsable(true)]
+    [DefaultValue(Borland.Vcl.StdCtrls.TScrollStyle.ssBoth)]
+    public Borland.Vcl.StdCtrls.TScrollStyle ThumbBar
+    {
+      get
+      {
+        return FThumbBar;
+      }
+      set
+      {
+        SetThumbBar(value);
+      }
+    }
+
+    [DefaultValue(false)]
+    [Browsable(true)]
+    public bool WinXPMode
+    {
+      get
+      {
+        return FWinXPMode;
+      }
+      set
+      {
+        SetWinXPMode(value);
+      }
+    }
+
+    protected internal virtual void AssignTo(System.MarshalByRefObject Dest)
+    {
+      Borland.Vcl.Classes.TPersistentHelper.AssignTo(this, Dest);
+    }
+               
+    void Borland.Vcl.Classes.__n25f2fd84ce619450d147d096.AssignTo(System.MarshalByRefObject Dest)
+    {
+      this.AssignTo(Dest);
+    }
+    
+    protected internal virtual void DefineProperties(Borland.Vcl.Classes.TFiler Filer)
+    {
+      Borland.Vcl.Classes.TPersistentHelper.DefineProperties(this, Filer);
+    }
+               
+    void Borland.Vcl.Classes.__n25f2fd84ce619450d147d096.DefineProperties(Borland.Vcl.Classes.TFiler Filer)
+    {
+      this.DefineProperties(Filer);
+    }
+    
+    protected internal virtual System.MarshalByRefObject GetOwner()
+    {
+      return Borland.Vcl.Classes.TPersistentHelper.GetOwner(this);
+    }
+               
+    System.MarshalByRefObject Borland.Vcl.Classes.__n25f2fd84ce619450d147d096.GetOwner()
+    {
+      return this.GetOwner();
+    }
+
+    public virtual void Assign(System.MarshalByRefObject Source)
+    {
+      Borland.Vcl.Classes.TPersistentHelper.Assign(this, Source);
+    }
+              
+    public virtual string GetNamePath()
+    {
+      return Borland.Vcl.Classes.TPersistentHelper.GetNamePath(this);
+    }
+              
+    public virtual Borland.Vcl.Classes.IDesignerNotify GetRootDesigner()
+    {
+      return Borland.Vcl.Classes.TPersistentHelper.GetRootDesigner(this);
+    }
+
+    public void Free()
+    {
+      TObjectHelper.Free(this);
+    }
+
+    [ComVisible(false)]
+    [CLSCompliant(false)]
+    public partial class af : Borland.Delphi.System.__na21253d601aa31a4612b438b
+    {
+      public af() : base()
+      {
+        FInstanceTypeHandle = typeof(TXScrollProp).TypeHandle;
+      }
+      static af()
+      {
+        dg = new TXScrollProp.af();
+        System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TXScrollProp).TypeHandle);
+      }
+      public virtual object __n44d8890f883820620ec58307(TXCustomDBGrid AGrid)
+      {
+        return new TXScrollProp(AGrid);
+      }
+    }
+
+    [return:TAliasType(typeof(Borland.Delphi.System.TClass))]
+    public __na21253d601aa31a4612b438b ClassType()
+    {
+      return TObjectHelper.ClassType(this);
+    }
+     
+    public static string ClassName(TXScrollProp.af Self)
+    {
+      return TObjectHelper.ClassName(Self);
+    }
+     
+    public static bool ClassNameIs(TXScrollProp.af Self, [In] string Name)
+    {
+      return TObjectHelper.ClassNameIs(Self, Name);
+    }
+     
+    [return:TAliasType(typeof(Borland.Delphi.System.TClass))]
+    public static __na21253d601aa31a4612b438b ClassParent(TXScrollProp.af Self)
+    {
+      return TObjectHelper.ClassParent(Self);
+    }
+     
+    public static System.Type ClassInfo(TXScrollProp.af Self)
+    {
+      return TObjectHelper.ClassInfo(Self);
+    }
+     
+    public static bool InheritsFrom(TXScrollProp.af Self, Borland.Delphi.System.__na21253d601aa31a4612b438b AClass)
+    {
+      return TObjectHelper.InheritsFrom(Self, AClass);
+    }
+     
+    public static MemberInfo MethodAddress(TXScrollProp.af Self, [In] string AName)
+    {
+      return TObjectHelper.MethodAddress(Self, AName);
+    }
+     
+    public static string MethodName(TXScrollProp.af Self, MemberInfo ACode)
+    {
+      return TObjectHelper.MethodName(Self, ACode);
+    }
+
+    public object FieldAddress([In] string AName)
+    {
+      return TObjectHelper.FieldAddress(this, AName);
+    }
+
+    public void Dispatch(ref object Message)
+    {
+      TObjectHelper.Dispatch(this, ref Message);
+    }
+
+    #region STATIC CONSTRUCTOR
+
+    static TXScrollProp()
+    {
+      System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Unit).TypeHandle);
+    }
+     
+    #endregion    
+  }
+
+  public partial class TXGridStyle : System.MarshalByRefObject, Borland.Vcl.Classes.__n25f2fd84ce619450d147d096
+  {
+    
+    internal bool IsStyleStored()
+    {
+      return FVisualStyle == TVisualStyle.vsCustom;
+    }
+    
+    internal void SetDataRowSpace(int Value)
+    {
+      if (Value != FDataRowSpace)
+      {
+        FDataRowSpace = Value;
+        FVisualStyle = TVisualStyle.vsCustom;
+        Grid.LayoutChanged();
+        Grid.InvalidateEditor();
+      }
+    }
+    
+    internal void SetHeaderRowSpace(int Value)
+    {
+      if (Value != FHeaderRowSpace)
+      {
+        FHeaderRowSpace = Value;
+        FVisualStyle = TVisualStyle.vsCustom;
+        Grid.LayoutChanged();
+        Grid.InvalidateEditor();
+      }
+    }
+    
+    internal void SetTitleColMargin(int Value)
+    {
+      if (Value != FTitleColMargin)
+      {
+        FTitleColMargin = Value;
+        FVisualStyle = TVisualStyle.vsCustom;
+        Grid.LayoutChanged();
+      }
+    }
+    
+    internal void SetTitleRowSpace(int Value)
+    {
+      if (Value != FTitleRowSpace)
+      {
+        FTitleRowSpace = Value;
+        FVisualStyle = TVisualStyle.vsCustom;
+        Grid.LayoutChanged();
+        Grid.InvalidateEditor();
+      }
+    }
+    
+    internal void SetVisualStyle(TVisualStyle Value)
+    {
+      if (Value == TVisualStyle.vsDefault || Value != FVisualStyle)
+      {
+        FVisualStyle = Value;
+        if (Value == TVisualStyle.vsDefault)
+        {
+          if (Grid.IsGridThemed())
+            Value = TVisualStyle.vsXPStyle;
+          else
+            Value = TVisualStyle.vsStandard;
+        }
+        if (Value == TVisualStyle.vsStandard)
+        {
+          FDataRowSpace = 3;
+          FHeaderRowSpace = 4;
+          FTitleColMargin = 0;
+          FTitleRowSpace = 4;
+          Grid.LayoutChanged();
+          Grid.InvalidateEditor();
+        }
+        else
+          if (Value == TVisualStyle.vsXPStyle)
+        {
+          FDataRowSpace = 4;
+          FHeaderRowSpace = 8;
+          FTitleColMargin = 1;
+          FTitleRowSpace = 8;
+          Grid.LayoutChanged();
+          Grid.InvalidateEditor();
+        }
+      }
+    }
+    
+    public TXGridStyle(TXCustomDBGrid AGrid)
+    {
+      Borland.Vcl.Classes.TPersistentHelper.Create(this);
+      FGrid = AGrid;
+      FDataRowSpace = 4;
+      FHeaderRowSpace = 8;
+      FTitleColMargin = 1;
+      FTitleRowSpace = 8;
+      FVisualStyle = TVisualStyle.vsXPStyle;
+    }
+
+    [Browsable(false)]
+    public TXCustomDBGrid Grid
+    {
+      get
+      {
+        return FGrid;
+      }
+    }
+
+    [SpecialName]
+    public int get_DataRowSpace()
+    {
+      return FDataRowSpace;
+    }
+              
+    [SpecialName]
+    public void set_DataRowSpace(int Value)
+    {
+      SetDataRowSpace(Value);
+    }
+              
+    public bool stored_DataRowSpace()
+    {
+      return IsStyleStored();
+    }
+
+    [SpecialName]
+    public int get_HeaderRowSpace()
+    {
+      return FHeaderRowSpace;
+    }
+              
+    [SpecialName]
+    public void set_HeaderRowSpace(int Value)
+    {
+      SetHeaderRowSpace(Value);
+    }
+              
+    public bool stored_HeaderRowSpace()
+    {
+      return IsStyleStored();
+    }
+
+    [SpecialName]
+    public int get_TitleColMargin()
+    {
+      return FTitleColMargin;
+    }
+              
+    [SpecialName]
+    public void set_TitleColMargin(int Value)
+    {
+      SetTitleColMargin(Value);
+    }
+              
+    public bool stored_TitleColMargin()
+    {
+      return IsStyleStored();
+    }
+
+    [SpecialName]
+    public int get_TitleRowSpace()
+    {
+      return FTitleRowSpace;
+    }
+              
+    [SpecialName]
+    public void set_TitleRowSpace(int Value)
+    {
+      SetTitleRowSpace(Value);
+    }
+              
+    public bool stored_TitleRowSpace()
+    {
+      return IsStyleStored();
+    }
+
+    [SpecialName]
+    public TVisualStyle get_VisualStyle()
+    {
+      return FVisualStyle;
+    }
+              
+    [SpecialName]
+    public void set_VisualStyle(TVisualStyle Value)
+    {
+      SetVisualStyle(Value);
+    }
+              
+    public bool stored_VisualStyle()
+    {
+      return true;
+    }
+
+    protected internal virtual void AssignTo(System.MarshalByRefObject Dest)
+    {
+      Borland.Vcl.Classes.TPersistentHelper.AssignTo(this, Dest);
+    }
+               
+    void Borland.Vcl.Classes.__n25f2fd84ce619450d147d096.AssignTo(System.MarshalByRefObject Dest)
+    {
+      this.AssignTo(Dest);
+    }
+    
+    protected internal virtual void DefineProperties(Borland.Vcl.Classes.TFiler Filer)
+    {
+      Borland.Vcl.Classes.TPersistentHelper.DefineProperties(this, Filer);
+    }
+               
+    void Borland.Vcl.Classes.__n25f2fd84ce619450d147d096.DefineProperties(Borland.Vcl.Classes.TFiler Filer)
+    {
+      this.DefineProperties(Filer);
+    }
+    
+    protected internal virtual System.MarshalByRefObject GetOwner()
+    {
+      return Borland.Vcl.Classes.TPersistentHelper.GetOwner(this);
+    }
+               
+    System.MarshalByRefObject Borland.Vcl.Classes.__n25f2fd84ce619450d147d096.GetOwner()
+    {
+      return this.GetOwner();
+    }
+
+    public virtual void Assign(System.MarshalByRefObject Source)
+    {
+      Borland.Vcl.Classes.TPersistentHelper.Assign(this, Source);
+    }
+              
+    public virtual string GetNamePath()
+    {
+      return Borland.Vcl.Classes.TPersistentHelper.GetNamePath(this);
+    }
+              
+    public virtual Borland.Vcl.Classes.IDesignerNotify GetRootDesigner()
+    {
+      return Borland.Vcl.Classes.TPersistentHelper.GetRootDesigner(this);
+    }
+
+    public void Free()
+    {
+      TObjectHelper.Free(this);
+    }
+
+    [CLSCompliant(false)]
+    [ComVisible(false)]
+    public partial class an : Borland.Delphi.System.__na21253d601aa31a4612b438b
+    {
+      public an() : base()
+      {
+        FInstanceTypeHandle = typeof(TXGridStyle).TypeHandle;
+      }
+      static an()
+      {
+        dp = new TXGridStyle.an();
+        System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TXGridStyle).TypeHandle);
+      }
+      public virtual object __n44d8890f883820620ec58307(TXCustomDBGrid AGrid)
+      {
+        return new TXGridStyle(AGrid);
+      }
+    }
+
+    [return:TAliasType(typeof(Borland.Delphi.System.TClass))]
+    public __na21253d601aa31a4612b438b ClassType()
+    {
+      return TObjectHelper.ClassType(this);
+    }
+     
+    public static string ClassName(TXGridStyle.an Self)
+    {
+      return TObjectHelper.ClassName(Self);
+    }
+     
+    public static bool ClassNameIs(TXGridStyle.an Self, [In] string Name)
+    {
+      return TObjectHelper.ClassNameIs(Self, Name);
+    }
+     
+    [return:TAliasType(typeof(Borland.Delphi.System.TClass))]
+    public static __na21253d601aa31a4612b438b ClassParent(TXGridStyle.an Self)
+    {
+      return TObjectHelper.ClassParent(Self);
+    }
+     
+    public static System.Type ClassInfo(TXGridStyle.an Self)
+    {
+      return TObjectHelper.ClassInfo(Self);
+    }
+     
+    public static bool InheritsFrom(TXGridStyle.an Self, Borland.Delphi.System.__na21253d601aa31a4612b438b AClass)
+    {
+      return TObjectHelper.InheritsFrom(Self, AClass);
+    }
+     
+    public static MemberInfo MethodAddress(TXGridStyle.an Self, [In] string AName)
+    {
+      return TObjectHelper.MethodAddress(Self, AName);
+    }
+     
+    public static string MethodName(TXGridStyle.an Self, MemberInfo ACode)
+    {
+      return TObjectHelper.MethodName(Self, ACode);
+    }
+
+    public object FieldAddress([In] string AName)
+    {
+      return TObjectHelper.FieldAddress(this, AName);
+    }
+
+    public void Dispatch(ref object Message)
+    {
+      TObjectHelper.Dispatch(this, ref Message);
+    }
+
+    #region STATIC CONSTRUCTOR
+
+    static TXGridStyle()
+    {
+      System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Unit).TypeHandle);
+    }
+     
+    #endregion    
+  }
+}
