@@ -55,3 +55,120 @@ namespace Borland.Vcl.Design
             (Component)((TComponentClass)ComponentClass).__n44d8890f883820620ec58307(AOwner);
     }
 }
+
+namespace Borland.Vcl.Design
+{
+    using Borland.Vcl.Design.DesignIntf;
+    using Borland.Vcl.Design.DesignEditors;
+    using Borland.Vcl.Design.DesignWindows;
+
+    /// <summary>The IDE's form designer over a root component: its components, the selection and a modified count.</summary>
+    public class TFormDesigner : IDesigner, IDesigner60, IDesignerComponents
+    {
+        public static readonly List<MarshalByRefObject> Clipboard = new List<MarshalByRefObject>();
+        public readonly TComponent Root;
+        public readonly List<MarshalByRefObject> Selection = new List<MarshalByRefObject>();
+        public int ModifiedCount;
+
+        public TFormDesigner(TComponent ARoot)
+        {
+            Root = ARoot;
+            Root.SetDesigning(true);
+        }
+
+        IEnumerable<TDesignWindow> Windows() => TDesignWindow.Windows.ToArray();
+
+        public IEnumerable<Component> GetComponents()
+        {
+            for (int i = 0; i < Root.ComponentCount; i++) yield return Root.get_Components(i);
+        }
+
+        /// <summary>Creates a component from its class on the design form, with a unique name.</summary>
+        public Component CreateComponent(__na21253d601aa31a4612b438b ComponentClass)
+        {
+            Component c = Ide.CreateComponent(ComponentClass, Root);
+            if (c is TComponent tc) tc.Name = UniqueName(ComponentClass.InstanceType.Name);
+            Modified();
+            return c;
+        }
+
+        /// <summary>The component editor registered for a component, or null.</summary>
+        public TComponentEditor GetComponentEditor(Component AComponent) =>
+            DesignIntf.Unit.FindComponentEditor(AComponent.GetType()) is TComponentEditorClass ec
+                ? (TComponentEditor)ec.CreateEditor(AComponent, this) : null;
+
+        /// <summary>The editor the IDE uses for a property of an object.</summary>
+        public TPropertyEditor GetPropertyEditor(MarshalByRefObject Instance, string PropertyName) =>
+            TPropertyEditor.Create(this, Instance, Instance.GetType().GetProperty(PropertyName));
+
+        public void Modified()
+        {
+            ModifiedCount++;
+            foreach (TDesignWindow w in Windows()) w.ItemsModified(this);
+        }
+
+        public string UniqueName(string BaseName)
+        {
+            if (BaseName.Length > 1 && BaseName[0] == 'T' && char.IsUpper(BaseName[1])) BaseName = BaseName.Substring(1);
+            for (int i = 1; ; i++)
+                if (GetComponent(BaseName + i) == null) return BaseName + i;
+        }
+
+        public Component GetComponent(string Name)
+        {
+            if (string.Equals(Root.Name, Name, StringComparison.OrdinalIgnoreCase) && Name != "") return Root;
+            foreach (Component c in GetComponents())
+                if (c is TComponent tc && string.Equals(tc.Name, Name, StringComparison.OrdinalIgnoreCase)) return c;
+            return null;
+        }
+
+        public void SelectComponent(MarshalByRefObject Instance)
+        {
+            var list = new TDesignerSelections();
+            if (Instance != null) list.Add(Instance);
+            SetSelection(list);
+        }
+
+        public void SetSelection(IDesignerSelections List)
+        {
+            Selection.Clear();
+            for (int i = 0; i < List.Count; i++) Selection.Add(List[i]);
+            foreach (TDesignWindow w in Windows()) w.SelectionChanged(this, List);
+        }
+
+        public void CopySelection()
+        {
+            Clipboard.Clear();
+            Clipboard.AddRange(Selection);
+        }
+
+        public void CutSelection()
+        {
+            CopySelection();
+            DeleteSelection(false);
+        }
+
+        public void PasteSelection()
+        {
+            foreach (MarshalByRefObject o in Clipboard.ToArray())
+                if (o is TComponent) CreateComponent(__na21253d601aa31a4612b438b.Of(o.GetType()));
+        }
+
+        public void DeleteSelection(bool ADoAll)
+        {
+            foreach (MarshalByRefObject o in Selection.ToArray())
+            {
+                foreach (TDesignWindow w in Windows()) w.ItemDeleted(this, o);
+                if (o is TComponent c) c.Free(); else if (o is TPersistent p) p.Free();
+            }
+            Selection.Clear();
+            Modified();
+        }
+
+        /// <summary>Closes the designer: every design window hears of it.</summary>
+        public void Close()
+        {
+            foreach (TDesignWindow w in Windows()) w.DesignerClosed(this, false);
+        }
+    }
+}

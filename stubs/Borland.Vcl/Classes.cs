@@ -28,6 +28,24 @@ namespace Borland.Vcl.Classes
     public enum TOperation { opInsert, opRemove }
 
     public delegate void TNotifyEvent(object Sender);
+    public delegate void TGetStrProc(string S);
+
+    [Flags]
+    public enum TShiftState { ssShift = 1 << 0, ssAlt = 1 << 1, ssCtrl = 1 << 2, ssLeft = 1 << 3, ssRight = 1 << 4, ssMiddle = 1 << 5, ssDouble = 1 << 6 }
+    public enum TAlignment { taLeftJustify, taRightJustify, taCenter }
+    public enum TBiDiMode { bdLeftToRight, bdRightToLeft, bdRightToLeftNoAlign, bdRightToLeftReadingOnly }
+    /// <summary>Delphi's THelpContext (an integer range): values are plain ints cast to it.</summary>
+    public enum THelpContext { }
+
+    /// <summary>Delphi's TBasicAction: the base of actions handed to ExecuteAction/UpdateAction.</summary>
+    public class TBasicAction : TComponent
+    {
+        public TBasicAction(Component AOwner) : base(AOwner) { }
+        public TNotifyEvent OnExecute { get; set; }
+        public TNotifyEvent OnUpdate { get; set; }
+        public virtual bool Execute() { if (OnExecute == null) return false; OnExecute(this); return true; }
+        public virtual bool Update() { if (OnUpdate == null) return false; OnUpdate(this); return true; }
+    }
 
     /// <summary>Delphi's TPersistent (not named by the code: it is MarshalByRefObject plus the interface above).</summary>
     public partial class TPersistent : MarshalByRefObject, __n25f2fd84ce619450d147d096
@@ -49,7 +67,8 @@ namespace Borland.Vcl.Classes
             throw new EConvertError(string.Format("Cannot assign a {0} to a {1}", from, (Dest ?? this).GetType().Name));
         }
         protected internal virtual void DefineProperties(TFiler Filer) { }
-        protected internal virtual MarshalByRefObject GetOwner() => null;
+        protected virtual MarshalByRefObject GetOwner() => null;
+        internal MarshalByRefObject CallGetOwner() => GetOwner();
         public virtual string GetNamePath() => GetType().Name;
         public virtual void Destroy() { }
         public void Free() => Destroy();
@@ -118,7 +137,15 @@ namespace Borland.Vcl.Classes
             get => FName;
             set { SetName(value); }
         }
-        protected internal virtual void SetName(string NewName) { FName = NewName ?? ""; }
+        protected internal virtual void SetName(string NewName)
+        {
+            NewName ??= "";
+            if (NewName.Length > 0 && FOwner != null)
+                foreach (Component c in FOwner.FComponents)
+                    if (c != this && c is TComponent tc && string.Equals(tc.FName, NewName, StringComparison.OrdinalIgnoreCase))
+                        throw new EComponentError("A component named " + NewName + " already exists");
+            FName = NewName;
+        }
 
         public void InsertComponent(TComponent AComponent)
         {
@@ -169,7 +196,8 @@ namespace Borland.Vcl.Classes
         }
 
         protected internal virtual void Loaded() { FComponentState &= ~TComponentState.csLoading; }
-        protected internal virtual void DefineProperties(TFiler Filer) { }
+        protected virtual void DefineProperties(TFiler Filer) { }
+        internal void CallDefineProperties(TFiler Filer) => DefineProperties(Filer);
 
         /// <summary>Frees the component: owned components first, then free notifications to the others.</summary>
         public virtual void Destroy()

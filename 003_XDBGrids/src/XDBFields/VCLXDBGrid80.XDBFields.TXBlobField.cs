@@ -21,6 +21,7 @@ namespace XDBFields
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
         public partial class x : Borland.Vcl.Db.TBlobField.__n637a8b8d7df93ea0319a9172
         {
+            public static x cy;
             /// <summary>
             /// Keeps one shared instance in cy and runs TXBlobField's static constructor.
             /// TXGraphicField.w reads cy as its parent, so cy must be set here.
@@ -38,5 +39,10 @@ namespace XDBFields
             /// </summary>
             public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) => new TXBlobField(AOwner);
         }
+        public TXBlobField(System.ComponentModel.Component AOwner) : base(AOwner) { }
+        /// <summary>
+        /// The class reference that registration passes: the shared meta instance itself.
+        /// </summary>
+        public static x TXBlobFieldClass => x.cy;
     }
 }

@@ -21,6 +21,7 @@ namespace XDBFields
         [System.CLSCompliantAttribute(false)]
         public partial class w : XDBFields.TXBlobField.x
         {
+            public static w cx;
             /// <summary>
             /// Creates the single shared instance in cx, then forces TXGraphicField's own static
             /// constructor to run. The outer class's static state is then initialised before
@@ -39,5 +40,10 @@ namespace XDBFields
             /// </summary>
             public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) => new TXGraphicField(AOwner);
         }
+        /// <summary>
+        /// A graphic field: the grid tells it apart by its ftGraphic data type and its class name.
+        /// </summary>
+        public TXGraphicField(System.ComponentModel.Component AOwner) : base(AOwner) { SetDataType(Borland.Vcl.Db.TFieldType.ftGraphic); }
+        public static w TXGraphicFieldClass => w.cx;
     }
 }

@@ -30,6 +30,93 @@ namespace XDBGrids
 {
     public partial class TXCustomDBGrid : TCustomGrid
     {
+    /// <summary>
+    /// Takes the layout lock only when no layout is under way, so a caller that gets true must
+    /// end it with EndLayout.
+    /// </summary>
+    protected internal bool AcquireLayoutLock()
+    {
+        bool result = FLayoutLock == 0;
+        if (result)
+            BeginLayout();
+        return result;
+    }
+
+
+    /// <summary>
+    /// Each BeginLayout holds an update lock and one layout level; the outermost level also holds
+    /// the column updates back until EndLayout or CancelLayout.
+    /// </summary>
+    protected internal void BeginLayout()
+    {
+        BeginUpdate();
+        if (FLayoutLock == 0)
+            FColumns.BeginUpdate();
+        FLayoutLock++;
+    }
+
+
+    protected internal void BeginUpdate()
+    {
+        FUpdateLock++;
+    }
+
+
+    protected internal virtual void CalcImageIndex(TXColumn Column, ref int ImageIndex)
+    {
+        if (FOnCalcImageIndex != null)
+            FOnCalcImageIndex(this, Column, ref ImageIndex);
+    }
+
+
+    /// <summary>
+    /// Drops one layout level like EndLayout, but without laying out; DeferLayout leaves the
+    /// layout to the posted message.
+    /// </summary>
+    protected internal void CancelLayout()
+    {
+        if (FLayoutLock > 0)
+            try
+            {
+                if (FLayoutLock == 1)
+                    FColumns.EndUpdate();
+            }
+            finally {
+                FLayoutLock--;
+                EndUpdate();
+            }
+
+    }
+
+
+    /// <summary>
+    /// The column-level counterpart of CanEditModify, for values set straight into the field (a
+    /// check box toggle): the grid, the link, the column and the field must allow writing, and
+    /// the dataset is put into edit state. The link is not marked modified, as no editor text is
+    /// pending.
+    /// </summary>
+    protected internal virtual bool CanColumnModify(TXColumn Column)
+    {
+        bool result = ReadOnly == false && FDataLink.Active && FDataLink.ReadOnly == false && Column.ReadOnly == false && Column.Field != null && Column.Field.CanModify;
+        if (result)
+        {
+            FDataLink.Edit();
+            result = FDataLink.Editing;
+        }
+        return result;
+    }
+
+
+    /// <summary>
+    /// OnColumnMoving gets data column indexes and may veto the move by clearing Allow.
+    /// </summary>
+    protected internal virtual void ColumnMoving(int FromIndex, int ToIndex, ref bool Allow)
+    {
+        if (FOnColumnMoving != null)
+            FOnColumnMoving(this, RawToDataColumn(FromIndex), RawToDataColumn(ToIndex), ref Allow);
+    }
+
+
     protected override bool CanEditModify()
     {
         bool result = false;
@@ -239,9 +326,41 @@ namespace XDBGrids
     }
 
 
+    /// <summary>
+    /// Widths dragged in the grid go back into the showing columns (as base widths while
+    /// stretching), so the next layout keeps them; OnColumnResize reports a change. The layout
+    /// lock keeps the widths that a layout itself pushes into the grid from coming back here.
+    /// </summary>
+    protected internal override void ColWidthsChanged()
+    {
+        bool Resized = false;
+        base.ColWidthsChanged();
+        if (AcquireLayoutLock())
+        {
+            try
+            {
+                for (int I = FIndicatorOffset; I <= Unit.Min(ColCount, FColumns.Count + FIndicatorOffset) - 1; I++)
+                {
+                    TXColumn Column = FColumns[RawToDataColumn(I)];
+                    if (Column.Showing && base.get_ColWidths(I) >= 0 && base.get_ColWidths(I) != Column.Width)
+                    {
+                        Column.WidthBase = base.get_ColWidths(I);
+                        Resized = true;
+                    }
+                }
+            }
+            finally {
+                EndLayout();
+            }
+            if (Resized && FOnColumnResize != null)
+                FOnColumnResize(this);
+        }
+    }
+
+
     protected internal virtual TXDBGridColumns CreateColumns()
     {
-        return new TXDBGridColumns(this, TXColumn.Meta.Instance);
+        return new TXDBGridColumns(this, TXColumn.z.da);
     }
 
 
@@ -294,6 +413,12 @@ namespace XDBGrids
         // restored later after changes made per column.
         FOriginalImeName = ImeName;
         FOriginalImeMode = ImeMode;
+    }
+
+
+    protected internal int DataToRawColumn(int ACol)
+    {
+        return ACol + FIndicatorOffset;
     }
 
 
@@ -513,13 +638,13 @@ namespace XDBGrids
                  else
                     Canvas.Brush.Color = FixedColor;
                 if (Context.IsThemed)
-                    DrawThemedBackground(ref Context, this, Canvas, Context.ARect, null, true);
+                    DrawThemedFrame(ref Context, this, Canvas, Context.ARect, null, true);
                  else
                     Canvas.FillRect(Context.ARect);
                 if (Context.ARow < 0)
                 {
                     if (FPressed && FTrackCol == null)
-                        OffsetPressed(ref Context, ref Context.ARect, 1, 1);
+                        OffsetRectUnlessThemed(ref Context, ref Context.ARect, 1, 1);
                     // A non-negative FFillerIndex selects an image in FTitleImages. A value below
                     // -1 selects indicator image |FFillerIndex|-2; for example, -4 gives indicator
                     // 2.
@@ -532,7 +657,7 @@ namespace XDBGrids
                         1) - ((Indicators.Width) >>> 1), ((Context.ARect.Top + Context.ARect.Bottom) >>> 1) - ((Indicators.Height)
                         >>> 1), Math.Abs(FFillerIndex) - 2, (Math.Abs(FFillerIndex) - 2) <= 5, Context.IsThemed);
                     if (FPressed && FTrackCol == null)
-                        OffsetPressed(ref Context, ref Context.ARect, -1, -1);
+                        OffsetRectUnlessThemed(ref Context, ref Context.ARect, -1, -1);
                 }
 
                 if (DataLink != null && DataLink.Active && Context.ARow >= 0)
@@ -545,8 +670,8 @@ namespace XDBGrids
                     {
                         FDataLink.ActiveRecord = Context.ARow;
                         FRowNumber = Context.ARow - OldRow;
-                        MultiSelected = IsMultiSelected(this);
-                        Marked = IsRowMarked(this);
+                        MultiSelected = IsCurrentRowSelected(this);
+                        Marked = IsCurrentRowAnchor(this);
                     }
                     finally {
                         FDataLink.ActiveRecord = OldRow;
@@ -614,7 +739,7 @@ namespace XDBGrids
             }
              else {
                 Column = Columns[Context.ACol];
-                // Hidden columns paint nothing, and they also skip the DrawCellFrame call at the
+                // Hidden columns paint nothing, and they also skip the DrawFixedFrame call at the
                 // end.
                 if (Column.Showing == false) return;
                 if ((Context.AState & TGridDrawState.gdFixed) == 0)
@@ -628,7 +753,7 @@ namespace XDBGrids
                 }
 
                 if (Context.ARow >= 0 & Context.IsThemed)
-                    DrawThemedBackground(ref Context, this, base.Canvas, Context.ARect, null, false);
+                    DrawThemedFrame(ref Context, this, base.Canvas, Context.ARect, null, false);
                 if (Context.ARow < 0)
                     DrawTitleCell(ref Context, this, Context.ACol, Context.ARow + FTitleOffset, Column, ref Context.AState);
                  else if (FDataLink == null || FDataLink.Active == false)
@@ -645,7 +770,7 @@ namespace XDBGrids
                         == false)
                         FrameRectPending = true;
                     if (FrameRectPending)
-                        ChangeOrientation(this, ref Context.ARect, false);
+                        SwapOrientation(this, ref Context.ARect, false);
                     try
                     {
                         OldRow = FDataLink.ActiveRecord;
@@ -703,7 +828,7 @@ namespace XDBGrids
                                         FSelections |= TSelections.slCellSelected;
                             if (Context.ARow == OldRow)
                                 FSelections |= TSelections.slRowSelected;
-                            if (IsMultiSelected(this))
+                            if (IsCurrentRowSelected(this))
                                 FSelections |= TSelections.slMultiSelected;
                             if ((Context.AState & TGridDrawState.gdFixed) != 0)
                                 FSelections |= TSelections.slCellFixed;
@@ -817,7 +942,7 @@ namespace XDBGrids
                     }
                     finally {
                         if (FrameRectPending)
-                            ChangeOrientation(this, ref Context.ARect, true);
+                            SwapOrientation(this, ref Context.ARect, true);
                     }
 
                     // The focus rectangle is drawn only at run time, without row select, outside
@@ -843,7 +968,7 @@ namespace XDBGrids
                 }
 
             }
-            DrawCellFrame(this, ref Context, Canvas, ref Context.ARect, null, true);
+            DrawFixedFrame(this, ref Context, Canvas, ref Context.ARect, null, true);
         }
     }
 
@@ -857,8 +982,8 @@ namespace XDBGrids
 
     protected internal virtual void DrawColumnCell([In] TRect Rect, int DataCol, TXColumn Column, TGridDrawState State)
     {
-        if (OnDrawColumnCell != null)
-            OnDrawColumnCell(this, Rect, DataCol, Column, State);
+        if (FOnDrawColumnCell != null)
+            FOnDrawColumnCell(this, Rect, DataCol, Column, State);
     }
 
 

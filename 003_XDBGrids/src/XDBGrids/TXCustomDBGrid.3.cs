@@ -283,12 +283,12 @@ namespace XDBGrids
         #region HotButtonsStyle
 
         /// <summary>
-        /// Resolves hbDefault through a table indexed by FFixedStyle's ordinal. That table needs
+        /// Resolves hbAuto through a table indexed by FFixedStyle's ordinal. That table needs
         /// one entry for every TFixedStyle value.
         /// </summary>
         protected internal virtual THotButtons HotButtonsStyle()
         {
-            if (FHotButtons != THotButtons.hbDefault)
+            if (FHotButtons != THotButtons.hbAuto)
                 return FHotButtons;
             else return GridDefaults.AutoHotButtons[(int)(byte)(FFixedStyle)];
         }
@@ -313,10 +313,9 @@ namespace XDBGrids
                  (!Ctl3D) && ((Options & (TXDBGridOptions.dgColLines | TXDBGridOptions.dgRowLines)) ==
                               (TXDBGridOptions.dgColLines | TXDBGridOptions.dgRowLines))))
             {
-                // Office11 styles count up to but not including fsOffice11B, so they rely on the
-                // enum's declared order.
+                // fsFine and fsMild, as in SetOptions, rely on the enum's declared order.
                 if (IsGridThemed() ||
-                    ((FixedStyle >= TFixedStyle.fsOffice11) && (FixedStyle < TFixedStyle.fsOffice11B)))
+                    ((FixedStyle >= TFixedStyle.fsFine) && (FixedStyle <= TFixedStyle.fsMild)))
                     BorderFrame(this, true);
                 else if (FixedStyle == TFixedStyle.fsSoft) BorderFrame(this, false);
             }
@@ -401,7 +400,7 @@ namespace XDBGrids
 
         /// <summary>
         /// Repaints the whole grid if any visible column draws the given image tile, or draws
-        /// wCircleOut. It returns true when it did.
+        /// tiles across the whole grid (idTileGrid). It returns true when it did.
         /// </summary>
         protected internal bool InvalidateTile(TImageDraw Tile)
         {
@@ -419,7 +418,7 @@ namespace XDBGrids
                     TImageDraw Value = (FVisibleColumns[J] as TXColumn).ImageDraw;
                     // Only ImageDraw ordinals below 16 are considered tiles. Higher values never
                     // trigger a repaint here.
-                    if ((((int)(Value) < 16) && ((Value == Tile) || (Value == TImageDraw.wCircleOut))))
+                    if ((((int)(Value) < 16) && ((Value == Tile) || (Value == TImageDraw.idTileGrid))))
                     {
                         Invalidate();
                         Result = true;
@@ -564,7 +563,7 @@ namespace XDBGrids
                             {
                                 if (RowScroll())
                                 {
-                                    RowScrollMove(this, 2);
+                                    SendScrollMessage(this, 2);
                                 }
                                 else
                                     MoveCol(FIndicatorOffset, 1);
@@ -574,7 +573,7 @@ namespace XDBGrids
                             {
                                 if (RowScroll())
                                 {
-                                    RowScrollMove(this, 3);
+                                    SendScrollMessage(this, 3);
                                 }
                                 else
                                     MoveCol(ColCount - 1, -1);
@@ -616,7 +615,7 @@ namespace XDBGrids
                                 // is switched off, the grid or dataset is read-only or empty, or
                                 // the user declines the prompt.
                                 if (((((Options & TXDBGridOptions.dgAllowDeleteOff) != 0) || (ReadOnly) || (Dataset.IsEmpty())) ||
-                                     (!Dataset.CanModify) || (!DeletePrompt(this))))
+                                     (!Dataset.CanModify) || (!ConfirmDelete(this))))
                                     return;
                                 // With bookmarked rows, all selected records are deleted through
                                 // the bookmark list. Otherwise only the current record is deleted.
@@ -647,7 +646,7 @@ namespace XDBGrids
                             {
                                 if (RowScroll())
                                 {
-                                    RowScrollMove(this, 0);
+                                    SendScrollMessage(this, 0);
                                 }
                                 else if (((Options & TXDBGridOptions.dgRowSelect) != 0))
                                 {
@@ -661,7 +660,7 @@ namespace XDBGrids
                             {
                                 if (RowScroll())
                                 {
-                                    RowScrollMove(this, 1);
+                                    SendScrollMessage(this, 1);
                                 }
                                 else if (((Options & TXDBGridOptions.dgRowSelect) != 0))
                                 {
@@ -675,7 +674,7 @@ namespace XDBGrids
                             {
                                 if (RowScroll())
                                 {
-                                    RowScrollMove(this, 6);
+                                    SendScrollMessage(this, 6);
                                 }
                                 else if (((ColCount == (FIndicatorOffset + 1)) || ((Options & TXDBGridOptions.dgRowSelect) != 0)))
                                 {
@@ -690,7 +689,7 @@ namespace XDBGrids
                             {
                                 if (RowScroll())
                                 {
-                                    RowScrollMove(this, 7);
+                                    SendScrollMessage(this, 7);
                                 }
                                 else if (((ColCount == (FIndicatorOffset + 1)) || ((Options & TXDBGridOptions.dgRowSelect) != 0)))
                                 {
@@ -728,7 +727,7 @@ namespace XDBGrids
                             {
                                 // Alt+Tab is left alone so it is not taken as a field move.
                                 if ((((int)(S.Shift) & (int)(TShiftState.ssAlt)) != 0)) break;
-                                TabMove(ref S, this, !((((int)(S.Shift) & (int)(TShiftState.ssShift)) != 0)));
+                                TabToColumn(ref S, this, !((((int)(S.Shift) & (int)(TShiftState.ssShift)) != 0)));
                                 break;
                             }
                         case VK_ESCAPE:
@@ -770,7 +769,7 @@ namespace XDBGrids
             TXColumn C;
             FIsESCKey = false;
             C = Columns[SelectedIndex];
-            if (C.CheckBox && (C.CheckBoxToggle != TXCheckBoxToggle.cbtNone))
+            if (C.CheckBox && (C.CheckBoxToggle != TCheckBoxToggle.ctCustomToggle))
                 if (((Key == '\r') || (Key == ' ')))
                     if (((C.Field == null) || ((Options & TXDBGridOptions.dgEditing) != 0)))
                         if (C.ShowEdit)
@@ -868,7 +867,7 @@ namespace XDBGrids
             else
             {
                 if (IsGridThemed() ||
-                    ((FixedStyle >= TFixedStyle.fsOffice11) && (FixedStyle < TFixedStyle.fsOffice11B)))
+                    ((FixedStyle >= TFixedStyle.fsFine) && (FixedStyle <= TFixedStyle.fsMild)))
                     return TListBorder.lbMild;
                 if (FixedStyle == TFixedStyle.fsSoft) return TListBorder.lbGray;
                 else return TListBorder.lbDefault;
@@ -938,13 +937,13 @@ namespace XDBGrids
                     else
                     {
                         // At design time, or without title buttons, a click on an expand button
-                        // toggles the column only in the designer with esFixed style. At run time
+                        // toggles the column only in the designer with cesAuto style. At run time
                         // it is just consumed.
                         if (((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) != 0 || ((Options & TXDBGridOptions.dgTitleButtons) == 0)))
                             if ((PtInExpandButton(X, Y, ref ACol)))
                             {
                                 if (((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) == 0) ||
-                                    ((ACol.ExpandStyle) != TExpandStyle.esFixed))
+                                    ((ACol.ExpandStyle) != TXColumnExpandStyle.cesAuto))
                                     return;
                                 ACol.Expanded = !(ACol.Expanded);
                                 Borland.Vcl.Windows.Unit.ReleaseCapture();

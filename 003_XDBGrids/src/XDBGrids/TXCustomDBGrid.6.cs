@@ -426,11 +426,11 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
                 Self.Canvas.FillRect(titleRect);
             titleRect.Left = titleRect.Left - shift;
             if (Self.FPressed && object.Equals((object)masterCol, (object)Self.FTrackCol))
-                az(ref frame, ref titleRect, 1, 1);
+                OffsetRectUnlessThemed(ref frame, ref titleRect, 1, 1);
             textRect = titleRect;
             // Text moves back when only the expand button is pressed, so the caption stays still.
             if (Self.FPressed && object.Equals((object)masterCol, (object)Self.FTrackCol) && Self.FExpandButton)
-                az(ref frame, ref textRect, -1, -1);
+                OffsetRectUnlessThemed(ref frame, ref textRect, -1, -1);
             pos = Borland.Vcl.Windows.Unit.GetSystemMetrics(SM_CXHSCROLL);
             // A button is drawn only if the title is at least one scroll-bar width wide.
             // ExpandStyle 0 shows it only for expandable columns, and style 2 and above always
@@ -564,7 +564,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
                 Unit.WriteText(Self.Canvas, textRect, frame.FrameOffs, frame.FrameOffs, masterCol.Title.Caption, masterCol.Title.Alignment, Self.IsRightToLeft(), masterCol.Title.Ellipsis, masterCol.Title.WordWrap, masterCol.Title.VAlignment);
             Borland.Vcl.Windows.Unit.SelectClipRgn(Self.Canvas.Handle, 0u);
             if (Self.FPressed && object.Equals((object)masterCol, (object)Self.FTrackCol))
-                az(ref frame, ref titleRect, -1, -1);
+                OffsetRectUnlessThemed(ref frame, ref titleRect, -1, -1);
             titleRect.Left = titleRect.Left + shift;
             DrawFixedFrame(Self, ref frame, Self.Canvas, ref titleRect, masterCol, true);
             titleRect.Left = titleRect.Left - shift;
@@ -870,7 +870,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
     /// Title line height plus header rows. For example, 2 lines of 16 + TitleRowSpace 4 + 1 header
     /// row of 18 gives 54.
     /// </summary>
-    private static int TitleHeight([System.Runtime.InteropServices.In] TXCustomDBGrid Self, TXColumn Column)
+    private static int ColumnTitleHeight([System.Runtime.InteropServices.In] TXCustomDBGrid Self, TXColumn Column)
     {
         Self.Canvas.Font = Column.Title.Font;
         int height = Self.TitleLinesCount * Self.Canvas.TextHeight("Wg") + Self.GridStyle.TitleRowSpace;
@@ -895,13 +895,131 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
             {
                 if (Self.FColumns[index].Depth() == Depth && Self.FColumns[index].Expanded)
                 {
-                    context.Heights[Depth] = Unit.Max(TitleHeight(Self, Self.FColumns[index]), context.Heights[Depth]);
+                    context.Heights[Depth] = Unit.Max(ColumnTitleHeight(Self, Self.FColumns[index]), context.Heights[Depth]);
                     CalcTitleHeights(ref context, Self, Self.FColumns[index].Index + 1, Self.FColumns[index].ExpandIndex, Depth + 1);
                 }
                 index++;
             }
             while (index != lastIndex);
         }
+    }
+
+    /// <summary>
+    /// The second pass after CalcTitleHeights: a collapsed column spans the title rows from its
+    /// own depth to the last one, so the last row grows until those rows hold its title. Expanded
+    /// columns pass the check on to their children at the next depth.
+    /// </summary>
+    private static void bu([System.Runtime.InteropServices.In] ref TRowHeightsContext context, [System.Runtime.InteropServices.In] TXCustomDBGrid Self, int First, int Last, int Depth)
+    {
+        int lastRow = context.Heights.Length - 1;
+        for (int index = First; index <= Last; index++)
+        {
+            TXColumn column = Self.FColumns[index];
+            if (column.Depth() != Depth)
+                continue;
+            if (column.Expanded)
+                bu(ref context, Self, column.Index + 1, column.ExpandIndex, Depth + 1);
+            else if (column.Showing)
+            {
+                int height = 0;
+                for (int row = Depth; row <= lastRow - 1; row++)
+                    height += context.Heights[row];
+                context.Heights[lastRow] = Unit.Max(context.Heights[lastRow], ColumnTitleHeight(Self, column) - height);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Columns added for the layout alone (unstored ones) are dropped before the fields are mapped
+    /// again.
+    /// </summary>
+    private static void InternalLayoutStart([System.Runtime.InteropServices.In] TXCustomDBGrid Self)
+    {
+        RemoveUnstoredColumns(Self);
+    }
+
+    /// <summary>
+    /// Default columns follow the link's field map, one unstored column per mapped field. They are
+    /// kept while they show the same fields in the same order (so widths set on them stay) and
+    /// built again otherwise. Without fields one empty column is kept, so the grid always has a
+    /// current column. Customized columns stay as they were made.
+    /// </summary>
+    private static void InternalLayoutFields([System.Runtime.InteropServices.In] TXCustomDBGrid Self)
+    {
+        if (Self.FColumns.State != TDBGridColumnsState.csDefault)
+            return;
+        int count = Self.FDataLink.FieldCount;
+        bool same = Self.FColumns.Count == Unit.Max(count, 1);
+        for (int i = 0; same && i <= Self.FColumns.Count - 1; i++)
+            same = object.Equals(Self.FColumns[i].Field, Self.FDataLink.get_Fields(i));
+        if (!same)
+        {
+            Self.FColumns.Clear();
+            for (int i = 0; i <= count - 1; i++)
+                Self.FColumns.InternalAdd().Field = Self.FDataLink.get_Fields(i);
+            if (Self.FColumns.Count == 0)
+                Self.FColumns.InternalAdd();
+        }
+    }
+
+    private static void InternalLayoutTitles([System.Runtime.InteropServices.In] TXCustomDBGrid Self)
+    {
+        CalcRowHeights(Self);
+    }
+
+    /// <summary>
+    /// The flat scroll bars while the link is inactive (UpdateActive): with nothing to scroll, an
+    /// auto-hidden vertical bar is emptied, which hides it, and a shown one holds a single page
+    /// that fills it. InitFlatScrollBars first gives the bars ScrollProp's colours and style.
+    /// </summary>
+    private static void HideFlatScrollBars([System.Runtime.InteropServices.In] TXCustomDBGrid Self)
+    {
+        Borland.Vcl.Windows.tagSCROLLINFO info = new Borland.Vcl.Windows.tagSCROLLINFO();
+        info.cbSize = (uint)Marshal.SizeOf(typeof(Borland.Vcl.Windows.tagSCROLLINFO));
+        info.fMask = 23; // SIF_ALL
+        HideScrollInfo(ref info);
+        Borland.Vcl.FlatSB.Unit.FlatSB_SetScrollInfo(Self.Handle, 1, info, true); // SB_VERT
+    }
+
+    private static void InitFlatScrollBars([System.Runtime.InteropServices.In] TXCustomDBGrid Self)
+    {
+        Self.FScrollProp.UpdateFlatSB();
+        UpdateFlatScrollBars(Self);
+    }
+
+    private static void UpdateFlatScrollBars([System.Runtime.InteropServices.In] TXCustomDBGrid Self)
+    {
+        if (Self.FScrollBars == Borland.Vcl.StdCtrls.TScrollStyle.ssVertical || Self.FScrollBars == Borland.Vcl.StdCtrls.TScrollStyle.ssBoth)
+        {
+            Borland.Vcl.Windows.tagSCROLLINFO info = new Borland.Vcl.Windows.tagSCROLLINFO();
+            info.cbSize = (uint)Marshal.SizeOf(typeof(Borland.Vcl.Windows.tagSCROLLINFO));
+            info.fMask = 23; // SIF_ALL
+            info.nMin = 0;
+            info.nMax = 1;
+            info.nPage = 2;
+            info.nPos = 0;
+            Borland.Vcl.FlatSB.Unit.FlatSB_SetScrollInfo(Self.Handle, 1, info, true); // SB_VERT
+        }
+    }
+
+    /// <summary>
+    /// An empty range (nMax = nMin, no page) hides an auto-hidden flat scroll bar.
+    /// </summary>
+    private static void HideScrollInfo(ref Borland.Vcl.Windows.tagSCROLLINFO ScrollInfo)
+    {
+        ScrollInfo.nMax = ScrollInfo.nMin;
+        ScrollInfo.nPage = 0;
+        ScrollInfo.nPos = ScrollInfo.nMin;
+    }
+
+    /// <summary>
+    /// Part of the trial check (GetDragRows): tells whether the registration that Name names
+    /// (Kind 0, or one of its parts 1 and 2) is present for Self. None of it exists in this build,
+    /// so it answers false and the check stays in force.
+    /// </summary>
+    private static bool TRegisterEvent([System.Runtime.InteropServices.In] TXCustomDBGrid Self, string Name, int Kind = 0)
+    {
+        return false;
     }
 }
 }

@@ -182,6 +182,73 @@ namespace XDBGrids
     protected internal bool FAcquireFocus;
     protected internal TSelections FSelections;
     protected internal bool FHighlight;
+    internal TXDBGridColumns FColumns;
+    internal TXGridStyle FGridStyle;
+    internal TXScrollProp FScrollProp;
+    internal bool Disposed_;
+
+    /// <summary>
+    /// Creates everything Destroy frees. The options are set last, through SetOptions, so the
+    /// first layout runs with all parts in place: a grid without data shows one empty column.
+    /// </summary>
+    public TXCustomDBGrid(System.ComponentModel.Component AOwner) : base(AOwner)
+    {
+      u Frame = default(u);
+      FScrollProp = CreateScrollProp();
+      FGridStyle = CreateGridStyle();
+      FColumns = CreateColumns();
+      FVisibleColumns = new TList();
+      FDataLink = CreateDataLink();
+      FBookmarks = new TXBookmarkList(this);
+      FTitleFont = new TFont();
+      FTitleFont.Assign(Font);
+      FTitleFont.OnChange = TitleFontChanged;
+      FHeaderFont = new TFont();
+      FHeaderFont.Assign(Font);
+      // The built-in images are square strips in the assembly's resources; the markers are
+      // rebuilt in the chosen marker style on the first layout (FLoadedStyle 0 matches no style).
+      Frame.Bmp = new TBitmap();
+      Frame.BaseAssembly = System.Reflection.Assembly.GetExecutingAssembly();
+      try
+      {
+        LoadImageList(ref Frame, ref FIndicators, "XDBINDICATORS");
+        LoadImageList(ref Frame, ref FCheckBoxes, "XDBCHECKBOXES");
+        LoadImageList(ref Frame, ref FMarkers, "XDBMARKERS");
+      }
+      finally
+      {
+        Frame.Bmp.Free();
+      }
+      Unit.UsesBitmap();
+      // Defaults as the published properties declare them.
+      FAcquireFocus = true;
+      FCtl3DAuto = true;
+      FDefaultDrawing = true;
+      DoubleBuffered = true;
+      FEditorColor = Borland.Vcl.Graphics.Unit.clNone;
+      FFillerButton = true;
+      FFillerIndex = -7;
+      FFillerColor = FixedColor;
+      FHeaderColor = FixedColor;
+      FFixedTheme = TFixedTheme.ftDefault;
+      FHeaderLinesCount = 1;
+      FTitleLinesCount = 1;
+      FLinesCount = 1;
+      FLinesCountMax = -1;
+      FLinesCountMin = 1;
+      FHintOptions = TXHintOptions.hoTitleHints | TXHintOptions.hoShowTitleHints | TXHintOptions.hoEditorHints | TXHintOptions.hoShowToolTips;
+      FIndicatorWidth = 20;
+      FResizeOptions = TXResizeOptions.roColumnResize | TXResizeOptions.roOptimalWidth | TXResizeOptions.roDefaultWidth | TXResizeOptions.roColumnMoving;
+      FScrollBars = TScrollStyle.ssBoth;
+      FSelectCellColor = Borland.Vcl.Graphics.Unit.clDefault;
+      FSelectionColor = Borland.Vcl.Graphics.Unit.clDefault;
+      FSelectRowColor = Borland.Vcl.Graphics.Unit.clDefault;
+      FStripeColor = Borland.Vcl.Graphics.Unit.clNone;
+      FStretchWidthMax = -1;
+      FStretchWidthMin = -1;
+      FSelectionAnchor = "";
+      Options = TXDBGridOptions.dgEditing | TXDBGridOptions.dgTitles | TXDBGridOptions.dgIndicator | TXDBGridOptions.dgColumnResize | TXDBGridOptions.dgColLines | TXDBGridOptions.dgRowLines | TXDBGridOptions.dgTabs | TXDBGridOptions.dgConfirmDelete | TXDBGridOptions.dgCancelOnExit | TXDBGridOptions.dgExtendedSelect | TXDBGridOptions.dgInternalSelect | TXDBGridOptions.dgRowResize | TXDBGridOptions.dgRowScroll | TXDBGridOptions.dgHotButtons | TXDBGridOptions.dgTitleButtons | TXDBGridOptions.dgTitleHeaders | TXDBGridOptions.dgTitleWidthOff | TXDBGridOptions.dgMarkerAutoAlign | TXDBGridOptions.dgMarkerAutoToggle;
+    }
 
     /// <summary>
     /// Returns true when no focus attempt is made. Otherwise it reports whether the grid or its
@@ -226,6 +293,11 @@ namespace XDBGrids
     internal int GetFieldCount()
     {
       return FDataLink.FieldCount;
+    }
+
+    internal TField GetFields(int FieldIndex)
+    {
+      return FDataLink.get_Fields(FieldIndex);
     }
 
     internal TField GetSelectedField()
@@ -346,6 +418,44 @@ namespace XDBGrids
       }
     }
 
+    /// <summary>
+    /// Makes raw column RawCol current, clamped to the scrollable data columns. A hidden target is
+    /// skipped in Direction (a Direction of 0 looks forward first), and when that side has no
+    /// showing column the other side is searched. The edit of the column left is posted, and
+    /// ColExit and ColEnter bracket the move.
+    /// </summary>
+    internal void MoveCol(int RawCol, int Direction)
+    {
+      int Step = Direction < 0 ? -1 : 1;
+      RawCol = Unit.Max(base.FixedCols, Unit.Min(RawCol, ColCount - 1));
+      int Start = RawCol;
+      for (int Pass = 0; Pass < 2 && (RawCol < base.FixedCols || RawCol >= ColCount || !FColumns[RawToDataColumn(RawCol)].Showing); Pass++)
+      {
+        RawCol = Start;
+        while (RawCol >= base.FixedCols && RawCol < ColCount && !FColumns[RawToDataColumn(RawCol)].Showing) RawCol += Step;
+        Step = -Step;
+      }
+      if (RawCol < base.FixedCols || RawCol >= ColCount || RawCol == Col) return;
+      int OldCol = Col;
+      if (!FInColExit)
+      {
+        FInColExit = true;
+        try
+        {
+          FDataLink.UpdateData();
+          ColExit();
+        }
+        finally
+        {
+          FInColExit = false;
+        }
+        // OnColExit may have moved the grid itself; that move stands.
+        if (Col != OldCol) return;
+      }
+      base.MoveColRow(RawCol, Row, false, true);
+      ColEnter();
+    }
+
     internal bool PtInExpandButton(int X, int Y, ref TXColumn MasterCol)
     {
       // MasterCol is reset so callers never see a stale column when there is no hit.
@@ -431,6 +541,20 @@ namespace XDBGrids
           (InplaceEditor as TXDBGridInplaceEdit).ImeMode = ImeMode;
         }
       }
+    }
+
+    /// <summary>
+    /// Pushes each column's width into the base grid (-1 hides a column) and makes only the
+    /// showing columns tab stops; the indicator keeps IndicatorWidth.
+    /// </summary>
+    internal void SetColumnAttributes()
+    {
+      for (int i = 0; i <= FColumns.Count - 1; i++)
+      {
+        base.set_TabStops(DataToRawColumn(i), FColumns[i].Showing);
+        base.set_ColWidths(DataToRawColumn(i), FColumns[i].Width);
+      }
+      if (FIndicatorOffset > 0) base.set_ColWidths(0, IndicatorWidth);
     }
 
     internal void SetColumns(TXDBGridColumns Value)
@@ -747,6 +871,75 @@ namespace XDBGrids
       if (((Msg.Result == 0) && (FDataLink != null) && (FDataLink.Active) && (Columns.State == TDBGridColumnsState.csCustomized) && PtInExpandButton(Msg.XPos, Msg.YPos, ref masterCol)
                   && (byte) masterCol.ExpandStyle == 0) )
         Msg.Result = 1;
+    }
+
+    /// <summary>
+    /// Leaving the grid posts the pending edit; with dgCancelOnExit an appended or inserted record
+    /// that nobody touched is cancelled instead, so it does not stay behind as an empty record.
+    /// </summary>
+    [MessageMethod(Borland.Vcl.Controls.Unit.CM_EXIT)]
+    public virtual void CMExit(ref TMessage Message)
+    {
+      if (FDataLink.Active)
+      {
+        TDataSet DataSet = FDataLink.DataSet;
+        if ((Options & TXDBGridOptions.dgCancelOnExit) != 0 && DataSet.State == TDataSetState.dsInsert && !DataSet.Modified && !FDataLink.FModified)
+          DataSet.Cancel();
+        else FDataLink.UpdateData();
+      }
+      base.CMExit(ref Message);
+    }
+
+    /// <summary>
+    /// Picks the hint of the area under the mouse: FillerHint, IndicatorHint, a header row's
+    /// HeaderHint, a title's Hint (hoTitleHints) or a data cell's column Hint (hoDataHints), and lets
+    /// OnCellHint change it. Elsewhere, or when that text is empty, the grid's own hint (FMainHint)
+    /// stays. The text goes into Hint, which SetHint's FMainHint restores.
+    /// </summary>
+    [MessageMethod(Borland.Vcl.Controls.Unit.CM_BASE + 48)] // CM_HINTSHOW
+    public virtual void CMHintShow(ref TMessage Message)
+    {
+      TPoint P = ScreenToClient(Borland.Vcl.Controls.Unit.Mouse.CursorPos);
+      TGridCoord C = MouseCoord(P.X, P.Y);
+      TXColumn Column = null;
+      THintCell HintCell = THintCell.hcData;
+      int Index = -1;
+      string HintStr = FMainHint;
+      if (C.X >= 0 && C.Y >= 0)
+      {
+        if (C.X >= FIndicatorOffset) Column = Columns[RawToDataColumn(C.X)];
+        if (C.Y < FTitleOffset)
+        {
+          Index = HeaderRow(P.Y, Column);
+          if (Column == null)
+          {
+            HintCell = THintCell.hcFiller;
+            HintStr = FFillerHint;
+          }
+          else if (Index >= 0)
+          {
+            HintCell = THintCell.hcHeader;
+            HintStr = Column.Title.HeaderHint;
+          }
+          else
+          {
+            HintCell = THintCell.hcTitle;
+            if ((FHintOptions & TXHintOptions.hoTitleHints) != 0) HintStr = Column.Title.Hint;
+          }
+        }
+        else
+        {
+          Index = C.Y - FTitleOffset;
+          if (Column == null)
+          {
+            HintCell = THintCell.hcIndicator;
+            HintStr = FIndicatorHint;
+          }
+          else if ((FHintOptions & TXHintOptions.hoDataHints) != 0) HintStr = Column.Hint;
+        }
+        if (FOnCellHint != null) FOnCellHint(this, Column, Index, HintCell, ref HintStr);
+      }
+      base.Hint = string.IsNullOrEmpty(HintStr) ? FMainHint : HintStr;
     }
   }
 }

@@ -2,7 +2,7 @@ using XDBGrids;
 
 namespace XDBGrids
 {
-	public class TXDBGrid : TXCustomDBGrid
+	public partial class TXDBGrid : TXCustomDBGrid
 	{
 		/// <summary>
 		/// Internal route to base.ManageGrid, which the public read-only ManageGrid property goes

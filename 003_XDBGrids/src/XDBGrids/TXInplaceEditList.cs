@@ -13,7 +13,7 @@ using Borland.Delphi.System;
 
 namespace XDBGrids
 {
-    internal class TXInplaceEditList : TInplaceEdit
+    internal partial class TXInplaceEditList : TInplaceEdit
     {
         internal int FButtonWidth;
         internal TCustomListBox FPickList;

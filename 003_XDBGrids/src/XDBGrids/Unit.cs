@@ -429,7 +429,7 @@ namespace XDBGrids
             TRect result;
             int W, H;
             double ScaleX, ScaleY;
-            if (Self.ImageDraw == TImageDraw.idStretched || Self.ImageDraw == TImageDraw.idScaled)
+            if (Self.ImageDraw == TImageDraw.idStretch || Self.ImageDraw == TImageDraw.idScaled)
             {
                 Borland.Vcl.Windows.Unit.SetRect(out result, Left, Top, Left + Self.ARect.Right - Self.ARect.Left, Top + Self.ARect.Bottom - Self.ARect.Top);
                 Borland.Vcl.Windows.Unit.InflateRect(ref result, -Self.ImageOffsetX, -Self.ImageOffsetY);
@@ -524,6 +524,91 @@ namespace XDBGrids
             return result;
         }
 
+        /// <summary>
+        /// Draws a cell image: a bitmap, a loaded graphic, or a graphic blob field. Tiled modes
+        /// repeat it over the cell, lined up with the cell, the column, the row or the grid;
+        /// stretched and scaled ones fill the cell; the others keep their size, placed by the
+        /// alignments (idOpposite mirrors, idCenter centres) and clipped to the cell.
+        /// </summary>
+        internal static void DrawImage(TCanvas ACanvas, TRect ARect, MarshalByRefObject Image, Borland.Vcl.Classes.TAlignment Alignment, bool ARightToLeft, TVAlignment VAlignment, TImageDraw ImageDraw, int ImageOffsetX, int ImageOffsetY, bool QuickDraw, bool Transparent, bool IsThemed)
+        {
+            DrawImageContext Self = default(DrawImageContext);
+            Self.ImageDraw = ImageDraw;
+            Self.ARect = ARect;
+            Self.ImageOffsetX = ImageOffsetX;
+            Self.ImageOffsetY = ImageOffsetY;
+            Self.Alignment = Alignment;
+            Self.VAlignment = VAlignment;
+            if (ARightToLeft)
+                Borland.Vcl.Controls.Unit.ChangeBiDiModeAlignment(ref Self.Alignment);
+            if (ImageDraw == TImageDraw.idCenter)
+                Self.Alignment = Borland.Vcl.Classes.TAlignment.taCenter;
+            else if (ImageDraw == TImageDraw.idOpposite && Self.Alignment != Borland.Vcl.Classes.TAlignment.taCenter)
+                Self.Alignment = Self.Alignment == Borland.Vcl.Classes.TAlignment.taLeftJustify ? Borland.Vcl.Classes.TAlignment.taRightJustify : Borland.Vcl.Classes.TAlignment.taLeftJustify;
+            Self.Picture = new TPicture();
+            try
+            {
+                if (Image is TField)
+                {
+                    TGraphicClass vClass = XDBFields.Unit.FieldGraphicClass(Image as TField);
+                    if (vClass != null)
+                    {
+                        TStream vStream = (Image as TField).DataSet.CreateBlobStream(Image as TField, TBlobStreamMode.bmRead);
+                        try
+                        {
+                            TGraphicHeader vHeader = default(TGraphicHeader);
+                            TGraphic vGraphic = vClass.Create() as TGraphic;
+                            vStream.Read(ref vHeader.Count, 2);
+                            vStream.Read(ref vHeader.HType, 2);
+                            vStream.Read(ref vHeader.Size, 4);
+                            if (vHeader.Count != 1 || vHeader.HType != 0x100)
+                                vStream.Position = 0L;
+                            vGraphic.LoadFromStream(vStream);
+                            Self.Picture.Graphic = vGraphic;
+                        }
+                        finally
+                        {
+                            vStream.Free();
+                        }
+                    }
+                }
+                else if (Image is TGraphic)
+                    Self.Picture.Graphic = Image as TGraphic;
+                if (Self.Picture.Graphic == null || Self.Picture.Width <= 0 || Self.Picture.Height <= 0)
+                    return;
+                TGraphic Graphic = Self.Picture.Graphic;
+                Graphic.Transparent = Transparent;
+                switch (ImageDraw)
+                {
+                    case TImageDraw.idTileCell:
+                        TileGraphic(ref Self, ACanvas, ARect, Graphic, -TileOffset(ref Self, ACanvas, ARect), -ARect.Top);
+                        break;
+                    case TImageDraw.idTileCol:
+                        TileGraphic(ref Self, ACanvas, ARect, Graphic, -TileOffset(ref Self, ACanvas, ARect), 0);
+                        break;
+                    case TImageDraw.idTileRow:
+                        TileGraphic(ref Self, ACanvas, ARect, Graphic, 0, -ARect.Top);
+                        break;
+                    case TImageDraw.idTileGrid:
+                        TileGraphic(ref Self, ACanvas, ARect, Graphic, 0, 0);
+                        break;
+                    default:
+                        TRect R = GetImageRect(ref Self, ARect.Left, ARect.Top);
+                        Borland.Vcl.Windows.Unit.IntersectClipRect(ACanvas.Handle, ARect.Left, ARect.Top, ARect.Right, ARect.Bottom);
+                        if (ImageDraw == TImageDraw.idStretch || ImageDraw == TImageDraw.idScaled)
+                            ACanvas.StretchDraw(R, Graphic);
+                        else
+                            ACanvas.Draw(R.Left, R.Top, Graphic);
+                        Borland.Vcl.Windows.Unit.SelectClipRgn(ACanvas.Handle, 0);
+                        break;
+                }
+            }
+            finally
+            {
+                Self.Picture.Free();
+            }
+        }
+
         internal static void DrawImages(TImageList Images, TCanvas ACanvas, TRect ARect, int ALeft, int ATop, int AImageIndex, bool ARightToLeft, bool IsThemed)
         {
             TBitmap TempBmp;
@@ -590,7 +675,7 @@ namespace XDBGrids
             // clOlive.
             if (!Transparent)
                 Colors[5] = (TColor)16777215;
-            if (MarkerStyle >= TMarkerStyle.msIndicator && MarkerStyle < TMarkerStyle.msBoth)
+            if (MarkerStyle >= TMarkerStyle.msRaisedDark && MarkerStyle < TMarkerStyle.msLoweredDark)
                 Colors[1] = Borland.Vcl.Graphics.Unit.clOlive;
             // Rows start at the third TMarkerStyle value, so MarkerStyle must be at least that and
             // no more than 12 above it.

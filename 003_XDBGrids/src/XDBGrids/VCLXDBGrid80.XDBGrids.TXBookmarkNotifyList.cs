@@ -20,6 +20,7 @@ namespace XDBGrids
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
         protected internal partial class ae : Borland.Vcl.Classes.TList.__n0e4d4525bb9617f3d90c531d
         {
+            public static ae df;
             /// <summary>
             /// Keeps the shared instance in df and runs TXBookmarkNotifyList's static constructor
             /// first.
@@ -34,8 +35,16 @@ namespace XDBGrids
             public ae() { FInstanceTypeHandle = typeof(XDBGrids.TXBookmarkNotifyList).TypeHandle; FClassParent = Borland.Vcl.Classes.TList.__n0e4d4525bb9617f3d90c531d.__nb235c1e93c71e7796b98d39c; }
             /// <summary>
             /// Builds the notify list bound to the given bookmark list, not to an owner component.
+            /// Virtual rather than override, because no base entry declares such a factory.
             /// </summary>
-            public override object __n44d8890f883820620ec58307(XDBGrids.TXBookmarkList AList) => new TXBookmarkNotifyList(AList);
+            public virtual object __n44d8890f883820620ec58307(XDBGrids.TXBookmarkList AList) => new TXBookmarkNotifyList(AList);
+        }
+
+        internal TXBookmarkList FBookmarks;
+
+        public TXBookmarkNotifyList(TXBookmarkList AList)
+        {
+            FBookmarks = AList;
         }
     }
 }

@@ -20,6 +20,7 @@ namespace XDBGrids
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
         public partial class z : Borland.Vcl.Classes.TCollectionItem.__n60825413b35711fca7359582
         {
+            public static z da;
             /// <summary>
             /// Creates the shared instance in da and makes sure TXColumn's static initialisation
             /// has already run when it is used.
@@ -38,5 +39,7 @@ namespace XDBGrids
             /// </summary>
             public override object __n44d8890f883820620ec58307(Borland.Vcl.Classes.TCollection Collection) => new TXColumn(Collection);
         }
+        // The name the design-time package reads this entry under: the same shared instance.
+        public class __n6871f7e902590d288c8f4580 : z { public static new z __nb235c1e93c71e7796b98d39c => da; }
     }
 }

@@ -20,6 +20,7 @@ namespace XDBGrids
         [System.CLSCompliantAttribute(false)]
         public partial class aa : Borland.Vcl.Grids.TCustomGrid.__n3f72c0076b3c2d4af8a16424
         {
+            public static aa db;
             /// <summary>
             /// Stores the shared instance in db. TXDBGrid.ar uses db as its parent, so this must
             /// complete before ar is built.
@@ -36,5 +37,7 @@ namespace XDBGrids
             /// </summary>
             public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) => new TXCustomDBGrid(AOwner);
         }
+        // The name the design-time package reads this entry under: the same shared instance.
+        public class __n027c17223a710436566ee75f : aa { public static new aa __nb235c1e93c71e7796b98d39c => db; }
     }
 }

@@ -20,6 +20,7 @@ namespace XDBGrids
         [System.CLSCompliantAttribute(false)]
         public partial class ar : XDBGrids.TXCustomDBGrid.aa
         {
+            public static ar dt;
             /// <summary>
             /// Stores the shared instance in dt and runs TXDBGrid's static initialisation.
             /// </summary>
@@ -35,5 +36,7 @@ namespace XDBGrids
             /// </summary>
             public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) => new TXDBGrid(AOwner);
         }
+        // The name the design-time package reads this entry under: the same shared instance.
+        public class __n1186b9a4b1b51d8301a81344 : ar { public static new ar __nb235c1e93c71e7796b98d39c => dt; }
     }
 }

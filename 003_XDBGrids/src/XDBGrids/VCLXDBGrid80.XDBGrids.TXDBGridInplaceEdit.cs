@@ -20,6 +20,7 @@ namespace XDBGrids
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
         protected internal partial class ag : XDBGrids.TXInplaceEditList.ah
         {
+            public static ag dh;
             /// <summary>
             /// Stores the shared instance in dh. TXDBGridInplaceEdit's static initialisation runs
             /// before the instance is used.

@@ -20,6 +20,7 @@ namespace XDBGrids
         [System.CLSCompliantAttribute(false)]
         protected internal partial class al : Borland.Vcl.ExtCtrls.TShape.__n3a9c3bd391576e5d3407e733
         {
+            public static al dm;
             /// <summary>
             /// Keeps the shared instance in dm and forces TXDisplay's static constructor to run
             /// first.
@@ -35,6 +36,13 @@ namespace XDBGrids
             /// Builds a TXDisplay owned by AOwner.
             /// </summary>
             public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) => new TXDisplay(AOwner);
+        }
+
+        /// <summary>
+        /// The calculator's display: the number it shows is the control's Text.
+        /// </summary>
+        public TXDisplay(System.ComponentModel.Component AOwner) : base(AOwner)
+        {
         }
     }
 }

@@ -20,6 +20,7 @@ namespace XDBGrids
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
         protected internal partial class ap : Borland.Vcl.Controls.THintWindow.__n217e352e9b8b2769e62aaf87
         {
+            public static ap dr;
             /// <summary>
             /// Keeps the shared instance in dr and runs TXHintWindow's static constructor, so its
             /// static state exists when the entry is read.
@@ -35,6 +36,24 @@ namespace XDBGrids
             /// Builds a TXHintWindow owned by AOwner.
             /// </summary>
             public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) => new TXHintWindow(AOwner);
+        }
+
+        internal TXHintData FData;
+
+        public TXHintWindow(System.ComponentModel.Component AOwner) : base(AOwner)
+        {
+        }
+
+        /// <summary>
+        /// A grid cell's hint (AData a TXHintData) is shown in the font of the cell it is about:
+        /// a data cell's tooltip in the column's font, a title's in the title font.
+        /// </summary>
+        public override void ActivateHintData(Borland.Vcl.Types.TRect Rect, string AHint, object AData)
+        {
+            FData = AData as TXHintData;
+            if (FData != null && FData.Column != null)
+                Canvas.Font = FData.HintCell == THintCell.hcData ? FData.Column.Font : FData.Column.Title.Font;
+            base.ActivateHintData(Rect, AHint, AData);
         }
     }
 }

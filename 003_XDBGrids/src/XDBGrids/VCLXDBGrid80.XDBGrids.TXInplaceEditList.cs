@@ -20,6 +20,7 @@ namespace XDBGrids
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
         protected internal partial class ah : Borland.Vcl.Grids.TInplaceEdit.__nf6db7105cf440f884c25396b
         {
+            public static ah di;
             /// <summary>
             /// Keeps the shared instance in di. The derived entry ag reads di as its parent, so
             /// this must finish first.

@@ -20,6 +20,7 @@ namespace XDBGrids
         [System.CLSCompliantAttribute(false)]
         protected internal partial class ak : Borland.Vcl.ExtCtrls.TPanel.__n861fcff202ffccfb11eab08b
         {
+            public static ak dl;
             /// <summary>
             /// Stores the shared instance in dl and runs TXPopupCalculator's static initialisation
             /// before the instance is handed out.
@@ -35,6 +36,154 @@ namespace XDBGrids
             /// Builds a TXPopupCalculator owned by AOwner.
             /// </summary>
             public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) => new TXPopupCalculator(AOwner);
+        }
+
+        /// <summary>
+        /// The buttons, four a row under the display: clear, back, sign and the operators beside
+        /// the digits; the wide "=" takes the last two places.
+        /// </summary>
+        internal const string Buttons = "C\b\u00B1/789*456-123+0.==";
+        internal const int DisplayHeight = 22;
+        internal TXCustomDBGrid FGrid;
+        internal TXDisplay FDisplay;
+        internal double FValue;
+        internal char FOperator;
+        internal string FText = "0";
+        internal bool FNewNumber = true;
+
+        public TXPopupCalculator(System.ComponentModel.Component AOwner) : base(AOwner)
+        {
+            Width = 132;
+            Height = DisplayHeight + 5 * 22;
+            FDisplay = new TXDisplay(this);
+            FDisplay.Parent = this;
+            FDisplay.Width = Width;
+            FDisplay.Height = DisplayHeight;
+            FDisplay.Text = FText;
+        }
+
+        public TXCustomDBGrid Grid
+        {
+            get { return FGrid; }
+            set { FGrid = value; }
+        }
+
+        /// <summary>
+        /// The number shown, as text in the form a float field writes; reading it completes a
+        /// pending operation. Text that is no number starts from 0.
+        /// </summary>
+        public string Result
+        {
+            get { return FOperator != '\0' && !FNewNumber ? Format(Calculate()) : FText; }
+            set
+            {
+                double V;
+                if (!double.TryParse(value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.CurrentCulture, out V))
+                    V = 0;
+                FValue = V;
+                FOperator = '\0';
+                FNewNumber = true;
+                Show(Format(V));
+            }
+        }
+
+        internal static string Format(double V) => V.ToString("G15", System.Globalization.CultureInfo.CurrentCulture);
+
+        internal double Number()
+        {
+            double V;
+            return double.TryParse(FText, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.CurrentCulture, out V) ? V : 0;
+        }
+
+        internal double Calculate()
+        {
+            double V = Number();
+            switch (FOperator)
+            {
+                case '+': return FValue + V;
+                case '-': return FValue - V;
+                case '*': return FValue * V;
+                case '/': return V == 0 ? 0 : FValue / V;
+                default: return V;
+            }
+        }
+
+        internal void Show(string Text)
+        {
+            FText = Text;
+            FDisplay.Text = Text;
+        }
+
+        /// <summary>
+        /// One key or button: digits and the decimal point build the number, an operator or "="
+        /// completes the pending one, C clears, backspace drops the last digit, the sign toggles.
+        /// </summary>
+        public void Press(char Key)
+        {
+            string Point = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+            if (Key >= '0' && Key <= '9')
+            {
+                Show(FNewNumber || FText == "0" ? Key.ToString() : FText + Key);
+                FNewNumber = false;
+            }
+            else if (Key == '.' || Key == ',')
+            {
+                if (FNewNumber)
+                    Show("0");
+                if (!FText.Contains(Point))
+                    Show(FText + Point);
+                FNewNumber = false;
+            }
+            else if (Key == '+' || Key == '-' || Key == '*' || Key == '/' || Key == '=' || Key == '\r')
+            {
+                if (!FNewNumber || FOperator == '\0')
+                {
+                    FValue = Calculate();
+                    Show(Format(FValue));
+                }
+                FOperator = Key == '=' || Key == '\r' ? '\0' : Key;
+                FNewNumber = true;
+            }
+            else if (Key == 'C' || Key == 'c')
+            {
+                FValue = 0;
+                FOperator = '\0';
+                FNewNumber = true;
+                Show("0");
+            }
+            else if (Key == '\b' && !FNewNumber)
+                Show(FText.Length > 1 && FText != "-0" ? FText.Substring(0, FText.Length - 1).TrimEnd('-') : "0");
+            else if (Key == '\u00B1' && FText != "0")
+                Show(FText.StartsWith("-") ? FText.Substring(1) : "-" + FText);
+            if (FText == "")
+                Show("0");
+        }
+
+        protected internal override void KeyPress(ref char Key)
+        {
+            Press(Key);
+            Key = '\0';
+        }
+
+        /// <summary>
+        /// F9 toggles the sign and Delete clears, as on the buttons.
+        /// </summary>
+        protected internal override void KeyDown(ref ushort Key, Borland.Vcl.Classes.TShiftState Shift)
+        {
+            if (Key == 120)
+                Press('\u00B1');
+            else if (Key == 46)
+                Press('C');
+            else
+                base.KeyDown(ref Key, Shift);
+        }
+
+        protected internal override void MouseUp(Borland.Vcl.Controls.TMouseButton Button, Borland.Vcl.Classes.TShiftState Shift, int X, int Y)
+        {
+            int Col = X * 4 / Math.Max(1, ClientWidth), Row = (Y - DisplayHeight) * 5 / Math.Max(1, ClientHeight - DisplayHeight);
+            if (Button == Borland.Vcl.Controls.TMouseButton.mbLeft && Y >= DisplayHeight && Col >= 0 && Col < 4 && Row < 5)
+                Press(Buttons[Row * 4 + Col]);
+            base.MouseUp(Button, Shift, X, Y);
         }
     }
 }

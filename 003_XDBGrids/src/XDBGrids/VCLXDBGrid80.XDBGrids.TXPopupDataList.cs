@@ -20,6 +20,7 @@ namespace XDBGrids
         [System.CLSCompliantAttribute(false)]
         protected internal partial class am : Borland.Vcl.DBCtrls.TPopupDataList.__nfafad9cefdd9d1f2894e8bb1
         {
+            public static am dn;
             /// <summary>
             /// Stores the shared instance in dn and runs TXPopupDataList's static initialisation
             /// before use.
@@ -35,6 +36,27 @@ namespace XDBGrids
             /// Builds a TXPopupDataList owned by AOwner.
             /// </summary>
             public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) => new TXPopupDataList(AOwner);
+        }
+
+        internal TXCustomDBGrid FGrid;
+
+        public TXPopupDataList(System.ComponentModel.Component AOwner) : base(AOwner)
+        {
+        }
+
+        public TXCustomDBGrid Grid
+        {
+            get { return FGrid; }
+            set { FGrid = value; }
+        }
+
+        /// <summary>
+        /// Gives the lookup list the grid's flat scroll-bar colours and style.
+        /// </summary>
+        protected internal void UpdateFlatSB()
+        {
+            if (FGrid != null)
+                FGrid.ScrollProp.ChangeFlatSB(this);
         }
     }
 }

@@ -20,6 +20,7 @@ namespace XDBGrids
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
         protected internal partial class ai : Borland.Vcl.StdCtrls.TCustomListBox.__n5afdc34f78a814b0e2751639
         {
+            public static ai dj;
             /// <summary>
             /// Stores the shared instance in dj and forces TXPopupListBox's static initialisation
             /// to run before any use.
@@ -35,6 +36,27 @@ namespace XDBGrids
             /// Builds a TXPopupListBox owned by AOwner.
             /// </summary>
             public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) => new TXPopupListBox(AOwner);
+        }
+
+        internal TXCustomDBGrid FGrid;
+
+        public TXPopupListBox(System.ComponentModel.Component AOwner) : base(AOwner)
+        {
+        }
+
+        public TXCustomDBGrid Grid
+        {
+            get { return FGrid; }
+            set { FGrid = value; }
+        }
+
+        /// <summary>
+        /// Gives the list the grid's flat scroll-bar colours and style.
+        /// </summary>
+        protected internal void UpdateFlatSB()
+        {
+            if (FGrid != null)
+                FGrid.ScrollProp.ChangeFlatSB(this);
         }
     }
 }

@@ -1,5 +1,6 @@
 namespace XDBGrids
 {
+  using System;
   using System.Runtime.InteropServices;
   using System.Runtime.CompilerServices;
   using System.ComponentModel;
@@ -12,6 +13,9 @@ namespace XDBGrids
   {
     private const ushort fmOpenRead = 0;
     private const ushort fmCreate = 65535;
+    internal TXCustomDBGrid FGrid;
+    internal Borland.Vcl.Classes.TList FOrder;
+    internal bool Disposed_;
 
     internal TXColumn GetColumn(int Index)
     {
@@ -61,6 +65,27 @@ namespace XDBGrids
     protected override System.MarshalByRefObject GetOwner()
     {
       return FGrid;
+    }
+
+    /// <summary>
+    /// A change of the whole collection (Item null) lays the grid out again; a change of one column
+    /// repaints its grid column and passes its width on. Nothing happens while the grid loads.
+    /// </summary>
+    protected override void Update(Borland.Vcl.Classes.TCollectionItem Item)
+    {
+      if (FGrid == null || (Borland.Vcl.Classes.TComponentHelper.get_ComponentState(FGrid) & Borland.Vcl.Classes.TComponentState.csLoading) != 0)
+        return;
+      if (Item == null)
+        FGrid.LayoutChanged();
+      else
+      {
+        int Raw = FGrid.DataToRawColumn(Item.Index);
+        if (Raw < FGrid.ColCount)
+        {
+          FGrid.InvalidateCol(Raw);
+          FGrid.set_ColWidths(Raw, (Item as TXColumn).Width);
+        }
+      }
     }
 
     public TXDBGridColumns(TXCustomDBGrid Grid, [TAliasType(typeof(TXColumnClass))] TXColumn.z ColumnClass) : base((Borland.Vcl.Classes.TCollectionItem.__n60825413b35711fca7359582)ColumnClass)
@@ -294,6 +319,7 @@ namespace XDBGrids
     [CLSCompliant(false)]
     public partial class ac : Borland.Vcl.Classes.TCollection.__n9b6f30f05d18bef4c68d63d9
     {
+      public static ac dd;
       public ac() : base()
       {
         FInstanceTypeHandle = typeof(TXDBGridColumns).TypeHandle;
@@ -304,7 +330,7 @@ namespace XDBGrids
         dd = new TXDBGridColumns.ac();
         System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TXDBGridColumns).TypeHandle);
       }
-      public override object __n44d8890f883820620ec58307(TXCustomDBGrid Grid, [TAliasType(typeof(TXColumnClass))] TXColumn.z ColumnClass)
+      public virtual object __n44d8890f883820620ec58307(TXCustomDBGrid Grid, [TAliasType(typeof(TXColumnClass))] TXColumn.z ColumnClass)
       {
         return new TXDBGridColumns(Grid, ColumnClass);
       }
@@ -320,9 +346,43 @@ namespace XDBGrids
     #endregion
   }
   
+  /// <summary>
+  /// The component that Columns.SaveToStream writes and LoadFromStream reads: the columns and the
+  /// sort order, as its published properties.
+  /// </summary>
+  public class TXColumnsWrapper : Borland.Vcl.Classes.TComponent
+  {
+    internal TXDBGridColumns FColumns;
+    internal string FOrderFields;
+
+    public TXColumnsWrapper(Component AOwner) : base(AOwner)
+    {
+    }
+
+    public TXDBGridColumns Columns
+    {
+      get { return FColumns; }
+      set { FColumns = value; }
+    }
+
+    public string OrderFields
+    {
+      get { return FOrderFields; }
+      set { FOrderFields = value; }
+    }
+  }
+
   public partial class TXScrollProp : System.MarshalByRefObject, Borland.Vcl.Classes.__n25f2fd84ce619450d147d096
   {
     private const int clBtnHighlight = -16777196;
+    internal TXCustomDBGrid FGrid;
+    internal Borland.Vcl.StdCtrls.TScrollStyle FAutoHidden;
+    internal Borland.Vcl.Graphics.TColor FColor;
+    internal bool FParentColor;
+    internal bool FParentStyle;
+    internal Borland.Vcl.Forms.TScrollBarStyle FStyle;
+    internal Borland.Vcl.StdCtrls.TScrollStyle FThumbBar;
+    internal bool FWinXPMode;
 
     internal bool IsStyleStored()
     {
@@ -419,8 +479,8 @@ namespace XDBGrids
       {
         Borland.Vcl.FlatSB.Unit.FlatSB_SetScrollProp(Control.Handle, 128, Borland.Vcl.Graphics.Unit.ColorToRGB(Color), true);
         Borland.Vcl.FlatSB.Unit.FlatSB_SetScrollProp(Control.Handle, 64, Borland.Vcl.Graphics.Unit.ColorToRGB(Color), true);
-        Borland.Vcl.FlatSB.Unit.FlatSB_SetScrollProp(Control.Handle, 512, c.Styles[(int)get_Style()], true);
-        Borland.Vcl.FlatSB.Unit.FlatSB_SetScrollProp(Control.Handle, 256, c.Styles[(int)get_Style()], true);
+        Borland.Vcl.FlatSB.Unit.FlatSB_SetScrollProp(Control.Handle, 512, c.Styles[(int)Style], true);
+        Borland.Vcl.FlatSB.Unit.FlatSB_SetScrollProp(Control.Handle, 256, c.Styles[(int)Style], true);
       }
     }
     
@@ -509,16 +569,16 @@ namespace XDBGrids
       }
     }
 
-    [SpecialName]
-    public Borland.Vcl.Forms.TScrollBarStyle get_Style()
+    public Borland.Vcl.Forms.TScrollBarStyle Style
     {
-      return FStyle;
-    }
-              
-    [SpecialName]
-    public void set_Style(Borland.Vcl.Forms.TScrollBarStyle Value)
-    {
-      SetStyle(Value);
+      get
+      {
+        return FStyle;
+      }
+      set
+      {
+        SetStyle(value);
+      }
     }
               
     public bool stored_Style()
@@ -608,6 +668,7 @@ namespace XDBGrids
     [CLSCompliant(false)]
     public partial class af : Borland.Delphi.System.__na21253d601aa31a4612b438b
     {
+      public static af dg;
       public af() : base()
       {
         FInstanceTypeHandle = typeof(TXScrollProp).TypeHandle;
@@ -687,6 +748,12 @@ namespace XDBGrids
 
   public partial class TXGridStyle : System.MarshalByRefObject, Borland.Vcl.Classes.__n25f2fd84ce619450d147d096
   {
+    internal TXCustomDBGrid FGrid;
+    internal int FDataRowSpace;
+    internal int FHeaderRowSpace;
+    internal int FTitleColMargin;
+    internal int FTitleRowSpace;
+    internal TVisualStyle FVisualStyle;
     
     internal bool IsStyleStored()
     {
@@ -790,16 +857,16 @@ namespace XDBGrids
       }
     }
 
-    [SpecialName]
-    public int get_DataRowSpace()
+    public int DataRowSpace
     {
-      return FDataRowSpace;
-    }
-              
-    [SpecialName]
-    public void set_DataRowSpace(int Value)
-    {
-      SetDataRowSpace(Value);
+      get
+      {
+        return FDataRowSpace;
+      }
+      set
+      {
+        SetDataRowSpace(value);
+      }
     }
               
     public bool stored_DataRowSpace()
@@ -807,16 +874,16 @@ namespace XDBGrids
       return IsStyleStored();
     }
 
-    [SpecialName]
-    public int get_HeaderRowSpace()
+    public int HeaderRowSpace
     {
-      return FHeaderRowSpace;
-    }
-              
-    [SpecialName]
-    public void set_HeaderRowSpace(int Value)
-    {
-      SetHeaderRowSpace(Value);
+      get
+      {
+        return FHeaderRowSpace;
+      }
+      set
+      {
+        SetHeaderRowSpace(value);
+      }
     }
               
     public bool stored_HeaderRowSpace()
@@ -824,16 +891,16 @@ namespace XDBGrids
       return IsStyleStored();
     }
 
-    [SpecialName]
-    public int get_TitleColMargin()
+    public int TitleColMargin
     {
-      return FTitleColMargin;
-    }
-              
-    [SpecialName]
-    public void set_TitleColMargin(int Value)
-    {
-      SetTitleColMargin(Value);
+      get
+      {
+        return FTitleColMargin;
+      }
+      set
+      {
+        SetTitleColMargin(value);
+      }
     }
               
     public bool stored_TitleColMargin()
@@ -841,16 +908,16 @@ namespace XDBGrids
       return IsStyleStored();
     }
 
-    [SpecialName]
-    public int get_TitleRowSpace()
+    public int TitleRowSpace
     {
-      return FTitleRowSpace;
-    }
-              
-    [SpecialName]
-    public void set_TitleRowSpace(int Value)
-    {
-      SetTitleRowSpace(Value);
+      get
+      {
+        return FTitleRowSpace;
+      }
+      set
+      {
+        SetTitleRowSpace(value);
+      }
     }
               
     public bool stored_TitleRowSpace()
@@ -858,16 +925,16 @@ namespace XDBGrids
       return IsStyleStored();
     }
 
-    [SpecialName]
-    public TVisualStyle get_VisualStyle()
+    public TVisualStyle VisualStyle
     {
-      return FVisualStyle;
-    }
-              
-    [SpecialName]
-    public void set_VisualStyle(TVisualStyle Value)
-    {
-      SetVisualStyle(Value);
+      get
+      {
+        return FVisualStyle;
+      }
+      set
+      {
+        SetVisualStyle(value);
+      }
     }
               
     public bool stored_VisualStyle()
@@ -929,6 +996,7 @@ namespace XDBGrids
     [ComVisible(false)]
     public partial class an : Borland.Delphi.System.__na21253d601aa31a4612b438b
     {
+      public static an dp;
       public an() : base()
       {
         FInstanceTypeHandle = typeof(TXGridStyle).TypeHandle;

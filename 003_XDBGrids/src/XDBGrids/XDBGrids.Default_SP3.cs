@@ -79,6 +79,58 @@ namespace XDBGrids {
         internal TDataSet FLookupDataSet;
         internal string FLookupKeyField;
         internal string FLookupListFields;
+        internal TXColumnTitle FTitle;
+        internal bool Disposed_;
+
+        /// <summary>
+        /// The collection is held in update while the column is built, so the grid lays out the
+        /// new column once, when it is complete, with the defaults its properties state.
+        /// </summary>
+        public TXColumn(TCollection Collection) : base(BeginUpdateOf(Collection)) {
+            try {
+                FFont = new TFont();
+                FFont.Assign(DefaultFont());
+                ((TGraphicsObject) FFont).OnChange = FontChanged;
+                FImeMode = TImeMode.imDontCare;
+                FImeName = Borland.Vcl.Forms.Unit.Screen.DefaultIme;
+                FPickList = new TStringList();
+                FPickText = new TStringList();
+                FTitle = CreateTitle();
+                FVisible = true;
+                FExpanded = true;
+                FStored = true;
+                FDropDownRows = 7;
+                FEllipsis = true;
+                FShowBlob = true;
+                FShowEdit = true;
+                FWordWrap = true;
+                FQuickDraw = true;
+                FVAlignment = TVAlignment.tvCenter;
+                FImageDraw = TImageDraw.idCenter;
+                FWidthMax = -1;
+                FWidthMin = -1;
+                FCheckBoxValues = Borland.Vcl.DBConsts.Unit.STextTrue + ";" + Borland.Vcl.DBConsts.Unit.STextFalse;
+                FCheckBoxToggle = TCheckBoxToggle.ctOnCellClick;
+                FDialogOptions = TDialogOptions.doShowColumn | TDialogOptions.doItemEnabled;
+                FToolTips = true;
+                FTransparentColor = ColorDefault;
+                FPickOptions = TXPickOptions.poSelectPickText | TXPickOptions.poAcceptPickList;
+                FListOptions = TXListOptions.loSelectNextValue | TXListOptions.loAllowClearValue | TXListOptions.loShowToday;
+                FHint = "";
+                FEditorHint = "";
+                FLookupKeyField = "";
+                FLookupListFields = "";
+            }
+            finally {
+                if (Collection != null)
+                    Collection.EndUpdate();
+            }
+        }
+        private static TCollection BeginUpdateOf(TCollection Collection) {
+            if (Collection != null)
+                Collection.BeginUpdate();
+            return Collection;
+        }
 
         protected internal virtual bool CanEditShow() {
             int result;
@@ -976,6 +1028,59 @@ namespace XDBGrids {
         /// </summary>
         internal bool IsCheckBoxValuesStored() => System.String.CompareOrdinal(FCheckBoxValues ?? "",
             Borland.Vcl.DBConsts.Unit.STextTrue + ";" + Borland.Vcl.DBConsts.Unit.STextFalse) != 0;
+        internal void SetAlignment(TAlignment Value) {
+            if ((FAssignedValues & TColumnValues.cvAlignment) == 0 || Value != FAlignment) {
+                FAlignment = Value;
+                FAssignedValues |= TColumnValues.cvAlignment;
+                Changed(false);
+            }
+        }
+        internal void SetColor(TColor Value) {
+            if ((FAssignedValues & TColumnValues.cvColor) == 0 || Value != FColor) {
+                FColor = Value;
+                FAssignedValues |= TColumnValues.cvColor;
+                Changed(false);
+            }
+        }
+        internal void SetImeMode(TImeMode Value) {
+            if ((FAssignedValues & TColumnValues.cvImeMode) == 0 || Value != FImeMode) {
+                FImeMode = Value;
+                FAssignedValues |= TColumnValues.cvImeMode;
+                Changed(false);
+            }
+        }
+        internal void SetImeName([TImeName] string Value) {
+            if ((FAssignedValues & TColumnValues.cvImeName) == 0 || Value != FImeName) {
+                FImeName = Value;
+                FAssignedValues |= TColumnValues.cvImeName;
+                Changed(false);
+            }
+        }
+        internal void SetReadOnly(bool Value) {
+            if ((FAssignedValues & TColumnValues.cvReadOnly) == 0 || Value != FReadonly) {
+                FReadonly = Value;
+                FAssignedValues |= TColumnValues.cvReadOnly;
+                Changed(false);
+            }
+        }
+        /// <summary>
+        /// The width is kept between WidthMin and WidthMax. Outside a stretch pass it is also the
+        /// base width that stretching shares the grid width out by.
+        /// </summary>
+        internal void SetWidth(int Value) {
+            TXCustomDBGrid vGrid = GetGrid();
+            if (FWidthMax != -1 && Value > FWidthMax)
+                Value = FWidthMax;
+            if (FWidthMin != -1 && Value < FWidthMin)
+                Value = FWidthMin;
+            if (Object.Equals(vGrid, null) || !vGrid.FStretching)
+                FBaseWidth = Value;
+            if ((FAssignedValues & TColumnValues.cvWidth) == 0 || Value != FWidth) {
+                FWidth = Value;
+                FAssignedValues |= TColumnValues.cvWidth;
+                Changed(false);
+            }
+        }
         internal void SetAutoNumber(bool Value) {
             if (Value != FAutoNumber) {
                 FAutoNumber = Value;

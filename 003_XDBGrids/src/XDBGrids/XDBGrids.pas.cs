@@ -491,7 +491,7 @@ if(Value)
 FBookmarks.FList.Insert(Index, BkMark);
 else
 FBookmarks.FList.Delete(Index);
-SelectionChanged(Value);}
+SelectionChanged(Value ? TSelectAction.saSelect : TSelectAction.saUnselect);}
 }
 
         internal bool IsCtl3DStored()
@@ -670,8 +670,8 @@ UpdateBorder(!IsGridThemed());}
         internal void SetFixedTheme(TFixedTheme Value)
         {
 if(Value != FFixedTheme)
-{bool IsThemedChanged = (Value != TFixedTheme.ftOff) && (FFixedTheme != TFixedTheme.ftOff)? false : true;
-if((Value == TFixedTheme.ftOff) || (FFixedTheme == TFixedTheme.ftOff))
+{bool IsThemedChanged = (Value != TFixedTheme.ftNone) && (FFixedTheme != TFixedTheme.ftNone)? false : true;
+if((Value == TFixedTheme.ftNone) || (FFixedTheme == TFixedTheme.ftNone))
 if(GridStyle.VisualStyle == TVisualStyle.vsDefault)
 {FFixedTheme = Value;
 GridStyle.VisualStyle = TVisualStyle.vsDefault;}
@@ -726,6 +726,485 @@ InvalidateEditor();}}
 // FMainHint keeps the assigned hint so it can be restored after the grid shows other hint text.
 FMainHint = Value;
 Hint = Value;
+}
+
+        internal void SetHotButtons(THotButtons Value)
+        {
+if(Value != FHotButtons)
+{FHotButtons = Value;
+InvalidateTitles();}
+}
+
+        internal void SetIndicatorImages(Borland.Vcl.Controls.TImageList Value)
+        {
+if(!(object.Equals(Value, FIndicatorImages)))
+{FIndicatorImages = Value;
+if(Value != null)
+Value.FreeNotification(this);
+if((Options & TXDBGridOptions.dgIndicator) != 0)
+InvalidateCol(0);}
+}
+
+        internal void SetIndicatorPopupMenu(Borland.Vcl.Menus.TPopupMenu Value)
+        {
+if(!(object.Equals(Value, FIndicatorPopupMenu)))
+{FIndicatorPopupMenu = Value;
+if(Value != null)
+Value.FreeNotification(this);}
+}
+
+        internal void SetIndicatorWidth(int Value)
+        {
+if(Value < 0)
+Value = 0;
+if(Value != FIndicatorWidth)
+{FIndicatorWidth = Value;
+LayoutChanged();
+StretchGrid();
+Synchronize();}
+}
+
+        internal void SetLeftCol(int Value)
+        {
+// A managed grid may have another indicator offset or fewer columns, so the value is clamped to
+// its scrollable columns.
+Value = Unit.Max(base.FixedCols, Unit.Min(Value, ColCount - 1));
+if(Value != base.LeftCol)
+base.LeftCol = Value;
+}
+
+        internal void SetLinesCount(int Value)
+        {
+// The count stays within LinesCountMin and LinesCountMax (-1 for no maximum), and at least 1.
+if(FLinesCountMax > -1 && Value > FLinesCountMax)
+Value = FLinesCountMax;
+if(Value < FLinesCountMin)
+Value = FLinesCountMin;
+if(Value < 1)
+Value = 1;
+if(Value != FLinesCount)
+{FLinesCount = Value;
+LayoutChanged();
+InvalidateEditor();}
+}
+
+        internal void SetLinesCountMax(int Value)
+        {
+// -1 means no maximum. The maximum is never below the minimum, and the count is cut down to fit it.
+if(Value >= -1)
+{if(Value != -1 && Value < FLinesCountMin)
+Value = FLinesCountMin;
+if(Value != FLinesCountMax)
+{FLinesCountMax = Value;
+if(Value != -1 && FLinesCount > Value)
+LinesCount = Value;}}
+}
+
+        internal void SetLinesCountMin(int Value)
+        {
+// The minimum is at least 1 and never above the maximum; the count is raised to fit it.
+if(Value < 1)
+Value = 1;
+if(FLinesCountMax != -1 && Value > FLinesCountMax)
+Value = FLinesCountMax;
+if(Value != FLinesCountMin)
+{FLinesCountMin = Value;
+if(FLinesCount < Value)
+LinesCount = Value;}
+}
+
+        internal void SetListBorder(TListBorder Value)
+        {
+// Only the drop-down lists read it, when they open.
+if(Value != FListBorder)
+FListBorder = Value;
+}
+
+        internal void SetManageGrid(TXCustomDBGrid Value)
+        {
+// The two grids point at each other: the grid given up loses this master, the new one takes it as
+// its master and is brought in step. The fields are set first, so the calls back find the link made.
+if(!(object.Equals(Value, FManageGrid)))
+{TXCustomDBGrid Old = FManageGrid;
+FManageGrid = Value;
+if(Old != null && object.Equals(Old.FMasterGrid, this))
+Old.MasterGrid = null;
+if(Value != null)
+{Value.FreeNotification(this);
+Value.MasterGrid = this;
+Synchronize();}}
+}
+
+        internal void SetMarkerStyle(TMarkerStyle Value)
+        {
+if(Value != FMarkerStyle)
+{FMarkerStyle = Value;
+LayoutChanged();}
+}
+
+        internal void SetMarkerTransparent(TMarkerTransparent Value)
+        {
+if(Value != FMarkerTransparent)
+{FMarkerTransparent = Value;
+LayoutChanged();}
+}
+
+        internal void SetMasterGrid(TXCustomDBGrid Value)
+        {
+// The counterpart of SetManageGrid: a master manages one grid, so the old master lets go of this
+// grid and the new one drops the grid it managed before.
+if(!(object.Equals(Value, FMasterGrid)))
+{TXCustomDBGrid Old = FMasterGrid;
+FMasterGrid = Value;
+if(Old != null && object.Equals(Old.FManageGrid, this))
+Old.SetManageGrid(null);
+if(Value != null)
+{Value.FreeNotification(this);
+Value.SetManageGrid(this);}}
+}
+
+        internal void SetOrderFields(string Value)
+        {
+int I;
+string S;
+TXColumn Column;
+// Text such as "Name,Date DESC" (as GetOrderFields builds it) sets the markers of the named columns
+// in that order and clears all others. The text is kept too, for default columns that are built
+// only when the dataset opens.
+BeginOrderUpdate();
+try
+{FLastOrderFields = Value;
+Columns.RemoveMarkers();
+string[] Items = (Value ?? "").Split(',');
+for (I = 0; I <= Items.Length - 1; I++)
+{S = Items[I].Trim();
+TMarker Marker = TMarker.tmAscend;
+if(S.EndsWith(" DESC", StringComparison.OrdinalIgnoreCase))
+{S = S.Substring(0, S.Length - 5).Trim();
+Marker = TMarker.tmDescend;}
+Column = FindColumn(S);
+if(S.Length > 0 && Column != null)
+Column.Title.Marker = Marker;}
+Columns.UpdateMarkers();
+}
+finally
+{EndOrderUpdate();
+}
+}
+
+        internal void SetParentCtl3D(bool Value)
+        {
+if(Value != base.ParentCtl3D)
+{base.ParentCtl3D = Value;
+// Taking Ctl3D from the parent turns off automatic 3D.
+if(Value)
+FCtl3DAuto = false;}
+}
+
+        internal void SetPosition(int Value)
+        {
+// Keeps the current record and moves it to buffer row Value.
+GotoPosition(Value);
+}
+
+        internal void SetRecNumber(int Value)
+        {
+// With a forced sequence the grid numbers the records itself, so it moves by the distance from the
+// current number; otherwise the dataset's own record number is set.
+if(ForcedSequence())
+{if(Value != RecNumber)
+FDataLink.MoveBy(Value - RecNumber);}
+else if(FDataLink.Active)
+FDataLink.DataSet.RecNo = Value;
+}
+
+        internal void SetResizeOptions(TXResizeOptions Value)
+        {
+if(Value != FResizeOptions)
+FResizeOptions = Value;
+}
+
+        internal void SetScrollBars(Borland.Vcl.StdCtrls.TScrollStyle Value)
+        {
+if(Value != FScrollBars)
+{FScrollBars = Value;
+RecreateWnd();}
+}
+
+        internal void SetScrollProp(TXScrollProp Value)
+        {
+FScrollProp.Assign(Value);
+}
+
+        internal void SetSelectCellColor(Borland.Vcl.Graphics.TColor Value)
+        {
+if(Value != FSelectCellColor)
+{FSelectCellColor = Value;
+Invalidate();}
+}
+
+        internal void SetSelectionAnchor(String Value)
+        {
+// The anchor row is marked in the indicator, so the indicator is repainted.
+if(Value != FSelectionAnchor)
+{FSelectionAnchor = Value;
+if((Options & TXDBGridOptions.dgIndicator) != 0)
+InvalidateCol(0);}
+}
+
+        internal void SetSelectionColor(Borland.Vcl.Graphics.TColor Value)
+        {
+if(Value != FSelectionColor)
+{FSelectionColor = Value;
+Invalidate();}
+}
+
+        internal void SetSelectRowColor(Borland.Vcl.Graphics.TColor Value)
+        {
+if(Value != FSelectRowColor)
+{FSelectRowColor = Value;
+Invalidate();}
+}
+
+        internal void SetStretchActive()
+        {
+int I;
+TXColumn Column;
+// Stretching runs in StretchMode on a grid with columns to stretch that no master grid manages.
+// When it starts, each column's width becomes its base width; when it stops, the base widths come
+// back as the widths.
+bool Value = FStretchMode && FMasterGrid == null && (FDataLink.Active || Columns.State == TDBGridColumnsState.csCustomized);
+if(Value != FStretchActive)
+{if(Value)
+{for (I = 0; I <= Columns.Count - 1; I++)
+{Column = Columns[I];
+Column.FBaseWidth = Column.TrueWidth;}
+FStretchActive = true;
+StretchGrid();}
+else
+{FStretchActive = false;
+BeginLayout();
+try
+{for (I = 0; I <= Columns.Count - 1; I++)
+{Column = Columns[I];
+Column.Width = Column.FBaseWidth;}
+}
+finally
+{EndLayout();
+}}}
+}
+
+        internal void SetStretchMode(bool Value)
+        {
+if(Value != FStretchMode)
+{FStretchMode = Value;
+SetStretchActive();}
+}
+
+        internal void SetStretchWidthMax(int Value)
+        {
+// -1 means no limit; the maximum is never below the minimum.
+if(Value >= -1)
+{if(Value != -1 && Value < FStretchWidthMin)
+Value = FStretchWidthMin;
+if(Value != FStretchWidthMax)
+{FStretchWidthMax = Value;
+StretchGrid();}}
+}
+
+        internal void SetStretchWidthMin(int Value)
+        {
+if(Value >= -1)
+{if(FStretchWidthMax != -1 && Value > FStretchWidthMax)
+Value = FStretchWidthMax;
+if(Value != FStretchWidthMin)
+{FStretchWidthMin = Value;
+StretchGrid();}}
+}
+
+        internal void SetStripeColor(Borland.Vcl.Graphics.TColor Value)
+        {
+if(Value != FStripeColor)
+{FStripeColor = Value;
+Invalidate();}
+}
+
+        internal void SetTitleImages(Borland.Vcl.Controls.TImageList Value)
+        {
+if(!(object.Equals(Value, FTitleImages)))
+{FTitleImages = Value;
+if(Value != null)
+Value.FreeNotification(this);
+InvalidateTitles();}
+}
+
+        internal void SetTitleLinesCount(int Value)
+        {
+// At least one title line is always kept.
+if(Value < 1)
+Value = 1;
+if(Value != FTitleLinesCount)
+{FTitleLinesCount = Value;
+if((Options & TXDBGridOptions.dgTitles) != 0)
+{LayoutChanged();
+InvalidateEditor();}}
+}
+
+        internal void SetTitleMarkers(Borland.Vcl.Controls.TImageList Value)
+        {
+if(!(object.Equals(Value, FTitleMarkers)))
+{FTitleMarkers = Value;
+if(Value != null)
+Value.FreeNotification(this);
+InvalidateTitles();}
+}
+
+        internal void SetWheelScrollRows(int Value)
+        {
+FWheelScrollRows = Value;
+}
+
+        internal void StopCellTracking()
+        {
+// FTrackCell stays: MouseUp compares the release point with it.
+if(FCellTracking)
+{FCellTracking = false;
+FCellPressed = false;
+InvalidateCell(FTrackCell.X, FTrackCell.Y);
+MouseCapture = false;}
+}
+
+        internal void StopTracking()
+        {
+// FTracked, FTrackCol and FExpandButton stay: MouseUp dispatches the click with them.
+if(FTracking)
+{TrackButton(-1, -1);
+FTracking = false;
+MouseCapture = false;}
+}
+
+        internal void TrackButton(int X, int Y)
+        {
+Borland.Vcl.Grids.TGridCoord C = MouseCoord(X, Y);
+TXColumn MasterCol = null;
+// At the press point it is decided whether the expand button or the title itself is tracked. The
+// title stays pressed while the mouse is over the raw column where the press began, in the title
+// band, off the header rows and, for the expand button, over that button.
+if(X == FPressXY.X && Y == FPressXY.Y)
+FExpandButton = FTrackCol != null && PtInExpandButton(X, Y, ref MasterCol);
+bool Pressed = FTracking && C.X == FTracked && C.Y >= 0 && C.Y < FTitleOffset && (FTrackCol == null || HeaderRow(Y, FTrackCol) < 0) && (!FExpandButton || PtInExpandButton(X, Y, ref MasterCol));
+if(Pressed != FPressed)
+{FPressed = Pressed;
+InvalidateTitle(FTrackCol);}
+}
+
+        internal void TrackCell(int X, int Y)
+        {
+// The pressed cell looks pressed only while the mouse is over it.
+Borland.Vcl.Grids.TGridCoord C = MouseCoord(X, Y);
+bool Pressed = C.X == FTrackCell.X && C.Y == FTrackCell.Y;
+if(Pressed != FCellPressed)
+{FCellPressed = Pressed;
+InvalidateCell(FTrackCell.X, FTrackCell.Y);}
+}
+
+        internal void UnselectRow()
+        {
+
+String BkMark = FDataLink.DataSet.Bookmark;
+int Index = 0;
+if(!string.IsNullOrEmpty(BkMark))
+{if(FBookmarks.Find(BkMark, ref Index ))
+{FBookmarks.FList.Delete(Index);
+SelectionChanged(TSelectAction.saUnselect);}
+}
+}
+
+        internal void UpdateBorder(bool Value)
+        {
+// With Ctl3DAuto the 3D border is off when the grid draws its own frame (a themed grid, fsSoft,
+// fsFine or fsMild, with column and row lines) and on otherwise; the base setter is used, as
+// SetCtl3D would end Ctl3DAuto. Value asks for the frame to be repainted at once.
+if(FCtl3DAuto)
+{bool OwnFrame = (Options & (TXDBGridOptions.dgColLines | TXDBGridOptions.dgRowLines)) == (TXDBGridOptions.dgColLines | TXDBGridOptions.dgRowLines) && (IsGridThemed() || FixedStyle == TFixedStyle.fsSoft || (byte)FixedStyle >= 4 && (byte)FixedStyle < 6);
+if(base.Ctl3D == OwnFrame)
+base.Ctl3D = !OwnFrame;}
+if(Value)
+InvalidateBorder();
+}
+
+        internal void UpdateFlatSBMode()
+        {
+// Flat scroll bars are used unless WinXPMode asks for the themed system bars.
+FFlatSBMode = !(FScrollProp.WinXPMode && ThemesEnabled());
+if(FFlatSBMode)
+FScrollProp.UpdateFlatSB();
+}
+
+        internal void UpdateHorzFlatSB()
+        {
+// An auto-hidden flat horizontal bar is emptied while all columns fit the client width; otherwise
+// it keeps the range the base grid gives it.
+if(FlatSBMode && FFlatSBInit && HandleAllocated() && (FScrollBars == Borland.Vcl.StdCtrls.TScrollStyle.ssHorizontal || FScrollBars == Borland.Vcl.StdCtrls.TScrollStyle.ssBoth)
+&& (FScrollProp.AutoHidden == Borland.Vcl.StdCtrls.TScrollStyle.ssHorizontal || FScrollProp.AutoHidden == Borland.Vcl.StdCtrls.TScrollStyle.ssBoth) && GetColumnsWidth() <= ClientWidth)
+{Borland.Vcl.Windows.tagSCROLLINFO ScrollInfo = new Borland.Vcl.Windows.tagSCROLLINFO();
+ScrollInfo.cbSize = (uint)System.Runtime.InteropServices.Marshal.SizeOf(typeof(Borland.Vcl.Windows.tagSCROLLINFO));
+ScrollInfo.fMask = 23; // SIF_ALL
+Borland.Vcl.FlatSB.Unit.FlatSB_GetScrollInfo(Handle, 0, ref ScrollInfo); // SB_HORZ
+if(ScrollInfo.nMax != ScrollInfo.nMin)
+{HideScrollInfo(ref ScrollInfo);
+Borland.Vcl.FlatSB.Unit.FlatSB_SetScrollInfo(Handle, 0, ScrollInfo, true);}}
+}
+
+        internal void UpdateHotButtons(int X, int Y)
+        {
+Borland.Vcl.Grids.TGridCoord C = MouseCoord(X, Y);
+TXColumn Column = null, MasterCol = null;
+// With hot buttons and title buttons, the title button under the mouse (or the filler with
+// FillerButton) is hot while no button is held; (-1, -1) clears it. FTrackCol and FTracked name
+// the hot title, as they name the pressed one while tracking.
+if(FTracking)
+return;
+bool Hot = (Options & (TXDBGridOptions.dgHotButtons | TXDBGridOptions.dgTitleButtons)) == (TXDBGridOptions.dgHotButtons | TXDBGridOptions.dgTitleButtons)
+&& C.X >= 0 && C.Y >= 0 && C.Y < FTitleOffset && (Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & Borland.Vcl.Classes.TComponentState.csDesigning) == 0;
+if(Hot)
+if(C.X < FIndicatorOffset)
+Hot = FillerButton;
+else
+{Column = Columns[RawToDataColumn(C.X)];
+Hot = HeaderRow(Y, Column) < 0 && (Column.Title.Button || PtInExpandButton(X, Y, ref MasterCol));}
+bool Button = Hot && Column != null && PtInExpandButton(X, Y, ref MasterCol);
+if(Hot != FHotButton || Hot && (C.X != FTracked || Button != FExpandButton))
+{if(FHotButton)
+InvalidateTitle(FTrackCol);
+FHotButton = Hot;
+FExpandButton = Button;
+if(Hot)
+{FTracked = C.X;
+FTrackCol = Column;
+InvalidateTitle(FTrackCol);}}
+}
+
+        internal void UpdateHotCells(int X, int Y)
+        {
+// A cell whose column tracks cells (a check box) is hot while the mouse is over it and no button
+// is held; (-1, -1) clears it. FTrackCell names the hot cell, as it names the pressed one.
+if(FCellTracking)
+return;
+Borland.Vcl.Grids.TGridCoord C = MouseCoord(X, Y);
+bool Hot = C.X >= FIndicatorOffset && C.Y >= FTitleOffset && RawToDataColumn(C.X) < Columns.Count && Columns[RawToDataColumn(C.X)].CanCellTrack();
+if(Hot != FHotCell || Hot && (C.X != FTrackCell.X || C.Y != FTrackCell.Y))
+{if(FHotCell)
+InvalidateCell(FTrackCell.X, FTrackCell.Y);
+FHotCell = Hot;
+if(Hot)
+{FTrackCell = C;
+InvalidateCell(C.X, C.Y);}}
+}
+
+        internal void WriteOrderFields(Borland.Vcl.Classes.TWriter Writer)
+        {
+Writer.WriteString(OrderFields);
 }
 }
 }

@@ -125,14 +125,10 @@ namespace XDBGrids
             set { FFillerButton = value; }
         }
 
-        protected internal TColor get_FillerColor()
+        protected internal new TColor FillerColor
         {
-            return FFillerColor;
-        }
-
-        protected internal void set_FillerColor(TColor Value)
-        {
-            SetFillerColor(Value);
+            get { return FFillerColor; }
+            set { SetFillerColor(value); }
         }
 
         protected internal bool stored_FillerColor()
@@ -209,14 +205,10 @@ namespace XDBGrids
             set { SetGridStyle(value); }
         }
 
-        protected internal TColor get_HeaderColor()
+        protected internal new TColor HeaderColor
         {
-            return FHeaderColor;
-        }
-
-        protected internal void set_HeaderColor(TColor Value)
-        {
-            SetHeaderColor(Value);
+            get { return FHeaderColor; }
+            set { SetHeaderColor(value); }
         }
 
         protected internal new bool stored_HeaderColor()
@@ -356,14 +348,10 @@ namespace XDBGrids
             set { SetListBorder(value); }
         }
 
-        protected internal TXCustomDBGrid get_ManageGrid()
+        protected internal new TXCustomDBGrid ManageGrid
         {
-            return FManageGrid;
-        }
-
-        protected internal new void set_ManageGrid(TXCustomDBGrid Value)
-        {
-            SetManageGrid(Value);
+            get { return FManageGrid; }
+            set { SetManageGrid(value); }
         }
 
         protected internal new bool stored_ManageGrid()
@@ -395,14 +383,10 @@ namespace XDBGrids
             set { SetOptions(value); }
         }
 
-        protected internal string get_OrderFields()
+        protected internal new string OrderFields
         {
-            return GetOrderFields();
-        }
-
-        protected internal void set_OrderFields(string Value)
-        {
-            SetOrderFields(Value);
+            get { return GetOrderFields(); }
+            set { SetOrderFields(value); }
         }
 
         protected internal bool stored_OrderFields()
@@ -610,6 +594,51 @@ namespace XDBGrids
         {
             return FOnCellClick;
         }
+        protected internal void set_OnCellClick(TDBGridClickEvent Value) { FOnCellClick = Value; }
+        protected internal TCellHintEvent get_OnCellHint() { return FOnCellHint; }
+        protected internal void set_OnCellHint(TCellHintEvent Value) { FOnCellHint = Value; }
+        protected internal TNotifyEvent get_OnColEnter() { return FOnColEnter; }
+        protected internal void set_OnColEnter(TNotifyEvent Value) { FOnColEnter = Value; }
+        protected internal TNotifyEvent get_OnColExit() { return FOnColExit; }
+        protected internal void set_OnColExit(TNotifyEvent Value) { FOnColExit = Value; }
+        protected internal TDBGridClickEvent get_OnColExpand() { return FOnColExpand; }
+        protected internal void set_OnColExpand(TDBGridClickEvent Value) { FOnColExpand = Value; }
+        protected internal TColGetTextEvent get_OnColGetText() { return FOnColGetText; }
+        protected internal void set_OnColGetText(TColGetTextEvent Value) { FOnColGetText = Value; }
+        protected internal TColSetTextEvent get_OnColSetText() { return FOnColSetText; }
+        protected internal void set_OnColSetText(TColSetTextEvent Value) { FOnColSetText = Value; }
+        protected internal TMovedEvent get_OnColumnMoved() { return FOnColumnMoved; }
+        protected internal void set_OnColumnMoved(TMovedEvent Value) { FOnColumnMoved = Value; }
+        protected internal TColumnMovingEvent get_OnColumnMoving() { return FOnColumnMoving; }
+        protected internal void set_OnColumnMoving(TColumnMovingEvent Value) { FOnColumnMoving = Value; }
+        protected internal TNotifyEvent get_OnColumnResize() { return FOnColumnResize; }
+        protected internal void set_OnColumnResize(TNotifyEvent Value) { FOnColumnResize = Value; }
+        protected internal TColumnScrollEvent get_OnColumnScroll() { return FOnColumnScroll; }
+        protected internal void set_OnColumnScroll(TColumnScrollEvent Value) { FOnColumnScroll = Value; }
+        protected internal TDrawColumnCellEvent get_OnDrawColumnCell() { return FOnDrawColumnCell; }
+        protected internal void set_OnDrawColumnCell(TDrawColumnCellEvent Value) { FOnDrawColumnCell = Value; }
+        protected internal TDrawDataCellEvent get_OnDrawDataCell() { return FOnDrawDataCell; }
+        protected internal void set_OnDrawDataCell(TDrawDataCellEvent Value) { FOnDrawDataCell = Value; }
+        protected internal TNotifyEvent get_OnEditButtonClick() { return FOnEditButtonClick; }
+        protected internal void set_OnEditButtonClick(TNotifyEvent Value) { FOnEditButtonClick = Value; }
+        protected internal TDBGridClickEvent get_OnExpandClick() { return FOnExpandClick; }
+        protected internal void set_OnExpandClick(TDBGridClickEvent Value) { FOnExpandClick = Value; }
+        protected internal TNotifyEvent get_OnFillerClick() { return FOnFillerClick; }
+        protected internal void set_OnFillerClick(TNotifyEvent Value) { FOnFillerClick = Value; }
+        protected internal THeaderClickEvent get_OnHeaderClick() { return FOnHeaderClick; }
+        protected internal void set_OnHeaderClick(THeaderClickEvent Value) { FOnHeaderClick = Value; }
+        protected internal TNotifyEvent get_OnIndicatorClick() { return FOnIndicatorClick; }
+        protected internal void set_OnIndicatorClick(TNotifyEvent Value) { FOnIndicatorClick = Value; }
+        protected internal TNotifyEvent get_OnOrderChanged() { return FOnOrderChanged; }
+        protected internal void set_OnOrderChanged(TNotifyEvent Value) { FOnOrderChanged = Value; }
+        protected internal TPaintColumnCellEvent get_OnPaintColumnCell() { return FOnPaintColumnCell; }
+        protected internal void set_OnPaintColumnCell(TPaintColumnCellEvent Value) { FOnPaintColumnCell = Value; }
+        protected internal TNotifyEvent get_OnRowResize() { return FOnRowResize; }
+        protected internal void set_OnRowResize(TNotifyEvent Value) { FOnRowResize = Value; }
+        protected internal TRowSelectEvent get_OnRowSelect() { return FOnRowSelect; }
+        protected internal void set_OnRowSelect(TRowSelectEvent Value) { FOnRowSelect = Value; }
+        protected internal TDBGridClickEvent get_OnTitleClick() { return FOnTitleClick; }
+        protected internal void set_OnTitleClick(TDBGridClickEvent Value) { FOnTitleClick = Value; }
         #endregion Designer Block End
        
         #region protected members
@@ -727,6 +756,11 @@ namespace XDBGrids
         protected internal virtual void PaintColumnCell(TRect Rect, int DataCol, TXColumn Column, bool Highlight, TSelections Selections, ref TColor Color, TFont Font, ref MarshalByRefObject Image)
         {
             if (get_OnPaintColumnCell() != null) get_OnPaintColumnCell()(this, Rect, DataCol, Column, Highlight, Selections, ref Color, Font, ref Image);
+        }
+
+        protected internal int RawToDataColumn(int ACol)
+        {
+            return ACol - FIndicatorOffset;
         }
 
         protected internal new void RecreateWnd()
@@ -863,6 +897,17 @@ namespace XDBGrids
             }
         }
 
+        /// <summary>
+        /// A hidden column can never become the current one, whichever way the base grid moves.
+        /// </summary>
+        protected internal override bool SelectCell(int ACol, int ARow)
+        {
+            bool result = base.SelectCell(ACol, ARow);
+            if (result && ACol >= FIndicatorOffset && RawToDataColumn(ACol) < FColumns.Count)
+                result = FColumns[RawToDataColumn(ACol)].Showing;
+            return result;
+        }
+
         protected internal virtual void SelectionChanged(TSelectAction Action)
         {
             if ((TComponentHelper.get_ComponentState(this) & TComponentState.csDestroying) == 0)
@@ -901,6 +946,15 @@ namespace XDBGrids
         protected internal new void ShowEditor()
         {
             base.ShowEditor();
+        }
+
+        /// <summary>
+        /// The default action of an editor button that has no OnEditButtonClick handler. The grid
+        /// has no popup editor of its own: a descendant shows one for Column at (X, Y), int.MinValue
+        /// meaning below the cell.
+        /// </summary>
+        protected internal virtual void ShowPopupEditor(TXColumn Column, int X, int Y)
+        {
         }
 
         protected internal bool StoreColumns()
@@ -955,8 +1009,8 @@ namespace XDBGrids
                 FManagement = true;
                 try
                 {
-                    if (get_ManageGrid() != null)
-                        get_ManageGrid().LeftCol = LeftCol;
+                    if (ManageGrid != null)
+                        ManageGrid.LeftCol = LeftCol;
                 }
                 finally
                 {

@@ -11,7 +11,7 @@ using Borland.Vcl.Dialogs;
 
 namespace XDBGrids
 {
-    internal class TXDBGridInplaceEdit : TXInplaceEditList
+    internal partial class TXDBGridInplaceEdit : TXInplaceEditList
     {
         private const UInt32 WM_CANCELMODE = 0x001F;
         private const UInt32 WM_KEYDOWN = 0x0100;

@@ -13,7 +13,7 @@ using Borland.Vcl.Graphics;
 using Borland.Vcl.StdCtrls;
 using Borland.Vcl.SysUtils;
 using Borland.Vcl.Menus;
-using Borland.Vcl.DbCtrls;
+using Borland.Vcl.DBCtrls;
 using XDBGrids;
 using XDBFields;
 using Borland.Vcl.StrUtils;
@@ -26,7 +26,7 @@ namespace XDBLists
     // Form for selecting visible columns in the DBGrid.
     //*********************************************************************************************
 
-    public class TXDBColumnsForm : TForm
+    public partial class TXDBColumnsForm : TForm
     {
         public TPanel FormPanel;
         public TPanel ControlsPanel;

@@ -1,0 +1,195 @@
+// Stand-in for the VCL.NET unit Borland.Vcl.ExtCtrls: panels, shapes, splitters, images and bevels; they paint onto
+// their canvas and keep their state.
+using System;
+using System.ComponentModel;
+using Borland.Vcl.Classes;
+using Borland.Vcl.Controls;
+using Borland.Vcl.Graphics;
+using Borland.Vcl.Types;
+
+namespace Borland.Vcl.ExtCtrls
+{
+    public enum TBevelCut { bvNone, bvLowered, bvRaised, bvSpace }
+    public enum TShapeType { stRectangle, stSquare, stRoundRect, stRoundSquare, stEllipse, stCircle }
+    public enum TBevelShape { bsBox, bsFrame, bsTopLine, bsBottomLine, bsLeftLine, bsRightLine, bsSpacer }
+    public enum TBevelStyle { bsLowered, bsRaised }
+    public enum TResizeStyle { rsNone, rsLine, rsUpdate, rsPattern }
+    public delegate void TCanResizeEvent(object Sender, ref int NewSize, ref bool Accept);
+
+    public class TCustomPanel : TCustomControl
+    {
+        public TCustomPanel(Component AOwner) : base(AOwner) { SetBounds(0, 0, 185, 41); Color = TColor.clBtnFace; }
+        public TAlignment Alignment { get; set; } = TAlignment.taCenter;
+        public TBevelCut BevelInner { get; set; }
+        public TBevelCut BevelOuter { get; set; } = TBevelCut.bvRaised;
+        public int BevelWidth { get; set; } = 1;
+        public int BorderWidth { get; set; }
+        public Borland.Vcl.Forms.TBorderStyle BorderStyle { get; set; }
+        public bool FullRepaint { get; set; } = true;
+        public bool ParentBackground { get; set; }
+        public bool Locked { get; set; }
+        /// <summary>Fills the panel, frames its bevels and centres the caption.</summary>
+        protected internal override void Paint()
+        {
+            TRect R = ClientRect;
+            Canvas.Brush.Color = Color;
+            Canvas.FillRect(R);
+            if (BevelOuter != TBevelCut.bvNone) Canvas.FrameRect(R);
+            if (BevelInner != TBevelCut.bvNone) Canvas.FrameRect(new TRect(R.Left + BevelWidth, R.Top + BevelWidth, R.Right - BevelWidth, R.Bottom - BevelWidth));
+            if (Caption.Length == 0) return;
+            Canvas.Font = Font;
+            int w = Canvas.TextWidth(Caption);
+            int x = Alignment == TAlignment.taLeftJustify ? R.Left + BevelWidth : Alignment == TAlignment.taRightJustify ? R.Right - BevelWidth - w : (R.Left + R.Right - w) / 2;
+            Canvas.TextRect(R, x, (R.Top + R.Bottom - Canvas.TextHeight(Caption)) / 2, Caption);
+        }
+    }
+
+    public class TPanel : TCustomPanel
+    {
+        public TPanel(Component AOwner) : base(AOwner) { }
+        public class __n861fcff202ffccfb11eab08b : TComponentClass
+        {
+            public static new __n861fcff202ffccfb11eab08b __nb235c1e93c71e7796b98d39c = new __n861fcff202ffccfb11eab08b();
+            public __n861fcff202ffccfb11eab08b()
+            {
+                FInstanceTypeHandle = typeof(TPanel).TypeHandle;
+                FClassParent = TComponentClass.__nb235c1e93c71e7796b98d39c;
+            }
+        }
+    }
+
+    public class TShape : TGraphicControl
+    {
+        private readonly TBrush FBrush = new TBrush();
+        private readonly TPen FPen = new TPen();
+        private TShapeType FShape;
+        public TShape(Component AOwner) : base(AOwner)
+        {
+            SetBounds(0, 0, 65, 65);
+            FBrush.OnChange = StyleChanged; FPen.OnChange = StyleChanged;
+        }
+        void StyleChanged(object Sender) => Invalidate();
+        public TBrush Brush { get => FBrush; set => FBrush.Assign(value); }
+        public TPen Pen { get => FPen; set => FPen.Assign(value); }
+        public TShapeType Shape { get => FShape; set { FShape = value; Invalidate(); } }
+        protected internal override void Paint()
+        {
+            Canvas.Pen = FPen;
+            Canvas.Brush = FBrush;
+            int w = Width, h = Height;
+            if (FShape == TShapeType.stSquare || FShape == TShapeType.stRoundSquare || FShape == TShapeType.stCircle) w = h = Math.Min(w, h);
+            Canvas.Rectangle(0, 0, w, h);
+        }
+        public class __n3a9c3bd391576e5d3407e733 : TComponentClass
+        {
+            public static new __n3a9c3bd391576e5d3407e733 __nb235c1e93c71e7796b98d39c = new __n3a9c3bd391576e5d3407e733();
+            public __n3a9c3bd391576e5d3407e733()
+            {
+                FInstanceTypeHandle = typeof(TShape).TypeHandle;
+                FClassParent = TComponentClass.__nb235c1e93c71e7796b98d39c;
+            }
+        }
+    }
+
+    /// <summary>Dragging the splitter resizes the control aligned just before it (OnCanResize may refuse or change the size).</summary>
+    public class TSplitter : TGraphicControl
+    {
+        private TPoint FDownPos;
+        private bool FDown;
+        public TSplitter(Component AOwner) : base(AOwner) { Align = TAlign.alLeft; SetBounds(0, 0, 3, 100); }
+        public int MinSize { get; set; } = 30;
+        public bool AutoSnap { get; set; } = true;
+        public bool Beveled { get; set; }
+        public TResizeStyle ResizeStyle { get; set; } = TResizeStyle.rsPattern;
+        public TCanResizeEvent OnCanResize { get; set; }
+        public TNotifyEvent OnMoved { get; set; }
+
+        bool Vertical => Align == TAlign.alLeft || Align == TAlign.alRight;
+        /// <summary>The sibling on the splitter's aligned side that touches it.</summary>
+        TControl FindControl()
+        {
+            if (Parent == null) return null;
+            for (int i = 0; i < Parent.ControlCount; i++)
+            {
+                TControl c = Parent.get_Controls(i);
+                if (c == this || !c.Visible || c.Align != Align) continue;
+                if (Align == TAlign.alLeft && c.Left + c.Width == Left || Align == TAlign.alRight && c.Left == Left + Width
+                    || Align == TAlign.alTop && c.Top + c.Height == Top || Align == TAlign.alBottom && c.Top == Top + Height) return c;
+            }
+            return null;
+        }
+        /// <summary>Resizes the neighbour by Delta pixels (as a drag of that length would).</summary>
+        public void MoveSplitter(int Delta)
+        {
+            TControl c = FindControl();
+            if (c == null) return;
+            if (Align == TAlign.alRight || Align == TAlign.alBottom) Delta = -Delta;
+            int NewSize = (Vertical ? c.Width : c.Height) + Delta;
+            if (NewSize < MinSize) NewSize = AutoSnap && NewSize < MinSize / 2 ? 0 : MinSize;
+            bool Accept = true;
+            OnCanResize?.Invoke(this, ref NewSize, ref Accept);
+            if (!Accept) return;
+            if (Vertical) c.Width = NewSize; else c.Height = NewSize;
+            OnMoved?.Invoke(this);
+        }
+        protected internal override void MouseDown(TMouseButton Button, TShiftState Shift, int X, int Y)
+        {
+            base.MouseDown(Button, Shift, X, Y);
+            if (Button == TMouseButton.mbLeft) { FDown = true; FDownPos = new TPoint(X, Y); }
+        }
+        protected internal override void MouseUp(TMouseButton Button, TShiftState Shift, int X, int Y)
+        {
+            if (FDown) { FDown = false; MoveSplitter(Vertical ? X - FDownPos.X : Y - FDownPos.Y); }
+            base.MouseUp(Button, Shift, X, Y);
+        }
+        protected internal override void Paint()
+        {
+            Canvas.Brush.Color = Color;
+            Canvas.FillRect(ClientRect);
+        }
+    }
+
+    public class TImage : TGraphicControl
+    {
+        private readonly TPicture FPicture = new TPicture();
+        public TImage(Component AOwner) : base(AOwner) { SetBounds(0, 0, 105, 105); FPicture.OnChange = s => Invalidate(); }
+        public TPicture Picture { get => FPicture; set => FPicture.Assign(value); }
+        public bool Stretch { get; set; }
+        public bool Center { get; set; }
+        public bool Proportional { get; set; }
+        public bool Transparent { get; set; }
+        public bool AutoSize { get; set; }
+        protected internal override void Paint()
+        {
+            TGraphic g = FPicture.Graphic;
+            if (g == null) return;
+            if (Stretch) Canvas.StretchDraw(ClientRect, g);
+            else if (Center) Canvas.Draw((Width - g.Width) / 2, (Height - g.Height) / 2, g);
+            else Canvas.Draw(0, 0, g);
+        }
+    }
+
+    public class TBevel : TGraphicControl
+    {
+        public TBevel(Component AOwner) : base(AOwner) { SetBounds(0, 0, 50, 50); }
+        public TBevelShape Shape { get; set; }
+        public TBevelStyle Style { get; set; }
+        protected internal override void Paint()
+        {
+            Canvas.Brush.Color = Style == TBevelStyle.bsLowered ? TColor.clBtnShadow : TColor.clBtnHighlight;
+            if (Shape == TBevelShape.bsBox || Shape == TBevelShape.bsFrame) Canvas.FrameRect(ClientRect);
+            else if (Shape != TBevelShape.bsSpacer)
+            {
+                bool horz = Shape == TBevelShape.bsTopLine || Shape == TBevelShape.bsBottomLine;
+                int at = Shape == TBevelShape.bsBottomLine ? Height - 1 : Shape == TBevelShape.bsRightLine ? Width - 1 : 0;
+                Canvas.Pen.Color = Canvas.Brush.Color;
+                if (horz) { Canvas.MoveTo(0, at); Canvas.LineTo(Width, at); } else { Canvas.MoveTo(at, 0); Canvas.LineTo(at, Height); }
+            }
+        }
+    }
+
+    public static class Unit
+    {
+        static Unit() { }
+    }
+}
