@@ -312,7 +312,9 @@ namespace Borland.Vcl.Db
         protected virtual void InternalGotoBookmark(IntPtr Bookmark)
         {
             int i = FindBookmark(BookmarkText(Bookmark));
-            if (i >= 0) FCur = i;
+            if (i < 0) return;
+            FCur = i;
+            FBof = FEof = false;
         }
 
         // Editing

@@ -181,7 +181,7 @@ namespace Borland.Vcl.Db
         }
         public int ActiveRecord
         {
-            get => FActive ? DataSet.FActive - FFirst : 0;
+            get => FActive && DataSet.FRows.Count > 0 ? DataSet.FActive - FFirst : 0;
             set { if (FActive) DataSet.FActive = FFirst + value; }
         }
         /// <summary>The number of records in the window.</summary>

@@ -38,7 +38,6 @@ namespace Borland.Vcl.StdCtrls
             set => Replace(value ?? "");
         }
         public void SelectAll() { FSelStart = 0; FSelLength = Txt.Length; }
-        public void Clear() { Text = ""; FSelStart = FSelLength = 0; }
 
         /// <summary>The text before the user's first change since it was last unmodified (what Reset goes back to).</summary>
         protected internal string ResetText => FResetText;
@@ -64,11 +63,11 @@ namespace Borland.Vcl.StdCtrls
         protected internal override void KeyDown(ref ushort Key, TShiftState Shift)
         {
             base.KeyDown(ref Key, Shift);
-            int Len = Txt.Length, Caret = SelStart + ((Shift & TShiftState.ssShift) == 0 ? 0 : SelLength);
+            int Len = Txt.Length;
             switch (Key)
             {
-                case VK_LEFT: SelStart = SelLength > 0 ? SelStart : Caret - 1; break;
-                case VK_RIGHT: SelStart = SelLength > 0 ? SelStart + SelLength : Caret + 1; break;
+                case VK_LEFT: SelStart = SelLength > 0 ? SelStart : SelStart - 1; break;
+                case VK_RIGHT: SelStart = SelLength > 0 ? SelStart + SelLength : SelStart + 1; break;
                 case VK_HOME: SelStart = 0; break;
                 case VK_END: SelStart = Len; break;
                 case VK_DELETE:

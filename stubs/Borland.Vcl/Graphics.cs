@@ -52,7 +52,7 @@ namespace Borland.Vcl.Graphics
         public TColor Color { get => FColor; set { if (FColor != value) { FColor = value; Changed(); } } }
         public string Name { get => FName; set { if (FName != value) { FName = value; Changed(); } } }
         public int Height { get => FHeight; set { if (FHeight != value) { FHeight = value; Changed(); } } }
-        public int Size { get => -FHeight * 72 / 96; set => Height = -value * 96 / 72; }
+        public int Size { get => (int)Math.Round(-FHeight * 72.0 / PixelsPerInch); set => Height = -(int)Math.Round(value * PixelsPerInch / 72.0); }
         public TFontStyles Style { get => FStyle; set { if (FStyle != value) { FStyle = value; Changed(); } } }
         public byte Charset { get; set; } = 1;
         public TFontPitch Pitch { get; set; }

@@ -46,7 +46,7 @@ namespace Borland.Vcl.Grids
 
     public class TCustomGrid : TCustomControl
     {
-        const int VK_TAB = 9, VK_RETURN = 13, VK_ESCAPE = 27, VK_PRIOR = 33, VK_NEXT = 34, VK_END = 35, VK_HOME = 36, VK_LEFT = 37,
+        const int VK_TAB = 9, VK_ESCAPE = 27, VK_PRIOR = 33, VK_NEXT = 34, VK_END = 35, VK_HOME = 36, VK_LEFT = 37,
             VK_UP = 38, VK_RIGHT = 39, VK_DOWN = 40, VK_F2 = 113, SizingTolerance = 3;
 
         int FColCount = 5, FRowCount = 5, FFixedCols = 1, FFixedRows = 1, FDefaultColWidth = 64, FDefaultRowHeight = 24, FGridLineWidth = 1;
@@ -57,13 +57,13 @@ namespace Borland.Vcl.Grids
         TGridCoord FCurrent = new TGridCoord(1, 1), FAnchor = new TGridCoord(1, 1), FTopLeft = new TGridCoord(1, 1);
         TColor FFixedColor = TColor.clBtnFace;
         TBorderStyle FBorderStyle = TBorderStyle.bsSingle;
-        bool FEditorMode, FEditorKey, FRightToLeft;
+        bool FEditorMode, FEditorKey;
         int FInplaceCol = -1, FInplaceRow = -1, FSizingIndex, FSizingPos, FSizingOfs, FMoveIndex, FMovePos;
         TInplaceEdit FInplaceEdit;
         /// <summary>What the mouse is doing: selecting, sizing a column or row, moving a column.</summary>
         protected internal TGridState FGridState;
 
-        public TCustomGrid(Component AOwner) : base(AOwner) { }
+        public TCustomGrid(Component AOwner) : base(AOwner) { TabStop = true; }
 
         public class __n3f72c0076b3c2d4af8a16424 : TComponentClass
         {
@@ -346,7 +346,8 @@ namespace Borland.Vcl.Grids
             return -1;
         }
 
-        protected internal void ChangeGridOrientation(bool RightToLeftOrientation) => FRightToLeft = RightToLeftOrientation;
+        /// <summary>Painting stays left to right here (BiDi is not in use).</summary>
+        protected internal void ChangeGridOrientation(bool RightToLeftOrientation) { }
 
         // ---- invalidation
         protected internal void InvalidateCell(int ACol, int ARow) => InvalidateBox(ACol, ARow, ACol, ARow);
@@ -563,12 +564,14 @@ namespace Borland.Vcl.Grids
             {
                 case TGridState.gsSelecting:
                     {
-                        TGridCoord C = MouseCoord(X, Y);
-                        if (C.X >= FFixedCols && C.Y >= FFixedRows && (C.X != FCurrent.X || C.Y != FCurrent.Y)) MoveCurrent(C.X, C.Y, false, true);
                         TGridScrollDirection Dir = 0;
-                        if (X < D.Horz.FixedBoundary) Dir |= TGridScrollDirection.sdLeft; else if (X >= D.Horz.GridExtent) Dir |= TGridScrollDirection.sdRight;
-                        if (Y < D.Vert.FixedBoundary) Dir |= TGridScrollDirection.sdUp; else if (Y >= D.Vert.GridExtent) Dir |= TGridScrollDirection.sdDown;
-                        if (Dir != 0) TimedScroll(Dir);
+                        if (X < D.Horz.FixedBoundary) Dir |= TGridScrollDirection.sdLeft; else if (X >= D.Horz.GridBoundary) Dir |= TGridScrollDirection.sdRight;
+                        if (Y < D.Vert.FixedBoundary) Dir |= TGridScrollDirection.sdUp; else if (Y >= D.Vert.GridBoundary) Dir |= TGridScrollDirection.sdDown;
+                        if (Dir != 0) { TimedScroll(Dir); CalcDrawInfo(ref D); }
+                        // Outside the cells the selection follows the nearest cell (the one just scrolled in).
+                        TGridCoord C = MouseCoord(Math.Min(Math.Max(X, D.Horz.FixedBoundary), D.Horz.GridBoundary - 1),
+                            Math.Min(Math.Max(Y, D.Vert.FixedBoundary), D.Vert.GridBoundary - 1));
+                        if (C.X >= FFixedCols && C.Y >= FFixedRows && (C.X != FCurrent.X || C.Y != FCurrent.Y)) MoveCurrent(C.X, C.Y, false, true);
                         break;
                     }
                 case TGridState.gsColSizing: FSizingPos = X - FSizingOfs; break;
