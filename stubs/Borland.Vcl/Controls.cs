@@ -151,7 +151,8 @@ namespace Borland.Vcl.Controls
         public virtual void SetBounds(int ALeft, int ATop, int AWidth, int AHeight)
         {
             int minW = FConstraints.MinWidth, minH = FConstraints.MinHeight, maxW = FConstraints.MaxWidth, maxH = FConstraints.MaxHeight;
-            OnConstrainedResize?.Invoke(this, ref minW, ref minH, ref maxW, ref maxH);
+            bool loading = (ComponentState & TComponentState.csLoading) != 0;
+            if (!loading) OnConstrainedResize?.Invoke(this, ref minW, ref minH, ref maxW, ref maxH);
             if (maxW > 0 && AWidth > maxW) AWidth = maxW;
             if (maxH > 0 && AHeight > maxH) AHeight = maxH;
             if (AWidth < minW) AWidth = minW;
@@ -165,7 +166,7 @@ namespace Borland.Vcl.Controls
         }
         /// <summary>A size change: a window gets WM_SIZE (its handler realigns and fires OnResize).</summary>
         internal virtual void SizeChanged() => Resize();
-        protected internal virtual void Resize() => OnResize?.Invoke(this);
+        protected internal virtual void Resize() { if ((ComponentState & TComponentState.csLoading) == 0) OnResize?.Invoke(this); }
 
         /// <summary>Screen position of the client area's origin (top-level controls sit at their Left/Top).</summary>
         public TPoint ClientOrigin

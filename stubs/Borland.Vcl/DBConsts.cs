@@ -6,7 +6,7 @@ namespace Borland.Vcl.DBConsts
         public const string SDataSetUnidirectional = "Operation not allowed on a unidirectional dataset";
         public const string SDeleteRecordQuestion = "Delete record?";
         public const string SDeleteMultipleRecordsQuestion = "Delete all selected records?";
-        public const string SFieldNotFound = "Field '{0}' not found";
+        public const string SFieldNotFound = "Field '%s' not found";
         public const string STextTrue = "True";
         public const string STextFalse = "False";
     }

@@ -49,7 +49,7 @@ namespace Borland.Vcl.Db
         public TField FieldByName(string FieldName)
         {
             TField f = FindField(FieldName);
-            if (f == null) Unit.DatabaseError(string.Format(DBConsts.Unit.SFieldNotFound, FieldName), this);
+            if (f == null) Unit.DatabaseError(SysUtils.Unit.Format(DBConsts.Unit.SFieldNotFound, new object[] { FieldName }), this);
             return f;
         }
         /// <summary>The fields named in a ';'-separated list.</summary>
@@ -145,10 +145,16 @@ namespace Borland.Vcl.Db
         public void Open()
         {
             if (Active) return;
-            if (Fields.Count == 0 && FieldDefs.Count > 0)
+            // Fields for the definitions that have none (all of them unless the program made persistent fields),
+            // in definition order, then the other persistent fields (lookups, calculated).
+            if (FieldDefs.FList.Exists(d => Fields.FindField(d.Name) == null))
             {
-                foreach (TFieldDef d in FieldDefs.FList) Fields.Add(d.CreateField(this));
-                DefaultFields = true;
+                DefaultFields = Fields.Count == 0;
+                List<TField> order = new List<TField>();
+                foreach (TFieldDef d in FieldDefs.FList) order.Add(Fields.FindField(d.Name) ?? d.CreateField(this));
+                foreach (TField f in Fields.FList) if (!order.Contains(f)) order.Add(f);
+                Fields.FList.Clear();
+                foreach (TField f in order) { Fields.FList.Add(f); f.FOwnerFields = Fields; }
             }
             FieldList.Rebuild(Fields);
             AssignSlots();
@@ -456,7 +462,7 @@ namespace Borland.Vcl.Db
             if (v == null) return false;
             if (Options == 0)
             {
-                try { return Equals(v, Field.ConvertValue(Key)); } catch (EDatabaseError) { return false; }
+                try { return Equals(v, Field.ConvertValue(Key)); } catch (Exception) { return false; }
             }
             string s = Field.FormatValue(v, false), k = Convert.ToString(Key, CultureInfo.CurrentCulture);
             StringComparison c = (Options & TLocateOptions.loCaseInsensitive) != 0 ? StringComparison.CurrentCultureIgnoreCase : StringComparison.CurrentCulture;

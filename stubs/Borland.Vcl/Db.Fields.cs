@@ -467,7 +467,7 @@ namespace Borland.Vcl.Db
         public TField FieldByName(string FieldName)
         {
             TField f = FindField(FieldName);
-            if (f == null) Unit.DatabaseError(string.Format(DBConsts.Unit.SFieldNotFound, FieldName), DataSet);
+            if (f == null) Unit.DatabaseError(SysUtils.Unit.Format(DBConsts.Unit.SFieldNotFound, new object[] { FieldName }), DataSet);
             return f;
         }
         public void Add(TField Field)
@@ -591,7 +591,7 @@ namespace Borland.Vcl.Db
         public TFieldDef Find(string Name)
         {
             int i = IndexOf(Name);
-            if (i < 0) Unit.DatabaseError(string.Format(DBConsts.Unit.SFieldNotFound, Name));
+            if (i < 0) Unit.DatabaseError(SysUtils.Unit.Format(DBConsts.Unit.SFieldNotFound, new object[] { Name }));
             return FList[i];
         }
     }

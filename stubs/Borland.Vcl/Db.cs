@@ -155,6 +155,13 @@ namespace Borland.Vcl.Db
 
         public TDataLink() { }
 
+        public override void Destroy()
+        {
+            FActive = false;
+            if (FDataSource != null) FDataSource.FDataLinks.Remove(this);
+            FDataSource = null;
+        }
+
         public TDataSource DataSource
         {
             get => FDataSource;

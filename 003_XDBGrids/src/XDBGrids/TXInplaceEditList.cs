@@ -146,7 +146,7 @@ namespace XDBGrids
             try
             {
                 Marshal.StructureToPtr(R, RectPointer, false);
-                Borland.Vcl.Windows.Unit.SendMessage(this.Handle, Consts.Em_SetRectNp, 0, RectPointer.ToInt32());
+                Borland.Vcl.Windows.Unit.SendMessage(this.Handle, Consts.Em_SetRectNp, 0, unchecked((int)RectPointer.ToInt64()));
             }
             finally
             {
