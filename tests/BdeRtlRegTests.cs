@@ -3,6 +3,8 @@ using Borland.Delphi.System;
 using Borland.Vcl.Design;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests
 {
     public class BdeRtlRegTests

@@ -36,8 +36,8 @@ namespace Tests
         [Fact]
         public void FieldGraphicClass_TellsABitmapInARegisteredGraphicField()
         {
-            Assert.Same(TXBlobField.TXBlobFieldClass, Borland.Vcl.Classes.Unit.GetClass("TXBlobField"));
             TClientDataSet data = Data(out TField picture);
+            Assert.Same(TXBlobField.TXBlobFieldClass, Borland.Vcl.Classes.Unit.GetClass("TXBlobField"));
             Assert.IsType<TXGraphicField>(data.FieldByName("Picture"));
             Assert.Equal(TFieldType.ftGraphic, picture.DataType);
             var bitmap = new TBitmap { Width = 4, Height = 3 };

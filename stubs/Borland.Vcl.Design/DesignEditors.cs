@@ -10,14 +10,14 @@ using Borland.Vcl.Design.DesignIntf;
 
 namespace Borland.Vcl.Design.DesignEditors
 {
-    /// <summary>"class of TComponentEditor": the IDE creates component editors through it.</summary>
+    // "class of TComponentEditor": the IDE creates component editors through it.
     public class TComponentEditorClass : __na21253d601aa31a4612b438b
     {
         public virtual object CreateEditor(Component AComponent, IDesigner ADesigner) =>
             Activator.CreateInstance(InstanceType, new object[] { AComponent, ADesigner });
     }
 
-    /// <summary>"class of TPropertyEditor": the IDE creates property editors through it.</summary>
+    // "class of TPropertyEditor": the IDE creates property editors through it.
     public class TPropertyEditorClass : __na21253d601aa31a4612b438b
     {
         public virtual object CreateEditor(IDesigner ADesigner, int APropCount) =>
@@ -37,7 +37,7 @@ namespace Borland.Vcl.Design.DesignEditors
         public virtual int GetVerbCount() => 0;
     }
 
-    /// <summary>The default component editor: Edit walks the component's properties until EditProperty says stop.</summary>
+    // The default component editor: Edit walks the component's properties until EditProperty says stop.
     public class TDefaultEditor : TComponentEditor
     {
         public TDefaultEditor(Component AComponent, IDesigner ADesigner) : base(AComponent, ADesigner) { }
@@ -56,7 +56,7 @@ namespace Borland.Vcl.Design.DesignEditors
         protected internal virtual void EditProperty(IProperty Prop, ref bool Continue) { }
     }
 
-    /// <summary>A property editor over one property of one or more components.</summary>
+    // A property editor over one property of one or more components.
     public class TPropertyEditor : IProperty
     {
         private readonly IDesigner FDesigner;
@@ -69,7 +69,7 @@ namespace Borland.Vcl.Design.DesignEditors
             FComponents = new MarshalByRefObject[Math.Max(APropCount, 1)];
         }
 
-        /// <summary>Creates the editor the IDE uses for a property: the registered one, else a plain one.</summary>
+        // Creates the editor the IDE uses for a property: the registered one, else a plain one.
         public static TPropertyEditor Create(IDesigner ADesigner, MarshalByRefObject Instance, PropertyInfo Prop)
         {
             __na21253d601aa31a4612b438b cls = DesignIntf.Unit.FindPropertyEditor(Prop.PropertyType, Instance.GetType(), Prop.Name);
@@ -118,7 +118,7 @@ namespace Borland.Vcl.Design.DesignEditors
         public override TPropertyAttributes GetAttributes() => TPropertyAttributes.paMultiSelect | TPropertyAttributes.paRevertable;
     }
 
-    /// <summary>A property holding an object (e.g. a collection): edited as a whole.</summary>
+    // A property holding an object (e.g. a collection): edited as a whole.
     public class TClassProperty : TPropertyEditor
     {
         public TClassProperty(IDesigner ADesigner, int APropCount) : base(ADesigner, APropCount) { }
@@ -126,7 +126,7 @@ namespace Borland.Vcl.Design.DesignEditors
         public override string GetValue() => "(" + GetPropInfo().PropertyType.Name + ")";
     }
 
-    /// <summary>A property referring to a component: its values are the designer's components of the property's type.</summary>
+    // A property referring to a component: its values are the designer's components of the property's type.
     public class TComponentProperty : TPropertyEditor
     {
         public TComponentProperty(IDesigner ADesigner, int APropCount) : base(ADesigner, APropCount) { }
@@ -142,7 +142,7 @@ namespace Borland.Vcl.Design.DesignEditors
         }
     }
 
-    /// <summary>What a designer offers its property editors: its components.</summary>
+    // What a designer offers its property editors: its components.
     public interface IDesignerComponents
     {
         IEnumerable<Component> GetComponents();

@@ -51,14 +51,14 @@ namespace Borland.Vcl.Design.DesignIntf
         paNotNestable = 1 << 11, paDisplayReadOnly = 1 << 12, paCustomDropDown = 1 << 13, paValueEditable = 1 << 14
     }
 
-    /// <summary>The IDE environment the design windows talk to.</summary>
+    // The IDE environment the design windows talk to.
     public interface IDesignEnvironment
     {
         void ModalEdit(char EditKey, IActivatable ReturnWindow);
         string GetBaseRegKey();
     }
 
-    /// <summary>The IDE environment (a plain stand-in: it records the modal-edit requests).</summary>
+    // The IDE environment (a plain stand-in: it records the modal-edit requests).
     public class TDesignEnvironment : IDesignEnvironment
     {
         public readonly List<char> ModalEdits = new List<char>();
@@ -90,7 +90,7 @@ namespace Borland.Vcl.Design.DesignIntf
         public static readonly Dictionary<__na21253d601aa31a4612b438b, __na21253d601aa31a4612b438b> ComponentEditors =
             new Dictionary<__na21253d601aa31a4612b438b, __na21253d601aa31a4612b438b>();
         public static readonly List<TPropertyEditorRegistration> PropertyEditors = new List<TPropertyEditorRegistration>();
-        /// <summary>Property categories: (category, component class) -> property names.</summary>
+        // Property categories: (category, component class) -> property names.
         public static readonly List<KeyValuePair<string, KeyValuePair<__na21253d601aa31a4612b438b, string[]>>> PropertyCategories =
             new List<KeyValuePair<string, KeyValuePair<__na21253d601aa31a4612b438b, string[]>>>();
 
@@ -108,7 +108,7 @@ namespace Borland.Vcl.Design.DesignIntf
 
         public static IDesignerSelections CreateSelectionList() => new TDesignerSelections();
 
-        /// <summary>The editor class registered for a component's class (walking up its ancestors), or null.</summary>
+        // The editor class registered for a component's class (walking up its ancestors), or null.
         public static __na21253d601aa31a4612b438b FindComponentEditor(Type ComponentType)
         {
             for (Type t = ComponentType; t != null; t = t.BaseType)
@@ -117,7 +117,7 @@ namespace Borland.Vcl.Design.DesignIntf
             return null;
         }
 
-        /// <summary>The property editor class registered for a property of a component class, or null (last registration wins).</summary>
+        // The property editor class registered for a property of a component class, or null (last registration wins).
         public static __na21253d601aa31a4612b438b FindPropertyEditor(Type PropertyType, Type ComponentType, string PropertyName)
         {
             for (int i = PropertyEditors.Count - 1; i >= 0; i--)

@@ -9,7 +9,7 @@ namespace Borland.Vcl.Design.DesignWindows
 {
     public class TDesignWindow : Borland.Vcl.Forms.TForm, IActivatable
     {
-        /// <summary>The open design windows; designers notify each of them.</summary>
+        // The open design windows; designers notify each of them.
         public static readonly List<TDesignWindow> Windows = new List<TDesignWindow>();
 
         public TDesignWindow(Component AOwner) : base(AOwner) { Windows.Add(this); }
@@ -27,7 +27,7 @@ namespace Borland.Vcl.Design.DesignWindows
         protected bool ClipboardComponents() => TFormDesigner.Clipboard.Count > 0;
         protected void SetSelection(IDesignerSelections Selection) => (Designer as TFormDesigner)?.SetSelection(Selection);
 
-        /// <summary>Lets the IDE tell the window it became the active one.</summary>
+        // Lets the IDE tell the window it became the active one.
         public void Activate() => Activated();
 
         public override void Destroy()

@@ -9,10 +9,10 @@ using Borland.Vcl.Classes;
 
 namespace Borland.Vcl.Design
 {
-    /// <summary>The IDE's part: loads design packages and keeps the palette they fill.</summary>
+    // The IDE's part: loads design packages and keeps the palette they fill.
     public static class Ide
     {
-        /// <summary>Palette pages in the order they were first used; each keeps its classes in registration order.</summary>
+        // Palette pages in the order they were first used; each keeps its classes in registration order.
         public static readonly List<KeyValuePair<string, List<__na21253d601aa31a4612b438b>>> Palette =
             new List<KeyValuePair<string, List<__na21253d601aa31a4612b438b>>>();
 
@@ -33,7 +33,7 @@ namespace Borland.Vcl.Design
                 if (!list.Contains(c)) list.Add(c);
         }
 
-        /// <summary>The classes on a palette page, or null.</summary>
+        // The classes on a palette page, or null.
         public static List<__na21253d601aa31a4612b438b> PalettePage(string Page)
         {
             foreach (var p in Palette)
@@ -41,16 +41,19 @@ namespace Borland.Vcl.Design
             return null;
         }
 
-        /// <summary>Loads a design package's unit: runs its class constructor, then its Register procedure.</summary>
+        static readonly HashSet<Type> Loaded = new HashSet<Type>();
+
+        // Loads a design package's unit once: runs its class constructor, then its Register procedure.
         public static void LoadPackage(Type UnitType)
         {
+            lock (Loaded) if (!Loaded.Add(UnitType)) return;
             RuntimeHelpers.RunClassConstructor(typeof(Ide).TypeHandle);
             RuntimeHelpers.RunClassConstructor(UnitType.TypeHandle);
             MethodInfo register = UnitType.GetMethod("Register", BindingFlags.Public | BindingFlags.Static, null, Type.EmptyTypes, null);
             register?.Invoke(null, null);
         }
 
-        /// <summary>Creates a component from its class on the palette, through the meta class's factory.</summary>
+        // Creates a component from its class on the palette, through the meta class's factory.
         public static Component CreateComponent(__na21253d601aa31a4612b438b ComponentClass, Component AOwner) =>
             (Component)((TComponentClass)ComponentClass).__n44d8890f883820620ec58307(AOwner);
     }
@@ -62,7 +65,7 @@ namespace Borland.Vcl.Design
     using Borland.Vcl.Design.DesignEditors;
     using Borland.Vcl.Design.DesignWindows;
 
-    /// <summary>The IDE's form designer over a root component: its components, the selection and a modified count.</summary>
+    // The IDE's form designer over a root component: its components, the selection and a modified count.
     public class TFormDesigner : IDesigner, IDesigner60, IDesignerComponents
     {
         public static readonly List<MarshalByRefObject> Clipboard = new List<MarshalByRefObject>();
@@ -83,7 +86,7 @@ namespace Borland.Vcl.Design
             for (int i = 0; i < Root.ComponentCount; i++) yield return Root.get_Components(i);
         }
 
-        /// <summary>Creates a component from its class on the design form, with a unique name.</summary>
+        // Creates a component from its class on the design form, with a unique name.
         public Component CreateComponent(__na21253d601aa31a4612b438b ComponentClass)
         {
             Component c = Ide.CreateComponent(ComponentClass, Root);
@@ -92,12 +95,12 @@ namespace Borland.Vcl.Design
             return c;
         }
 
-        /// <summary>The component editor registered for a component, or null.</summary>
+        // The component editor registered for a component, or null.
         public TComponentEditor GetComponentEditor(Component AComponent) =>
             DesignIntf.Unit.FindComponentEditor(AComponent.GetType()) is TComponentEditorClass ec
                 ? (TComponentEditor)ec.CreateEditor(AComponent, this) : null;
 
-        /// <summary>The editor the IDE uses for a property of an object.</summary>
+        // The editor the IDE uses for a property of an object.
         public TPropertyEditor GetPropertyEditor(MarshalByRefObject Instance, string PropertyName) =>
             TPropertyEditor.Create(this, Instance, Instance.GetType().GetProperty(PropertyName));
 
@@ -165,7 +168,7 @@ namespace Borland.Vcl.Design
             Modified();
         }
 
-        /// <summary>Closes the designer: every design window hears of it.</summary>
+        // Closes the designer: every design window hears of it.
         public void Close()
         {
             foreach (TDesignWindow w in Windows()) w.DesignerClosed(this, false);

@@ -45,6 +45,10 @@ namespace Borland.Vcl.Classes
         public TNotifyEvent OnUpdate { get; set; }
         public virtual bool Execute() { if (OnExecute == null) return false; OnExecute(this); return true; }
         public virtual bool Update() { if (OnUpdate == null) return false; OnUpdate(this); return true; }
+        /// <summary>Target handling: a control's ExecuteAction/UpdateAction hand the action its target (e.g. a data link's data source).</summary>
+        public virtual bool HandlesTarget(object Target) => false;
+        public virtual void ExecuteTarget(object Target) { }
+        public virtual void UpdateTarget(object Target) { }
     }
 
     /// <summary>Delphi's TPersistent (not named by the code: it is MarshalByRefObject plus the interface above).</summary>

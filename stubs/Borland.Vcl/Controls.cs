@@ -63,6 +63,14 @@ namespace Borland.Vcl.Controls
         public object HintData;
     }
 
+    /// <summary>CM_HINTSHOW: the control may change HintInfo (text, rectangle, data); a non-zero Result shows no hint.</summary>
+    public class TCMHintShow : TMessage
+    {
+        public THintInfo HintInfo;
+        public TCMHintShow() { Msg = Unit.CM_HINTSHOW; }
+        public TCMHintShow(TMessage M) : base(M) { if (M is TCMHintShow C) HintInfo = C.HintInfo; }
+    }
+
     /// <summary>CM_CANCELMODE: tells a control that Sender takes over the mouse/focus.</summary>
     public class TCMCancelMode : TMessage
     {
@@ -272,9 +280,10 @@ namespace Borland.Vcl.Controls
 
         public TBiDiMode BiDiMode { get => FBiDiMode; set { FBiDiMode = value; FParentBiDiMode = false; Perform(Unit.CM_BIDIMODECHANGED, 0, 0); } }
         public bool ParentBiDiMode { get => FParentBiDiMode; set => FParentBiDiMode = value; }
-        public bool IsRightToLeft() => false;
-        public virtual bool UseRightToLeftAlignment() => false;
-        public virtual bool UseRightToLeftReading() => false;
+        /// <summary>Right to left only on a Middle East locale with BiDiMode bdRightToLeft (left to right here unless a program sets SysLocale.MiddleEast).</summary>
+        public bool IsRightToLeft() => Borland.Vcl.SysUtils.Unit.SysLocale.MiddleEast && FBiDiMode != TBiDiMode.bdLeftToRight;
+        public virtual bool UseRightToLeftAlignment() => Borland.Vcl.SysUtils.Unit.SysLocale.MiddleEast && FBiDiMode == TBiDiMode.bdRightToLeft;
+        public virtual bool UseRightToLeftReading() => Borland.Vcl.SysUtils.Unit.SysLocale.MiddleEast && FBiDiMode != TBiDiMode.bdLeftToRight;
 
         // ---- dragging (recorded) ----
         public TCursor DragCursor { get; set; } = TCursor.crDrag;
@@ -950,7 +959,7 @@ namespace Borland.Vcl.Controls
         public const int CM_BASE = 0xB000;
         public const int CM_ENABLEDCHANGED = CM_BASE + 3, CM_COLORCHANGED = CM_BASE + 5, CM_FONTCHANGED = 45065, CM_VISIBLECHANGED = CM_BASE + 11,
             CM_TEXTCHANGED = CM_BASE + 18, CM_MOUSEENTER = CM_BASE + 19, CM_MOUSELEAVE = CM_BASE + 20, CM_DESIGNHITTEST = 45084,
-            CM_BIDIMODECHANGED = 45116, CM_CANCELMODE = 45316, CM_PARENTFONTCHANGED = 45320, CM_ENTER = 45330, CM_EXIT = 45331;
+            CM_BIDIMODECHANGED = 45116, CM_HINTSHOW = CM_BASE + 48, CM_CANCELMODE = 45316, CM_PARENTFONTCHANGED = 45320, CM_ENTER = 45330, CM_EXIT = 45331;
         public const TCursor crDefault = TCursor.crDefault, crArrow = TCursor.crArrow, crHourGlass = TCursor.crHourGlass, crDrag = TCursor.crDrag,
             crNoDrop = TCursor.crNoDrop, crHSplit = TCursor.crHSplit, crVSplit = TCursor.crVSplit, crMultiDrag = TCursor.crMultiDrag;
         public const int mrNone = 0, mrOk = 1, mrCancel = 2, mrAbort = 3, mrRetry = 4, mrIgnore = 5, mrYes = 6, mrNo = 7, mrAll = 8,

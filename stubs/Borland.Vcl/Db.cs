@@ -209,8 +209,19 @@ namespace Borland.Vcl.Db
             FUpdating = true;
             try { UpdateData(); } finally { FUpdating = false; }
         }
-        public virtual bool ExecuteAction(TBasicAction Action) => false;
-        public virtual bool UpdateAction(TBasicAction Action) => false;
+        /// <summary>An action that handles the data source is executed (or updated) on it.</summary>
+        public virtual bool ExecuteAction(TBasicAction Action)
+        {
+            if (FDataSource == null || !Action.HandlesTarget(FDataSource)) return false;
+            Action.ExecuteTarget(FDataSource);
+            return true;
+        }
+        public virtual bool UpdateAction(TBasicAction Action)
+        {
+            if (FDataSource == null || !Action.HandlesTarget(FDataSource)) return false;
+            Action.UpdateTarget(FDataSource);
+            return true;
+        }
 
         protected internal virtual void ActiveChanged() { }
         protected internal virtual void CheckBrowseMode() { }

@@ -208,6 +208,23 @@ namespace Borland.Vcl.Forms
         public readonly List<int> HelpRequests = new List<int>();
 
         public bool HelpContext(int Context) { HelpRequests.Add(Context); return true; }
+        /// <summary>The hint window ActivateHint showed last (its Caption the hint, Visible while shown).</summary>
+        public THintWindow HintWindow;
+        /// <summary>Shows the hint of the control the mouse last moved over: CM_HINTSHOW lets it fill the hint, then a hint window shows it.</summary>
+        public void ActivateHint(Borland.Vcl.Types.TPoint CursorPos)
+        {
+            TControl c = TControl.MouseControl;
+            if (HintWindow != null) HintWindow.Visible = false;
+            if (c == null || !ShowHint) return;
+            TCMHintShow m = new TCMHintShow();
+            m.HintInfo = new THintInfo { HintControl = c, CursorPos = c.ScreenToClient(CursorPos), HintStr = c.Hint, CursorRect = c.ClientRect, HintMaxWidth = 300, HintColor = TColor.clInfoBk };
+            c.Perform(m);
+            if (m.Result != 0 || string.IsNullOrEmpty(m.HintInfo.HintStr)) return;
+            if (HintWindow == null) HintWindow = new THintWindow(this);
+            Borland.Vcl.Types.TRect r = HintWindow.CalcHintRect(m.HintInfo.HintMaxWidth, m.HintInfo.HintStr, m.HintInfo.HintData);
+            Borland.Vcl.Types.Unit.OffsetRect(ref r, CursorPos.X, CursorPos.Y + 16);
+            HintWindow.ActivateHintData(r, m.HintInfo.HintStr, m.HintInfo.HintData);
+        }
         public void Initialize() { }
         public void Terminate() => Terminated = true;
 

@@ -148,12 +148,13 @@ namespace Borland.Vcl.Windows
         /// <summary>Finds no window: there is no other program here.</summary>
         public static uint FindWindow(string lpClassName, string lpWindowName) => 0;
         public static int GetWindowLong([HWND] uint hWnd, int nIndex) => nIndex == GWL_STYLE ? Window(hWnd)?.WindowStyle ?? 0 : 0;
-        /// <summary>Keeps the visibility it is told (SWP_SHOWWINDOW 0x40, SWP_HIDEWINDOW 0x80) and moves unless SWP_NOMOVE (2).</summary>
+        /// <summary>Keeps the visibility it is told (SWP_SHOWWINDOW 0x40, SWP_HIDEWINDOW 0x80); moves and sizes unless SWP_NOMOVE (2) / SWP_NOSIZE (1).</summary>
         public static bool SetWindowPos([HWND] uint hWnd, uint hWndInsertAfter, int X, int Y, int cx, int cy, uint uFlags)
         {
             TWinControl c = Window(hWnd);
             if (c == null) return false;
-            if ((uFlags & 2) == 0) c.SetBounds(X, Y, c.Width, c.Height);
+            bool move = (uFlags & 2) == 0, size = (uFlags & 1) == 0;
+            c.SetBounds(move ? X : c.Left, move ? Y : c.Top, size ? cx : c.Width, size ? cy : c.Height);
             if ((uFlags & 0x40) != 0) c.Visible = true;
             if ((uFlags & 0x80) != 0) c.Visible = false;
             return true;

@@ -5,9 +5,21 @@ using System.Runtime.InteropServices;
 
 namespace IDEAboutDlg {
   internal partial class TXFCAboutForm : Borland.Vcl.Forms.TForm {
+    public Borland.Vcl.StdCtrls.TLabel ProductLabel;
+    public Borland.Vcl.StdCtrls.TButton OKButton;
+
+    public TXFCAboutForm(System.ComponentModel.Component AOwner) : base(AOwner) {
+      ProductLabel.Caption = Unit.ProductName;
+    }
+
+    public TXFCAboutForm(System.ComponentModel.Component AOwner, int Dummy, Borland.Vcl.Forms.__n5282dcb73b7e25acd120ba7d AConstructing) : base(AOwner, Dummy) {
+    }
+
     [System.CLSCompliantAttribute(false)]
       [System.Runtime.InteropServices.ComVisibleAttribute(false)]
       protected internal partial class Meta : Borland.Vcl.Forms.TForm.__n5b1e0a34e8ae09a62a0eb5a3 {
+        public static Meta p;
+
         public Meta() {
           FInstanceTypeHandle = typeof(TXFCAboutForm).TypeHandle;
           FClassParent = Borland.Vcl.Forms.TForm.__n5b1e0a34e8ae09a62a0eb5a3.__nb235c1e93c71e7796b98d39c;

@@ -438,6 +438,7 @@ namespace IDEGridsDlg
             FormListView.Columns.get_Items(0).Width = (Borland.Vcl.ComCtrls.TWidth)(-1);
             FormRestore();
         }
+        private bool Disposed_;
         public override void Destroy()
         {
             // The guard makes Destroy run once: settings are saved, and the grid is reselected
@@ -698,6 +699,12 @@ namespace IDEGridsDlg
         public TXDBGridMasterGridProperty([In]Borland.Vcl.Design.DesignIntf.IDesigner ADesigner, int APropCount)
               : base(ADesigner, APropCount)
         {
+        }
+        public class i : TPropertyEditorClass
+        {
+            public static i v = new i();
+            public i() { FInstanceTypeHandle = typeof(TXDBGridMasterGridProperty).TypeHandle; FClassParent = Of(typeof(TComponentProperty)); }
+            public override object CreateEditor(IDesigner ADesigner, int APropCount) => new TXDBGridMasterGridProperty(ADesigner, APropCount);
         }
     }
 }

@@ -223,7 +223,7 @@ namespace XDBGrids
         {
             TField F;
             string Result = "";
-            F = GetColField(ACol);
+            F = GetColField(RawToDataColumn(ACol));
             if ((F != null))
                 Result = ColGetText(Columns[RawToDataColumn(ACol)], F.DisplayText, TTextKind.tkDisplay);
 
@@ -854,12 +854,12 @@ namespace XDBGrids
 
 
         /// <summary>
-        /// Resolves lbDefault from the fixed style. Only grids with both column and row lines get a
+        /// Resolves lbAuto from the fixed style. Only grids with both column and row lines get a
         /// styled list border.
         /// </summary>
         protected internal virtual TListBorder ListBorderStyle()
         {
-            if (FListBorder != TListBorder.lbDefault)
+            if (FListBorder != TListBorder.lbAuto)
                 return FListBorder;
             else if (((Options & (TXDBGridOptions.dgColLines | TXDBGridOptions.dgRowLines)) !=
                       (TXDBGridOptions.dgColLines | TXDBGridOptions.dgRowLines)))
@@ -888,6 +888,13 @@ namespace XDBGrids
         }
         #endregion
         #region MouseDown
+
+        // The column whose divider is under the mouse: a double or middle click on it sets its width (MouseDown).
+        protected internal override void CalcSizingState(int X, int Y, ref TGridState State, ref int Index, ref int SizingPos, ref int SizingOfs, ref TGridDrawInfo FixedInfo)
+        {
+            base.CalcSizingState(X, Y, ref State, ref Index, ref SizingPos, ref SizingOfs, ref FixedInfo);
+            FSizingCol = State == TGridState.gsColSizing && Index >= FIndicatorOffset ? FColumns[RawToDataColumn(Index)] : null;
+        }
 
         protected internal override void MouseDown(TMouseButton Button, TShiftState Shift, int X, int Y)
         {
@@ -1182,7 +1189,7 @@ namespace XDBGrids
                                                 if ((WasButton))
                                                 {
                                                     if ((PtInExpandButton(X, Y, ref _G64)))
-                                                        ExpandClick(FTrackCol);
+                                                        ExpandClick(_G64);
                                                 }
                                                 else
                                                 {
@@ -1198,7 +1205,7 @@ namespace XDBGrids
                                         else if ((HeaderRow(Y, P) >= 0))
                                             HeaderClick(P, HeaderRow(Y, P));
                                         else if ((PtInExpandButton(X, Y, ref _G64)))
-                                            ExpandClick(P);
+                                            ExpandClick(_G64);
                                         else
                                         {
                                             if (((Options & TXDBGridOptions.dgMarkerAutoToggle) != 0 && P.Title.AutoToggle))

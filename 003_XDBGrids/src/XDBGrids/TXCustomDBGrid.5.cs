@@ -614,7 +614,7 @@ namespace XDBGrids
         }
         public Boolean IsGridThemed()
         {
-            return ThemesEnabled() && (TFixedTheme.ftDefault != FixedTheme);
+            return ThemesEnabled() && (TFixedTheme.ftNone != FixedTheme);
         }
         public TGridCoord MouseCoord(int X, int Y)
         {

@@ -954,9 +954,21 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
             same = object.Equals(Self.FColumns[i].Field, Self.FDataLink.get_Fields(i));
         if (!same)
         {
-            Self.FColumns.Clear();
+            // As in VCL, a column whose field is still mapped is kept (with its settings) and moved
+            // to the field's place; the rest are freed. The layout lock is held, so Index only moves
+            // the column.
+            var fields = new System.Collections.Generic.List<Borland.Vcl.Db.TField>();
+            for (int i = 0; i <= count - 1; i++) fields.Add(Self.FDataLink.get_Fields(i));
+            for (int j = Self.FColumns.Count - 1; j >= 0; j--)
+                if (Self.FColumns[j].Field == null || !fields.Contains(Self.FColumns[j].Field)) Self.FColumns[j].Free();
             for (int i = 0; i <= count - 1; i++)
-                Self.FColumns.InternalAdd().Field = Self.FDataLink.get_Fields(i);
+            {
+                int k = i;
+                while (k < Self.FColumns.Count && !object.Equals(Self.FColumns[k].Field, fields[i])) k++;
+                TXColumn column = k < Self.FColumns.Count ? Self.FColumns[k] : Self.FColumns.InternalAdd();
+                column.Field = fields[i];
+                column.Index = i;
+            }
             if (Self.FColumns.Count == 0)
                 Self.FColumns.InternalAdd();
         }

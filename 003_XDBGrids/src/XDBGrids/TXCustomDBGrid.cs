@@ -742,7 +742,7 @@ namespace XDBGrids
           {
             FInvalidateLock = FInvalidateLock - 1;
           }
-          if (SaveRowCount != RowCount || (!DoubleBuffered && (Options & TXDBGridOptions.dgRowLines) != 0 && (RowCount - FixedCols) * RowHeight + 1 == ClientHeight - TitleHeight))
+          if (SaveRowCount != RowCount || (!DoubleBuffered && (Options & TXDBGridOptions.dgRowLines) != 0 && (RowCount - FixedRows) * RowHeight + 1 == ClientHeight - TitleHeight))
             this.Invalidate();
         }
     }
@@ -891,55 +891,13 @@ namespace XDBGrids
     }
 
     /// <summary>
-    /// Picks the hint of the area under the mouse: FillerHint, IndicatorHint, a header row's
-    /// HeaderHint, a title's Hint (hoTitleHints) or a data cell's column Hint (hoDataHints), and lets
-    /// OnCellHint change it. Elsewhere, or when that text is empty, the grid's own hint (FMainHint)
-    /// stays. The text goes into Hint, which SetHint's FMainHint restores.
+    /// The cell under the mouse gives the hint (CellHint: HintOptions, tooltips, OnCellHint).
+    /// Elsewhere, or when that text is empty, the grid's own hint (FMainHint) stays.
     /// </summary>
-    [MessageMethod(Borland.Vcl.Controls.Unit.CM_BASE + 48)] // CM_HINTSHOW
-    public virtual void CMHintShow(ref TMessage Message)
+    [MessageMethod(Borland.Vcl.Controls.Unit.CM_HINTSHOW)]
+    public virtual void CMHintShow(ref TCMHintShow Message)
     {
-      TPoint P = ScreenToClient(Borland.Vcl.Controls.Unit.Mouse.CursorPos);
-      TGridCoord C = MouseCoord(P.X, P.Y);
-      TXColumn Column = null;
-      THintCell HintCell = THintCell.hcData;
-      int Index = -1;
-      string HintStr = FMainHint;
-      if (C.X >= 0 && C.Y >= 0)
-      {
-        if (C.X >= FIndicatorOffset) Column = Columns[RawToDataColumn(C.X)];
-        if (C.Y < FTitleOffset)
-        {
-          Index = HeaderRow(P.Y, Column);
-          if (Column == null)
-          {
-            HintCell = THintCell.hcFiller;
-            HintStr = FFillerHint;
-          }
-          else if (Index >= 0)
-          {
-            HintCell = THintCell.hcHeader;
-            HintStr = Column.Title.HeaderHint;
-          }
-          else
-          {
-            HintCell = THintCell.hcTitle;
-            if ((FHintOptions & TXHintOptions.hoTitleHints) != 0) HintStr = Column.Title.Hint;
-          }
-        }
-        else
-        {
-          Index = C.Y - FTitleOffset;
-          if (Column == null)
-          {
-            HintCell = THintCell.hcIndicator;
-            HintStr = FIndicatorHint;
-          }
-          else if ((FHintOptions & TXHintOptions.hoDataHints) != 0) HintStr = Column.Hint;
-        }
-        if (FOnCellHint != null) FOnCellHint(this, Column, Index, HintCell, ref HintStr);
-      }
-      base.Hint = string.IsNullOrEmpty(HintStr) ? FMainHint : HintStr;
+      if (!CellHint(ref Message.HintInfo)) Message.HintInfo.HintStr = FMainHint;
     }
   }
 }

@@ -658,10 +658,10 @@ namespace XDBGrids
 
         public void RestoreContents()
         {
-            // Resets the editor text, then pushes the grid's own text back into the current cell.
+            // Resets the editor text, then pushes it back into the current cell.
             Reset();
             TXCustomDBGrid DBGrid = Grid as TXCustomDBGrid;
-            DBGrid.SetEditText(DBGrid.Col, DBGrid.Row, DBGrid.Text);
+            DBGrid.SetEditText(DBGrid.Col, DBGrid.Row, Text);
         }
 
         [BrowsableAttribute(false)]

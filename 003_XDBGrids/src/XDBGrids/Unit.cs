@@ -750,9 +750,10 @@ namespace XDBGrids
                     {
                         S = Borland.Vcl.SysUtils.Unit.TrimRight(SQL.get_Strings(SQL.Count - 1));
                         // A ';' ending the statement is moved to after the appended clause.
-                        if (S[(S?.Length ?? 0) - 1] == ';')
+                        bool Semicolon = S[(S?.Length ?? 0) - 1] == ';';
+                        if (Semicolon)
                             SQL.set_Strings(SQL.Count - 1, Copy(S, 1, (S?.Length ?? 0) - 1));
-                        SQL.Add("ORDER BY " + OrderFields + ";");
+                        SQL.Add("ORDER BY " + OrderFields + (Semicolon ? ";" : ""));
                     }
                 }
             }

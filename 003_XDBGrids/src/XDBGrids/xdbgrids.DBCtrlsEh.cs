@@ -436,8 +436,7 @@ namespace XDBGrids
             // A drop-down-only pick column is read-only, so values can change only through the
             // list, cycling or clearing.
             ReadOnly = Column.ReadOnly || (Column.PickOptions & TXPickOptions.poDropDownList) != 0;
-            if (!DBGrid.ShowHint || (DBGrid.HintOptions & TXHintOptions.hoEditorHints) == 0 &&
-              (DBGrid.HintOptions & TXHintOptions.hoShowEditorHints) != 0)
+            if (!DBGrid.ShowHint || (DBGrid.HintOptions & (TXHintOptions.hoEditorHints | TXHintOptions.hoShowEditorHints)) == 0)
                 ShowHint = false;
             else
                 ShowHint = true;

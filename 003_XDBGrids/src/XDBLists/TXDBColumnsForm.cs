@@ -412,6 +412,10 @@ namespace XDBLists
         public TXDBColumnsForm(Component AOwner, int Dummy = 0) : base(AOwner, Dummy)
         {
         }
+
+        public TXDBColumnsForm(Component AOwner, int Dummy, Borland.Vcl.Forms.__n5282dcb73b7e25acd120ba7d AConstructing) : base(AOwner, Dummy)
+        {
+        }
         
         static TXDBColumnsForm()
         {

@@ -42,7 +42,7 @@ namespace XDBLists
             /// form constructor. Both default to the zero value of their type when they are left
             /// out.
             /// </summary>
-            public override object __n031d950c2947446590b0e203(System.ComponentModel.Component AOwner, [System.Runtime.InteropServices.DefaultParameterValueAttribute(default(int))] int Dummy, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.DefaultParameterValueAttribute(default(Borland.Vcl.Forms.__n5282dcb73b7e25acd120ba7d))] Borland.Vcl.Forms.__n5282dcb73b7e25acd120ba7d BorderStyle) => new TXDBColumnsForm(AOwner, Dummy);
+            public override object __n031d950c2947446590b0e203(System.ComponentModel.Component AOwner, [System.Runtime.InteropServices.DefaultParameterValueAttribute(default(int))] int Dummy, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.DefaultParameterValueAttribute(default(Borland.Vcl.Forms.__n5282dcb73b7e25acd120ba7d))] Borland.Vcl.Forms.__n5282dcb73b7e25acd120ba7d BorderStyle) => new TXDBColumnsForm(AOwner, Dummy, BorderStyle);
         }
     }
 }

@@ -1,0 +1,377 @@
+using System;
+using System.Linq;
+using Borland.Vcl.Db;
+using Borland.Vcl.DBClient;
+using Borland.Vcl.Forms;
+using Borland.Vcl.Graphics;
+using Borland.Vcl.Menus;
+using Borland.Vcl.Controls;
+using XDBGrids;
+using Xunit;
+using M = Borland.Vcl.Messages.Unit;
+
+namespace Tests
+{
+    /// <summary>Grid jobs in cells: check boxes, lists, popups, editor buttons, menus, images, blobs, painting, style, hints, drag, BiDi.</summary>
+    public class GridCellsTests
+    {
+        // A shown form with a grid over a client dataset ("Name:ftString:20,Qty:ftInteger"), as examples/GridDemo joins it.
+        static TXDBGrid Grid(string Fields, params object[][] Rows)
+        {
+            var form = new TForm(null, 0);
+            form.SetBounds(0, 0, 420, 260);
+            var data = new TClientDataSet(form);
+            foreach (string f in Fields.Split(','))
+            {
+                string[] p = f.Split(':');
+                data.FieldDefs.Add(p[0], Enum.Parse<TFieldType>(p[1]), p.Length > 2 ? int.Parse(p[2]) : 0);
+            }
+            data.CreateDataSet();
+            foreach (object[] r in Rows) data.AppendRecord(r);
+            data.First();
+            var grid = new TXDBGrid(form) { Parent = form };
+            grid.SetBounds(0, 0, 400, 200);
+            grid.DataSource = new TDataSource(form) { DataSet = data };
+            form.Show();
+            Borland.Vcl.Forms.Unit.Application.ProcessMessages();
+            return grid;
+        }
+        static TDataSet Data(TXDBGrid g) => g.DataSource.DataSet;
+        static string Text(TXDBGrid g, string Field) => Data(g).FieldByName(Field).AsString;
+        static void Key(Borland.Vcl.Controls.TWinControl g, int Key, params int[] Held)
+        {
+            foreach (int h in Held) g.Perform(M.WM_KEYDOWN, h, 0);
+            g.Perform(M.WM_KEYDOWN, Key, 0);
+            g.Perform(M.WM_KEYUP, Key, 0);
+            foreach (int h in Held) g.Perform(M.WM_KEYUP, h, 0);
+        }
+        static void Char(Borland.Vcl.Controls.TWinControl c, char Ch) => c.Perform(M.WM_CHAR, Ch, 0);
+        static int At(int X, int Y) => (X & 0xFFFF) | (Y << 16);
+        // Presses and releases a mouse button in the middle of the grid cell (raw column, raw row).
+        static void Click(TXDBGrid g, int Col, int Row, bool Right = false)
+        {
+            var r = g.CellRect(Col, Row);
+            int p = At((r.Left + r.Right) / 2, (r.Top + r.Bottom) / 2);
+            g.Perform(M.WM_MOUSEMOVE, 0, p);
+            g.Perform(Right ? M.WM_RBUTTONDOWN : M.WM_LBUTTONDOWN, Right ? 2 : 1, p);
+            g.Perform(Right ? M.WM_RBUTTONUP : M.WM_LBUTTONUP, 0, p);
+        }
+        static TCanvas Repaint(TXDBGrid g)
+        {
+            g.Canvas.Drawn.Clear();
+            g.Repaint();
+            return g.Canvas;
+        }
+        static string[] Texts(TXDBGrid g) => Repaint(g).Drawn.Where(d => d.Kind == "Text").Select(d => d.Text).ToArray();
+
+        // G9: a check-box column flips its field by click, Space and Enter.
+        [Fact]
+        public void CheckBoxColumn_TogglesByClickSpaceAndEnter()
+        {
+            var g = Grid("Name:ftString:20,Done:ftString:5", new object[] { "A", "Yes" }, new object[] { "B", "No" });
+            g.Options |= TXDBGridOptions.dgEditing;
+            TXColumn c = g.Columns[1];
+            c.CheckBox = true;
+            c.CheckBoxValues = "Yes;No";
+            Click(g, 2, 1);
+            Assert.Equal("No", Text(g, "Done"));
+            Char(g, ' ');
+            Assert.Equal("Yes", Text(g, "Done"));
+            Char(g, '\r');
+            Assert.Equal("No", Text(g, "Done"));
+        }
+
+        // The in-place editor's public member (the editor class is internal to the grid's assembly).
+        static object Ed(TXDBGrid g, string Name) => g.InplaceEditor.GetType().GetProperty(Name).GetValue(g.InplaceEditor);
+        const int VK_RETURN = 13, VK_DOWN = 0x28, VK_F2 = 0x71, VK_LEFT = 0x25, VK_RIGHT = 0x27, VK_CONTROL = 0x11, VK_MENU = 0x12;
+
+        // G10: a pick list drops down (F2 then Alt+Down), the picked item is stored; PickText shows captions for stored codes.
+        [Fact]
+        public void PickList_DropsDownAndStoresThePickedItem()
+        {
+            var g = Grid("Name:ftString:20,Code:ftString:5", new object[] { "A", "R" }, new object[] { "B", "G" });
+            g.Options |= TXDBGridOptions.dgEditing;
+            TXColumn c = g.Columns[1];
+            c.PickList.Text = "R\r\nG\r\nB";
+            c.PickText.Text = "Red\r\nGreen\r\nBlue";
+            c.PickOptions |= TXPickOptions.poSelectPickText;
+            Assert.Contains("Red", Texts(g));
+            Assert.Contains("Green", Texts(g));
+            Key(g, VK_RIGHT);
+            Key(g, VK_F2);
+            Assert.Equal("Red", g.InplaceEditor.Text);
+            Key(g.InplaceEditor, VK_DOWN, VK_MENU);
+            Assert.Equal(true, Ed(g, "ListVisible"));
+            Key(g.InplaceEditor, VK_DOWN);
+            Key(g.InplaceEditor, VK_RETURN);
+            Assert.Equal(false, Ed(g, "ListVisible"));
+            Key(g.InplaceEditor, VK_RETURN);
+            Assert.Equal("G", Text(g, "Code"));
+        }
+
+        // G14: an ellipsis button fires OnEditButtonClick on Ctrl+Enter; a drop-down-menu button pops Column.DropDownMenu.
+        [Fact]
+        public void EditorButtons_FireEditButtonClickAndDropDownMenu()
+        {
+            var g = Grid("Name:ftString:20,Code:ftString:5", new object[] { "A", "R" });
+            g.Options |= TXDBGridOptions.dgEditing;
+            int clicks = 0;
+            g.OnEditButtonClick += s => clicks++;
+            g.Columns[0].ButtonStyle = TXColumnButtonStyle.cbsEllipsis;
+            Key(g, VK_F2);
+            Key(g.InplaceEditor, VK_RETURN, VK_CONTROL);
+            Assert.Equal(1, clicks);
+            var menu = new TPopupMenu(g.Owner);
+            g.Columns[1].DropDownMenu = menu;
+            g.Columns[1].ButtonStyle = TXColumnButtonStyle.cbsDropDownMenu;
+            Key(g, VK_RIGHT);
+            Key(g, VK_F2);
+            Key(g.InplaceEditor, VK_RETURN, VK_CONTROL);
+            Assert.Contains(TPopupMenu.Shown, x => x.Menu == menu);
+        }
+
+        // G15: a right click pops the menu of the area clicked, with the grid as PopupComponent.
+        [Fact]
+        public void RightClick_PopsTheMenuOfTheArea()
+        {
+            var g = Grid("Name:ftString:20,Code:ftString:5", new object[] { "A", "R" });
+            TPopupMenu Menu() => new TPopupMenu(g.Owner);
+            TPopupMenu grid = Menu(), filler = Menu(), indicator = Menu(), column = Menu(), title = Menu();
+            g.PopupMenu = grid; g.FillerPopupMenu = filler; g.IndicatorPopupMenu = indicator;
+            g.Columns[1].PopupMenu = column; g.Columns[1].Title.PopupMenu = title;
+            foreach (var (col, row, menu) in new[] { (0, 0, filler), (0, 1, indicator), (2, 1, column), (2, 0, title) })
+            {
+                Click(g, col, row, true);
+                Assert.Same(menu, TPopupMenu.Shown.Last().Menu);
+                Assert.Same(g, TPopupMenu.Shown.Last().PopupComponent);
+            }
+            g.Perform(M.WM_RBUTTONUP, 0, At(390, 190));
+            Assert.Same(grid, TPopupMenu.Shown.Last().Menu);
+        }
+
+        // G27: a cut-off cell text shows as a tooltip; OnCellHint may change it; a column Hint shows with hoDataHints.
+        [Fact]
+        public void CellHints_ShowToolTipsAndColumnHints()
+        {
+            var g = Grid("Name:ftString:40,Code:ftString:5", new object[] { "A rather long name that is cut off", "R" });
+            g.ShowHint = true;
+            g.Columns[0].Width = 40;
+            Application.ActivateHint(Hover(g, 1, 1));
+            Assert.Equal("A rather long name that is cut off", Application.HintWindow.Caption);
+            Application.ActivateHint(Hover(g, 2, 1));
+            Assert.False(Application.HintWindow.Visible);
+            g.Columns[1].Hint = "The colour code";
+            g.HintOptions |= TXHintOptions.hoDataHints;
+            g.OnCellHint += (object s, TXColumn c, int i, THintCell h, ref string text) => text += " (" + h + ")";
+            Application.ActivateHint(Hover(g, 2, 1));
+            Assert.Equal("The colour code (hcData)", Application.HintWindow.Caption);
+        }
+        static TApplication Application => Borland.Vcl.Forms.Unit.Application;
+        // Moves the mouse over a cell and returns the screen point.
+        static Borland.Vcl.Types.TPoint Hover(TXDBGrid g, int Col, int Row)
+        {
+            var r = g.CellRect(Col, Row);
+            g.Perform(M.WM_MOUSEMOVE, 0, At(r.Left + 3, r.Top + 3));
+            return Borland.Vcl.Controls.Unit.Mouse.CursorPos;
+        }
+
+        // G33: DragRows starts a row drag from a data cell; DragKind dkDock drags the grid from the filler cell.
+        [Fact]
+        public void DragRows_StartsADragFromADataCell()
+        {
+            var g = Grid("Name:ftString:20", new object[] { "A" }, new object[] { "B" });
+            g.DragRows = true;
+            Click(g, 1, 2);
+            Assert.Equal(1, g.DragStarts);
+            Assert.Equal(Borland.Vcl.Controls.TCursor.crDrag, g.DragCursor);
+            g.EndDrag(false);
+            g.DragKind = Borland.Vcl.Controls.TDragKind.dkDock;
+            Click(g, 0, 0);
+            Assert.Equal(2, g.DragStarts);
+        }
+
+        // G36: with a right-to-left BiDiMode (on a Middle East locale) Left and Right swap.
+        [Fact]
+        public void RightToLeft_SwapsTheArrowKeys()
+        {
+            var g = Grid("Name:ftString:20,Code:ftString:5", new object[] { "A", "R" });
+            var locale = Borland.Vcl.SysUtils.Unit.SysLocale;
+            locale.MiddleEast = true;
+            try
+            {
+                g.BiDiMode = Borland.Vcl.Classes.TBiDiMode.bdRightToLeft;
+                Key(g, VK_LEFT);
+                Assert.Equal(1, g.SelectedIndex);
+                Key(g, VK_RIGHT);
+                Assert.Equal(0, g.SelectedIndex);
+            }
+            finally { locale.MiddleEast = false; }
+        }
+
+        // G11: a column with LookupDataSet drops a lookup list; the picked row's key goes to the field; the closed lookup set is opened and closed again.
+        [Fact]
+        public void LookupList_WritesThePickedKey()
+        {
+            var g = Grid("Name:ftString:20,Country:ftString:3", new object[] { "A", "DE" });
+            g.Options |= TXDBGridOptions.dgEditing;
+            var countries = new TClientDataSet(g.Owner);
+            countries.FieldDefs.Add("Code", TFieldType.ftString, 3);
+            countries.FieldDefs.Add("Title", TFieldType.ftString, 20);
+            countries.CreateDataSet();
+            countries.AppendRecord(new object[] { "DE", "Germany" });
+            countries.AppendRecord(new object[] { "FR", "France" });
+            countries.Close();
+            TXColumn c = g.Columns[1];
+            c.LookupDataSet = countries;
+            c.LookupKeyField = "Code";
+            c.LookupListFields = "Title";
+            Key(g, VK_RIGHT);
+            Key(g, VK_F2);
+            Key(g.InplaceEditor, VK_DOWN, VK_MENU);
+            Assert.True(countries.Active);
+            Key(g.InplaceEditor, VK_DOWN);
+            Key(g.InplaceEditor, VK_RETURN);
+            Assert.False(countries.Active);
+            Assert.Equal("FR", Text(g, "Country"));
+        }
+
+        // G12: the calendar picks a date into a date field, the calculator computes a number into a numeric field.
+        [Fact]
+        public void CalendarAndCalculator_WriteTheirResult()
+        {
+            var g = Grid("Since:ftDate,Qty:ftFloat", new object[] { new DateTime(2004, 3, 1), 12.0 });
+            g.Options |= TXDBGridOptions.dgEditing;
+            g.Columns[0].ButtonStyle = TXColumnButtonStyle.cbsCalendar;
+            g.Columns[1].ButtonStyle = TXColumnButtonStyle.cbsCalculator;
+            Key(g, VK_F2);
+            Key(g.InplaceEditor, VK_DOWN, VK_MENU);
+            Key(g.InplaceEditor, VK_RIGHT);
+            Key(g.InplaceEditor, VK_RETURN);
+            Assert.Equal(new DateTime(2004, 3, 2), Data(g).FieldByName("Since").AsDateTime);
+            Key(g, VK_RIGHT);
+            Key(g, VK_F2);
+            Key(g.InplaceEditor, VK_DOWN, VK_MENU);
+            foreach (char ch in "*3") Char(g.InplaceEditor, ch);
+            Key(g.InplaceEditor, VK_RETURN);
+            Assert.Equal(36.0, Data(g).FieldByName("Qty").AsFloat);
+        }
+
+        // G13: numpad + and - pick the next and previous value, Delete on all text clears it (loAllowClearValue), loAutoDropDown drops the list.
+        [Fact]
+        public void ListValues_CycleClearAndAutoDropDown()
+        {
+            var g = Grid("Name:ftString:20,Code:ftString:5", new object[] { "A", "R" }, new object[] { "B", "G" });
+            g.Options |= TXDBGridOptions.dgEditing;
+            TXColumn c = g.Columns[1];
+            c.PickList.Text = "R\r\nG\r\nB";
+            c.PickOptions |= TXPickOptions.poDropDownList;
+            c.ListOptions |= TXListOptions.loAllowClearValue;
+            Key(g, VK_RIGHT);
+            Key(g, VK_F2);
+            Key(g.InplaceEditor, 107);
+            Assert.Equal("G", Text(g, "Code"));
+            Key(g.InplaceEditor, 109);
+            Key(g.InplaceEditor, 109);
+            Assert.Equal("B", Text(g, "Code"));
+            g.InplaceEditor.SelectAll();
+            Key(g.InplaceEditor, 46);
+            Assert.Equal("", Text(g, "Code"));
+            c.ListOptions |= TXListOptions.loAutoDropDown;
+            Key(g, VK_DOWN);
+            Key(g, VK_F2);
+            Borland.Vcl.Forms.Unit.Application.ProcessMessages();
+            Assert.Equal(true, Ed(g, "ListVisible"));
+        }
+
+        // G23: a column with Images shows the image whose index the field holds (or OnCalcImageIndex gives); titles, filler and indicator images.
+        [Fact]
+        public void Images_ShowInCellsTitlesFillerAndIndicator()
+        {
+            var g = Grid("Name:ftString:20,State:ftInteger", new object[] { "A", 1 }, new object[] { "B", 7 });
+            var images = new TImageList(g.Owner) { Width = 16, Height = 16 };
+            for (int i = 0; i < 3; i++) images.Add(new TBitmap { Width = 16, Height = 16 }, null);
+            g.Columns[1].Images = images;
+            g.TitleImages = images;
+            g.Columns[0].Title.ImageIndex = 2;
+            g.FillerIndex = 0;
+            bool ImageIn(TXDBGrid grid, int col, int row) { var r = grid.CellRect(col, row); return grid.Canvas.Drawn.Any(d => d.Kind == "Image" && d.Rect.Left >= r.Left && d.Rect.Top >= r.Top && d.Rect.Right <= r.Right + 1 && d.Rect.Bottom <= r.Bottom + 1); }
+            var texts = Texts(g);
+            Assert.True(ImageIn(g, 2, 1));
+            Assert.DoesNotContain("1", texts);
+            Assert.Contains("7", texts);
+            Assert.True(ImageIn(g, 1, 0));
+            Assert.True(ImageIn(g, 0, 0));
+            g.OnCalcImageIndex += (object s, TXColumn col, ref int index) => { if (col != null && index > 2) index = 0; };
+            Assert.DoesNotContain("7", Texts(g));
+            Assert.True(ImageIn(g, 2, 2));
+        }
+
+        // A bitmap's bytes as a graphic blob holds them (a 54-byte BMP header).
+        static byte[] Bmp(int Width, int Height)
+        {
+            byte[] b = new byte[54];
+            b[0] = (byte)'B'; b[1] = (byte)'M';
+            BitConverter.GetBytes(54).CopyTo(b, 2); BitConverter.GetBytes(54).CopyTo(b, 10); BitConverter.GetBytes(40).CopyTo(b, 14);
+            BitConverter.GetBytes(Width).CopyTo(b, 18); BitConverter.GetBytes(Height).CopyTo(b, 22);
+            b[26] = 1; b[28] = 24;
+            return b;
+        }
+
+        // G24: memo fields show their text, blob fields their marker, graphic fields their picture.
+        [Fact]
+        public void Blobs_ShowMemoTextMarkerAndPicture()
+        {
+            var g = Grid("Notes:ftMemo,Data:ftBlob,Pic:ftGraphic", new object[] { "Some notes", new byte[] { 1, 2, 3 }, Bmp(8, 6) });
+            var texts = Texts(g);
+            Assert.Contains("Some notes", texts);
+            Assert.Contains("(BLOB)", texts);
+            Assert.Contains(g.Canvas.Drawn, d => d.Kind == "Image" && d.Image is TGraphic p && p.Width == 8 && p.Height == 6);
+            g.Columns[2].ShowBlob = false;
+            Assert.Contains("(GRAPHIC)", Texts(g));
+        }
+
+        // G25: DefaultDrawing off leaves the cells to OnDrawColumnCell; OnDrawDataCell fires for default columns; OnPaintColumnCell
+        // changes the colour before default drawing; StripeColor colours odd rows, SelectRowColor the current row.
+        [Fact]
+        public void CustomPainting_AndSelectionColours()
+        {
+            var g = Grid("Name:ftString:20", new object[] { "A" }, new object[] { "B" }, new object[] { "C" });
+            TColor Fill(string text) { var d = g.Canvas.Drawn; int i = d.FindIndex(x => x.Kind == "Text" && x.Text == text); return d.Take(i).Last(x => x.Kind == "Fill").Color; }
+            int dataCells = 0;
+            g.OnDrawDataCell += (s, r, f, st) => dataCells++;
+            g.OnDrawColumnCell += (s, r, dc, c, st) => g.Canvas.TextRect(r, r.Left, r.Top, "<" + c.Field.AsString + ">");
+            g.DefaultDrawing = false;
+            var texts = Texts(g);
+            Assert.Contains("<B>", texts);
+            Assert.DoesNotContain("B", texts);
+            Assert.Equal(3, dataCells);
+            g.DefaultDrawing = true;
+            g.StripeColor = TColor.clYellow;
+            g.SelectRowColor = TColor.clAqua;
+            Texts(g);
+            Assert.Equal(TColor.clAqua, Fill("A"));
+            Assert.Equal(TColor.clYellow, Fill("B"));
+            Assert.Equal(TColor.clWindow, Fill("C"));
+            g.OnPaintColumnCell += (object s, Borland.Vcl.Types.TRect r, int dc, TXColumn c, bool h, TSelections sel, ref TColor color, TFont font, ref MarshalByRefObject image) =>
+            { if (c.Field.AsString == "C") color = TColor.clLime; };
+            Texts(g);
+            Assert.Equal(TColor.clLime, Fill("C"));
+        }
+
+        // G26: appearance properties reach what the grid draws: FillerColor, TitleFont, GridStyle row spacing.
+        [Fact]
+        public void Appearance_ReachesThePainting()
+        {
+            var g = Grid("Name:ftString:20", new object[] { "A" }, new object[] { "B" });
+            int height = g.CellRect(1, 1).Bottom - g.CellRect(1, 1).Top;
+            g.FillerColor = TColor.clRed;
+            g.TitleFont.Color = TColor.clBlue;
+            var drawn = Repaint(g).Drawn;
+            var filler = g.CellRect(0, 0);
+            Assert.Contains(drawn, d => d.Kind == "Fill" && d.Color == TColor.clRed && d.Rect.Left >= filler.Left && d.Rect.Right <= filler.Right);
+            Assert.Contains(drawn, d => d.Kind == "Text" && d.Text == "Name" && d.Color == TColor.clBlue);
+            g.GridStyle.DataRowSpace += 6;
+            Assert.Equal(height + 6, g.CellRect(1, 1).Bottom - g.CellRect(1, 1).Top);
+        }
+    }
+}
