@@ -121,13 +121,19 @@ namespace Tests
             Key(g, VK_F2);
             Key(g.InplaceEditor, VK_RETURN, VK_CONTROL);
             Assert.Equal(1, clicks);
+            var ed = g.InplaceEditor;
+            ed.Perform(M.WM_LBUTTONDOWN, 1, At(ed.Width - 3, 3));
+            ed.Perform(M.WM_LBUTTONUP, 0, At(ed.Width - 3, 3));
+            Assert.Equal(2, clicks);
             var menu = new TPopupMenu(g.Owner);
             g.Columns[1].DropDownMenu = menu;
             g.Columns[1].ButtonStyle = TXColumnButtonStyle.cbsDropDownMenu;
             Key(g, VK_RIGHT);
             Key(g, VK_F2);
             Key(g.InplaceEditor, VK_RETURN, VK_CONTROL);
-            Assert.Contains(TPopupMenu.Shown, x => x.Menu == menu);
+            var shown = TPopupMenu.Shown.Last();
+            Assert.Same(menu, shown.Menu);
+            Assert.Equal(g.ClientToScreen(new Borland.Vcl.Types.TPoint(0, g.CellRect(2, 1).Bottom)).Y, shown.Point.Y);
         }
 
         // G15: a right click pops the menu of the area clicked, with the grid as PopupComponent.
@@ -304,6 +310,8 @@ namespace Tests
             g.OnCalcImageIndex += (object s, TXColumn col, ref int index) => { if (col != null && index > 2) index = 0; };
             Assert.DoesNotContain("7", Texts(g));
             Assert.True(ImageIn(g, 2, 2));
+            g.Columns[1].Wallpaper = true;
+            Assert.Contains("7", Texts(g));
         }
 
         // A bitmap's bytes as a graphic blob holds them (a 54-byte BMP header).
@@ -372,6 +380,80 @@ namespace Tests
             Assert.Contains(drawn, d => d.Kind == "Text" && d.Text == "Name" && d.Color == TColor.clBlue);
             g.GridStyle.DataRowSpace += 6;
             Assert.Equal(height + 6, g.CellRect(1, 1).Bottom - g.CellRect(1, 1).Top);
+        }
+
+        // G9 rules: an unbound check-box column toggles the row's selection; ctSelectClick toggles only a cell already selected.
+        [Fact]
+        public void CheckBoxColumn_UnboundSelectsRowAndSelectClickNeedsSelection()
+        {
+            var g = Grid("Name:ftString:20,Done:ftBoolean", new object[] { "A", true }, new object[] { "B", false });
+            g.Options |= TXDBGridOptions.dgEditing;
+            g.Columns.State = TDBGridColumnsState.csCustomized;
+            TXColumn mark = g.Columns.Add();
+            mark.CheckBox = true;
+            Key(g, VK_RIGHT);
+            Key(g, VK_RIGHT);
+            Char(g, ' ');
+            Assert.Equal(1, g.SelectedRows.Count);
+            TXColumn done = g.Columns[1];
+            done.CheckBox = true;
+            done.CheckBoxToggle = TCheckBoxToggle.ctSelectClick;
+            Click(g, 2, 2);
+            Assert.False(Data(g).FieldByName("Done").AsBoolean);
+            Click(g, 2, 2);
+            Assert.True(Data(g).FieldByName("Done").AsBoolean);
+        }
+
+        // G10 rules: poDropDownList makes the editor read-only; poListItemsOnly shows and stores unknown values as blank.
+        [Fact]
+        public void PickOptions_DropDownListAndListItemsOnly()
+        {
+            var g = Grid("Name:ftString:20,Code:ftString:5", new object[] { "A", "X" });
+            g.Options |= TXDBGridOptions.dgEditing;
+            TXColumn c = g.Columns[1];
+            c.PickList.Text = "R\r\nG";
+            Assert.Contains("X", Texts(g));
+            c.PickOptions = TXPickOptions.poListItemsOnly;
+            Assert.DoesNotContain("X", Texts(g));
+            Key(g, VK_RIGHT);
+            Key(g, VK_F2);
+            Assert.False(g.InplaceEditor.ReadOnly);
+            foreach (char ch in "Q") Char(g.InplaceEditor, ch);
+            Key(g.InplaceEditor, VK_RETURN);
+            Char(g.InplaceEditor, '\r');
+            Assert.Equal("", Text(g, "Code"));
+            g.EditorMode = false;
+            c.PickOptions = TXPickOptions.poDropDownList;
+            Key(g, VK_F2);
+            Assert.True(g.InplaceEditor.ReadOnly);
+        }
+
+        // G27 rule: the editor shows hints only with hoEditorHints or hoShowEditorHints.
+        [Fact]
+        public void EditorHints_FollowHintOptions()
+        {
+            var g = Grid("Name:ftString:20", new object[] { "A" });
+            g.Options |= TXDBGridOptions.dgEditing;
+            g.ShowHint = true;
+            g.HintOptions &= ~(TXHintOptions.hoEditorHints | TXHintOptions.hoShowEditorHints);
+            Key(g, VK_F2);
+            Assert.False(g.InplaceEditor.ShowHint);
+            g.EditorMode = false;
+            g.HintOptions |= TXHintOptions.hoEditorHints;
+            Key(g, VK_F2);
+            Assert.True(g.InplaceEditor.ShowHint);
+        }
+
+        // G33 rule: dragging several selected rows shows the multi-drag cursor.
+        [Fact]
+        public void DragRows_SeveralSelectedRowsUseTheMultiCursor()
+        {
+            var g = Grid("Name:ftString:20", new object[] { "A" }, new object[] { "B" });
+            g.Options |= TXDBGridOptions.dgMultiSelect | TXDBGridOptions.dgAutoUnselectOff;
+            g.DragRows = true;
+            g.SelectAll();
+            Click(g, 1, 2);
+            Assert.Equal(Borland.Vcl.Controls.TCursor.crMultiDrag, g.DragCursor);
         }
     }
 }

@@ -12,7 +12,7 @@ namespace Tests
     // G2-G6, G22, G31, G32, G34, G35: the grid's jobs on records, driven as a user or program would.
     public class GridRecordsTests
     {
-        const int Tab = 9, Enter = 13, Shift = 0x10, Ctrl = 0x11, Esc = 0x1B, PgUp = 0x21, PgDn = 0x22, End = 0x23, Home = 0x24,
+        const int Tab = 9, Shift = 0x10, Ctrl = 0x11, Esc = 0x1B, PgUp = 0x21, PgDn = 0x22, End = 0x23, Home = 0x24,
             Left = 0x25, Up = 0x26, Right = 0x27, Down = 0x28, Ins = 0x2D, Del = 0x2E, F2 = 0x71;
         const int MK_SHIFT = 4, MK_CONTROL = 8;
 
@@ -74,6 +74,15 @@ namespace Tests
             return g.Canvas.Drawn.Where(d => d.Kind == "Text" && !string.IsNullOrEmpty(d.Text)).GroupBy(d => d.Rect.Top).OrderBy(r => r.Key)
                 .Select(r => string.Join("|", r.OrderBy(d => d.Rect.Left).Select(d => d.Text))).ToArray();
         }
+        // The IDs of the painted rows whose ID cell is filled in another colour than the window's (highlighted).
+        static int[] Highlighted(TXDBGrid g)
+        {
+            Rows(g);
+            var d = g.Canvas.Drawn;
+            int left = g.CellRect(1, 1).Left;
+            return Enumerable.Range(1, d.Count - 1).Where(i => d[i].Kind == "Text" && d[i].Rect.Left == left && d[i].Rect.Top >= g.TitleHeight
+                && d[i - 1].Color != Borland.Vcl.Graphics.TColor.clWindow).Select(i => int.Parse(d[i].Text)).ToArray();
+        }
         static (int Pos, int Max) Bar(TXDBGrid g)
         {
             var i = new Borland.Vcl.Windows.tagSCROLLINFO { fMask = 0x17 };
@@ -114,7 +123,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G2_RowSelectMovesRowsSideways_NoIndicatorTabWrapsBack()
+        public void G2_RowSelectArrowsMoveRows_ShiftTabWrapsWithoutIndicator()
         {
             var g = Grid(Add: TXDBGridOptions.dgRowSelect, Remove: TXDBGridOptions.dgRowScroll);
             Key(g, Right); Assert.Equal(2, Id(g));
@@ -138,6 +147,7 @@ namespace Tests
             g.Perform(M.WM_VSCROLL, 3, 0); Assert.Equal(1 + g.VisibleRowCount, Id(g)); // SB_PAGEDOWN
             g.Perform(M.WM_VSCROLL, 2, 0); Assert.Equal(1, Id(g)); // SB_PAGEUP
             g.Perform(M.WM_VSCROLL, 1, 0); Assert.Equal(1 + g.VisibleRowCount, Id(g)); // SB_LINEDOWN: one past the window
+            g.Perform(M.WM_VSCROLL, 0, 0); Assert.Equal(1, Id(g)); // SB_LINEUP: one before the window
             var bar = new Borland.Vcl.Windows.tagSCROLLINFO { fMask = 0x10, nTrackPos = 15 };
             Borland.Vcl.FlatSB.Unit.FlatSB_SetScrollInfo(g.Handle, 1, bar, false); // the user drags the thumb to 15
             g.Perform(M.WM_VSCROLL, 4 | (15 << 16), 0); Assert.Equal(15, Id(g)); // SB_THUMBPOSITION
@@ -156,9 +166,9 @@ namespace Tests
             Key(g, F2); Type(g, "x\r"); Assert.Equal("N2x", Data(g).FieldByName("Name").AsString);
             Key(g, Down); Assert.Equal(TDataSetState.dsBrowse, Data(g).State);
             Type(g, "New"); Assert.True(g.EditorMode); Assert.Equal("New", g.InplaceEditor.Text); // typing opens the editor
-            Key(g, Esc); Key(g, Esc); Assert.False(g.EditorMode);
+            Key(g, Esc); Assert.Equal(("N3", TDataSetState.dsEdit), (g.InplaceEditor.Text, Data(g).State)); // the editor is reset
+            Key(g, Esc); Assert.Equal((false, "N3", TDataSetState.dsBrowse), (g.EditorMode, Data(g).FieldByName("Name").AsString, Data(g).State));
             Key(g, Up); Assert.Equal("N2x", Data(g).FieldByName("Name").AsString);
-            Key(g, Down); Assert.Equal(("N3", TDataSetState.dsBrowse), (Data(g).FieldByName("Name").AsString, Data(g).State));
         }
 
         [Fact]
@@ -216,6 +226,7 @@ namespace Tests
             Click(g, 1, 2); Click(g, 1, 4, MK_CONTROL); Assert.Equal(new[] { 2, 4 }, Selected(g));
             Click(g, 1, 2, MK_CONTROL); Assert.Equal(new[] { 4 }, Selected(g)); // toggled off
             Click(g, 1, 6, MK_SHIFT); Assert.Equal(new[] { 2, 3, 4, 5, 6 }, Selected(g)); // range from the anchor (the last Ctrl+click)
+            Assert.Equal(new[] { 2, 3, 4, 5, 6 }, Highlighted(g));
             Key(g, Down, Shift); Key(g, Down, Shift); Assert.Equal(new[] { 2, 3, 4, 5, 6, 7, 8 }, Selected(g));
             Key(g, Up, Shift); Assert.Equal(new[] { 2, 3, 4, 5, 6, 7 }, Selected(g)); // back toward the anchor
             Assert.Contains(TSelectAction.saSelect, events); Assert.Contains(TSelectAction.saUnselect, events);
@@ -226,8 +237,9 @@ namespace Tests
             Key(g, Down); Assert.Empty(Selected(g)); // a plain move clears the selection
             g.SelectionAnchor = Data(g).Bookmark; Key(g, Up); Key(g, Up); g.SelectRows(); Assert.Equal(new[] { 6, 7, 8 }, Selected(g));
             g.SelectionAnchor = Data(g).Bookmark; Data(g).Next(); g.UnselectRows(); Assert.Equal(new[] { 8 }, Selected(g));
+            Data(g).Next(); g.SelectRows(); Assert.Equal(new[] { 6, 7, 8 }, Selected(g));
             Assert.Equal("Confirm", Answering("OK", () => Key(g, Del, Ctrl)));
-            Assert.DoesNotContain(8, Ids(g));
+            Assert.Equal(new[] { 1, 2, 3, 4, 5, 9, 10 }, Ids(g)); // all selected rows deleted
         }
 
         [Fact]

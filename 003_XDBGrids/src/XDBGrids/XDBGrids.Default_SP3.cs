@@ -1079,6 +1079,7 @@ namespace XDBGrids {
                 FWidth = Value;
                 FAssignedValues |= TColumnValues.cvWidth;
                 Changed(false);
+                Synchronize();
             }
         }
         internal void SetAutoNumber(bool Value) {

@@ -1,0 +1,242 @@
+// Grid jobs on columns and titles (G7, G8, G16-G21, G28, G29), driven as a user or a program would.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Borland.Vcl.Db;
+using Borland.Vcl.DBClient;
+using Borland.Vcl.Forms;
+using Borland.Vcl.Controls;
+using Borland.Vcl.Types;
+using Borland.Vcl.Classes;
+using XDBGrids;
+using Xunit;
+using M = Borland.Vcl.Messages.Unit;
+
+namespace Tests
+{
+    public class GridColumnsTests
+    {
+        // ---- setup: a form with a grid over a small in-memory dataset ----
+        static TXDBGrid NewGrid(TXDBGridOptions Add = 0, int Width = 400, Action<TClientDataSet> Fill = null)
+        {
+            TApplication app = Borland.Vcl.Forms.Unit.Application;
+            app.Initialize();
+            TForm form = new TForm(app, 0);
+            form.SetBounds(0, 0, Width, 200);
+            TClientDataSet data = new TClientDataSet(form);
+            (Fill ?? (d =>
+            {
+                d.FieldDefs.Add("Name", TFieldType.ftString, 10);
+                d.FieldDefs.Add("Qty", TFieldType.ftInteger);
+                d.FieldDefs.Add("City", TFieldType.ftString, 8);
+                d.CreateDataSet();
+                d.AppendRecord(new object[] { "Anna", 12, "Bonn" });
+                d.AppendRecord(new object[] { "Bert", 7, "Kiel" });
+            }))(data);
+            data.First();
+            TXDBGrid grid = new TXDBGrid(form) { Parent = form, DataSource = new TDataSource(form) { DataSet = data } };
+            grid.SetBounds(0, 0, Width, 200);
+            grid.Options |= Add;
+            form.Show();
+            Borland.Vcl.Forms.Unit.Application.ProcessMessages();
+            return grid;
+        }
+        static int Keys(TShiftState S) => ((S & TShiftState.ssCtrl) != 0 ? 8 : 0) | ((S & TShiftState.ssShift) != 0 ? 4 : 0);
+        static int XY(int X, int Y) => (X & 0xFFFF) | (Y << 16);
+        static void Click(TXDBGrid G, int X, int Y, TShiftState S = 0)
+        {
+            G.Perform(M.WM_LBUTTONDOWN, Keys(S) | 1, XY(X, Y));
+            G.Perform(M.WM_LBUTTONUP, Keys(S), XY(X, Y));
+        }
+        static void Drag(TXDBGrid G, int X1, int Y1, int X2, int Y2)
+        {
+            G.Perform(M.WM_LBUTTONDOWN, 1, XY(X1, Y1));
+            G.Perform(M.WM_MOUSEMOVE, 1, XY((X1 + X2) / 2, (Y1 + Y2) / 2));
+            G.Perform(M.WM_MOUSEMOVE, 1, XY(X2, Y2));
+            G.Perform(M.WM_LBUTTONUP, 0, XY(X2, Y2));
+        }
+        static TRect Title(TXDBGrid G, int DataCol) => G.CellRect(DataCol + 1, 0);
+        static TPoint Mid(TRect R) => new TPoint((R.Left + R.Right) / 2, (R.Top + R.Bottom) / 2);
+        static void ClickTitle(TXDBGrid G, int DataCol, TShiftState S = 0) { TPoint P = Mid(Title(G, DataCol)); Click(G, P.X, P.Y, S); }
+        static string Names(TXDBGrid G) => string.Join(",", Enumerable.Range(0, G.Columns.Count).Select(i => G.Columns[i].FieldName));
+
+        static TXDBGrid AdtGrid() => NewGrid(Fill: d =>                   // Name | Addr (Street, Zip)
+        {
+            d.FieldDefs.Add("Name", TFieldType.ftString, 10);
+            TFieldDef adt = d.FieldDefs.Add("Addr", TFieldType.ftADT);
+            adt.ChildDefs.Add("Street", TFieldType.ftString, 10);
+            adt.ChildDefs.Add("Zip", TFieldType.ftInteger);
+            d.CreateDataSet();
+            d.AppendRecord(new object[] { "Anna", new object[] { "Main", 5300 } });
+        });
+        static string Fields(TXDBGrid G) { TDataSet d = G.DataSource.DataSet; return string.Join(",", Enumerable.Range(0, d.Fields.Count).Select(i => d.Fields[i].FieldName)); }
+        static List<Borland.Vcl.Graphics.TCanvas.TDrawItem> Paint(TXDBGrid G) { G.Canvas.Drawn.Clear(); G.Repaint(); return G.Canvas.Drawn.Where(d => d.Kind == "Text").ToList(); }
+        static TRect TextAt(TXDBGrid G, string Text) => Paint(G).First(d => d.Text == Text).Rect;
+
+        // ---- G7 sort markers ----
+        [Fact]
+        public void G7_TitleClicksToggleSortMarkers_CtrlAddsAColumn()
+        {
+            TXDBGrid g = NewGrid();
+            g.Options &= ~TXDBGridOptions.dgTitleButtons;         // with it, only titles with Title.Button click
+            int changed = 0;
+            g.set_OnOrderChanged(s => changed++);
+            ClickTitle(g, 1);
+            Assert.Equal("Qty", g.OrderFields);
+            ClickTitle(g, 1);
+            Assert.Equal("Qty DESC", g.OrderFields);
+            ClickTitle(g, 0, TShiftState.ssCtrl);
+            Assert.Equal("Qty DESC,Name", g.OrderFields);
+            Assert.Equal(3, changed);
+            Assert.Equal(new sbyte[] { 4, 3, -1 }, Enumerable.Range(0, 3).Select(i => g.Columns[i].Title.MarkerIndex)); // numbered markers
+            ClickTitle(g, 2);
+            Assert.Equal("City", g.OrderFields);
+            g.OrderFields = "City DESC, Name";
+            Assert.Equal("City DESC,Name", g.OrderFields);
+            Assert.Equal(TMarker.tmDescend, g.Columns[2].Title.Marker);
+            Assert.Equal(5, changed);
+        }
+    
+        [Fact]
+        public void G7_SqlOrderHelpersRewriteTheClause()
+        {
+            TStringList sql = new TStringList();
+            sql.Add("SELECT * FROM T");
+            sql.Add("ORDER BY Name;");
+            XDBGrids.Unit.ModifyOrderFields(sql, "Qty DESC");
+            Assert.Equal("ORDER BY Qty DESC;", sql.get_Strings(1));
+            Assert.Equal("Qty DESC", XDBGrids.Unit.ExtractOrderFields(sql));
+            XDBGrids.Unit.ModifyOrderFields(sql, "DESC");
+            Assert.Equal("", XDBGrids.Unit.ExtractOrderFields(sql));
+            sql.Clear();
+            sql.Add("SELECT * FROM T");
+            XDBGrids.Unit.ModifyOrderFields(sql, "Qty");
+            Assert.Equal("SELECT * FROM T|ORDER BY Qty", string.Join("|", Enumerable.Range(0, sql.Count).Select(sql.get_Strings)));
+            Assert.Equal("A;B DESC", XDBGrids.Unit.CommaToSemicolon("A,B DESC"));
+        }
+
+        // ---- G8 title, header, filler and indicator clicks ----
+        [Fact]
+        public void G8_ClicksOnTitleHeaderFillerAndIndicatorFireTheirEvents()
+        {
+            TXDBGrid g = NewGrid();
+            string log = "";
+            g.set_OnTitleClick(c => log += "T:" + c.FieldName + ";");
+            g.set_OnHeaderClick((c, r) => log += "H:" + c.FieldName + r + ";");
+            g.set_OnFillerClick(s => log += "F;");
+            g.set_OnIndicatorClick(s => log += "I;");
+            g.Columns[1].Title.Button = true;
+            g.FillerButton = true;
+            TRect r0 = TextAt(g, "Qty");
+            TPoint p = Mid(Title(g, 1));
+            g.Perform(M.WM_LBUTTONDOWN, 1, XY(p.X, p.Y));
+            Assert.Equal(r0.Left + 1, TextAt(g, "Qty").Left);   // drawn pressed while held
+            g.Perform(M.WM_LBUTTONUP, 0, XY(p.X, p.Y));
+            Assert.Equal(r0.Left, TextAt(g, "Qty").Left);
+            ClickTitle(g, 0);                                     // no button: no click with dgTitleButtons
+            Click(g, 5, 5);
+            TRect row = g.CellRect(0, 1);
+            Click(g, 5, row.Top + 2);
+            Assert.Equal("T:Qty;F;I;", log);
+            g.Options |= TXDBGridOptions.dgTitleHeaders;
+            g.Options &= ~TXDBGridOptions.dgTitleButtons;
+            g.Columns[0].Title.Header = "Person|Who";
+            g.Columns[1].Title.Header = "Person";
+            log = "";
+            Click(g, Mid(Title(g, 0)).X, 3);
+            Click(g, Mid(Title(g, 0)).X, Title(g, 0).Bottom - 3);
+            Assert.Equal("H:Name0;T:Name;", log);
+        }
+
+        // ---- G16 column resizing ----
+        [Fact]
+        public void G16_DividerDragResizesAndDoubleOrMiddleClickSetsOptimalOrDefaultWidth()
+        {
+            TXDBGrid g = NewGrid();
+            int resized = 0;
+            g.set_OnColumnResize(s => resized++);
+            int x = Title(g, 0).Right;
+            Drag(g, x, 10, x + 30, 10);
+            Assert.Equal(94, g.Columns[0].Width);
+            Assert.Equal(94, g.get_ColWidths(1));
+            Assert.Equal(1, resized);
+            x = Title(g, 0).Right;
+            g.ResizeOptions |= TXResizeOptions.roOptimalWidth | TXResizeOptions.roDefaultWidth;
+            g.Perform(M.WM_LBUTTONDOWN, 1, XY(x, 10));
+            g.Perform(M.WM_LBUTTONUP, 0, XY(x, 10));
+            g.Perform(M.WM_LBUTTONDBLCLK, 1, XY(x, 10));
+            g.Perform(M.WM_LBUTTONUP, 0, XY(x, 10));
+            Assert.Equal(g.Columns[0].OptimalWidth(), g.Columns[0].Width);
+            Assert.Equal(28, g.Columns[0].Width);                 // "Anna"/"Name": 4 chars of 6 px + margins
+            x = Title(g, 0).Right;
+            g.Perform(M.WM_MBUTTONDOWN, 0x10, XY(x, 10));
+            g.Perform(M.WM_MBUTTONUP, 0, XY(x, 10));
+            Assert.Equal(g.Columns[0].DefaultWidth(), g.Columns[0].Width);
+        }
+
+        // ---- G17 column moving ----
+        [Fact]
+        public void G17_DraggingATitleMovesTheColumnAndTheFieldOrder()
+        {
+            TXDBGrid g = NewGrid();
+            string log = "";
+            bool allow = false;
+            g.set_OnColumnMoving((object s, int f, int t, ref bool a) => { log += $"moving {f}>{t};"; a = allow; });
+            g.set_OnColumnMoved((s, f, t) => log += $"moved {f}>{t};");
+            TPoint a = Mid(Title(g, 0)), b = Mid(Title(g, 2));
+            Drag(g, a.X, a.Y, b.X, b.Y);
+            Assert.Equal("Name,Qty,City", Names(g));              // vetoed
+            allow = true;
+            Drag(g, a.X, a.Y, b.X, b.Y);
+            Assert.Equal("Qty,City,Name", Names(g));
+            Assert.Equal("Qty,City,Name", Fields(g));
+            Assert.Equal("moving 0>2;moving 0>2;moved 0>2;", log);
+        }
+
+        [Fact]
+        public void G17_GroupsMoveWholeAndNeverTakeAnOutsideColumn()
+        {
+            TXDBGrid g = AdtGrid();
+            Drag(g, 100, 10, 50, 10);                             // the Addr title drags its group
+            Assert.Equal("Addr,Addr.Street,Addr.Zip,Name", Names(g));
+            Assert.Equal("Addr,Name", Fields(g));
+            Drag(g, 180, 30, 100, 30);                            // Name dropped inside the group lands before it
+            Assert.Equal("Name,Addr,Addr.Street,Addr.Zip", Names(g));
+            Drag(g, 160, 30, 100, 30);                            // Zip moves within its group
+            Assert.Equal("Name,Addr,Addr.Zip,Addr.Street", Names(g));
+        }
+
+        // ---- G20 expand and collapse ----
+        [Fact]
+        public void G20_TitleButtonCollapsesAndExpandsAnAdtColumn()
+        {
+            TXDBGrid g = AdtGrid();
+            string log = "";
+            g.set_OnColExpand(c => log += "CE:" + c.FieldName + ";");
+            g.set_OnExpandClick(c => log += "EC:" + c.FieldName + ";");
+            Assert.Contains(Paint(g), d => d.Text == "Street");     // nested titles under Addr
+            Click(g, 200, 10);
+            Assert.False(g.Columns[1].Expanded);
+            Assert.DoesNotContain(Paint(g), d => d.Text == "Street");
+            Click(g, 145, 10);
+            Assert.True(g.Columns[1].Expanded);
+            g.Columns[1].ExpandStyle = TXColumnExpandStyle.cesDropDown;
+            Click(g, 200, 10);
+            Assert.True(g.Columns[1].Expanded);
+            Assert.Equal("CE:Addr;CE:Addr;EC:Addr;", log);
+        }
+
+        [Fact]
+        public void G20_ExpandColsGroupsFollowingColumns()
+        {
+            TXDBGrid g = NewGrid();
+            g.Columns.State = TDBGridColumnsState.csCustomized;
+            g.Columns[0].ExpandCols = 1;
+            Assert.Equal("Name", g.Columns[1].ParentColumn.FieldName);
+            Assert.True(g.Columns[0].Expanded);
+            Click(g, 80, 10);
+            Assert.False(g.Columns[0].Expanded);
+            Assert.Equal(0, g.get_ColWidths(2));                  // Qty hidden under its master
+        }
+    }
+}
