@@ -239,6 +239,20 @@ namespace Tests
             Key(g.InplaceEditor, VK_RETURN);
             Assert.False(countries.Active);
             Assert.Equal("FR", Text(g, "Country"));
+            // A lookup field drops the same list over its lookup dataset and writes the key field.
+            countries.Open();
+            Data(g).Post();
+            Data(g).Close();
+            new TStringField(g.Owner) { FieldName = "CountryName", FieldKind = TFieldKind.fkLookup, KeyFields = "Country", LookupDataSet = countries,
+                LookupKeyFields = "Code", LookupResultField = "Title", Size = 20, DataSet = Data(g) };
+            Data(g).Open();
+            Assert.Contains("France", Texts(g));
+            g.SelectedIndex = 2;
+            Key(g, VK_F2);
+            Key(g.InplaceEditor, VK_DOWN, VK_MENU);
+            Key(g.InplaceEditor, 0x26);
+            Key(g.InplaceEditor, VK_RETURN);
+            Assert.Equal("DE", Text(g, "Country"));
         }
 
         // G12: the calendar picks a date into a date field, the calculator computes a number into a numeric field.
@@ -312,6 +326,8 @@ namespace Tests
             Assert.True(ImageIn(g, 2, 2));
             g.Columns[1].Wallpaper = true;
             Assert.Contains("7", Texts(g));
+            g.IndicatorImages = images;
+            Assert.Contains(Repaint(g).Drawn, d => d.Kind == "Image" && d.Image == images && d.Rect.Top >= g.CellRect(0, 1).Top && d.Rect.Right <= g.CellRect(0, 1).Right);
         }
 
         // A bitmap's bytes as a graphic blob holds them (a 54-byte BMP header).
@@ -378,6 +394,10 @@ namespace Tests
             var filler = g.CellRect(0, 0);
             Assert.Contains(drawn, d => d.Kind == "Fill" && d.Color == TColor.clRed && d.Rect.Left >= filler.Left && d.Rect.Right <= filler.Right);
             Assert.Contains(drawn, d => d.Kind == "Text" && d.Text == "Name" && d.Color == TColor.clBlue);
+            int TitleLines() => Repaint(g).Drawn.Count(d => d.Kind == "Line" && d.Rect.Top < g.CellRect(1, 0).Bottom && d.Color == TColor.clBlack);
+            int lines = TitleLines();
+            g.FixedStyle = TFixedStyle.fsSoft;
+            Assert.True(TitleLines() < lines);
             g.GridStyle.DataRowSpace += 6;
             Assert.Equal(height + 6, g.CellRect(1, 1).Bottom - g.CellRect(1, 1).Top);
         }

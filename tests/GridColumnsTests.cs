@@ -238,5 +238,161 @@ namespace Tests
             Assert.False(g.Columns[0].Expanded);
             Assert.Equal(0, g.get_ColWidths(2));                  // Qty hidden under its master
         }
+    
+        // ---- G18 stretch ----
+        [Fact]
+        public void G18_StretchModeSharesTheClientWidthWithinTheBounds()
+        {
+            TXDBGrid g = NewGrid();
+            g.Columns[0].WidthMax = 80;
+            g.StretchWidthMin = 100;
+            g.StretchMode = true;
+            int[] w = Enumerable.Range(1, 3).Select(g.get_ColWidths).ToArray();
+            Assert.Equal(80, w[0]);
+            Assert.True(w[2] >= 100 && w[1] > w[2]);              // the rest shared by base width (64:52)
+            Assert.Equal(g.ClientWidth, g.get_ColWidths(0) + w.Sum() + 4);   // indicator + 4 grid lines
+            g.SetBounds(0, 0, 300, 200);                          // narrower: the minimums hold
+            Assert.Equal(new[] { 80, 100, 100 }, Enumerable.Range(1, 3).Select(g.get_ColWidths));
+            Assert.Equal(64, g.Columns[1].WidthBase);
+        }
+
+        // ---- G19 frozen columns ----
+        [Fact]
+        public void G19_FixedColsKeepLeadingColumnsWhileScrolling()
+        {
+            TXDBGrid g = NewGrid(Width: 150);
+            g.FixedCols = 1;
+            Assert.Equal(2, ((Borland.Vcl.Grids.TCustomGrid)g).FixedCols); // indicator + one data column
+            g.Perform(M.WM_HSCROLL, 1, 0);                        // line right
+            Assert.Equal(3, g.LeftCol);
+            string[] shown = Paint(g).Where(d => d.Rect.Top < 20).Select(d => d.Text).ToArray();
+            Assert.Equal(new[] { "Name", "City" }, shown);
+        }
+
+        // ---- G21 multi-line rows and titles ----
+        [Fact]
+        public void G21_LinesCountGivesWrappedMultiLineRowsAndRowDragChangesIt()
+        {
+            TXDBGrid g = NewGrid(Fill: d =>
+            {
+                d.FieldDefs.Add("Name", TFieldType.ftString, 30);
+                d.CreateDataSet();
+                d.AppendRecord(new object[] { "Anna Maria Schmidt Bonn" });
+            });
+            int resized = 0;
+            g.set_OnRowResize(s => resized++);
+            int one = g.get_RowHeights(1);
+            g.LinesCount = 2;
+            g.TitleLinesCount = 2;
+            g.Columns[0].Width = 70;
+            g.Columns[0].WordWrap = true;
+            g.Columns[0].Title.WordWrap = true;
+            g.Columns[0].Title.Caption = "Full name of person";
+            Assert.Equal(one + 13, g.get_RowHeights(1));          // one more text line
+            Assert.True(g.get_RowHeights(0) > g.get_RowHeights(1));
+            string[] texts = Paint(g).Select(d => d.Text).ToArray();
+            Assert.Equal(new[] { "Full name", "of person", "Anna Maria", "Schmidt ..." }, texts);
+            resized = 0;
+            TRect r = g.CellRect(0, 1);
+            Drag(g, 5, r.Bottom, 5, r.Bottom + 40);
+            Assert.Equal(5, g.LinesCount);
+            Assert.Equal(1, resized);
+            Assert.Contains("Bonn", Paint(g).Select(d => d.Text));
+            g.Options |= TXDBGridOptions.dgTitleHeaders;
+            g.Columns[0].Title.Header = "Person|Who";             // two header rows above the title
+            var drawn = Paint(g);
+            Assert.True(TextAt(g, "Person").Top < TextAt(g, "Who").Top && TextAt(g, "Who").Top < drawn.First(d => d.Text == "Full name").Rect.Top);
+        }
+
+        // ---- G28 master grid ----
+        [Fact]
+        public void G28_ManagedGridFollowsItsMaster()
+        {
+            TXDBGrid m = NewGrid(Width: 150), s = NewGrid(Width: 150);
+            s.MasterGrid = m;
+            Assert.Same(s, m.ManageGrid);
+            int x = Title(m, 0).Right;
+            Drag(m, x, 10, x + 10, 10);
+            Assert.Equal(74, s.Columns[0].Width);
+            m.Columns[1].Visible = false;
+            Assert.False(s.Columns[1].Visible);
+            m.Columns[1].Visible = true;
+            m.FixedCols = 1;
+            Assert.Equal(1, s.FixedCols);
+            m.Perform(M.WM_HSCROLL, 1, 0);
+            Assert.Equal(m.LeftCol, s.LeftCol);
+            s.Columns[0].Width = 30;
+            m.Synchronize();
+            Assert.Equal(74, s.Columns[0].Width);
+            TXDBGrid am = AdtGrid(), asl = AdtGrid();
+            asl.MasterGrid = am;
+            am.Columns[1].Expanded = false;
+            Assert.False(asl.Columns[1].Expanded);
+        }
+    
+        // ---- G29 column persistence ----
+        static string State(TXDBGrid G) => $"{G.Columns.State} {Names(G)} " + string.Join(",", Enumerable.Range(0, G.Columns.Count)
+            .Select(i => G.Columns[i].Title.Caption + ":" + G.Columns[i].Width)) + " " + G.OrderFields;
+        static TXDBGrid Customized()
+        {
+            TXDBGrid g = NewGrid();
+            g.Columns.State = TDBGridColumnsState.csCustomized;
+            g.Columns[1].Index = 0;
+            g.Columns[0].Width = 40;
+            g.Columns[2].Title.Caption = "Town";
+            g.OrderFields = "City DESC";
+            return g;
+        }
+        const string Saved = "csCustomized Qty,Name,City Qty:40,Name:64,Town:52 City DESC";
+
+        [Fact]
+        public void G29_ColumnsSurviveFormStreamFileAndColumnsStream()
+        {
+            TXDBGrid a = Customized();
+            Assert.Equal(Saved, State(a));
+            TMemoryStream form = new TMemoryStream();
+            form.WriteComponent(a);
+            form.Position = 0;
+            TXDBGrid b = NewGrid();
+            form.ReadComponent(b);
+            Assert.Equal(Saved, State(b));
+            string file = System.IO.Path.GetTempFileName();
+            try
+            {
+                a.Columns.SaveToFile(file);
+                TXDBGrid c = NewGrid();
+                c.Columns.LoadFromFile(file);
+                Assert.Equal(Saved, State(c));
+            }
+            finally { System.IO.File.Delete(file); }
+            TMemoryStream cols = new TMemoryStream();
+            a.Columns.SaveToStream(cols);
+            cols.Position = 0;
+            TXDBGrid d = NewGrid();
+            d.Columns.LoadFromStream(cols);
+            Assert.Equal(Saved, State(d));
+        }
+
+        [Fact]
+        public void G29_DefaultColumnsStreamOnlyTheOrder_AssignRestoreAndRebuild()
+        {
+            TXDBGrid a = NewGrid();
+            a.OrderFields = "Qty DESC";
+            TMemoryStream form = new TMemoryStream();
+            form.WriteComponent(a);
+            form.Position = 0;
+            TXDBGrid b = NewGrid();
+            form.ReadComponent(b);
+            Assert.Equal("csDefault Name,Qty,City Name:64,Qty:64,City:52 Qty DESC", State(b));
+            TXDBGrid c = NewGrid();
+            c.Columns = Customized().Columns;
+            Assert.Equal("csCustomized Qty,Name,City Qty:40,Name:64,Town:52", State(c).TrimEnd());
+            c.Columns.RestoreDefaults();
+            Assert.Equal("csCustomized Qty,Name,City Qty:64,Name:64,City:52", State(c).TrimEnd());
+            c.Columns.RebuildColumns();
+            Assert.Equal("csCustomized Name,Qty,City Name:64,Qty:64,City:52", State(c).TrimEnd());
+            c.Columns.State = TDBGridColumnsState.csDefault;
+            Assert.Equal(TDBGridColumnsState.csDefault, c.Columns.State);
+        }
     }
 }

@@ -189,8 +189,10 @@ namespace Tests
             var g = Grid(5);
             Key(g, Down); Key(g, Ins); Assert.Equal(TDataSetState.dsInsert, Data(g).State);
             Type(g, "77\r"); Key(g, Down); Assert.Equal(6, Data(g).RecordCount);
+            Key(g, Ins); Key(g, Down); Assert.Equal((TDataSetState.dsBrowse, 6), (Data(g).State, Data(g).RecordCount)); // untouched: cancelled
             Key(g, End, Ctrl); Key(g, Down); Assert.Equal((TDataSetState.dsInsert, 6), (Data(g).State, Data(g).RecordCount));
-            Key(g, Up); Assert.Equal((TDataSetState.dsBrowse, 6, 5), (Data(g).State, Data(g).RecordCount, Id(g))); // untouched: cancelled
+            Key(g, Down); Assert.Equal(TDataSetState.dsInsert, Data(g).State); // Down on it appends no second one
+            Key(g, Up); Assert.Equal((TDataSetState.dsBrowse, 6, 5), (Data(g).State, Data(g).RecordCount, Id(g)));
             var form = (TForm)g.Owner;
             var edit = new Borland.Vcl.StdCtrls.TEdit(form) { Parent = form };
             Key(g, Down); form.SetFocusedControl(g); form.SetFocusedControl(edit); // dgCancelOnExit: leaving drops it too

@@ -3,11 +3,19 @@ using Borland.Vcl.Design.DesignIntf;
 
 namespace IDEGridsDlg {
 /// <summary>
-/// Editor of a grid's Columns property: a dialog-kind property (its Edit, opening the Columns
-/// editor window, is still to be written).
+/// Editor of a grid's Columns property: a dialog-kind property whose Edit opens the Columns editor
+/// window for the grid (the window's only creator).
 /// </summary>
 public class TXDBGridColumnsProperty : TClassProperty {
 public override TPropertyAttributes GetAttributes () => (TPropertyAttributes)((1 << (int)TPropertyAttribute.paDialog) | (1 << (int)TPropertyAttribute.paReadOnly));
+public override void Edit () {
+XDBGrids.TXDBGrid grid = (XDBGrids.TXDBGrid)GetComponent(0);
+// A window already open for this grid is shown again rather than opened twice; the window frees
+// itself when closed.
+for (int i = 0; i < Borland.Vcl.Forms.Unit.Application.ComponentCount; i++)
+if (Borland.Vcl.Forms.Unit.Application.get_Components(i) is TXDBGridColumnsEditor editor && editor.DBGrid == grid) { editor.Show(); return; }
+new TXDBGridColumnsEditor(Designer, grid).Show();
+}
 public TXDBGridColumnsProperty (IDesigner ADesigner, int APropCount) : base(ADesigner, APropCount) { }
 public class g : TPropertyEditorClass {
 public static g t = new g();

@@ -511,7 +511,7 @@ return !Ctl3DAuto;
 
         internal void ReadOrderFields(Borland.Vcl.Classes.TReader Reader)
         {
-Reader.ReadString();
+OrderFields = Reader.ReadString();
 }
 
         internal void RecreateMarkers()
