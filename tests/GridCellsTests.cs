@@ -38,14 +38,14 @@ namespace Tests
         }
         static TDataSet Data(TXDBGrid g) => g.DataSource.DataSet;
         static string Text(TXDBGrid g, string Field) => Data(g).FieldByName(Field).AsString;
-        static void Key(Borland.Vcl.Controls.TWinControl g, int Key, params int[] Held)
+        static void Key(TWinControl g, int Key, params int[] Held)
         {
             foreach (int h in Held) g.Perform(M.WM_KEYDOWN, h, 0);
             g.Perform(M.WM_KEYDOWN, Key, 0);
             g.Perform(M.WM_KEYUP, Key, 0);
             foreach (int h in Held) g.Perform(M.WM_KEYUP, h, 0);
         }
-        static void Char(Borland.Vcl.Controls.TWinControl c, char Ch) => c.Perform(M.WM_CHAR, Ch, 0);
+        static void Char(TWinControl c, char Ch) => c.Perform(M.WM_CHAR, Ch, 0);
         static int At(int X, int Y) => (X & 0xFFFF) | (Y << 16);
         // Presses and releases a mouse button in the middle of the grid cell (raw column, raw row).
         static void Click(TXDBGrid g, int Col, int Row, bool Right = false)
@@ -63,6 +63,27 @@ namespace Tests
             return g.Canvas;
         }
         static string[] Texts(TXDBGrid g) => Repaint(g).Drawn.Where(d => d.Kind == "Text").Select(d => d.Text).ToArray();
+        // The in-place editor's public member (the editor class is internal to the grid's assembly).
+        static object Ed(TXDBGrid g, string Name) => g.InplaceEditor.GetType().GetProperty(Name).GetValue(g.InplaceEditor);
+        const int VK_RETURN = 13, VK_DOWN = 0x28, VK_F2 = 0x71, VK_LEFT = 0x25, VK_RIGHT = 0x27, VK_CONTROL = 0x11, VK_MENU = 0x12;
+        static TApplication Application => Borland.Vcl.Forms.Unit.Application;
+        // Moves the mouse over a cell and returns the screen point.
+        static Borland.Vcl.Types.TPoint Hover(TXDBGrid g, int Col, int Row)
+        {
+            var r = g.CellRect(Col, Row);
+            g.Perform(M.WM_MOUSEMOVE, 0, At(r.Left + 3, r.Top + 3));
+            return Borland.Vcl.Controls.Unit.Mouse.CursorPos;
+        }
+        // A bitmap's bytes as a graphic blob holds them (a 54-byte BMP header).
+        static byte[] Bmp(int Width, int Height)
+        {
+            byte[] b = new byte[54];
+            b[0] = (byte)'B'; b[1] = (byte)'M';
+            BitConverter.GetBytes(54).CopyTo(b, 2); BitConverter.GetBytes(54).CopyTo(b, 10); BitConverter.GetBytes(40).CopyTo(b, 14);
+            BitConverter.GetBytes(Width).CopyTo(b, 18); BitConverter.GetBytes(Height).CopyTo(b, 22);
+            b[26] = 1; b[28] = 24;
+            return b;
+        }
 
         // G9: a check-box column flips its field by click, Space and Enter.
         [Fact]
@@ -81,9 +102,27 @@ namespace Tests
             Assert.Equal("No", Text(g, "Done"));
         }
 
-        // The in-place editor's public member (the editor class is internal to the grid's assembly).
-        static object Ed(TXDBGrid g, string Name) => g.InplaceEditor.GetType().GetProperty(Name).GetValue(g.InplaceEditor);
-        const int VK_RETURN = 13, VK_DOWN = 0x28, VK_F2 = 0x71, VK_LEFT = 0x25, VK_RIGHT = 0x27, VK_CONTROL = 0x11, VK_MENU = 0x12;
+        // G9 rules: an unbound check-box column toggles the row's selection; ctSelectClick toggles only a cell already selected.
+        [Fact]
+        public void CheckBoxColumn_UnboundSelectsRowAndSelectClickNeedsSelection()
+        {
+            var g = Grid("Name:ftString:20,Done:ftBoolean", new object[] { "A", true }, new object[] { "B", false });
+            g.Options |= TXDBGridOptions.dgEditing;
+            g.Columns.State = TDBGridColumnsState.csCustomized;
+            TXColumn mark = g.Columns.Add();
+            mark.CheckBox = true;
+            Key(g, VK_RIGHT);
+            Key(g, VK_RIGHT);
+            Char(g, ' ');
+            Assert.Equal(1, g.SelectedRows.Count);
+            TXColumn done = g.Columns[1];
+            done.CheckBox = true;
+            done.CheckBoxToggle = TCheckBoxToggle.ctSelectClick;
+            Click(g, 2, 2);
+            Assert.False(Data(g).FieldByName("Done").AsBoolean);
+            Click(g, 2, 2);
+            Assert.True(Data(g).FieldByName("Done").AsBoolean);
+        }
 
         // G10: a pick list drops down (F2 then Alt+Down), the picked item is stored; PickText shows captions for stored codes.
         [Fact]
@@ -105,113 +144,31 @@ namespace Tests
             Key(g.InplaceEditor, VK_DOWN);
             Key(g.InplaceEditor, VK_RETURN);
             Assert.Equal(false, Ed(g, "ListVisible"));
-            Key(g.InplaceEditor, VK_RETURN);
             Assert.Equal("G", Text(g, "Code"));
         }
 
-        // G14: an ellipsis button fires OnEditButtonClick on Ctrl+Enter; a drop-down-menu button pops Column.DropDownMenu.
+        // G10 rules: poDropDownList makes the editor read-only; poListItemsOnly shows and stores unknown values as blank.
         [Fact]
-        public void EditorButtons_FireEditButtonClickAndDropDownMenu()
+        public void PickOptions_DropDownListAndListItemsOnly()
         {
-            var g = Grid("Name:ftString:20,Code:ftString:5", new object[] { "A", "R" });
+            var g = Grid("Name:ftString:20,Code:ftString:5", new object[] { "A", "X" });
             g.Options |= TXDBGridOptions.dgEditing;
-            int clicks = 0;
-            g.OnEditButtonClick += s => clicks++;
-            g.Columns[0].ButtonStyle = TXColumnButtonStyle.cbsEllipsis;
-            Key(g, VK_F2);
-            Key(g.InplaceEditor, VK_RETURN, VK_CONTROL);
-            Assert.Equal(1, clicks);
-            var ed = g.InplaceEditor;
-            ed.Perform(M.WM_LBUTTONDOWN, 1, At(ed.Width - 3, 3));
-            ed.Perform(M.WM_LBUTTONUP, 0, At(ed.Width - 3, 3));
-            Assert.Equal(2, clicks);
-            var menu = new TPopupMenu(g.Owner);
-            g.Columns[1].DropDownMenu = menu;
-            g.Columns[1].ButtonStyle = TXColumnButtonStyle.cbsDropDownMenu;
+            TXColumn c = g.Columns[1];
+            c.PickList.Text = "R\r\nG";
+            Assert.Contains("X", Texts(g));
+            c.PickOptions = TXPickOptions.poListItemsOnly;
+            Assert.DoesNotContain("X", Texts(g));
             Key(g, VK_RIGHT);
             Key(g, VK_F2);
-            Key(g.InplaceEditor, VK_RETURN, VK_CONTROL);
-            var shown = TPopupMenu.Shown.Last();
-            Assert.Same(menu, shown.Menu);
-            Assert.Equal(g.ClientToScreen(new Borland.Vcl.Types.TPoint(0, g.CellRect(2, 1).Bottom)).Y, shown.Point.Y);
-        }
-
-        // G15: a right click pops the menu of the area clicked, with the grid as PopupComponent.
-        [Fact]
-        public void RightClick_PopsTheMenuOfTheArea()
-        {
-            var g = Grid("Name:ftString:20,Code:ftString:5", new object[] { "A", "R" });
-            TPopupMenu Menu() => new TPopupMenu(g.Owner);
-            TPopupMenu grid = Menu(), filler = Menu(), indicator = Menu(), column = Menu(), title = Menu();
-            g.PopupMenu = grid; g.FillerPopupMenu = filler; g.IndicatorPopupMenu = indicator;
-            g.Columns[1].PopupMenu = column; g.Columns[1].Title.PopupMenu = title;
-            foreach (var (col, row, menu) in new[] { (0, 0, filler), (0, 1, indicator), (2, 1, column), (2, 0, title) })
-            {
-                Click(g, col, row, true);
-                Assert.Same(menu, TPopupMenu.Shown.Last().Menu);
-                Assert.Same(g, TPopupMenu.Shown.Last().PopupComponent);
-            }
-            g.Perform(M.WM_RBUTTONUP, 0, At(390, 190));
-            Assert.Same(grid, TPopupMenu.Shown.Last().Menu);
-        }
-
-        // G27: a cut-off cell text shows as a tooltip; OnCellHint may change it; a column Hint shows with hoDataHints.
-        [Fact]
-        public void CellHints_ShowToolTipsAndColumnHints()
-        {
-            var g = Grid("Name:ftString:40,Code:ftString:5", new object[] { "A rather long name that is cut off", "R" });
-            g.ShowHint = true;
-            g.Columns[0].Width = 40;
-            Application.ActivateHint(Hover(g, 1, 1));
-            Assert.Equal("A rather long name that is cut off", Application.HintWindow.Caption);
-            Application.ActivateHint(Hover(g, 2, 1));
-            Assert.False(Application.HintWindow.Visible);
-            g.Columns[1].Hint = "The colour code";
-            g.HintOptions |= TXHintOptions.hoDataHints;
-            g.OnCellHint += (object s, TXColumn c, int i, THintCell h, ref string text) => text += " (" + h + ")";
-            Application.ActivateHint(Hover(g, 2, 1));
-            Assert.Equal("The colour code (hcData)", Application.HintWindow.Caption);
-        }
-        static TApplication Application => Borland.Vcl.Forms.Unit.Application;
-        // Moves the mouse over a cell and returns the screen point.
-        static Borland.Vcl.Types.TPoint Hover(TXDBGrid g, int Col, int Row)
-        {
-            var r = g.CellRect(Col, Row);
-            g.Perform(M.WM_MOUSEMOVE, 0, At(r.Left + 3, r.Top + 3));
-            return Borland.Vcl.Controls.Unit.Mouse.CursorPos;
-        }
-
-        // G33: DragRows starts a row drag from a data cell; DragKind dkDock drags the grid from the filler cell.
-        [Fact]
-        public void DragRows_StartsADragFromADataCell()
-        {
-            var g = Grid("Name:ftString:20", new object[] { "A" }, new object[] { "B" });
-            g.DragRows = true;
-            Click(g, 1, 2);
-            Assert.Equal(1, g.DragStarts);
-            Assert.Equal(Borland.Vcl.Controls.TCursor.crDrag, g.DragCursor);
-            g.EndDrag(false);
-            g.DragKind = Borland.Vcl.Controls.TDragKind.dkDock;
-            Click(g, 0, 0);
-            Assert.Equal(2, g.DragStarts);
-        }
-
-        // G36: with a right-to-left BiDiMode (on a Middle East locale) Left and Right swap.
-        [Fact]
-        public void RightToLeft_SwapsTheArrowKeys()
-        {
-            var g = Grid("Name:ftString:20,Code:ftString:5", new object[] { "A", "R" });
-            var locale = Borland.Vcl.SysUtils.Unit.SysLocale;
-            locale.MiddleEast = true;
-            try
-            {
-                g.BiDiMode = Borland.Vcl.Classes.TBiDiMode.bdRightToLeft;
-                Key(g, VK_LEFT);
-                Assert.Equal(1, g.SelectedIndex);
-                Key(g, VK_RIGHT);
-                Assert.Equal(0, g.SelectedIndex);
-            }
-            finally { locale.MiddleEast = false; }
+            Assert.False(g.InplaceEditor.ReadOnly);
+            Char(g.InplaceEditor, 'Q');
+            Key(g.InplaceEditor, VK_RETURN);
+            Char(g.InplaceEditor, '\r');
+            Assert.Equal("", Text(g, "Code"));
+            g.EditorMode = false;
+            c.PickOptions = TXPickOptions.poDropDownList;
+            Key(g, VK_F2);
+            Assert.True(g.InplaceEditor.ReadOnly);
         }
 
         // G11: a column with LookupDataSet drops a lookup list; the picked row's key goes to the field; the closed lookup set is opened and closed again.
@@ -303,6 +260,52 @@ namespace Tests
             Assert.Equal(true, Ed(g, "ListVisible"));
         }
 
+        // G14: an ellipsis button fires OnEditButtonClick on Ctrl+Enter; a drop-down-menu button pops Column.DropDownMenu.
+        [Fact]
+        public void EditorButtons_FireEditButtonClickAndDropDownMenu()
+        {
+            var g = Grid("Name:ftString:20,Code:ftString:5", new object[] { "A", "R" });
+            g.Options |= TXDBGridOptions.dgEditing;
+            int clicks = 0;
+            g.OnEditButtonClick += s => clicks++;
+            g.Columns[0].ButtonStyle = TXColumnButtonStyle.cbsEllipsis;
+            Key(g, VK_F2);
+            Key(g.InplaceEditor, VK_RETURN, VK_CONTROL);
+            Assert.Equal(1, clicks);
+            var ed = g.InplaceEditor;
+            ed.Perform(M.WM_LBUTTONDOWN, 1, At(ed.Width - 3, 3));
+            ed.Perform(M.WM_LBUTTONUP, 0, At(ed.Width - 3, 3));
+            Assert.Equal(2, clicks);
+            var menu = new TPopupMenu(g.Owner);
+            g.Columns[1].DropDownMenu = menu;
+            g.Columns[1].ButtonStyle = TXColumnButtonStyle.cbsDropDownMenu;
+            Key(g, VK_RIGHT);
+            Key(g, VK_F2);
+            Key(g.InplaceEditor, VK_RETURN, VK_CONTROL);
+            var shown = TPopupMenu.Shown.Last();
+            Assert.Same(menu, shown.Menu);
+            Assert.Equal(g.ClientToScreen(new Borland.Vcl.Types.TPoint(0, g.CellRect(2, 1).Bottom)).Y, shown.Point.Y);
+        }
+
+        // G15: a right click pops the menu of the area clicked, with the grid as PopupComponent.
+        [Fact]
+        public void RightClick_PopsTheMenuOfTheArea()
+        {
+            var g = Grid("Name:ftString:20,Code:ftString:5", new object[] { "A", "R" });
+            TPopupMenu Menu() => new TPopupMenu(g.Owner);
+            TPopupMenu grid = Menu(), filler = Menu(), indicator = Menu(), column = Menu(), title = Menu();
+            g.PopupMenu = grid; g.FillerPopupMenu = filler; g.IndicatorPopupMenu = indicator;
+            g.Columns[1].PopupMenu = column; g.Columns[1].Title.PopupMenu = title;
+            foreach (var (col, row, menu) in new[] { (0, 0, filler), (0, 1, indicator), (2, 1, column), (2, 0, title) })
+            {
+                Click(g, col, row, true);
+                Assert.Same(menu, TPopupMenu.Shown.Last().Menu);
+                Assert.Same(g, TPopupMenu.Shown.Last().PopupComponent);
+            }
+            g.Perform(M.WM_RBUTTONUP, 0, At(390, 190));
+            Assert.Same(grid, TPopupMenu.Shown.Last().Menu);
+        }
+
         // G23: a column with Images shows the image whose index the field holds (or OnCalcImageIndex gives); titles, filler and indicator images.
         [Fact]
         public void Images_ShowInCellsTitlesFillerAndIndicator()
@@ -328,17 +331,6 @@ namespace Tests
             Assert.Contains("7", Texts(g));
             g.IndicatorImages = images;
             Assert.Contains(Repaint(g).Drawn, d => d.Kind == "Image" && d.Image == images && d.Rect.Top >= g.CellRect(0, 1).Top && d.Rect.Right <= g.CellRect(0, 1).Right);
-        }
-
-        // A bitmap's bytes as a graphic blob holds them (a 54-byte BMP header).
-        static byte[] Bmp(int Width, int Height)
-        {
-            byte[] b = new byte[54];
-            b[0] = (byte)'B'; b[1] = (byte)'M';
-            BitConverter.GetBytes(54).CopyTo(b, 2); BitConverter.GetBytes(54).CopyTo(b, 10); BitConverter.GetBytes(40).CopyTo(b, 14);
-            BitConverter.GetBytes(Width).CopyTo(b, 18); BitConverter.GetBytes(Height).CopyTo(b, 22);
-            b[26] = 1; b[28] = 24;
-            return b;
         }
 
         // G24: memo fields show their text, blob fields their marker, graphic fields their picture.
@@ -402,50 +394,22 @@ namespace Tests
             Assert.Equal(height + 6, g.CellRect(1, 1).Bottom - g.CellRect(1, 1).Top);
         }
 
-        // G9 rules: an unbound check-box column toggles the row's selection; ctSelectClick toggles only a cell already selected.
+        // G27: a cut-off cell text shows as a tooltip; OnCellHint may change it; a column Hint shows with hoDataHints.
         [Fact]
-        public void CheckBoxColumn_UnboundSelectsRowAndSelectClickNeedsSelection()
+        public void CellHints_ShowToolTipsAndColumnHints()
         {
-            var g = Grid("Name:ftString:20,Done:ftBoolean", new object[] { "A", true }, new object[] { "B", false });
-            g.Options |= TXDBGridOptions.dgEditing;
-            g.Columns.State = TDBGridColumnsState.csCustomized;
-            TXColumn mark = g.Columns.Add();
-            mark.CheckBox = true;
-            Key(g, VK_RIGHT);
-            Key(g, VK_RIGHT);
-            Char(g, ' ');
-            Assert.Equal(1, g.SelectedRows.Count);
-            TXColumn done = g.Columns[1];
-            done.CheckBox = true;
-            done.CheckBoxToggle = TCheckBoxToggle.ctSelectClick;
-            Click(g, 2, 2);
-            Assert.False(Data(g).FieldByName("Done").AsBoolean);
-            Click(g, 2, 2);
-            Assert.True(Data(g).FieldByName("Done").AsBoolean);
-        }
-
-        // G10 rules: poDropDownList makes the editor read-only; poListItemsOnly shows and stores unknown values as blank.
-        [Fact]
-        public void PickOptions_DropDownListAndListItemsOnly()
-        {
-            var g = Grid("Name:ftString:20,Code:ftString:5", new object[] { "A", "X" });
-            g.Options |= TXDBGridOptions.dgEditing;
-            TXColumn c = g.Columns[1];
-            c.PickList.Text = "R\r\nG";
-            Assert.Contains("X", Texts(g));
-            c.PickOptions = TXPickOptions.poListItemsOnly;
-            Assert.DoesNotContain("X", Texts(g));
-            Key(g, VK_RIGHT);
-            Key(g, VK_F2);
-            Assert.False(g.InplaceEditor.ReadOnly);
-            foreach (char ch in "Q") Char(g.InplaceEditor, ch);
-            Key(g.InplaceEditor, VK_RETURN);
-            Char(g.InplaceEditor, '\r');
-            Assert.Equal("", Text(g, "Code"));
-            g.EditorMode = false;
-            c.PickOptions = TXPickOptions.poDropDownList;
-            Key(g, VK_F2);
-            Assert.True(g.InplaceEditor.ReadOnly);
+            var g = Grid("Name:ftString:40,Code:ftString:5", new object[] { "A rather long name that is cut off", "R" });
+            g.ShowHint = true;
+            g.Columns[0].Width = 40;
+            Application.ActivateHint(Hover(g, 1, 1));
+            Assert.Equal("A rather long name that is cut off", Application.HintWindow.Caption);
+            Application.ActivateHint(Hover(g, 2, 1));
+            Assert.False(Application.HintWindow.Visible);
+            g.Columns[1].Hint = "The colour code";
+            g.HintOptions |= TXHintOptions.hoDataHints;
+            g.OnCellHint += (object s, TXColumn c, int i, THintCell h, ref string text) => text += " (" + h + ")";
+            Application.ActivateHint(Hover(g, 2, 1));
+            Assert.Equal("The colour code (hcData)", Application.HintWindow.Caption);
         }
 
         // G27 rule: the editor shows hints only with hoEditorHints or hoShowEditorHints.
@@ -464,6 +428,21 @@ namespace Tests
             Assert.True(g.InplaceEditor.ShowHint);
         }
 
+        // G33: DragRows starts a row drag from a data cell; DragKind dkDock drags the grid from the filler cell.
+        [Fact]
+        public void DragRows_StartsADragFromADataCell()
+        {
+            var g = Grid("Name:ftString:20", new object[] { "A" }, new object[] { "B" });
+            g.DragRows = true;
+            Click(g, 1, 2);
+            Assert.Equal(1, g.DragStarts);
+            Assert.Equal(TCursor.crDrag, g.DragCursor);
+            g.EndDrag(false);
+            g.DragKind = TDragKind.dkDock;
+            Click(g, 0, 0);
+            Assert.Equal(2, g.DragStarts);
+        }
+
         // G33 rule: dragging several selected rows shows the multi-drag cursor.
         [Fact]
         public void DragRows_SeveralSelectedRowsUseTheMultiCursor()
@@ -473,7 +452,25 @@ namespace Tests
             g.DragRows = true;
             g.SelectAll();
             Click(g, 1, 2);
-            Assert.Equal(Borland.Vcl.Controls.TCursor.crMultiDrag, g.DragCursor);
+            Assert.Equal(TCursor.crMultiDrag, g.DragCursor);
+        }
+
+        // G36: with a right-to-left BiDiMode (on a Middle East locale) Left and Right swap.
+        [Fact]
+        public void RightToLeft_SwapsTheArrowKeys()
+        {
+            var g = Grid("Name:ftString:20,Code:ftString:5", new object[] { "A", "R" });
+            var locale = Borland.Vcl.SysUtils.Unit.SysLocale;
+            locale.MiddleEast = true;
+            try
+            {
+                g.BiDiMode = Borland.Vcl.Classes.TBiDiMode.bdRightToLeft;
+                Key(g, VK_LEFT);
+                Assert.Equal(1, g.SelectedIndex);
+                Key(g, VK_RIGHT);
+                Assert.Equal(0, g.SelectedIndex);
+            }
+            finally { locale.MiddleEast = false; }
         }
     }
 }

@@ -17,7 +17,7 @@ namespace Tests
     public class GridColumnsTests
     {
         // ---- setup: a form with a grid over a small in-memory dataset ----
-        static TXDBGrid NewGrid(TXDBGridOptions Add = 0, int Width = 400, Action<TClientDataSet> Fill = null)
+        static TXDBGrid NewGrid(int Width = 400, Action<TClientDataSet> Fill = null)
         {
             TApplication app = Borland.Vcl.Forms.Unit.Application;
             app.Initialize();
@@ -36,7 +36,6 @@ namespace Tests
             data.First();
             TXDBGrid grid = new TXDBGrid(form) { Parent = form, DataSource = new TDataSource(form) { DataSet = data } };
             grid.SetBounds(0, 0, Width, 200);
-            grid.Options |= Add;
             form.Show();
             Borland.Vcl.Forms.Unit.Application.ProcessMessages();
             return grid;

@@ -79,9 +79,15 @@ namespace IdeHost
                     if (verb == null) editor.Edit(); else editor.ExecuteVerb(i);
                     if (c == grid && i > 0)
                         Console.WriteLine("    Columns property editor: " + designer.GetPropertyEditor(grid, "Columns").GetType().Name
-                            + (TDesignWindow.Windows.Count > windows ? ", opened '" + TDesignWindow.Windows.Last().Caption + "'"
-                                : ", opens no window yet (TXDBGridColumnsProperty.Edit is still to be written)"));
+                            + (TDesignWindow.Windows.Count > windows ? ", opened '" : ", showed again '") + TDesignWindow.Windows.Last().Caption + "'");
                 }
+                if (c != grid) continue;
+                // The Columns editor window: the user adds all fields, then closes it.
+                TDesignWindow window = TDesignWindow.Windows.Last();
+                window.ComponentsOf().OfType<Borland.Vcl.ActnList.TAction>().First(a => a.Name == "AddAll").Execute();
+                Borland.Vcl.ComCtrls.TListView list = window.ComponentsOf().OfType<Borland.Vcl.ComCtrls.TListView>().First();
+                Console.WriteLine("  Add All Fields lists: " + string.Join(", ", Enumerable.Range(0, list.Items.Count).Select(i => list.Items[i].Caption)));
+                window.Close();
             }
             Console.WriteLine("Grid columns after the test: " + string.Join(", ",
                 Enumerable.Range(0, grid.Columns.Count).Select(i => grid.Columns[i].FieldName + (grid.Columns[i].Visible ? "" : " (hidden)"))));

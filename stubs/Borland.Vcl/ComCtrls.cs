@@ -515,13 +515,14 @@ namespace Borland.Vcl.ComCtrls
 
     public class TToolButton : TGraphicControl
     {
-        private int FImageIndex = -1;
+        private int FImageIndex = -1, FActionImage = -1;
         private bool FDown;
         public TToolButton(Component AOwner) : base(AOwner) { SetBounds(0, 0, 23, 22); }
         public TBasicAction Action { get; set; }
         TCustomAction Act => Action as TCustomAction;
         public TToolButtonStyle Style { get; set; }
-        public int ImageIndex { get => Act?.ImageIndex ?? FImageIndex; set { FImageIndex = value; if (Act != null) Act.ImageIndex = value; Invalidate(); } }
+        /// <summary>The button's own image; a later change of its action's image shows instead (as the action link would copy it).</summary>
+        public int ImageIndex { get => Act != null && Act.ImageIndex != FActionImage ? Act.ImageIndex : FImageIndex; set { FImageIndex = value; FActionImage = Act?.ImageIndex ?? -1; Invalidate(); } }
         public bool Down { get => Act != null && Style == TToolButtonStyle.tbsCheck ? Act.Checked : FDown; set { FDown = value; Invalidate(); } }
         public bool Grouped { get; set; }
         public bool AllowAllUp { get; set; }

@@ -3,10 +3,12 @@ using Borland.Vcl.Design.DesignIntf;
 
 namespace IDELinesDlg {
 /// <summary>
-/// Editor of multi-line string properties (hints, captions); its lines dialog is still to be
-/// written.
+/// Editor of multi-line string properties (hints, captions): the lines dialog shows one line per
+/// line break ("\r", as the grid reads them) and writes them back on OK.
 /// </summary>
 public class TXStringProperty : TStringProperty {
+public override TPropertyAttributes GetAttributes () => base.GetAttributes() | (TPropertyAttributes)(1 << (int)TPropertyAttribute.paDialog);
+public override void Edit () { string S = GetValue(); if (TXLinesForm.Execute(GetName(), ref S, "\r")) SetValue(S); }
 public TXStringProperty (IDesigner ADesigner, int APropCount) : base(ADesigner, APropCount) { }
 public class d : TPropertyEditorClass {
 public static d q = new d();
@@ -16,10 +18,12 @@ public override object CreateEditor (IDesigner ADesigner, int APropCount) => new
 }
 
 /// <summary>
-/// Editor of title header strings, whose levels are separated by "|"; its lines dialog is still to
-/// be written.
+/// Editor of title header strings, whose levels are separated by "|": the lines dialog shows one
+/// level per line and joins them with "|" again on OK.
 /// </summary>
 public class TXHeaderProperty : TStringProperty {
+public override TPropertyAttributes GetAttributes () => base.GetAttributes() | (TPropertyAttributes)(1 << (int)TPropertyAttribute.paDialog);
+public override void Edit () { string S = GetValue(); if (TXLinesForm.Execute(GetName(), ref S, "|")) SetValue(S); }
 public TXHeaderProperty (IDesigner ADesigner, int APropCount) : base(ADesigner, APropCount) { }
 public class f : TPropertyEditorClass {
 public static f s = new f();
