@@ -94,6 +94,8 @@ namespace Tests
             TXColumn c = g.Columns[1];
             c.CheckBox = true;
             c.CheckBoxValues = "Yes;No";
+            Assert.DoesNotContain("Yes", Texts(g));
+            Assert.Contains(g.Canvas.Drawn, d => d.Kind == "Image" && d.Rect.Left >= g.CellRect(2, 1).Left && d.Rect.Top >= g.CellRect(2, 1).Top);
             Click(g, 2, 1);
             Assert.Equal("No", Text(g, "Done"));
             Char(g, ' ');
@@ -374,7 +376,7 @@ namespace Tests
             Assert.Equal(TColor.clLime, Fill("C"));
         }
 
-        // G26: appearance properties reach what the grid draws: FillerColor, TitleFont, GridStyle row spacing.
+        // G26: appearance properties reach what the grid draws: FillerColor, TitleFont, FixedStyle, GridStyle row spacing, HeaderColor.
         [Fact]
         public void Appearance_ReachesThePainting()
         {
@@ -392,6 +394,11 @@ namespace Tests
             Assert.True(TitleLines() < lines);
             g.GridStyle.DataRowSpace += 6;
             Assert.Equal(height + 6, g.CellRect(1, 1).Bottom - g.CellRect(1, 1).Top);
+            g.Options |= TXDBGridOptions.dgTitleHeaders;
+            g.Columns[0].Title.Header = "Top";
+            g.HeaderColor = TColor.clLime;
+            drawn = Repaint(g).Drawn;
+            Assert.Equal(TColor.clLime, drawn.Take(drawn.FindIndex(d => d.Text == "Top")).Last(d => d.Kind == "Fill").Color);
         }
 
         // G27: a cut-off cell text shows as a tooltip; OnCellHint may change it; a column Hint shows with hoDataHints.

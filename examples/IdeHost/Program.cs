@@ -1,5 +1,6 @@
 // The IDE's part: loads the design packages, prints the palette, puts the grid components on a design form
-// and lists and runs their component editors' verbs (a user hook answers the modal forms they show).
+// and lists and runs their component editors' verbs (a user hook answers the modal forms they show); the grid's
+// "Columns Editor..." opens the Columns editor window, where the user adds all fields.
 using System;
 using System.ComponentModel;
 using System.Linq;

@@ -229,12 +229,12 @@ namespace Borland.Vcl.Classes
             }
             return result;
         }
-        /// <summary>The public property of that name, the most derived one when a class hides another.</summary>
+        /// <summary>The property of that name, the most derived one when a class hides another.</summary>
         internal static PropertyInfo FindProperty(Type T, string Name)
         {
             for (Type t = T; t != null; t = t.BaseType)
             {
-                PropertyInfo p = t.GetProperty(Name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly | BindingFlags.IgnoreCase);
+                PropertyInfo p = t.GetProperty(Name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly | BindingFlags.IgnoreCase);
                 if (p != null && p.GetIndexParameters().Length == 0) return p;
             }
             return null;
@@ -419,7 +419,8 @@ namespace Borland.Vcl.Classes
         public void WriteListEnd() { FIndent--; FText.Append(')'); }
     }
 
-    /// <summary>Delphi's TReader: reads what TWriter wrote (and text form files).</summary>
+    /// <summary>Delphi's TReader: reads what TWriter wrote and the text .dfm of forms (children created by class name,
+    /// put under their parent, bound to the root's field of their name; references and event handlers linked by name).</summary>
     public class TReader : TFiler
     {
         private readonly string FText;
@@ -427,6 +428,9 @@ namespace Borland.Vcl.Classes
         private Dictionary<string, TReaderProc> FDefined;
         private readonly List<Action> FFixups = new List<Action>();
         private readonly List<TComponent> FLoaded = new List<TComponent>();
+        private static readonly Dictionary<string, Type> FClasses = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase);
+        /// <summary>Set for form layouts: unknown properties, enum names and event handlers are skipped, not errors.</summary>
+        internal bool Lenient;
 
         internal TReader(string Text) { FText = Text ?? ""; }
         public TReader(TStream Stream)
@@ -625,9 +629,9 @@ namespace Borland.Vcl.Classes
             if (Instance == null && Owner != null && name.Length > 0) Instance = FindComponent(Owner, name);
             if (Instance == null)
             {
-                __na21253d601aa31a4612b438b meta = Unit.FindClass(cls);
-                if (!(meta is TComponentClass cm)) throw new EReadError("Class " + cls + " is not a component class");
-                Instance = (Component)cm.__n44d8890f883820620ec58307(Owner);
+                __na21253d601aa31a4612b438b meta = Unit.GetClass(cls) ?? (FindType(cls) is Type ft ? __na21253d601aa31a4612b438b.Of(ft) : Unit.FindClass(cls));
+                if (!typeof(Component).IsAssignableFrom(meta.InstanceType)) throw new EReadError("Class " + cls + " is not a component class");
+                Instance = (Component)(meta is TComponentClass cm ? cm.__n44d8890f883820620ec58307(Owner) : Activator.CreateInstance(meta.InstanceType, new object[] { Owner }));
             }
             if (Root == null) Root = Instance;
             TComponent tc = Instance as TComponent;
@@ -640,12 +644,43 @@ namespace Borland.Vcl.Classes
             }
             if (ParentObj != null)
             {
+                MethodInfo spc = Instance.GetType().GetMethod("SetParentComponent", new[] { typeof(Component) });
                 PropertyInfo parent = FindProperty(Instance.GetType(), "Parent");
-                if (parent != null && parent.CanWrite && parent.PropertyType.IsInstanceOfType(ParentObj)) parent.SetValue(Instance, ParentObj);
+                if (spc != null) spc.Invoke(Instance, new object[] { ParentObj });
+                else if (parent != null && parent.CanWrite && parent.PropertyType.IsInstanceOfType(ParentObj)) parent.SetValue(Instance, ParentObj);
+            }
+            if (Instance != Root && name.Length > 0)
+            {
+                const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly | BindingFlags.IgnoreCase;
+                FieldInfo f = null;
+                for (Type t = Root.GetType(); t != null && f == null; t = t.BaseType) f = t.GetField(name, all);
+                PropertyInfo rp = f == null ? FindProperty(Root.GetType(), name) : null;
+                if (f != null && f.FieldType.IsInstanceOfType(Instance)) f.SetValue(Root, Instance);
+                else if (rp != null && rp.CanWrite && rp.PropertyType.IsInstanceOfType(Instance)) rp.SetValue(Root, Instance);
             }
             ReadPropertiesOf(Instance);
             if (tc != null) tc.FComponentState &= ~TComponentState.csReading;
             return Instance;
+        }
+
+        /// <summary>A component class by name in the loaded assemblies (the stand-in's first), for classes nobody registered.</summary>
+        static Type FindType(string Name)
+        {
+            lock (FClasses)
+            {
+                if (FClasses.TryGetValue(Name, out Type found)) return found;
+                var asms = new List<Assembly> { typeof(TReader).Assembly };
+                asms.AddRange(AppDomain.CurrentDomain.GetAssemblies());
+                foreach (Assembly a in asms)
+                {
+                    Type[] types;
+                    try { types = a.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types; }
+                    foreach (Type x in types)
+                        if (x != null && x.Name.Equals(Name, StringComparison.OrdinalIgnoreCase) && typeof(Component).IsAssignableFrom(x) && !x.IsAbstract)
+                            return FClasses[Name] = x;
+                }
+                return null;
+            }
         }
 
         static Component FindComponent(Component Owner, string Name)
@@ -692,7 +727,8 @@ namespace Borland.Vcl.Classes
             {
                 if (target is TStrings && parts[i + 1].Equals("Strings", StringComparison.OrdinalIgnoreCase)) break;
                 PropertyInfo pi = FindProperty(target.GetType(), parts[i]);
-                target = pi?.GetValue(target) ?? throw new EReadError("Error reading " + Path + ": property does not exist");
+                target = pi?.GetValue(target);
+                if (target == null) { if (Lenient) { SkipValue(); return; } throw new EReadError("Error reading " + Path + ": property does not exist"); }
             }
             string last = parts[parts.Length - 1];
             if (target is TStrings strings && last.Equals("Strings", StringComparison.OrdinalIgnoreCase))
@@ -713,6 +749,8 @@ namespace Borland.Vcl.Classes
             }
             if (defined.TryGetValue(last, out TReaderProc proc)) { proc(this); return; }
             PropertyInfo p = FindProperty(target.GetType(), last);
+            TValueType vt = NextValue();
+            if (p == null && Lenient || vt == TValueType.vaBinary) { SkipValue(); return; }
             if (p == null) throw new EReadError("Error reading " + TObjectHelper.ClassName(TObjectHelper.ClassType(target)) + "." + Path + ": Property " + last + " does not exist");
             Type t = p.PropertyType;
             if (typeof(TCollection).IsAssignableFrom(t))
@@ -730,7 +768,7 @@ namespace Borland.Vcl.Classes
                 Component root = Root;
                 FFixups.Add(() =>
                 {
-                    Component c = FindComponent(root, name);
+                    Component c = string.Equals(TComponentHelper.get_Name(root), name, StringComparison.OrdinalIgnoreCase) ? root : FindComponent(root, name);
                     if (c == null && root is TComponent rc && rc.Owner != null) c = FindComponent(rc.Owner, name);
                     if (c != null && t.IsInstanceOfType(c)) p.SetValue(tgt, c);
                 });
@@ -739,10 +777,13 @@ namespace Borland.Vcl.Classes
             if (typeof(Delegate).IsAssignableFrom(t))
             {
                 string method = ReadIdent();
-                if (Root != null) p.SetValue(target, Delegate.CreateDelegate(t, Root, method, true, true));
+                Delegate d = Root == null ? null : Delegate.CreateDelegate(t, Root, method, true, !Lenient);
+                if (d != null) p.SetValue(target, d);
                 return;
             }
-            p.SetValue(target, ReadTypedValue(t));
+            if (vt == TValueType.vaList || vt == TValueType.vaCollection) { SkipValue(); return; }
+            object v = ReadTypedValue(t);
+            if (!Lenient || v == null || t.IsInstanceOfType(v)) p.SetValue(target, v);
         }
 
         /// <summary>Reads a value converted to type T (string, number, bool, enum or set).</summary>
@@ -759,14 +800,14 @@ namespace Borland.Vcl.Classes
                     long bits = 0;
                     while (!EndOfList())
                     {
-                        bits |= Convert.ToInt64(Enum.Parse(T, ReadToken(), true));
+                        bits |= Convert.ToInt64(EnumValue(T, ReadToken()));
                         if (PeekChar() == ',') FPos++;
                     }
                     Expect("]");
                     return Enum.ToObject(T, bits);
                 }
                 if (vt == TValueType.vaInt32) return Enum.ToObject(T, ReadInt64());
-                return Enum.Parse(T, ReadToken(), true);
+                return EnumValue(T, ReadToken());
             }
             if (T == typeof(char)) { string s = ReadString(); return s.Length > 0 ? s[0] : '\0'; }
             if (T == typeof(double) || T == typeof(float) || T == typeof(decimal)) return Convert.ChangeType(ReadFloat(), T, CultureInfo.InvariantCulture);
@@ -780,6 +821,14 @@ namespace Borland.Vcl.Classes
                 case TValueType.vaNil: ReadToken(); return null;
             }
             return ReadToken();
+        }
+        /// <summary>An enum member by name, else a constant of that name in the unit of the enum's namespace (clWindow, crDrag).</summary>
+        object EnumValue(Type T, string Name)
+        {
+            if (Enum.TryParse(T, Name, true, out object e)) return e;
+            object c = T.Assembly.GetType(T.Namespace + ".Unit")?.GetField(Name, BindingFlags.Static | BindingFlags.Public | BindingFlags.IgnoreCase)?.GetValue(null);
+            if (c == null && !Lenient) throw new EReadError("Invalid property value " + Name);
+            return Enum.ToObject(T, Convert.ToInt64(c ?? 0));
         }
     }
 }

@@ -38,10 +38,14 @@ namespace Borland.Vcl.Forms
         TWinControl FActiveControl, FFocusedControl;
         bool FModal;
 
-        /// <summary>Creates the form and loads its layout (the .dfm of its class), then fires OnCreate.</summary>
+        /// <summary>Creates the form, reads its layout (each class's .dfm embedded as "ClassName.dfm", from TForm down), then fires OnCreate.</summary>
         public TCustomForm(Component AOwner) : this(AOwner, 0)
         {
-            DfmReader.LoadForm(this);
+            var chain = new List<Type>();
+            for (Type t = GetType(); t != typeof(TCustomForm); t = t.BaseType) chain.Insert(0, t);
+            foreach (Type t in chain)
+                using (System.IO.Stream s = t.Assembly.GetManifestResourceStream(t.Name + ".dfm"))
+                    if (s != null) new TReader(new System.IO.StreamReader(s).ReadToEnd()) { Lenient = true }.ReadRootComponent(this);
             DoCreate();
         }
         /// <summary>CreateNew: an empty form, no layout.</summary>

@@ -673,12 +673,16 @@ namespace IDEGridsDlg
         {
             TXDBGrid MasterGrid;
             TXDBGrid Grid = (GetComponent(0) as TXDBGrid);
+            System.Collections.Generic.List<TXDBGrid> Seen = new System.Collections.Generic.List<TXDBGrid>();
             MasterGrid = ((IDesigner60)Designer).GetComponent(AName) as TXDBGrid;
             // Walks the candidate's master chain; reaching the edited grid means a cycle, so the
-            // name is withheld. A chain that itself loops back without meeting the grid never
-            // ends.
-            while ((MasterGrid != null) && (!System.Object.Equals(MasterGrid, Grid)))
+            // name is withheld. A chain that itself loops back without meeting the grid stops at
+            // the first grid met again and is withheld too.
+            while ((MasterGrid != null) && (!System.Object.Equals(MasterGrid, Grid)) && !Seen.Contains(MasterGrid))
+            {
+                Seen.Add(MasterGrid);
                 MasterGrid = MasterGrid.MasterGrid as TXDBGrid;
+            }
             if (MasterGrid == null)
                 FSourceProc.Invoke(AName);
         }
