@@ -387,6 +387,7 @@ namespace Tests
             c.Columns = Customized().Columns;
             Assert.Equal("csCustomized Qty,Name,City Qty:40,Name:64,Town:52", State(c).TrimEnd());
             c.Columns.RestoreDefaults();
+            c.Columns.RestoreDefaults(); // again: the pick lists freed the first time are nil now
             Assert.Equal("csCustomized Qty,Name,City Qty:64,Name:64,City:52", State(c).TrimEnd());
             c.Columns.RebuildColumns();
             Assert.Equal("csCustomized Name,Qty,City Name:64,Qty:64,City:52", State(c).TrimEnd());

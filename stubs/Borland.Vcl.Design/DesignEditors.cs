@@ -98,8 +98,6 @@ namespace Borland.Vcl.Design.DesignEditors
         public void Modified() => (FDesigner as IDesigner60)?.Modified();
         public object GetOrdValue() => FPropInfo.GetValue(FComponents[0]);
         public void SetOrdValue(object Value) { foreach (MarshalByRefObject c in FComponents) if (c != null) FPropInfo.SetValue(c, Value); Modified(); }
-        public string GetStrValue() => (string)FPropInfo.GetValue(FComponents[0]) ?? "";
-        public void SetStrValue(string Value) => SetOrdValue(Value);
     }
 
     public class TOrdinalProperty : TPropertyEditor

@@ -27,8 +27,6 @@ namespace Borland.Vcl.Design.DesignWindows
         protected bool ClipboardComponents() => TFormDesigner.Clipboard.Count > 0;
         protected void SetSelection(IDesignerSelections Selection) => (Designer as TFormDesigner)?.SetSelection(Selection);
 
-        // Lets the IDE tell the window it became the active one (showing it makes it so).
-        public void Activate() => Activated();
         protected internal override void SetVisible(bool Value) { base.SetVisible(Value); if (Value) Activated(); }
 
         public override void Destroy()

@@ -61,8 +61,6 @@ namespace Borland.Vcl.ActnList
         public TImageList Images { get; set; }
         public TActionEvent OnExecute { get; set; }
         public TActionEvent OnUpdate { get; set; }
-        public int ActionCount => FActions.Count;
-        public TContainedAction get_Actions(int Index) => FActions[Index];
         public TContainedAction this[int Index] => FActions[Index];
     }
 

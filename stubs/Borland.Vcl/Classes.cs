@@ -72,10 +72,8 @@ namespace Borland.Vcl.Classes
         }
         protected internal virtual void DefineProperties(TFiler Filer) { }
         protected virtual MarshalByRefObject GetOwner() => null;
-        internal MarshalByRefObject CallGetOwner() => GetOwner();
         public virtual string GetNamePath() => GetType().Name;
         public virtual void Destroy() { }
-        public void Free() => Destroy();
 
         void __n25f2fd84ce619450d147d096.AssignTo(MarshalByRefObject Dest) => AssignTo(Dest);
         void __n25f2fd84ce619450d147d096.DefineProperties(TFiler Filer) => DefineProperties(Filer);
@@ -215,7 +213,6 @@ namespace Borland.Vcl.Classes
             FFreeNotifies = null;
             FOwner?.RemoveComponent(this);
         }
-        public void Free() => Destroy();
 
         public override string ToString() => FName.Length > 0 ? FName : GetType().Name;
     }
@@ -246,4 +243,11 @@ namespace Borland.Vcl.Classes
 {
     /// <summary>Base of TReader and TWriter (members in the streaming part of the stand-in).</summary>
     public partial class TFiler { }
+}
+
+/// <summary>Free as Delphi has it (freeing nil does nothing), in scope everywhere like TObject's own Free.</summary>
+public static class TFreeHelper
+{
+    public static void Free(this Borland.Vcl.Classes.TPersistent Self) => Self?.Destroy();
+    public static void Free(this Borland.Vcl.Classes.TComponent Self) => Self?.Destroy();
 }

@@ -80,14 +80,6 @@ namespace Borland.Vcl.Classes
             if (i >= 0) Delete(i);
             return i;
         }
-        public object Extract(object Item)
-        {
-            int i = IndexOf(Item);
-            if (i < 0) return null;
-            FList.RemoveAt(i);
-            Notify(Item, TListNotification.lnExtracted);
-            return Item;
-        }
         public int IndexOf(object Item) => FList.IndexOf(Item);
         public void Exchange(int Index1, int Index2)
         {
@@ -119,8 +111,6 @@ namespace Borland.Vcl.Classes
     public abstract class TStrings : TPersistent
     {
         private int FUpdateCount;
-        private char FDelimiter = ',';
-        private char FQuoteChar = '"';
 
         protected abstract string Get(int Index);
         protected abstract int GetCount();
@@ -142,7 +132,6 @@ namespace Borland.Vcl.Classes
         public string get_Strings(int Index) => Get(Index);
         public void set_Strings(int Index, string S) => Put(Index, S);
         public object get_Objects(int Index) => GetObject(Index);
-        public void set_Objects(int Index, object AObject) => PutObject(Index, AObject);
 
         public virtual int Add(string S)
         {
@@ -171,22 +160,6 @@ namespace Borland.Vcl.Classes
         {
             for (int i = 0; i < GetCount(); i++)
                 if (CompareStrings(Get(i), S) == 0) return i;
-            return -1;
-        }
-        public virtual int IndexOfObject(object AObject)
-        {
-            for (int i = 0; i < GetCount(); i++)
-                if (Equals(GetObject(i), AObject)) return i;
-            return -1;
-        }
-        public virtual int IndexOfName(string Name)
-        {
-            for (int i = 0; i < GetCount(); i++)
-            {
-                string s = Get(i);
-                int p = s.IndexOf('=');
-                if (p >= 0 && CompareStrings(s.Substring(0, p), Name) == 0) return i;
-            }
             return -1;
         }
         protected internal virtual int CompareStrings(string S1, string S2) => string.Compare(S1, S2, StringComparison.OrdinalIgnoreCase);
@@ -224,25 +197,6 @@ namespace Borland.Vcl.Classes
         }
         protected int UpdateCount => FUpdateCount;
 
-        public string get_Names(int Index)
-        {
-            string s = Get(Index);
-            int p = s.IndexOf('=');
-            return p < 0 ? "" : s.Substring(0, p);
-        }
-        public string get_Values(string Name)
-        {
-            int i = IndexOfName(Name);
-            return i < 0 ? "" : Get(i).Substring(Name.Length + 1);
-        }
-        public void set_Values(string Name, string Value)
-        {
-            int i = IndexOfName(Name);
-            if (string.IsNullOrEmpty(Value)) { if (i >= 0) Delete(i); }
-            else if (i < 0) Add(Name + "=" + Value);
-            else Put(i, Name + "=" + Value);
-        }
-
         /// <summary>The lines joined with line breaks (each line ends with one).</summary>
         public virtual string Text
         {
@@ -274,15 +228,6 @@ namespace Borland.Vcl.Classes
             }
         }
 
-        public char Delimiter { get => FDelimiter; set => FDelimiter = value; }
-        public char QuoteChar { get => FQuoteChar; set => FQuoteChar = value; }
-
-        /// <summary>The items separated by Delimiter; items holding spaces, quotes or the delimiter are quoted.</summary>
-        public string DelimitedText
-        {
-            get => GetDelimitedText(FDelimiter, FQuoteChar, true);
-            set => SetDelimitedText(value, FDelimiter, FQuoteChar, true);
-        }
         /// <summary>The items separated by commas; items holding spaces, quotes or commas are double-quoted.</summary>
         public string CommaText
         {
@@ -380,17 +325,11 @@ namespace Borland.Vcl.Classes
         private readonly List<string> FStrings = new List<string>();
         private readonly List<object> FObjects = new List<object>();
         private bool FSorted;
-        private bool FCaseSensitive;
 
         public TDuplicates Duplicates { get; set; }
         public TNotifyEvent OnChange { get; set; }
         public TNotifyEvent OnChanging { get; set; }
 
-        public bool CaseSensitive
-        {
-            get => FCaseSensitive;
-            set { if (FCaseSensitive != value) { FCaseSensitive = value; if (FSorted) Sort(); } }
-        }
         public bool Sorted
         {
             get => FSorted;
@@ -421,9 +360,6 @@ namespace Borland.Vcl.Classes
         }
         protected virtual void Changing() { if (UpdateCount == 0) OnChanging?.Invoke(this); }
         protected virtual void Changed() { if (UpdateCount == 0) OnChange?.Invoke(this); }
-
-        protected internal override int CompareStrings(string S1, string S2) =>
-            FCaseSensitive ? string.CompareOrdinal(S1, S2) : string.Compare(S1, S2, StringComparison.OrdinalIgnoreCase);
 
         public override int Add(string S) => AddObject(S, null);
         public override int AddObject(string S, object AObject)
@@ -642,7 +578,6 @@ namespace Borland.Vcl.Classes
             try { while (FItems.Count > 0) FItems[FItems.Count - 1].Free(); }
             finally { EndUpdate(); }
         }
-        public TCollectionItem FindItemID(int ID) => FItems.Find(i => i.ID == ID);
 
         internal int IndexOfItem(TCollectionItem Item) => FItems.IndexOf(Item);
         internal void InsertItem(TCollectionItem Item)
@@ -730,10 +665,6 @@ namespace Borland.Vcl.Classes
                 if (known != null) throw new EFilerError("A class named " + TObjectHelper.ClassName(AClass) + " already exists");
                 ClassTable.Add(AClass);
             }
-        }
-        public static void RegisterClasses(__na21253d601aa31a4612b438b[] AClasses)
-        {
-            foreach (var c in AClasses) RegisterClass(c);
         }
         public static void UnRegisterClass(__na21253d601aa31a4612b438b AClass)
         {

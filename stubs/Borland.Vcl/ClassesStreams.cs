@@ -69,21 +69,6 @@ namespace Borland.Vcl.Classes
         {
             if (Write(Buffer, 0, Count) != Count) throw new EStreamError("Stream write error");
         }
-        /// <summary>Copies Count bytes (all of Source when Count is 0) from Source at its position.</summary>
-        public long CopyFrom(TStream Source, long Count)
-        {
-            if (Count == 0) { Source.Position = 0; Count = Source.Size; }
-            byte[] buf = new byte[4096];
-            long done = 0;
-            while (done < Count)
-            {
-                int n = Source.Read(buf, 0, (int)Math.Min(buf.Length, Count - done));
-                if (n == 0) throw new EStreamError("Stream read error");
-                WriteBuffer(buf, n);
-                done += n;
-            }
-            return done;
-        }
 
         /// <summary>Reads a component (its properties and collections) written by WriteComponent; creates it when Instance is null.</summary>
         public Component ReadComponent(Component Instance)
@@ -189,7 +174,6 @@ namespace Borland.Vcl.Classes
     {
         public MarshalByRefObject Ancestor { get; set; }
         public Component Root { get; set; }
-        public Component LookupRoot => Root;
         /// <summary>Defines a property that the object streams itself (called from DefineProperties).</summary>
         public virtual void DefineProperty(string Name, TReaderProc ReadData, TWriterProc WriteData, bool HasData) { }
 
@@ -413,10 +397,6 @@ namespace Borland.Vcl.Classes
         public void WriteString(string Value) => WriteStringValue(Value);
         void WriteStringValue(string Value) => FText.Append(Quote(Value));
         public void WriteInteger(int Value) => FText.Append(Value.ToString(CultureInfo.InvariantCulture));
-        public void WriteBoolean(bool Value) => FText.Append(Value ? "True" : "False");
-        public void WriteIdent(string Ident) => FText.Append(Ident);
-        public void WriteListBegin() { FText.Append('('); FIndent++; }
-        public void WriteListEnd() { FIndent--; FText.Append(')'); }
     }
 
     /// <summary>Delphi's TReader: reads what TWriter wrote and the text .dfm of forms (children created by class name,

@@ -64,7 +64,6 @@ namespace Borland.Vcl.ComCtrls
             get => TDateTime.FromDateTime(FDate);
             set => SetDate(value.ToDateTime().Date);
         }
-        public TDateTime EndDate { get => Date; set { } }
         void SetDate(DateTime Value)
         {
             if ((double)MinDate != 0 && Value < MinDate.ToDateTime().Date) Value = MinDate.ToDateTime().Date;
@@ -184,7 +183,7 @@ namespace Borland.Vcl.ComCtrls
                 if ((int)FWidth == -1 && lv != null)
                 {
                     w = 0;
-                    for (int i = 0; i < lv.Items.Count; i++) w = Math.Max(w, lv.Canvas.TextWidth(Index == 0 ? lv.Items[i].Caption : lv.Items[i].SubItemText(Index - 1)));
+                    for (int i = 0; i < lv.Items.Count; i++) w = Math.Max(w, lv.Canvas.TextWidth(Index == 0 ? lv.Items[i].Caption : ""));
                 }
                 return (TWidth)(w + 12);
             }
@@ -223,7 +222,6 @@ namespace Borland.Vcl.ComCtrls
     {
         private readonly TListItems FOwner;
         private bool FSelected;
-        private readonly TStringList FSubItems = new TStringList();
         public TListItem(TListItems AOwner) { FOwner = AOwner; }
         public TListItems Owner => FOwner;
         public TCustomListView ListView => FOwner.FListView;
@@ -232,9 +230,7 @@ namespace Borland.Vcl.ComCtrls
         public int ImageIndex { get; set; } = -1;
         public int StateIndex { get; set; } = -1;
         public bool Checked { get; set; }
-        public TStrings SubItems { get => FSubItems; set => FSubItems.Assign(value); }
         public int Index => FOwner.IndexOf(this);
-        internal string SubItemText(int I) => I < FSubItems.Count ? FSubItems[I] : "";
         /// <summary>Selecting fires the list view's OnSelectItem (without MultiSelect it unselects the others first).</summary>
         public bool Selected
         {
@@ -260,7 +256,7 @@ namespace Borland.Vcl.ComCtrls
         public override void Assign(MarshalByRefObject Source)
         {
             if (!(Source is TListItem i)) { base.Assign(Source); return; }
-            Caption = i.Caption; Data = i.Data; ImageIndex = i.ImageIndex; StateIndex = i.StateIndex; Checked = i.Checked; FSubItems.Assign(i.FSubItems);
+            Caption = i.Caption; Data = i.Data; ImageIndex = i.ImageIndex; StateIndex = i.StateIndex; Checked = i.Checked;
         }
     }
 
@@ -280,12 +276,6 @@ namespace Borland.Vcl.ComCtrls
             FItems.Insert(Index, item);
             Changed();
             return item;
-        }
-        public TListItem AddItem(TListItem Item, int Index = -1)
-        {
-            TListItem i = Insert(Index < 0 ? FItems.Count : Index);
-            if (Item != null) i.Assign(Item);
-            return i;
         }
         public void Delete(int Index)
         {
@@ -334,11 +324,7 @@ namespace Borland.Vcl.ComCtrls
         public bool RowSelect { get; set; }
         public bool HideSelection { get; set; } = true;
         public bool ShowColumnHeaders { get; set; } = true;
-        public bool ColumnClick { get; set; } = true;
         public TViewStyle ViewStyle { get; set; }
-        public TImageList SmallImages { get; set; }
-        public TImageList LargeImages { get; set; }
-        public TImageList StateImages { get; set; }
         public TLVSelectItemEvent OnSelectItem { get; set; }
 
         public TListItem ItemFocused { get => FItemFocused; set => FItemFocused = value; }
@@ -456,7 +442,7 @@ namespace Borland.Vcl.ComCtrls
                     for (int c = 0; c < cols; c++)
                     {
                         int w = c < FColumns.Count && ViewStyle == TViewStyle.vsReport ? (int)FColumns[c].Width : ClientWidth;
-                        FCanvas.TextRect(new TRect(x, R.Top, x + w, R.Bottom), x + 2, R.Top + 2, c == 0 ? it.Caption : it.SubItemText(c - 1));
+                        FCanvas.TextRect(new TRect(x, R.Top, x + w, R.Bottom), x + 2, R.Top + 2, c == 0 ? it.Caption : "");
                         x += w;
                     }
                 }
@@ -483,10 +469,7 @@ namespace Borland.Vcl.ComCtrls
         public bool Flat { get; set; }
         public bool List { get; set; }
         public bool AutoSize { get; set; }
-        public bool Wrapable { get; set; } = true;
         public TImageList Images { get; set; }
-        public TImageList DisabledImages { get; set; }
-        public TImageList HotImages { get; set; }
         public int ButtonCount { get { int n = 0; for (int i = 0; i < ControlCount; i++) if (get_Controls(i) is TToolButton) n++; return n; } }
         public TToolButton get_Buttons(int Index)
         {
@@ -524,10 +507,6 @@ namespace Borland.Vcl.ComCtrls
         /// <summary>The button's own image; a later change of its action's image shows instead (as the action link would copy it).</summary>
         public int ImageIndex { get => Act != null && Act.ImageIndex != FActionImage ? Act.ImageIndex : FImageIndex; set { FImageIndex = value; FActionImage = Act?.ImageIndex ?? -1; Invalidate(); } }
         public bool Down { get => Act != null && Style == TToolButtonStyle.tbsCheck ? Act.Checked : FDown; set { FDown = value; Invalidate(); } }
-        public bool Grouped { get; set; }
-        public bool AllowAllUp { get; set; }
-        public Borland.Vcl.Menus.TPopupMenu DropdownMenu { get; set; }
-        public bool Wrap { get; set; }
         protected internal override void SetParent(TWinControl AParent) { base.SetParent(AParent); (AParent as TToolBar)?.ArrangeButtons(); }
         public int Index { get { TToolBar tb = Parent as TToolBar; if (tb == null) return -1; for (int i = 0; i < tb.ButtonCount; i++) if (tb.get_Buttons(i) == this) return i; return -1; } }
         /// <summary>Clicking runs the action if there is one, else OnClick; a check button flips Down.</summary>

@@ -48,15 +48,15 @@ namespace Borland.Vcl.Controls
     public struct TCreateParams
     {
         public string Caption, WinClassName;
-        public int Style, ExStyle, X, Y, Width, Height;
+        public int Style, X, Y, Width, Height;
         public uint WndParent;
     }
 
     public struct THintInfo
     {
         public TControl HintControl;
-        public TPoint HintPos, CursorPos;
-        public int HintMaxWidth, HideTimeout;
+        public TPoint CursorPos;
+        public int HintMaxWidth;
         public TColor HintColor;
         public TRect CursorRect;
         public string HintStr;
@@ -99,11 +99,8 @@ namespace Borland.Vcl.Controls
     public class TMouse
     {
         public int WheelScrollLines => 3;
-        public bool WheelPresent => true;
         public TPoint CursorPos { get; set; }
         public uint Capture { get => W.GetCapture(); set => W.SetCapture(value); }
-        public bool DragImmediate { get; set; } = true;
-        public int DragThreshold { get; set; } = 5;
     }
 
     public class TControl : TComponent
@@ -283,7 +280,6 @@ namespace Borland.Vcl.Controls
         /// <summary>Right to left only on a Middle East locale with BiDiMode bdRightToLeft (left to right here unless a program sets SysLocale.MiddleEast).</summary>
         public bool IsRightToLeft() => Borland.Vcl.SysUtils.Unit.SysLocale.MiddleEast && FBiDiMode != TBiDiMode.bdLeftToRight;
         public virtual bool UseRightToLeftAlignment() => Borland.Vcl.SysUtils.Unit.SysLocale.MiddleEast && FBiDiMode == TBiDiMode.bdRightToLeft;
-        public virtual bool UseRightToLeftReading() => Borland.Vcl.SysUtils.Unit.SysLocale.MiddleEast && FBiDiMode != TBiDiMode.bdLeftToRight;
 
         // ---- dragging (recorded) ----
         public TCursor DragCursor { get; set; } = TCursor.crDrag;
@@ -676,11 +672,6 @@ namespace Borland.Vcl.Controls
         // ---- children ----
         public int ControlCount => FControls.Count;
         public TControl get_Controls(int Index) => FControls[Index];
-        public bool ContainsControl(TControl Control)
-        {
-            for (TControl c = Control; c != null; c = c.FParent) if (c == this) return true;
-            return false;
-        }
         public void InsertControl(TControl AControl)
         {
             FControls.Add(AControl);
@@ -934,7 +925,6 @@ namespace Borland.Vcl.Controls
             int w = Math.Min(Canvas.TextWidth(AHint) + 6, MaxWidth > 0 ? MaxWidth : int.MaxValue);
             return new TRect(0, 0, w, Canvas.TextHeight(AHint) + 2);
         }
-        public void ReleaseHandle() { Visible = false; DestroyHandle(); }
         protected internal override void Paint()
         {
             Canvas.Font.Color = TColor.clInfoText;
@@ -957,7 +947,7 @@ namespace Borland.Vcl.Controls
     {
         static Unit() { }
         public const int CM_BASE = 0xB000;
-        public const int CM_ENABLEDCHANGED = CM_BASE + 3, CM_COLORCHANGED = CM_BASE + 5, CM_FONTCHANGED = 45065, CM_VISIBLECHANGED = CM_BASE + 11,
+        public const int CM_ENABLEDCHANGED = CM_BASE + 3, CM_FONTCHANGED = 45065, CM_VISIBLECHANGED = CM_BASE + 11,
             CM_TEXTCHANGED = CM_BASE + 18, CM_MOUSEENTER = CM_BASE + 19, CM_MOUSELEAVE = CM_BASE + 20, CM_DESIGNHITTEST = 45084,
             CM_BIDIMODECHANGED = 45116, CM_HINTSHOW = CM_BASE + 48, CM_CANCELMODE = 45316, CM_PARENTFONTCHANGED = 45320, CM_ENTER = 45330, CM_EXIT = 45331;
         public const TCursor crDefault = TCursor.crDefault, crArrow = TCursor.crArrow, crHourGlass = TCursor.crHourGlass, crDrag = TCursor.crDrag,

@@ -19,12 +19,6 @@ namespace Borland.Vcl.DBClient
             ClearRecords();
             Open();
         }
-        /// <summary>Deletes all records.</summary>
-        public void EmptyDataSet()
-        {
-            CheckActive();
-            ClearRecords();
-        }
     }
 
     public static class Unit

@@ -38,8 +38,6 @@ namespace Borland.Vcl.DBCtrls
             get => FKeyValue;
             set { FKeyValue = value ?? DBNull.Value; LocateKey(); Invalidate(); }
         }
-        /// <summary>The list text of the selected record.</summary>
-        public string SelectedItem => ListActive && KeyMatches() ? RowText() : "";
 
         private void ListLinkChanged() { LocateKey(); Invalidate(); }
         private void LocateKey()

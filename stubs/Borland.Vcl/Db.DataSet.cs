@@ -229,8 +229,6 @@ namespace Borland.Vcl.Db
         }
         public void Next() => MoveBy(1);
         public void Prior() => MoveBy(-1);
-        public bool FindFirst() { First(); return !IsEmpty(); }
-        public bool FindLast() { Last(); return !IsEmpty(); }
         public bool FindNext() => MoveBy(1) != 0;
         public bool FindPrior() => MoveBy(-1) != 0;
 
@@ -429,7 +427,6 @@ namespace Borland.Vcl.Db
         }
         /// <summary>Appends a record with the values of the fields in order, and posts it.</summary>
         public void AppendRecord(object[] Values) { Append(); SetFields(Values); Post(); }
-        public void InsertRecord(object[] Values) { Insert(); SetFields(Values); Post(); }
         public void SetFields(object[] Values)
         {
             for (int i = 0; i < Values.Length && i < Fields.Count; i++)

@@ -43,7 +43,6 @@ namespace Borland.Vcl.Db
         public string FullName => ParentField == null ? FFieldName : ParentField.FullName + "." + FFieldName;
         public string DisplayLabel { get => FDisplayLabel.Length > 0 ? FDisplayLabel : FFieldName; set { FDisplayLabel = value ?? ""; PropertyChanged(true); } }
         public string DisplayName => DisplayLabel;
-        public int FieldNo => DataSet == null ? 0 : DataSet.FieldList.IndexOf(this) + 1;
         public int Size { get => FSize; set { FSize = value; PropertyChanged(true); } }
         public bool Required { get; set; }
         public bool ReadOnly { get => FReadOnly; set { FReadOnly = value; PropertyChanged(false); } }
@@ -154,11 +153,6 @@ namespace Borland.Vcl.Db
             get { object v = GetData(); return v == null ? 0 : Convert.ToDouble(v is string ? ConvertValue(v) : v, CultureInfo.CurrentCulture); }
             set => SetData(ConvertValue(value));
         }
-        public decimal AsCurrency
-        {
-            get { object v = GetData(); return v == null ? 0 : Convert.ToDecimal(v is string ? ConvertValue(v) : v, CultureInfo.CurrentCulture); }
-            set => SetData(ConvertValue(value));
-        }
         public bool AsBoolean
         {
             get
@@ -176,7 +170,6 @@ namespace Borland.Vcl.Db
             get { object v = GetData(); return v == null ? DateTime.MinValue : v is DateTime d ? d : Convert.ToDateTime(v, CultureInfo.CurrentCulture); }
             set => SetData(ConvertValue(value));
         }
-        public object AsVariant { get => Value; set => Value = value; }
 
         /// <summary>The editing text (OnGetText with DisplayText false, else AsString).</summary>
         public string Text
@@ -295,16 +288,9 @@ namespace Borland.Vcl.Db
 
     public class TBooleanField : TField
     {
-        private string FDisplayValues = "";
         public TBooleanField(Component AOwner) : base(AOwner) { SetDataType(TFieldType.ftBoolean); }
-        /// <summary>"TrueText;FalseText"; empty means DBConsts' STextTrue/STextFalse.</summary>
-        public string DisplayValues { get => FDisplayValues; set { FDisplayValues = value ?? ""; PropertyChanged(true); } }
         protected override int DefaultDisplayWidth() => 5;
-        private string[] Texts()
-        {
-            string[] p = FDisplayValues.Split(';');
-            return FDisplayValues.Length == 0 ? new[] { DBConsts.Unit.STextTrue, DBConsts.Unit.STextFalse } : new[] { p[0], p.Length > 1 ? p[1] : "" };
-        }
+        private static string[] Texts() => new[] { DBConsts.Unit.STextTrue, DBConsts.Unit.STextFalse };
         internal static bool? ParseBool(string s, string[] Texts)
         {
             s = s.Trim();
@@ -380,7 +366,6 @@ namespace Borland.Vcl.Db
 
         public TBlobField(Component AOwner) : base(AOwner) { SetDataType(TFieldType.ftBlob); }
         public override bool IsBlob() => true;
-        public int BlobSize => GetBytes().Length;
         internal byte[] GetBytes()
         {
             object v = GetData();

@@ -97,7 +97,6 @@ namespace Borland.Vcl.Db
         {
             if (AutoEdit && State == TDataSetState.dsBrowse) FDataSet.Edit();
         }
-        public bool IsLinkedTo(TDataSet DataSet) => DataSet != null && DataSet == FDataSet;
 
         private void NotifyLinks(TDataEvent Event, object Info)
         {

@@ -13,7 +13,6 @@ namespace Borland.Vcl.ExtCtrls
     public enum TShapeType { stRectangle, stSquare, stRoundRect, stRoundSquare, stEllipse, stCircle }
     public enum TBevelShape { bsBox, bsFrame, bsTopLine, bsBottomLine, bsLeftLine, bsRightLine, bsSpacer }
     public enum TBevelStyle { bsLowered, bsRaised }
-    public enum TResizeStyle { rsNone, rsLine, rsUpdate, rsPattern }
     public delegate void TCanResizeEvent(object Sender, ref int NewSize, ref bool Accept);
 
     public class TCustomPanel : TCustomControl
@@ -23,11 +22,7 @@ namespace Borland.Vcl.ExtCtrls
         public TBevelCut BevelInner { get; set; }
         public TBevelCut BevelOuter { get; set; } = TBevelCut.bvRaised;
         public int BevelWidth { get; set; } = 1;
-        public int BorderWidth { get; set; }
         public Borland.Vcl.Forms.TBorderStyle BorderStyle { get; set; }
-        public bool FullRepaint { get; set; } = true;
-        public bool ParentBackground { get; set; }
-        public bool Locked { get; set; }
         /// <summary>Fills the panel, frames its bevels and centres the caption.</summary>
         protected internal override void Paint()
         {
@@ -99,8 +94,6 @@ namespace Borland.Vcl.ExtCtrls
         public TSplitter(Component AOwner) : base(AOwner) { Align = TAlign.alLeft; SetBounds(0, 0, 3, 100); }
         public int MinSize { get; set; } = 30;
         public bool AutoSnap { get; set; } = true;
-        public bool Beveled { get; set; }
-        public TResizeStyle ResizeStyle { get; set; } = TResizeStyle.rsPattern;
         public TCanResizeEvent OnCanResize { get; set; }
         public TNotifyEvent OnMoved { get; set; }
 
@@ -156,7 +149,6 @@ namespace Borland.Vcl.ExtCtrls
         public TPicture Picture { get => FPicture; set => FPicture.Assign(value); }
         public bool Stretch { get; set; }
         public bool Center { get; set; }
-        public bool Proportional { get; set; }
         public bool Transparent { get; set; }
         public bool AutoSize { get; set; }
         protected internal override void Paint()

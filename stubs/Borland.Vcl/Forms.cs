@@ -18,7 +18,6 @@ namespace Borland.Vcl.Forms
     public enum TFormBorderStyle { bsNone, bsSingle, bsSizeable, bsDialog, bsToolWindow, bsSizeToolWin }
     public enum TScrollBarStyle { ssRegular, ssFlat, ssHotTrack }
     public enum TPosition { poDesigned, poDefault, poDefaultPosOnly, poDefaultSizeOnly, poScreenCenter, poDesktopCenter, poMainFormCenter, poOwnerFormCenter }
-    public enum TFormStyle { fsNormal, fsMDIChild, fsMDIForm, fsStayOnTop }
     /// <summary>The tag parameter of the CreateNew factory (no values are used).</summary>
     public enum __n5282dcb73b7e25acd120ba7d { }
 
@@ -60,20 +59,16 @@ namespace Borland.Vcl.Forms
         public TNotifyEvent OnDestroy { get; set; }
         public TNotifyEvent OnShow { get; set; }
         public TNotifyEvent OnHide { get; set; }
-        public TNotifyEvent OnActivate { get; set; }
-        public TNotifyEvent OnDeactivate { get; set; }
         public TCloseEvent OnClose { get; set; }
         public TCloseQueryEvent OnCloseQuery { get; set; }
 
         public TFormBorderStyle BorderStyle { get; set; } = TFormBorderStyle.bsSizeable;
         public TPosition Position { get; set; }
-        public TFormStyle FormStyle { get; set; }
         public bool KeyPreview { get; set; }
         public bool Scaled { get; set; } = true;
         public int PixelsPerInch { get; set; } = 96;
         public TModalResult ModalResult { get; set; }
         public bool Active => Unit.Screen.ActiveForm == this;
-        public bool Modal => FModal;
 
         public TWinControl ActiveControl
         {
@@ -108,7 +103,7 @@ namespace Borland.Vcl.Forms
         }
         public new void Show() { Visible = true; }
         public new void Hide() { Visible = false; }
-        public void Release() => Free();
+        public void Release() => this.Free();
 
         public virtual bool CloseQuery()
         {
@@ -204,7 +199,6 @@ namespace Borland.Vcl.Forms
         public TApplication(Component AOwner) : base(AOwner) { }
         public uint Handle { get; set; } = 1;
         public string Title { get; set; } = "";
-        public string HelpFile { get; set; } = "";
         public TCustomForm MainForm { get; set; }
         public bool Terminated { get; private set; }
         public bool ShowHint { get; set; } = true;
@@ -230,7 +224,6 @@ namespace Borland.Vcl.Forms
             HintWindow.ActivateHintData(r, m.HintInfo.HintStr, m.HintInfo.HintData);
         }
         public void Initialize() { }
-        public void Terminate() => Terminated = true;
 
         /// <summary>Delivers the posted messages until the queue is empty, then paints the invalid windows.</summary>
         public void ProcessMessages()
@@ -241,12 +234,6 @@ namespace Borland.Vcl.Forms
                 W.DispatchMessage(msg);
             }
             TWinControl.PaintInvalidWindows();
-        }
-        /// <summary>Creates a form through its class's factory; the first one becomes MainForm.</summary>
-        public void CreateForm(__na21253d601aa31a4612b438b InstanceClass, out object Reference)
-        {
-            Reference = ((TComponentClass)InstanceClass).__n44d8890f883820620ec58307(this);
-            if (MainForm == null && Reference is TCustomForm f) MainForm = f;
         }
         public void Run()
         {
@@ -263,7 +250,6 @@ namespace Borland.Vcl.Forms
         public int Width => 1024;
         public int Height => 768;
         public int PixelsPerInch => 96;
-        public TCursor Cursor { get; set; }
         public TCustomForm ActiveForm { get; internal set; }
         public TWinControl ActiveControl => ActiveForm?.ActiveControl;
     }

@@ -118,7 +118,7 @@ namespace Borland.Vcl.Graphics
         private readonly TPen FPen = new TPen();
         private readonly Dictionary<long, TColor> FPixels = new Dictionary<long, TColor>();
         private uint FHandle;
-        private int FLockCount, FCopiedUpTo;
+        private int FCopiedUpTo;
         internal TRect FClipRect;
         public TPoint PenPos;
 
@@ -129,7 +129,6 @@ namespace Borland.Vcl.Graphics
         public TRect ClipRect => GetClipRect();
         protected internal virtual TRect GetClipRect() => FClipRect;
         public int TextFlags { get; set; }
-        public int LockCount => FLockCount;
 
         /// <summary>The device-context number; one is given on first use and maps back through FromHandle.</summary>
         public uint Handle
@@ -206,9 +205,8 @@ namespace Borland.Vcl.Graphics
 
         public TColor get_Pixels(int X, int Y) => FPixels.TryGetValue(((long)X << 32) | (uint)Y, out TColor c) ? c : TColor.clWhite;
         public void set_Pixels(int X, int Y, TColor Value) => FPixels[((long)X << 32) | (uint)Y] = Value;
-        public void Lock() => FLockCount++;
-        public void Unlock() => FLockCount--;
-        public bool TryLock() { Lock(); return true; }
+        public void Lock() { }
+        public void Unlock() { }
         public virtual void Refresh() { }
         public override void Destroy() { Handle = 0; }
     }
@@ -305,7 +303,6 @@ namespace Borland.Vcl.Graphics
         public TCanvas Canvas => FCanvas ??= new TBitmapCanvas(this);
         public TColor TransparentColor { get; set; } = TColor.clDefault;
         public TTransparentMode TransparentMode { get; set; }
-        public bool Monochrome { get; set; }
 
         /// <summary>Loads an embedded image; one the assembly doesn't hold gives a blank strip of 16x16 images.</summary>
         public void LoadFromResourceName(string ResName, string ResFile, Assembly AAssembly, CultureInfo Culture)

@@ -12,7 +12,6 @@ namespace Borland.Vcl.ImgList
     public enum __n8237f5502e21c9b92304abaa { }
 
     public enum TDrawingStyle { dsFocus, dsSelected, dsNormal, dsTransparent }
-    public enum TImageType { itImage, itMask }
 
     public class TCustomImageList : TComponent
     {
@@ -24,8 +23,6 @@ namespace Borland.Vcl.ImgList
         public TColor BkColor { get; set; } = TColor.clNone;
         public TColor BlendColor { get; set; } = TColor.clNone;
         public TDrawingStyle DrawingStyle { get; set; } = TDrawingStyle.dsNormal;
-        public TImageType ImageType { get; set; }
-        public bool Masked { get; set; } = true;
         public TNotifyEvent OnChange { get; set; }
         public int Count => FImages.Count;
         /// <summary>Changing the size clears the list, as in VCL.</summary>

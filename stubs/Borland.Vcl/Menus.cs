@@ -28,14 +28,11 @@ namespace Borland.Vcl.Menus
         public string Hint { get; set; } = "";
         public int ShortCut { get; set; }
         public int GroupIndex { get; set; }
-        public bool RadioItem { get; set; }
         public bool AutoCheck { get; set; }
         public TNotifyEvent OnClick { get; set; }
         public int Count => FItems.Count;
         public TMenuItem this[int Index] => FItems[Index];
         public TMenuItem get_Items(int Index) => FItems[Index];
-        public int MenuIndex => FParent?.FItems.IndexOf(this) ?? -1;
-        public bool IsLine() => Caption == "-";
 
         public void Add(TMenuItem Item) => Insert(FItems.Count, Item);
         public void Insert(int Index, TMenuItem Item) { Item.FParent?.Remove(Item); FItems.Insert(Index, Item); Item.FParent = this; }

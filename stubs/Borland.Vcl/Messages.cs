@@ -21,8 +21,6 @@ namespace Borland.Vcl.Messages
         protected static short Lo(int V) => (short)(V & 0xFFFF);
         protected static short Hi(int V) => (short)((V >> 16) & 0xFFFF);
         protected static int Make(int L, int H) => (L & 0xFFFF) | (H << 16);
-        /// <summary>Copies Result (and the parameters) back to the message this one wraps.</summary>
-        internal void WriteBack() { if (OriginalMessage != null) { OriginalMessage.WParam = WParam; OriginalMessage.LParam = LParam; OriginalMessage.Result = Result; } }
     }
 
     public class TWMNoParams : TMessage { public TWMNoParams() { } public TWMNoParams(TMessage M) : base(M) { } }
@@ -92,14 +90,12 @@ namespace Borland.Vcl.Messages
         public TWMScroll(TMessage M) : base(M) { }
         public short ScrollCode { get => Lo(WParam); set => SetWParam(Make(value, Pos)); }
         public short Pos { get => Hi(WParam); set => SetWParam(Make(ScrollCode, value)); }
-        public uint ScrollBar { get => (uint)LParam; set => SetLParam((int)value); }
     }
 
     public class TWMSetCursor : TMessage
     {
         public TWMSetCursor() { }
         public TWMSetCursor(TMessage M) : base(M) { }
-        public uint CursorWnd { get => (uint)WParam; set => SetWParam((int)value); }
         public short HitTest { get => Lo(LParam); set => SetLParam(Make(value, MouseMsg)); }
         public short MouseMsg { get => Hi(LParam); set => SetLParam(Make(HitTest, value)); }
     }
@@ -108,7 +104,6 @@ namespace Borland.Vcl.Messages
     {
         public TWMSize() { }
         public TWMSize(TMessage M) : base(M) { }
-        public int SizeType { get => WParam; set => SetWParam(value); }
         public short Width { get => Lo(LParam); set => SetLParam(Make(value, Height)); }
         public short Height { get => Hi(LParam); set => SetLParam(Make(Width, value)); }
     }
@@ -123,10 +118,9 @@ namespace Borland.Vcl.Messages
 
     public static class Unit
     {
-        public const int WM_NULL = 0, WM_CREATE = 1, WM_DESTROY = 2, WM_MOVE = 3, WM_SIZE = 5, WM_ACTIVATE = 6, WM_SETFOCUS = 7,
-            WM_KILLFOCUS = 8, WM_ENABLE = 0x0A, WM_SETTEXT = 0x0C, WM_GETTEXT = 0x0D, WM_PAINT = 0x0F, WM_CLOSE = 0x10, WM_QUIT = 18,
-            WM_SHOWWINDOW = 0x18, WM_CANCELMODE = 0x1F, WM_SETCURSOR = 0x20, WM_CONTEXTMENU = 0x7B,
-            WM_KEYDOWN = 0x100, WM_KEYUP = 0x101, WM_CHAR = 0x102, WM_SYSKEYDOWN = 0x104, WM_SYSKEYUP = 0x105, WM_SYSCHAR = 0x106,
+        public const int WM_SIZE = 5, WM_SETFOCUS = 7, WM_KILLFOCUS = 8, WM_SETTEXT = 0x0C, WM_GETTEXT = 0x0D, WM_PAINT = 0x0F, WM_QUIT = 18,
+            WM_CANCELMODE = 0x1F, WM_SETCURSOR = 0x20,
+            WM_KEYDOWN = 0x100, WM_KEYUP = 0x101, WM_CHAR = 0x102, WM_SYSKEYDOWN = 0x104, WM_SYSKEYUP = 0x105,
             WM_IME_STARTCOMPOSITION = 269, WM_HSCROLL = 0x114, WM_VSCROLL = 277,
             WM_MOUSEMOVE = 0x200, WM_LBUTTONDOWN = 0x201, WM_LBUTTONUP = 0x202, WM_LBUTTONDBLCLK = 0x203, WM_RBUTTONDOWN = 0x204,
             WM_RBUTTONUP = 517, WM_RBUTTONDBLCLK = 0x206, WM_MBUTTONDOWN = 0x207, WM_MBUTTONUP = 0x208, WM_MBUTTONDBLCLK = 0x209,

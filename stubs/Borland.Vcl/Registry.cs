@@ -11,7 +11,7 @@ namespace Borland.Vcl.Registry
     /// <summary>Delphi's TRegistry over the in-memory store.</summary>
     public class TRegistry
     {
-        public const uint HKEY_CLASSES_ROOT = 0x80000000, HKEY_CURRENT_USER = 0x80000001, HKEY_LOCAL_MACHINE = 0x80000002;
+        public const uint HKEY_CURRENT_USER = 0x80000001;
 
         static readonly Dictionary<string, Dictionary<string, object>> Store =
             new Dictionary<string, Dictionary<string, object>>(StringComparer.OrdinalIgnoreCase);
@@ -20,7 +20,6 @@ namespace Borland.Vcl.Registry
         private bool FOpen;
 
         public uint RootKey { get; set; } = HKEY_CURRENT_USER;
-        public string CurrentPath => FCurrentPath;
 
         string FullKey(string Key)
         {
@@ -30,10 +29,6 @@ namespace Borland.Vcl.Registry
         }
         static string StoreKey(uint Root, string Path) => Root.ToString("X8", CultureInfo.InvariantCulture) + "\\" + Path;
 
-        public bool KeyExists(string Key)
-        {
-            lock (Store) return Store.ContainsKey(StoreKey(RootKey, FullKey(Key)));
-        }
         public bool OpenKey(string Key, bool CanCreate)
         {
             string path = FullKey(Key);
@@ -79,7 +74,6 @@ namespace Borland.Vcl.Registry
             }
         }
         public bool ValueExists(string Name) { var v = Values; lock (Store) return v != null && v.ContainsKey(Name ?? ""); }
-        public bool DeleteValue(string Name) { var v = Values; lock (Store) return v != null && v.Remove(Name ?? ""); }
 
         object ReadValue(string Name)
         {

@@ -81,7 +81,6 @@ namespace Borland.Vcl.StdCtrls
         public int Count => FItems.Count;
         public bool IntegralHeight { get; set; }
         public bool MultiSelect { get; set; }
-        public bool ExtendedSelect { get; set; } = true;
         public TListBoxStyle Style { get; set; }
         public int Columns { get; set; }
         public TDrawItemEvent OnDrawItem { get; set; }
@@ -110,11 +109,6 @@ namespace Borland.Vcl.StdCtrls
                 MakeVisible(value);
                 Invalidate();
             }
-        }
-        public int TopIndex
-        {
-            get => FTopIndex;
-            set { FTopIndex = Math.Max(0, Math.Min(value, Math.Max(0, FItems.Count - 1))); Invalidate(); }
         }
         public int SelCount
         {
@@ -302,7 +296,6 @@ namespace Borland.Vcl.StdCtrls
         public bool AutoSize { get; set; } = true;
         public bool WordWrap { get; set; }
         public bool Transparent { get; set; }
-        public bool ShowAccelChar { get; set; } = true;
         public TWinControl FocusControl { get; set; }
         protected internal override void Paint()
         {
@@ -368,7 +361,6 @@ namespace Borland.Vcl.StdCtrls
         public TScrollStyle ScrollBars { get; set; }
         public bool WordWrap { get; set; } = true;
         public bool WantReturns { get; set; } = true;
-        public bool WantTabs { get; set; }
     }
 
     public class TMemo : TCustomMemo

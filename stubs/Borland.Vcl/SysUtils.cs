@@ -13,9 +13,7 @@ namespace Borland.Vcl.SysUtils
     /// <summary>Locale facts: a western, left-to-right locale here.</summary>
     public class TSysLocale
     {
-        public int DefaultLCID = 0x0409;
         public int PriLangID = 0x09;
-        public int SubLangID = 0x01;
         public bool FarEast;
         public bool MiddleEast;
     }
@@ -33,25 +31,16 @@ namespace Borland.Vcl.SysUtils
         /// <summary>Compares case-insensitively by the user's locale: negative, zero or positive.</summary>
         public static int AnsiCompareText(string S1, string S2) =>
             Math.Sign(string.Compare(S1 ?? "", S2 ?? "", CultureInfo.CurrentCulture, CompareOptions.IgnoreCase));
-        public static int AnsiCompareStr(string S1, string S2) => Math.Sign(string.Compare(S1 ?? "", S2 ?? "", CultureInfo.CurrentCulture, CompareOptions.None));
         public static string AnsiUpperCase(string S) => (S ?? "").ToUpper(CultureInfo.CurrentCulture);
-        public static string AnsiLowerCase(string S) => (S ?? "").ToLower(CultureInfo.CurrentCulture);
         /// <summary>Ordinal, case-sensitive comparison.</summary>
         public static int CompareStr(string S1, string S2) => string.CompareOrdinal(S1 ?? "", S2 ?? "");
         /// <summary>Ordinal comparison with ASCII letters folded to upper case.</summary>
         public static int CompareText(string S1, string S2) => string.CompareOrdinal(UpperCase(S1), UpperCase(S2));
-        public static bool SameText(string S1, string S2) => CompareText(S1, S2) == 0;
         /// <summary>Upper case of the ASCII letters only.</summary>
         public static string UpperCase(string S)
         {
             char[] c = (S ?? "").ToCharArray();
             for (int i = 0; i < c.Length; i++) if (c[i] >= 'a' && c[i] <= 'z') c[i] = (char)(c[i] - 32);
-            return new string(c);
-        }
-        public static string LowerCase(string S)
-        {
-            char[] c = (S ?? "").ToCharArray();
-            for (int i = 0; i < c.Length; i++) if (c[i] >= 'A' && c[i] <= 'Z') c[i] = (char)(c[i] + 32);
             return new string(c);
         }
         /// <summary>Removes leading and trailing spaces and control characters.</summary>
@@ -63,13 +52,6 @@ namespace Borland.Vcl.SysUtils
             while (b >= a && S[b] <= ' ') b--;
             return S.Substring(a, b - a + 1);
         }
-        public static string TrimLeft(string S)
-        {
-            S ??= "";
-            int a = 0;
-            while (a < S.Length && S[a] <= ' ') a++;
-            return S.Substring(a);
-        }
         public static string TrimRight(string S)
         {
             S ??= "";
@@ -80,13 +62,6 @@ namespace Borland.Vcl.SysUtils
 
         public static string IntToStr(int Value) => Value.ToString(CultureInfo.InvariantCulture);
         public static string IntToStr(long Value) => Value.ToString(CultureInfo.InvariantCulture);
-        public static string IntToHex(int Value, int Digits) => Value.ToString("X" + Digits, CultureInfo.InvariantCulture);
-        /// <summary>Decimal or $hex integer; raises EConvertError when S is not one.</summary>
-        public static int StrToInt(string S)
-        {
-            if (TryStrToInt(S, out int v)) return v;
-            throw new EConvertError("'" + S + "' is not a valid integer value");
-        }
         public static int StrToIntDef(string S, int Default) => TryStrToInt(S, out int v) ? v : Default;
         public static bool TryStrToInt(string S, out int Value)
         {

@@ -36,7 +36,6 @@ namespace Borland.Vcl.Themes
     public class TThemeServices
     {
         public bool ThemesEnabled => false;
-        public bool ThemesAvailable => false;
         static TThemedElementDetails Details(TThemedElement E, int Value) => new TThemedElementDetails { Element = E, State = Value };
         public TThemedElementDetails GetElementDetails(TThemedButton Detail) => Details(TThemedElement.teButton, (int)Detail);
         public TThemedElementDetails GetElementDetails(TThemedComboBox Detail) => Details(TThemedElement.teComboBox, (int)Detail);

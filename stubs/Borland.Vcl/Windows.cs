@@ -35,7 +35,7 @@ namespace Borland.Vcl.Windows
 
     public struct tagTEXTMETRIC
     {
-        public int tmHeight, tmAscent, tmDescent, tmInternalLeading, tmExternalLeading, tmAveCharWidth, tmMaxCharWidth, tmWeight, tmOverhang;
+        public int tmHeight, tmAscent, tmDescent, tmAveCharWidth, tmMaxCharWidth, tmWeight, tmOverhang;
     }
 
     public struct _SYSTEMTIME
@@ -47,9 +47,8 @@ namespace Borland.Vcl.Windows
     {
         static Unit() { }
 
-        public const int DT_LEFT = 0, DT_CENTER = 1, DT_RIGHT = 2, DT_VCENTER = 4, DT_BOTTOM = 8, DT_WORDBREAK = 0x10, DT_SINGLELINE = 0x20,
-            DT_CALCRECT = 0x400, DT_NOPREFIX = 2048, DT_RTLREADING = 131072;
-        public const int LANG_KOREAN = 18, PM_NOREMOVE = 0, PM_REMOVE = 1, SIF_ALL = 23;
+        public const int DT_LEFT = 0, DT_CENTER = 1, DT_RIGHT = 2, DT_CALCRECT = 0x400, DT_NOPREFIX = 2048, DT_RTLREADING = 131072;
+        public const int LANG_KOREAN = 18, PM_REMOVE = 1, SIF_ALL = 23;
         public const int SM_CXSCREEN = 0, SM_CYSCREEN = 1, SM_CXVSCROLL = 2, SM_CYHSCROLL = 3, SM_CXBORDER = 5, SM_CYBORDER = 6,
             SM_CYVTHUMB = 9, SM_CXHTHUMB = 10, SM_CYVSCROLL = 20, SM_CXHSCROLL = 21, SM_CXEDGE = 45, SM_CYEDGE = 46;
         public const int VK_SHIFT = 0x10, VK_CONTROL = 0x11, VK_MENU = 0x12;
