@@ -72,7 +72,7 @@ namespace Tests
                 (typeof(TXDBGridColumns), grid, "Columns", typeof(TXDBGridColumnsProperty)),
                 (typeof(TXCustomDBGrid), grid, "MasterGrid", typeof(TXDBGridMasterGridProperty)),
                 (s, column, "FieldName", typeof(TXDBGridFieldNameProperty)), (i, grid, "FillerIndex", typeof(TXDBGridImageIndexProperty)),
-                (i, title, "ImageIndex", typeof(TXDBGridImageIndexProperty)), (typeof(sbyte), title, "MarkerIndex", typeof(TXDBGridImageIndexProperty)),
+                (i, title, "ImageIndex", typeof(TXDBGridImageIndexProperty)), (i, title, "MarkerIndex", typeof(TXDBGridImageIndexProperty)),
                 (s, grid, "Hint", typeof(TXStringProperty)), (s, grid, "FillerHint", typeof(TXStringProperty)),
                 (s, grid, "IndicatorHint", typeof(TXStringProperty)), (s, column, "EditorHint", typeof(TXStringProperty)),
                 (s, column, "Hint", typeof(TXStringProperty)), (s, title, "Hint", typeof(TXStringProperty)),

@@ -87,7 +87,7 @@ namespace Tests
             ClickTitle(g, 0, TShiftState.ssCtrl);
             Assert.Equal("Qty DESC,Name", g.OrderFields);
             Assert.Equal(3, changed);
-            Assert.Equal(new sbyte[] { 4, 3, -1 }, Enumerable.Range(0, 3).Select(i => g.Columns[i].Title.MarkerIndex)); // numbered markers
+            Assert.Equal(new[] { 4, 3, -1 }, Enumerable.Range(0, 3).Select(i => g.Columns[i].Title.MarkerIndex)); // numbered markers
             ClickTitle(g, 2);
             Assert.Equal("City", g.OrderFields);
             g.OrderFields = "City DESC, Name";

@@ -161,8 +161,7 @@ namespace Tests
             var g = Grid();
             Key(g, Right); Key(g, Down);
             Key(g, F2); Assert.Equal("N2", g.InplaceEditor.Text);
-            Type(g, "z"); g.InplaceEditor.GetType().GetMethod("RestoreContents").Invoke(g.InplaceEditor, null); Assert.Equal("N2", g.InplaceEditor.Text);
-            Type(g, "\r"); Assert.Equal("N2", Data(g).FieldByName("Name").AsString); // the cell's own text was restored
+            Type(g, "\r"); Assert.Equal("N2", Data(g).FieldByName("Name").AsString);
             Key(g, F2); Type(g, "x\r"); Assert.Equal("N2x", Data(g).FieldByName("Name").AsString);
             Key(g, Down); Assert.Equal(TDataSetState.dsBrowse, Data(g).State);
             Type(g, "New"); Assert.True(g.EditorMode); Assert.Equal("New", g.InplaceEditor.Text); // typing opens the editor

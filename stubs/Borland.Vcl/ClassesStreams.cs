@@ -589,6 +589,21 @@ namespace Borland.Vcl.Classes
         }
 
         /// <summary>Reads "object Name: TClass ... end" into Instance (or a new instance of the registered class), then calls Loaded.</summary>
+        // A second root of the same class under one owner gets Name_1, Name_2, ... as in VCL.
+        static string UniqueRootName(TComponent Root, string Name)
+        {
+            string result = Name;
+            for (int i = 1; Root.Owner is TComponent owner && Taken(owner, result, Root); i++) result = Name + "_" + i;
+            return result;
+        }
+
+        static bool Taken(TComponent Owner, string Name, TComponent Except)
+        {
+            for (int i = 0; i < Owner.ComponentCount; i++)
+                if (Owner.get_Components(i) is TComponent c && c != Except && string.Equals(c.Name, Name, StringComparison.OrdinalIgnoreCase)) return true;
+            return false;
+        }
+
         internal Component ReadRootComponent(Component Instance)
         {
             Component result = ReadObject(Instance, null, null);
@@ -619,7 +634,7 @@ namespace Borland.Vcl.Classes
             {
                 tc.SetLoading(true);
                 tc.FComponentState |= TComponentState.csReading;
-                if (name.Length > 0) tc.Name = name;
+                if (name.Length > 0) tc.Name = Instance == Root ? UniqueRootName(tc, name) : name;
                 FLoaded.Add(tc);
             }
             if (ParentObj != null)

@@ -40,8 +40,8 @@ XDBGrids.TXDBGrid grid;
 // Only the first selected component is consulted, so with multi-select all columns are assumed to
 // share one grid.
 grid = (GetComponent(0) as XDBGrids.TXColumn).Grid as XDBGrids.TXDBGrid;
-// Without a grid, data source or dataset the list stays empty rather than failing.
-if (grid != null && (object)grid.DataSource != null && (object)grid.DataSource.DataSet != null) {
+// Without a data source or dataset the list stays empty rather than failing.
+if ((object)grid.DataSource != null && (object)grid.DataSource.DataSet != null) {
 dataSet = grid.DataSource.DataSet;
 if (dataSet.Active) {
 int first = 0;

@@ -83,7 +83,7 @@ namespace XDBGridsReg {
       Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), XDBGrids.TXColumn.__n6871f7e902590d288c8f4580.__nb235c1e93c71e7796b98d39c, "FieldName", IDEGridsDlg.TXDBGridFieldNameProperty.j.w);
       Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(int), XDBGrids.TXDBGrid.__n1186b9a4b1b51d8301a81344.__nb235c1e93c71e7796b98d39c, "FillerIndex", IDEGridsDlg.TXDBGridImageIndexProperty.k.x);
       Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(int), XDBGrids.TXColumnTitle.__n00b9bf349e8adf1db2a1ced6.__nb235c1e93c71e7796b98d39c, "ImageIndex", IDEGridsDlg.TXDBGridImageIndexProperty.k.x);
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(sbyte), XDBGrids.TXColumnTitle.__n00b9bf349e8adf1db2a1ced6.__nb235c1e93c71e7796b98d39c, "MarkerIndex", IDEGridsDlg.TXDBGridImageIndexProperty.k.x);
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(int), XDBGrids.TXColumnTitle.__n00b9bf349e8adf1db2a1ced6.__nb235c1e93c71e7796b98d39c, "MarkerIndex", IDEGridsDlg.TXDBGridImageIndexProperty.k.x);
       Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), XDBGrids.TXDBGrid.__n1186b9a4b1b51d8301a81344.__nb235c1e93c71e7796b98d39c, "Hint", IDELinesDlg.TXStringProperty.d.q);
       Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), XDBGrids.TXDBGrid.__n1186b9a4b1b51d8301a81344.__nb235c1e93c71e7796b98d39c, "FillerHint", IDELinesDlg.TXStringProperty.d.q);
       Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), XDBGrids.TXDBGrid.__n1186b9a4b1b51d8301a81344.__nb235c1e93c71e7796b98d39c, "IndicatorHint", IDELinesDlg.TXStringProperty.d.q);

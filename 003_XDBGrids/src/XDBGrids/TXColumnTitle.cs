@@ -270,7 +270,7 @@ namespace XDBGrids {
         [Browsable(false)]
         public TMarker Marker { get { return FMarker; } set { SetMarker(value); } }
         [DefaultValue((sbyte) -1)]
-        public sbyte MarkerIndex { get { return FMarkerIndex; } set { SetMarkerIndex(value); } }
+        public int MarkerIndex { get { return FMarkerIndex; } set { SetMarkerIndex((sbyte) value); } }
         public TPopupMenu PopupMenu { get { return FPopupMenu; } set { SetMenu(ref FPopupMenu, value); } }
         [DefaultValue(TVAlignment.tvCenter)]
         public TVAlignment VAlignment { get { return FVAlignment; } set { if (value != FVAlignment) { FVAlignment = value; FColumn.Changed(false); } } }
