@@ -8,7 +8,8 @@ namespace IDELinesDlg {
 /// </summary>
 public class TXStringProperty : TStringProperty {
 public override TPropertyAttributes GetAttributes () => base.GetAttributes() | (TPropertyAttributes)(1 << (int)TPropertyAttribute.paDialog);
-public override void Edit () { string S = GetValue(); if (TXLinesForm.Execute(GetName(), ref S, "\r")) SetValue(S); }
+public override void Edit () { string S = GetValue(); if (TXLinesForm.Execute(GetName(), ref S, Separator)) SetValue(S); }
+protected virtual string Separator => "\r";
 public TXStringProperty (IDesigner ADesigner, int APropCount) : base(ADesigner, APropCount) { }
 public class d : TPropertyEditorClass {
 public static d q = new d();
@@ -21,13 +22,12 @@ public override object CreateEditor (IDesigner ADesigner, int APropCount) => new
 /// Editor of title header strings, whose levels are separated by "|": the lines dialog shows one
 /// level per line and joins them with "|" again on OK.
 /// </summary>
-public class TXHeaderProperty : TStringProperty {
-public override TPropertyAttributes GetAttributes () => base.GetAttributes() | (TPropertyAttributes)(1 << (int)TPropertyAttribute.paDialog);
-public override void Edit () { string S = GetValue(); if (TXLinesForm.Execute(GetName(), ref S, "|")) SetValue(S); }
+public class TXHeaderProperty : TXStringProperty {
+protected override string Separator => "|";
 public TXHeaderProperty (IDesigner ADesigner, int APropCount) : base(ADesigner, APropCount) { }
 public class f : TPropertyEditorClass {
 public static f s = new f();
-public f () { FInstanceTypeHandle = typeof(TXHeaderProperty).TypeHandle; FClassParent = Of(typeof(TStringProperty)); }
+public f () { FInstanceTypeHandle = typeof(TXHeaderProperty).TypeHandle; FClassParent = Of(typeof(TXStringProperty)); }
 public override object CreateEditor (IDesigner ADesigner, int APropCount) => new TXHeaderProperty(ADesigner, APropCount);
 }
 }

@@ -269,7 +269,7 @@ namespace XDBGrids {
         public int ImageIndex { get { return FImageIndex; } set { if (value != FImageIndex) { FImageIndex = value; FColumn.Changed(false); } } }
         [Browsable(false)]
         public TMarker Marker { get { return FMarker; } set { SetMarker(value); } }
-        [DefaultValue((sbyte) -1)]
+        [DefaultValue(-1)]
         public int MarkerIndex { get { return FMarkerIndex; } set { SetMarkerIndex((sbyte) value); } }
         public TPopupMenu PopupMenu { get { return FPopupMenu; } set { SetMenu(ref FPopupMenu, value); } }
         [DefaultValue(TVAlignment.tvCenter)]

@@ -93,33 +93,11 @@ namespace XDBGrids {
                 ((TGraphicsObject) FFont).OnChange = FontChanged;
                 FImeMode = TImeMode.imDontCare;
                 FImeName = Borland.Vcl.Forms.Unit.Screen.DefaultIme;
-                FPickList = new TStringList();
-                FPickText = new TStringList();
                 FTitle = CreateTitle();
                 FVisible = true;
                 FExpanded = true;
                 FStored = true;
-                FDropDownRows = 7;
-                FEllipsis = true;
-                FShowBlob = true;
-                FShowEdit = true;
-                FWordWrap = true;
-                FQuickDraw = true;
-                FVAlignment = TVAlignment.tvCenter;
-                FImageDraw = TImageDraw.idCenter;
-                FWidthMax = -1;
-                FWidthMin = -1;
-                FCheckBoxValues = Borland.Vcl.DBConsts.Unit.STextTrue + ";" + Borland.Vcl.DBConsts.Unit.STextFalse;
-                FCheckBoxToggle = TCheckBoxToggle.ctOnCellClick;
-                FDialogOptions = TDialogOptions.doShowColumn | TDialogOptions.doItemEnabled;
-                FToolTips = true;
-                FTransparentColor = ColorDefault;
-                FPickOptions = TXPickOptions.poSelectPickText | TXPickOptions.poAcceptPickList;
-                FListOptions = TXListOptions.loSelectNextValue | TXListOptions.loAllowClearValue | TXListOptions.loShowToday;
-                FHint = "";
-                FEditorHint = "";
-                FLookupKeyField = "";
-                FLookupListFields = "";
+                RestoreDefaults();
             }
             finally {
                 if (Collection != null)

@@ -16,35 +16,99 @@ namespace XDBLists
     {
         internal TXDBGrid FDBGrid;
         internal TStrings FButtonsTitles = new TStringList();
+        internal TXDBColumnsOptions FOptions;
+        internal int FDefaultCount;
+        internal int FDefaultWidth;
+        internal int FMinimumCount;
+        internal int FMinimumWidth;
+        internal string FTitle;
+        internal string FColumnsTitle;
+        internal TFormBorderStyle FBorderStyle;
+        internal Borland.Vcl.Classes.THelpContext FHelpContext;
+        internal TNotifyEvent FOnApply;
+        internal TNotifyEvent FOnClose;
+        internal TNotifyEvent FOnCreate;
+        internal TNotifyEvent FOnShow;
 
         public TXDBGrid DBGrid
         {
             get { return FDBGrid; }
             set { FDBGrid = value; if (value != null) value.FreeNotification(this); }
         }
-        public TXDBColumnsOptions Options { get; set; } = TXDBColumnsOptions.coAllowMoving |
-            TXDBColumnsOptions.coCancelButton | TXDBColumnsOptions.coMarkVisibleCols;
-        public int DefaultCount { get; set; } = 20;
-        public int DefaultWidth { get; set; }
-        public int MinimumCount { get; set; } = 4;
-        public int MinimumWidth { get; set; }
+        public TXDBColumnsOptions Options
+        {
+            get { return FOptions; }
+            set { FOptions = value; }
+        }
+        public int DefaultCount
+        {
+            get { return FDefaultCount; }
+            set { FDefaultCount = value; }
+        }
+        public int DefaultWidth
+        {
+            get { return FDefaultWidth; }
+            set { FDefaultWidth = value; }
+        }
+        public int MinimumCount
+        {
+            get { return FMinimumCount; }
+            set { FMinimumCount = value; }
+        }
+        public int MinimumWidth
+        {
+            get { return FMinimumWidth; }
+            set { FMinimumWidth = value; }
+        }
         /// <summary>Form caption; empty keeps the form's own.</summary>
-        public string Title { get; set; } = "";
+        public string Title
+        {
+            get { return FTitle; }
+            set { FTitle = value; }
+        }
         /// <summary>Group box caption; empty keeps the form's own.</summary>
-        public string ColumnsTitle { get; set; } = "";
+        public string ColumnsTitle
+        {
+            get { return FColumnsTitle; }
+            set { FColumnsTitle = value; }
+        }
         /// <summary>Captions of OK, Cancel, Apply and Help, one per line; an empty line keeps the form's own.</summary>
         public TStrings ButtonsTitles
         {
             get { return FButtonsTitles; }
             set { FButtonsTitles.Assign(value); }
         }
-        public TFormBorderStyle BorderStyle { get; set; } = TFormBorderStyle.bsSizeable;
-        public Borland.Vcl.Classes.THelpContext HelpContext { get; set; }
+        public TFormBorderStyle BorderStyle
+        {
+            get { return FBorderStyle; }
+            set { FBorderStyle = value; }
+        }
+        public Borland.Vcl.Classes.THelpContext HelpContext
+        {
+            get { return FHelpContext; }
+            set { FHelpContext = value; }
+        }
         // The events get the columns form as Sender.
-        public TNotifyEvent OnApply { get; set; }
-        public TNotifyEvent OnClose { get; set; }
-        public TNotifyEvent OnCreate { get; set; }
-        public TNotifyEvent OnShow { get; set; }
+        public TNotifyEvent OnApply
+        {
+            get { return FOnApply; }
+            set { FOnApply = value; }
+        }
+        public TNotifyEvent OnClose
+        {
+            get { return FOnClose; }
+            set { FOnClose = value; }
+        }
+        public TNotifyEvent OnCreate
+        {
+            get { return FOnCreate; }
+            set { FOnCreate = value; }
+        }
+        public TNotifyEvent OnShow
+        {
+            get { return FOnShow; }
+            set { FOnShow = value; }
+        }
 
         /// <summary>
         /// Shows the form modally and returns true on OK. The form's FormCreate sets its own
@@ -93,6 +157,12 @@ namespace XDBLists
 
         public TXDBColumnsDialog(Component AOwner) : base(AOwner)
         {
+            FOptions = TXDBColumnsOptions.coAllowMoving | TXDBColumnsOptions.coCancelButton | TXDBColumnsOptions.coMarkVisibleCols;
+            FDefaultCount = 20;
+            FMinimumCount = 4;
+            FTitle = "";
+            FColumnsTitle = "";
+            FBorderStyle = TFormBorderStyle.bsSizeable;
         }
 
         static TXDBColumnsDialog()

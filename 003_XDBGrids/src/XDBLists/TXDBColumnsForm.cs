@@ -13,7 +13,7 @@ using Borland.Vcl.Graphics;
 using Borland.Vcl.StdCtrls;
 using Borland.Vcl.SysUtils;
 using Borland.Vcl.Menus;
-using Borland.Vcl.DBCtrls;
+using Borland.Vcl.DbCtrls;
 using XDBGrids;
 using XDBFields;
 using Borland.Vcl.StrUtils;
