@@ -349,7 +349,7 @@ namespace Tests
         }
 
         // G25: DefaultDrawing off leaves the cells to OnDrawColumnCell; OnDrawDataCell fires for default columns; OnPaintColumnCell
-        // changes the colour before default drawing; StripeColor colours odd rows, SelectRowColor the current row.
+        // changes the colour and the image before default drawing; StripeColor colours odd rows, SelectRowColor the current row.
         [Fact]
         public void CustomPainting_AndSelectionColours()
         {
@@ -370,10 +370,11 @@ namespace Tests
             Assert.Equal(TColor.clAqua, Fill("A"));
             Assert.Equal(TColor.clYellow, Fill("B"));
             Assert.Equal(TColor.clWindow, Fill("C"));
+            // An image cell gets its colour under the image.
             g.OnPaintColumnCell += (object s, Borland.Vcl.Types.TRect r, int dc, TXColumn c, bool h, TSelections sel, ref TColor color, TFont font, ref MarshalByRefObject image) =>
-            { if (c.Field.AsString == "C") color = TColor.clLime; };
-            Texts(g);
-            Assert.Equal(TColor.clLime, Fill("C"));
+            { if (c.Field.AsString == "C") { color = TColor.clLime; image = new TBitmap { Width = 8, Height = 8 }; } };
+            var drawn = Repaint(g).Drawn;
+            Assert.Equal(TColor.clLime, drawn.Take(drawn.FindIndex(d => d.Kind == "Image" && d.Rect.Top >= g.CellRect(1, 3).Top)).Last(d => d.Kind == "Fill").Color);
         }
 
         // G26: appearance properties reach what the grid draws: FillerColor, TitleFont, FixedStyle, GridStyle row spacing, HeaderColor.

@@ -82,6 +82,7 @@ namespace Borland.Vcl.Classes
 
     public class EConvertError : Exception { public EConvertError(string Msg) : base(Msg) { } }
     public class EComponentError : Exception { public EComponentError(string Msg) : base(Msg) { } }
+    public class EResNotFound : Exception { public EResNotFound(string Msg) : base(Msg) { } }
 
     /// <summary>TPersistent's methods reached statically, for classes that implement the interface themselves.</summary>
     public static class TPersistentHelper

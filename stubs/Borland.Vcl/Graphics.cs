@@ -304,7 +304,7 @@ namespace Borland.Vcl.Graphics
         public TColor TransparentColor { get; set; } = TColor.clDefault;
         public TTransparentMode TransparentMode { get; set; }
 
-        /// <summary>Loads an embedded image; one the assembly doesn't hold gives a blank strip of 16x16 images.</summary>
+        /// <summary>Loads an embedded bitmap by name; a name the assembly doesn't hold raises EResNotFound.</summary>
         public void LoadFromResourceName(string ResName, string ResFile, Assembly AAssembly, CultureInfo Culture)
         {
             Stream s = null;
@@ -312,7 +312,7 @@ namespace Borland.Vcl.Graphics
                 foreach (string n in AAssembly.GetManifestResourceNames())
                     if (string.Equals(Path.GetFileNameWithoutExtension(n), ResName, StringComparison.OrdinalIgnoreCase) ||
                         n.EndsWith("." + ResName + ".bmp", StringComparison.OrdinalIgnoreCase)) { s = AAssembly.GetManifestResourceStream(n); break; }
-            if (s == null) { FData = null; SetSize(16 * 16, 16); Changed(this); return; }
+            if (s == null) throw new EResNotFound("Resource " + ResName + " not found");
             using (s) { var ms = new MemoryStream(); s.CopyTo(ms); LoadFromBytes(ms.ToArray()); }
         }
         public override void Assign(MarshalByRefObject Source)

@@ -382,8 +382,7 @@ namespace Borland.Vcl.Grids
                     {
                         bool Current = R.Index == FCurrent.Y && (C.Index == FCurrent.X || RowSelect);
                         if (Active && Current && C.Index == FCurrent.X) State |= TGridDrawState.gdFocused;
-                        if (C.Index >= Sel.Left && C.Index <= Sel.Right && R.Index >= Sel.Top && R.Index <= Sel.Bottom &&
-                            ((State & TGridDrawState.gdFocused) == 0 || RowSelect || (FOptions & TGridOptions.goDrawFocusSelected) != 0))
+                        if (C.Index >= Sel.Left && C.Index <= Sel.Right && R.Index >= Sel.Top && R.Index <= Sel.Bottom)
                             State |= TGridDrawState.gdSelected;
                     }
                     Canvas.Font = Font;

@@ -1,6 +1,6 @@
 // Stand-in for the VCL.NET unit Borland.Vcl.Windows: the Win32 calls the project makes. No window system here: messages go to
-// the stand-in controls by handle number through a real posted-message queue; text drawn on a canvas's DC is recorded on that canvas;
-// GDI drawing, clipping and cursors do nothing; FindWindow finds no window.
+// the stand-in controls by handle number through a real posted-message queue; text, edges, focus frames and frame controls drawn
+// on a canvas's DC are recorded on that canvas; other GDI drawing, clipping and cursors do nothing; FindWindow finds no window.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -217,9 +217,48 @@ namespace Borland.Vcl.Windows
         public static uint GetSysColorBrush(int nIndex) => (uint)(0x2000 + nIndex);
         public static int SetBkMode(uint hdc, int iBkMode) => 2;
 
-        public static bool DrawEdge(uint hdc, ref TRect qrc, uint edge, uint grfFlags) => true;
-        public static bool DrawFocusRect(uint hDC, ref TRect lprc) => true;
-        public static bool DrawFrameControl(uint hdc, ref TRect lprc, uint uType, uint uState) => true;
+        /// <summary>
+        /// Records the sides grfFlags names (BF_LEFT 1, BF_TOP 2, BF_RIGHT 4, BF_BOTTOM 8) as lines on the canvas owning the DC:
+        /// the outer border (edge 1 raised, 2 sunken) on the rectangle, the inner one (4 raised, 8 sunken) a pixel inside, each
+        /// in its top-left and bottom-right colours (BF_FLAT 0x4000 and BF_MONO 0x8000 in one colour); BF_MIDDLE 0x800 fills the rest.
+        /// </summary>
+        public static bool DrawEdge(uint hdc, ref TRect qrc, uint edge, uint grfFlags)
+        {
+            TCanvas C = TCanvas.FromHandle(hdc);
+            if (C == null) return true;
+            TRect R = qrc;
+            TColor[] TopLeft = { TColor.cl3DLight, TColor.clBtnShadow, TColor.clBtnHighlight, TColor.cl3DDkShadow };
+            TColor[] BottomRight = { TColor.cl3DDkShadow, TColor.clBtnHighlight, TColor.clBtnShadow, TColor.cl3DLight };
+            for (int Inner = 0; Inner <= 1; Inner++)
+            {
+                uint B = (edge >> (Inner * 2)) & 3;
+                if (B == 1 || B == 2)
+                {
+                    TColor TL = TopLeft[Inner * 2 + (int)B - 1], BR = BottomRight[Inner * 2 + (int)B - 1];
+                    if ((grfFlags & 0x8000) != 0) TL = BR = Inner == 0 ? TColor.clWindowFrame : TColor.clWindow;
+                    else if ((grfFlags & 0x4000) != 0) TL = BR = Inner == 0 ? TColor.clBtnShadow : TColor.clBtnFace;
+                    if ((grfFlags & 1) != 0) C.Record("Line", new TRect(R.Left, R.Top, R.Left, R.Bottom), null, TL);
+                    if ((grfFlags & 2) != 0) C.Record("Line", new TRect(R.Left, R.Top, R.Right, R.Top), null, TL);
+                    if ((grfFlags & 4) != 0) C.Record("Line", new TRect(R.Right - 1, R.Top, R.Right - 1, R.Bottom), null, BR);
+                    if ((grfFlags & 8) != 0) C.Record("Line", new TRect(R.Left, R.Bottom - 1, R.Right, R.Bottom - 1), null, BR);
+                }
+                InflateRect(ref R, -1, -1);
+            }
+            if ((grfFlags & 0x800) != 0) C.Record("Fill", R, null, (grfFlags & 0x8000) != 0 ? TColor.clWindow : TColor.clBtnFace);
+            return true;
+        }
+        /// <summary>Records the dotted focus frame on the canvas owning the DC.</summary>
+        public static bool DrawFocusRect(uint hDC, ref TRect lprc)
+        {
+            TCanvas.FromHandle(hDC)?.Record("Focus", lprc, null, TColor.clNone);
+            return true;
+        }
+        /// <summary>Records the control frame (its DFC_ type and DFCS_ state as text) on the canvas owning the DC.</summary>
+        public static bool DrawFrameControl(uint hdc, ref TRect lprc, uint uType, uint uState)
+        {
+            TCanvas.FromHandle(hdc)?.Record("FrameControl", lprc, uType + "/0x" + uState.ToString("X"), TColor.clBtnFace);
+            return true;
+        }
         public static int FillRect(uint hDC, ref TRect lprc, uint hbr) => 1;
         public static bool PatBlt(uint hdc, int x, int y, int w, int h, uint rop) => true;
         public static int ExcludeClipRect(uint hdc, int left, int top, int right, int bottom) => 2;

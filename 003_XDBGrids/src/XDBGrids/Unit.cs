@@ -545,6 +545,10 @@ namespace XDBGrids
                 Self.Alignment = Borland.Vcl.Classes.TAlignment.taCenter;
             else if (ImageDraw == TImageDraw.idOpposite && Self.Alignment != Borland.Vcl.Classes.TAlignment.taCenter)
                 Self.Alignment = Self.Alignment == Borland.Vcl.Classes.TAlignment.taLeftJustify ? Borland.Vcl.Classes.TAlignment.taRightJustify : Borland.Vcl.Classes.TAlignment.taLeftJustify;
+            // The cell gets its background (the brush colour) under the image; a themed cell keeps
+            // the background already drawn.
+            if (!IsThemed)
+                ACanvas.FillRect(ARect);
             Self.Picture = new TPicture();
             try
             {
