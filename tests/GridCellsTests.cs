@@ -289,6 +289,34 @@ namespace Tests
             Assert.Equal(g.ClientToScreen(new Borland.Vcl.Types.TPoint(0, g.CellRect(2, 1).Bottom)).Y, shown.Point.Y);
         }
 
+        // G14: without OnEditButtonClick, the ellipsis of a nested-dataset column shows the current record's nested records in a popup grid.
+        [Fact]
+        public void NestedDataSetEllipsis_ShowsTheNestedRecordsInAPopupGrid()
+        {
+            var form = new TForm(null, 0);
+            var data = new TClientDataSet(form);
+            data.FieldDefs.Add("Name", TFieldType.ftString, 20);
+            data.FieldDefs.Add("Items", TFieldType.ftDataSet).ChildDefs.Add("Item", TFieldType.ftString, 10);
+            data.CreateDataSet();
+            var items = ((TDataSetField)data.FieldByName("Items")).NestedDataSet;
+            foreach (var (name, list) in new[] { ("A", new[] { "a1", "a2" }), ("B", new[] { "b1" }) })
+            {
+                data.AppendRecord(new object[] { name });
+                foreach (string i in list) items.AppendRecord(new object[] { i });
+            }
+            data.First();
+            var g = new TXDBGrid(form) { Parent = form, DataSource = new TDataSource(form) { DataSet = data } };
+            g.SetBounds(0, 0, 400, 200);
+            form.Show();
+            g.Options |= TXDBGridOptions.dgEditing;
+            Key(g, VK_RIGHT);
+            Key(g, VK_F2);
+            Key(g.InplaceEditor, VK_RETURN, VK_CONTROL);
+            var popup = (TXDBGrid)Enumerable.Range(0, g.ComponentCount).Select(g.get_Components).Single(c => c is TXDBGrid);
+            Assert.True(popup.Parent is TForm { Visible: true });
+            Assert.Equal(new[] { "Item", "a1", "a2" }, Texts(popup).Where(t => t != "").ToArray());
+        }
+
         // G15: a right click pops the menu of the area clicked, with the grid as PopupComponent.
         [Fact]
         public void RightClick_PopsTheMenuOfTheArea()

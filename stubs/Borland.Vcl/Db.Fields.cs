@@ -432,6 +432,60 @@ namespace Borland.Vcl.Db
     {
         public TArrayField(Component AOwner) : base(AOwner) { SetDataType(TFieldType.ftArray); }
     }
+    /// <summary>
+    /// A nested dataset: NestedDataSet (fields from the def's ChildDefs) holds the nested records of the master's current record;
+    /// each master record keeps its own, and a link on the master swaps them in as it scrolls (posting pending nested edits first).
+    /// </summary>
+    public class TDataSetField : TObjectField
+    {
+        internal TFieldDefs FNestedDefs = new TFieldDefs();
+        private TDataSet FNestedDataSet;
+        private object FMasterRec;
+        private readonly Dictionary<object, List<TDataSet.TRec>> FRecords = new Dictionary<object, List<TDataSet.TRec>>();
+
+        public TDataSetField(Component AOwner) : base(AOwner) { SetDataType(TFieldType.ftDataSet); }
+
+        public TDataSet NestedDataSet
+        {
+            get
+            {
+                if (FNestedDataSet == null && DataSet != null)
+                {
+                    FNestedDataSet = new TDataSet(this);
+                    FNestedDataSet.FieldDefs.FList.AddRange(FNestedDefs.FList);
+                    new TMasterLink(this).DataSource = new TDataSource(this) { DataSet = DataSet };
+                }
+                return FNestedDataSet;
+            }
+        }
+
+        private void MasterChanged()
+        {
+            TDataSet m = DataSet, n = FNestedDataSet;
+            object rec = m.FCur >= 0 && m.FCur < m.FRows.Count ? m.FRows[m.FCur] : null;
+            if (rec == FMasterRec || !n.Active) return;
+            n.CheckBrowseMode();
+            if (FMasterRec != null) FRecords[FMasterRec] = new List<TDataSet.TRec>(n.FRows);
+            n.FRows.Clear();
+            if (rec != null && FRecords.TryGetValue(rec, out List<TDataSet.TRec> rows)) n.FRows.AddRange(rows);
+            FMasterRec = rec;
+            n.First();
+        }
+
+        private sealed class TMasterLink : TDataLink
+        {
+            private readonly TDataSetField FField;
+            public TMasterLink(TDataSetField Field) { FField = Field; }
+            protected internal override void ActiveChanged()
+            {
+                if (!Active) { FField.FNestedDataSet.Close(); return; }
+                FField.FNestedDataSet.Open();
+                FField.MasterChanged();
+            }
+            protected internal override void CheckBrowseMode() { if (FField.FNestedDataSet.Active) FField.FNestedDataSet.CheckBrowseMode(); }
+            protected internal override void RecordChanged(TField Field) => FField.MasterChanged();
+        }
+    }
 
     /// <summary>The fields of a dataset, or the nested fields of an object field.</summary>
     public class TFields
@@ -548,13 +602,15 @@ namespace Borland.Vcl.Db
                 case TFieldType.ftDBaseOle: f = new TBlobField(Owner); break;
                 case TFieldType.ftADT: f = new TADTField(Owner); break;
                 case TFieldType.ftArray: f = new TArrayField(Owner); break;
+                case TFieldType.ftDataSet: f = new TDataSetField(Owner); break;
                 default: f = new TField(Owner); break;
             }
             f.SetDataType(DataType);
             f.FieldName = Name;
             if (Size > 0 || f is TStringField) f.Size = Size > 0 ? Size : 20;
             f.Required = Required;
-            if (f is TObjectField o)
+            if (f is TDataSetField n) n.FNestedDefs = ChildDefs;
+            else if (f is TObjectField o)
                 foreach (TFieldDef child in ChildDefs.FList) o.Fields.Add(child.CreateField(Owner));
             return f;
         }

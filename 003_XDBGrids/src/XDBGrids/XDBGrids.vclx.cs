@@ -949,12 +949,38 @@ namespace XDBGrids
         }
 
         /// <summary>
-        /// The default action of an editor button that has no OnEditButtonClick handler. The grid
-        /// has no popup editor of its own: a descendant shows one for Column at (X, Y), int.MinValue
-        /// meaning below the cell.
+        /// The default action of an editor button that has no OnEditButtonClick handler: a column whose
+        /// field is a nested dataset shows that dataset in a new grid of this grid's class, on a data
+        /// source of its own, in a floating form at (X, Y) on the screen, int.MinValue meaning just below
+        /// the current cell. Other columns have no popup editor.
         /// </summary>
         protected internal virtual void ShowPopupEditor(TXColumn Column, int X, int Y)
         {
+            TXCustomDBGrid SubGrid;
+            TDataSource DS;
+            Borland.Vcl.Forms.TForm Form;
+            TRect R;
+            TPoint P;
+            if (!(Column.Field is TDataSetField))
+                return;
+            SubGrid = (TXCustomDBGrid)((TComponentClass)Borland.Delphi.System.TObjectHelper.ClassType(this)).__n44d8890f883820620ec58307(this);
+            DS = new TDataSource(SubGrid);
+            DS.DataSet = ((TDataSetField)Column.Field).NestedDataSet;
+            DS.DataSet.CheckBrowseMode();
+            SubGrid.DataSource = DS;
+            SubGrid.Align = TAlign.alClient;
+            R = CellRect(Col, Row);
+            P = ClientToScreen(Borland.Vcl.Types.Unit.Point(R.Left, R.Bottom));
+            if (X > int.MinValue)
+                P.X = X;
+            if (Y > int.MinValue)
+                P.Y = Y;
+            Form = new Borland.Vcl.Forms.TForm(this, 0);
+            Form.BorderStyle = Borland.Vcl.Forms.TFormBorderStyle.bsSizeToolWin;
+            Form.Caption = Column.Title.Caption;
+            Form.SetBounds(P.X, P.Y, Width, Height);
+            SubGrid.Parent = Form;
+            Form.Show();
         }
 
         protected internal bool StoreColumns()
