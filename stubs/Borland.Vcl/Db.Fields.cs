@@ -432,6 +432,7 @@ namespace Borland.Vcl.Db
     {
         public TArrayField(Component AOwner) : base(AOwner) { SetDataType(TFieldType.ftArray); }
     }
+
     /// <summary>
     /// A nested dataset: NestedDataSet (fields from the def's ChildDefs) holds the nested records of the master's current record;
     /// each master record keeps its own, and a link on the master swaps them in as it scrolls (posting pending nested edits first).
