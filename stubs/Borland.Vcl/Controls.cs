@@ -61,6 +61,8 @@ namespace Borland.Vcl.Controls
         public TRect CursorRect;
         public string HintStr;
         public object HintData;
+        /// <summary>The hint window class the hint is shown in (the application's THintWindow unless CM_HINTSHOW hands another).</summary>
+        public THintWindow.__n217e352e9b8b2769e62aaf87 HintWindowClass;
     }
 
     /// <summary>CM_HINTSHOW: the control may change HintInfo (text, rectangle, data); a non-zero Result shows no hint.</summary>
@@ -451,10 +453,13 @@ namespace Borland.Vcl.Controls
 
         /// <summary>The control the mouse is over: moving onto another sends CM_MOUSELEAVE to the old one, CM_MOUSEENTER to the new.</summary>
         internal static TControl MouseControl;
+        /// <summary>The mouse moved: the application shows the hint on its next ProcessMessages.</summary>
+        internal static bool HintPending;
         [MessageMethod(M.WM_MOUSEMOVE)]
         protected internal virtual void WMMouseMove(ref TWMMouse Message)
         {
             Borland.Vcl.Controls.Unit.Mouse.CursorPos = ClientToScreen(new TPoint(Message.XPos, Message.YPos));
+            HintPending = true;
             if (MouseControl != this && CaptureControl == null)
             {
                 TControl old = MouseControl;

@@ -1,5 +1,5 @@
 // Stand-in for the VCL.NET unit Borland.Vcl.Forms: TCustomForm/TForm (layout from an embedded text .dfm, Show/Close/ShowModal with
-// the ModalUser hook), TApplication (ProcessMessages over the posted-message queue), TScreen, GetParentForm/ValidParentForm.
+// the ModalUser hook), TApplication (ProcessMessages over the posted-message queue, hints after a mouse move), TScreen, GetParentForm/ValidParentForm.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -208,17 +208,21 @@ namespace Borland.Vcl.Forms
         public bool HelpContext(int Context) { HelpRequests.Add(Context); return true; }
         /// <summary>The hint window ActivateHint showed last (its Caption the hint, Visible while shown).</summary>
         public THintWindow HintWindow;
-        /// <summary>Shows the hint of the control the mouse last moved over: CM_HINTSHOW lets it fill the hint, then a hint window shows it.</summary>
+        /// <summary>Shows the hint of the control the mouse last moved over, or of its nearest parent with ShowHint on: CM_HINTSHOW
+        /// lets it fill the hint, then a hint window of the class it names shows it.</summary>
         public void ActivateHint(Borland.Vcl.Types.TPoint CursorPos)
         {
             TControl c = TControl.MouseControl;
+            while (c != null && !c.ShowHint) c = c.Parent;
             if (HintWindow != null) HintWindow.Visible = false;
             if (c == null || !ShowHint) return;
             TCMHintShow m = new TCMHintShow();
-            m.HintInfo = new THintInfo { HintControl = c, CursorPos = c.ScreenToClient(CursorPos), HintStr = c.Hint, CursorRect = c.ClientRect, HintMaxWidth = 300, HintColor = TColor.clInfoBk };
+            m.HintInfo = new THintInfo { HintControl = c, CursorPos = c.ScreenToClient(CursorPos), HintStr = c.Hint, CursorRect = c.ClientRect, HintMaxWidth = 300, HintColor = TColor.clInfoBk,
+                HintWindowClass = THintWindow.__n217e352e9b8b2769e62aaf87.__nb235c1e93c71e7796b98d39c };
             c.Perform(m);
             if (m.Result != 0 || string.IsNullOrEmpty(m.HintInfo.HintStr)) return;
-            if (HintWindow == null) HintWindow = new THintWindow(this);
+            if (HintWindow != null && HintWindow.GetType() != m.HintInfo.HintWindowClass.InstanceType) { HintWindow.Free(); HintWindow = null; }
+            if (HintWindow == null) HintWindow = (THintWindow)m.HintInfo.HintWindowClass.__n44d8890f883820620ec58307(this);
             Borland.Vcl.Types.TRect r = HintWindow.CalcHintRect(m.HintInfo.HintMaxWidth, m.HintInfo.HintStr, m.HintInfo.HintData);
             Borland.Vcl.Types.Unit.OffsetRect(ref r, CursorPos.X, CursorPos.Y + 16);
             HintWindow.ActivateHintData(r, m.HintInfo.HintStr, m.HintInfo.HintData);
@@ -233,6 +237,7 @@ namespace Borland.Vcl.Forms
                 if (msg.message == Borland.Vcl.Messages.Unit.WM_QUIT) { Terminated = true; continue; }
                 W.DispatchMessage(msg);
             }
+            if (TControl.HintPending) { TControl.HintPending = false; ActivateHint(Borland.Vcl.Controls.Unit.Mouse.CursorPos); }
             TWinControl.PaintInvalidWindows();
         }
         public void Run()

@@ -120,12 +120,15 @@ namespace Borland.Vcl.Graphics
         private uint FHandle;
         private int FCopiedUpTo;
         internal TRect FClipRect;
+        /// <summary>The mirrored window origin: when not 0, X is drawn at FOriginX - X.</summary>
+        internal int FOriginX;
         public TPoint PenPos;
 
         public TFont Font { get => FFont; set => FFont.Assign(value); }
         public TBrush Brush { get => FBrush; set => FBrush.Assign(value); }
         public TPen Pen { get => FPen; set => FPen.Assign(value); }
-        public TCanvasOrientation CanvasOrientation => TCanvasOrientation.coLeftToRight;
+        /// <summary>Right to left while a window origin is set (the grid's ChangeGridOrientation mirrors X about it).</summary>
+        public TCanvasOrientation CanvasOrientation => FOriginX != 0 ? TCanvasOrientation.coRightToLeft : TCanvasOrientation.coLeftToRight;
         public TRect ClipRect => GetClipRect();
         protected internal virtual TRect GetClipRect() => FClipRect;
         public int TextFlags { get; set; }
@@ -147,8 +150,12 @@ namespace Borland.Vcl.Graphics
         public bool HandleAllocated() => FHandle != 0;
         internal static TCanvas FromHandle(uint DC) { lock (Handles) return Handles.TryGetValue(DC, out var c) ? c : null; }
 
-        internal void Record(string Kind, TRect R, string Text, TColor Color, object Image = null) =>
+        internal void Record(string Kind, TRect R, string Text, TColor Color, object Image = null)
+        {
+            if (FOriginX != 0 && Kind == "Line") R = new TRect { Left = FOriginX - R.Left, Top = R.Top, Right = FOriginX - R.Right, Bottom = R.Bottom };
+            else if (FOriginX != 0) R = new TRect { Left = FOriginX - R.Right, Top = R.Top, Right = FOriginX - R.Left, Bottom = R.Bottom };
             Drawn.Add(new TDrawItem { Kind = Kind, Rect = R, Text = Text, Color = Color, Image = Image });
+        }
         internal void RecordText(TRect R, string Text) => Record("Text", R, Text, FFont.Color);
         static TRect Bounds(int X, int Y, int W, int H) => new TRect { Left = X, Top = Y, Right = X + W, Bottom = Y + H };
 

@@ -319,7 +319,7 @@ namespace Borland.Vcl.Grids
             TGridDrawInfo D = default; CalcDrawInfo(ref D);
             if (!Span(true, D.Horz, ALeft, ARight, out int L, out int R) || !Span(false, D.Vert, ATop, ABottom, out int T, out int B))
                 return new TRect();
-            return new TRect(L, T, R, B);
+            return UseRightToLeftAlignment() ? new TRect(ClientWidth - R, T, ClientWidth - L, B) : new TRect(L, T, R, B);
         }
         bool Span(bool Horz, TGridAxisDrawInfo A, int From, int To, out int Start, out int End)
         {
@@ -331,10 +331,11 @@ namespace Borland.Vcl.Grids
             return true;
         }
 
-        /// <summary>The cell under a client point; (-1, -1) when the point is on no cell.</summary>
+        /// <summary>The cell under a client point (X counted from the right edge when right to left); (-1, -1) when the point is on no cell.</summary>
         public TGridCoord MouseCoord(int X, int Y)
         {
             TGridDrawInfo D = default; CalcDrawInfo(ref D);
+            if (UseRightToLeftAlignment()) X = ClientWidth - X;
             TGridCoord C = new TGridCoord(Hit(true, D.Horz, X), Hit(false, D.Vert, Y));
             return C.X < 0 || C.Y < 0 ? new TGridCoord(-1, -1) : C;
         }
@@ -346,8 +347,8 @@ namespace Borland.Vcl.Grids
             return -1;
         }
 
-        /// <summary>Painting stays left to right here (BiDi is not in use).</summary>
-        protected internal void ChangeGridOrientation(bool RightToLeftOrientation) { }
+        /// <summary>Right to left: the canvas's window origin moves to the right edge, so X is drawn mirrored; else back to 0.</summary>
+        protected internal void ChangeGridOrientation(bool RightToLeftOrientation) => Canvas.FOriginX = RightToLeftOrientation ? ClientWidth : 0;
 
         // ---- invalidation
         protected internal void InvalidateCell(int ACol, int ARow) => InvalidateBox(ACol, ARow, ACol, ARow);
@@ -365,9 +366,10 @@ namespace Borland.Vcl.Grids
         // ---- painting
         bool IsActiveControl() => Focused() || (FInplaceEdit != null && FInplaceEdit.Focused());
 
-        /// <summary>Calls DrawCell for every visible cell, row by row, fixed ones included, then fills what lies beyond the cells.</summary>
+        /// <summary>Calls DrawCell for every visible cell, row by row, fixed ones included, then fills what lies beyond the cells; right to left on the mirrored canvas.</summary>
         protected internal override void Paint()
         {
+            if (UseRightToLeftAlignment()) ChangeGridOrientation(true);
             TGridDrawInfo D = default; CalcDrawInfo(ref D);
             var Cols = VisibleCells(true, D.Horz);
             bool Active = IsActiveControl(), RowSelect = (FOptions & TGridOptions.goRowSelect) != 0;
@@ -393,6 +395,7 @@ namespace Borland.Vcl.Grids
             Canvas.Brush.Color = Color;
             if (D.Horz.GridBoundary < D.Horz.GridExtent) Canvas.FillRect(new TRect(D.Horz.GridBoundary, 0, D.Horz.GridExtent, D.Vert.GridBoundary));
             if (D.Vert.GridBoundary < D.Vert.GridExtent) Canvas.FillRect(new TRect(0, D.Vert.GridBoundary, D.Horz.GridExtent, D.Vert.GridExtent));
+            if (UseRightToLeftAlignment()) ChangeGridOrientation(false);
         }
 
         // ---- virtuals the descendants override

@@ -891,13 +891,15 @@ namespace XDBGrids
     }
 
     /// <summary>
-    /// The cell under the mouse gives the hint (CellHint: HintOptions, tooltips, OnCellHint).
-    /// Elsewhere, or when that text is empty, the grid's own hint (FMainHint) stays.
+    /// The cell under the mouse gives the hint (CellHint: HintOptions, tooltips, OnCellHint),
+    /// shown in the grid's TXHintWindow. Elsewhere, or when that text is empty, the grid's own
+    /// hint (FMainHint) stays.
     /// </summary>
     [MessageMethod(Borland.Vcl.Controls.Unit.CM_HINTSHOW)]
     public virtual void CMHintShow(ref TCMHintShow Message)
     {
       if (!CellHint(ref Message.HintInfo)) Message.HintInfo.HintStr = FMainHint;
+      else Message.HintInfo.HintWindowClass = TXHintWindow.ap.dr;
     }
   }
 }

@@ -725,7 +725,7 @@ InvalidateEditor();}}
         {
 // FMainHint keeps the assigned hint so it can be restored after the grid shows other hint text.
 FMainHint = Value;
-Hint = Value;
+base.Hint = Value;
 }
 
         internal void SetHotButtons(THotButtons Value)

@@ -238,14 +238,10 @@ namespace XDBGrids
             get { return FHeaderRowHeight; }
         }
         
-        protected internal string get_Hint()
+        protected internal new string Hint
         {
-            return base.Hint;
-        }
-
-        protected internal void set_Hint(string Value)
-        {
-            SetHint(Value);
+            get { return base.Hint; }
+            set { SetHint(value); }
         }
 
         protected internal bool stored_Hint()

@@ -440,6 +440,7 @@ namespace XDBGrids
                 ShowHint = false;
             else
                 ShowHint = true;
+            Hint = Column.EditorHint;
             if (ActiveList != null)
             {
                 ActiveList.ShowHint = false;
