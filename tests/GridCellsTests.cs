@@ -67,13 +67,14 @@ namespace Tests
         static object Ed(TXDBGrid g, string Name) => g.InplaceEditor.GetType().GetProperty(Name).GetValue(g.InplaceEditor);
         const int VK_RETURN = 13, VK_DOWN = 0x28, VK_F2 = 0x71, VK_LEFT = 0x25, VK_RIGHT = 0x27, VK_CONTROL = 0x11, VK_MENU = 0x12;
         static TApplication Application => Borland.Vcl.Forms.Unit.Application;
-        // Moves the mouse over a cell and returns the screen point.
-        static Borland.Vcl.Types.TPoint Hover(TXDBGrid g, int Col, int Row)
+        // Moves the mouse to a client point of the control, lets the application run and returns the hint it shows (or null).
+        static string HintAt(TWinControl c, int X, int Y)
         {
-            var r = g.CellRect(Col, Row);
-            g.Perform(M.WM_MOUSEMOVE, 0, At(r.Left + 3, r.Top + 3));
-            return Borland.Vcl.Controls.Unit.Mouse.CursorPos;
+            c.Perform(M.WM_MOUSEMOVE, 0, At(X, Y));
+            Application.ProcessMessages();
+            return Application.HintWindow != null && Application.HintWindow.Visible ? Application.HintWindow.Caption : null;
         }
+        static string Hover(TXDBGrid g, int Col, int Row) => HintAt(g, g.CellRect(Col, Row).Left + 3, g.CellRect(Col, Row).Top + 3);
         // A bitmap's bytes as a graphic blob holds them (a 54-byte BMP header).
         static byte[] Bmp(int Width, int Height)
         {
@@ -401,31 +402,36 @@ namespace Tests
             Assert.Equal(TColor.clLime, drawn.Take(drawn.FindIndex(d => d.Text == "Top")).Last(d => d.Kind == "Fill").Color);
         }
 
-        // G27: a cut-off cell text shows as a tooltip; OnCellHint may change it; a column Hint shows with hoDataHints.
+        // G27: with ShowHint on, the mouse over a cut-off cell shows its text as a tooltip in the grid's hint window, in the
+        // column's font; OnCellHint may change it; a column Hint shows with hoDataHints; below the rows the grid's own Hint.
         [Fact]
         public void CellHints_ShowToolTipsAndColumnHints()
         {
             var g = Grid("Name:ftString:40,Code:ftString:5", new object[] { "A rather long name that is cut off", "R" });
-            g.ShowHint = true;
             g.Columns[0].Width = 40;
-            Application.ActivateHint(Hover(g, 1, 1));
-            Assert.Equal("A rather long name that is cut off", Application.HintWindow.Caption);
-            Application.ActivateHint(Hover(g, 2, 1));
-            Assert.False(Application.HintWindow.Visible);
+            g.Columns[0].Font.Color = TColor.clMaroon;
+            Assert.Null(Hover(g, 1, 1));
+            g.ShowHint = true;
+            Assert.Equal("A rather long name that is cut off", Hover(g, 1, 1));
+            Assert.Equal("TXHintWindow", Application.HintWindow.GetType().Name);
+            Assert.Equal(TColor.clMaroon, Application.HintWindow.Canvas.Font.Color);
+            Assert.Null(Hover(g, 2, 1));
+            g.Hint = "Customers";
+            Assert.Equal("Customers", HintAt(g, 5, 150));
             g.Columns[1].Hint = "The colour code";
             g.HintOptions |= TXHintOptions.hoDataHints;
             g.OnCellHint += (object s, TXColumn c, int i, THintCell h, ref string text) => text += " (" + h + ")";
-            Application.ActivateHint(Hover(g, 2, 1));
-            Assert.Equal("The colour code (hcData)", Application.HintWindow.Caption);
+            Assert.Equal("The colour code (hcData)", Hover(g, 2, 1));
         }
 
-        // G27 rule: the editor shows hints only with hoEditorHints or hoShowEditorHints.
+        // G27 rule: the editor shows hints (its column's EditorHint) only with hoEditorHints or hoShowEditorHints.
         [Fact]
         public void EditorHints_FollowHintOptions()
         {
             var g = Grid("Name:ftString:20", new object[] { "A" });
             g.Options |= TXDBGridOptions.dgEditing;
             g.ShowHint = true;
+            g.Columns[0].EditorHint = "Type the name";
             g.HintOptions &= ~(TXHintOptions.hoEditorHints | TXHintOptions.hoShowEditorHints);
             Key(g, VK_F2);
             Assert.False(g.InplaceEditor.ShowHint);
@@ -433,6 +439,7 @@ namespace Tests
             g.HintOptions |= TXHintOptions.hoEditorHints;
             Key(g, VK_F2);
             Assert.True(g.InplaceEditor.ShowHint);
+            Assert.Equal("Type the name", HintAt(g.InplaceEditor, 2, 2));
         }
 
         // G33: DragRows starts a row drag from a data cell; DragKind dkDock drags the grid from the filler cell.
@@ -462,7 +469,8 @@ namespace Tests
             Assert.Equal(TCursor.crMultiDrag, g.DragCursor);
         }
 
-        // G36: with a right-to-left BiDiMode (on a Middle East locale) Left and Right swap.
+        // G36: with a right-to-left BiDiMode (on a Middle East locale) Left and Right swap, the grid draws mirrored and clicks
+        // find the mirrored cells.
         [Fact]
         public void RightToLeft_SwapsTheArrowKeys()
         {
@@ -476,6 +484,10 @@ namespace Tests
                 Assert.Equal(1, g.SelectedIndex);
                 Key(g, VK_RIGHT);
                 Assert.Equal(0, g.SelectedIndex);
+                var drawn = Repaint(g).Drawn;
+                Assert.True(drawn.First(d => d.Text == "A").Rect.Left > drawn.First(d => d.Text == "R").Rect.Left);
+                Click(g, 2, 1);
+                Assert.Equal(1, g.SelectedIndex);
             }
             finally { locale.MiddleEast = false; }
         }
