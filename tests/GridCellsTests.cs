@@ -65,6 +65,13 @@ namespace Tests
         static string[] Texts(TXDBGrid g) => Repaint(g).Drawn.Where(d => d.Kind == "Text").Select(d => d.Text).ToArray();
         // The in-place editor's public member (the editor class is internal to the grid's assembly).
         static object Ed(TXDBGrid g, string Name) => g.InplaceEditor.GetType().GetProperty(Name).GetValue(g.InplaceEditor);
+        // The open drop-down shows on the screen right below the editor, from its left edge minus one.
+        static void AssertDropsBelow(TXDBGrid g)
+        {
+            var ed = g.InplaceEditor;
+            var list = (TWinControl)Ed(g, "ActiveList");
+            Assert.Equal(ed.ClientToScreen(new Borland.Vcl.Types.TPoint(-1, ed.Height)), list.ClientToScreen(new Borland.Vcl.Types.TPoint(0, 0)));
+        }
         const int VK_RETURN = 13, VK_DOWN = 0x28, VK_F2 = 0x71, VK_LEFT = 0x25, VK_RIGHT = 0x27, VK_CONTROL = 0x11, VK_MENU = 0x12;
         static TApplication Application => Borland.Vcl.Forms.Unit.Application;
         // Moves the mouse over a cell and returns the screen point.
@@ -143,6 +150,7 @@ namespace Tests
             Assert.Equal("Red", g.InplaceEditor.Text);
             Key(g.InplaceEditor, VK_DOWN, VK_MENU);
             Assert.Equal(true, Ed(g, "ListVisible"));
+            AssertDropsBelow(g);
             Key(g.InplaceEditor, VK_DOWN);
             Key(g.InplaceEditor, VK_RETURN);
             Assert.Equal(false, Ed(g, "ListVisible"));
@@ -194,6 +202,7 @@ namespace Tests
             Key(g, VK_F2);
             Key(g.InplaceEditor, VK_DOWN, VK_MENU);
             Assert.True(countries.Active);
+            AssertDropsBelow(g);
             Key(g.InplaceEditor, VK_DOWN);
             Key(g.InplaceEditor, VK_RETURN);
             Assert.False(countries.Active);
@@ -227,9 +236,22 @@ namespace Tests
             Key(g.InplaceEditor, VK_RIGHT);
             Key(g.InplaceEditor, VK_RETURN);
             Assert.Equal(new DateTime(2004, 3, 2), Data(g).FieldByName("Since").AsDateTime);
+            // A click on a day where the calendar draws it picks that day and closes the calendar.
+            Key(g.InplaceEditor, VK_DOWN, VK_MENU);
+            AssertDropsBelow(g);
+            var cal = (Borland.Vcl.ComCtrls.TMonthCalendar)Ed(g, "ActiveList");
+            cal.Canvas.Drawn.Clear();
+            cal.Repaint();
+            var day = cal.Canvas.Drawn.First(d => d.Kind == "Text" && d.Text == "15").Rect;
+            int p = At((day.Left + day.Right) / 2, (day.Top + day.Bottom) / 2);
+            cal.Perform(M.WM_LBUTTONDOWN, 1, p);
+            cal.Perform(M.WM_LBUTTONUP, 0, p);
+            Assert.Equal(false, Ed(g, "ListVisible"));
+            Assert.Equal(new DateTime(2004, 3, 15), Data(g).FieldByName("Since").AsDateTime);
             Key(g, VK_RIGHT);
             Key(g, VK_F2);
             Key(g.InplaceEditor, VK_DOWN, VK_MENU);
+            AssertDropsBelow(g);
             foreach (char ch in "*3") Char(g.InplaceEditor, ch);
             Key(g.InplaceEditor, VK_RETURN);
             Assert.Equal(36.0, Data(g).FieldByName("Qty").AsFloat);

@@ -20,6 +20,8 @@ namespace Borland.Vcl.ComCtrls
     public enum TCalDayOfWeek { dowMonday, dowTuesday, dowWednesday, dowThursday, dowFriday, dowSaturday, dowSunday, dowLocaleDefault }
     public enum TToolButtonStyle { tbsButton, tbsCheck, tbsDropDown, tbsSeparator, tbsDivider }
     public delegate void TLVSelectItemEvent(object Sender, TListItem Item, bool Selected);
+    /// <summary>Asks for the bold days of a month shown: bit 0 of MonthBoldInfo is the 1st.</summary>
+    public delegate void TOnGetMonthInfoEvent(object Sender, uint Month, ref uint MonthBoldInfo);
 
     // ---- month calendar ----
 
@@ -44,10 +46,16 @@ namespace Borland.Vcl.ComCtrls
     {
         const ushort VK_PRIOR = 33, VK_NEXT = 34, VK_LEFT = 37, VK_UP = 38, VK_RIGHT = 39, VK_DOWN = 40;
         public const int CellWidth = 24, CellHeight = 16;
+        const int MinWidth = 7 * CellWidth + 2, MinHeight = 8 * CellHeight + 2;
         private readonly TMonthCalColors FCalColors = new TMonthCalColors();
         private readonly TCanvas FCanvas = new TCanvas();
         private DateTime FDate = DateTime.Today;
-        public TCommonCalendar(Component AOwner) : base(AOwner) { SetBounds(0, 0, 7 * CellWidth + 2, 8 * CellHeight + 2); TabStop = true; }
+        public TCommonCalendar(Component AOwner) : base(AOwner) { SetBounds(0, 0, MinWidth, MinHeight); TabStop = true; }
+
+        /// <summary>Once its window exists, the calendar is never smaller than its month needs (as the control's minimum
+        /// rectangle).</summary>
+        public override void SetBounds(int ALeft, int ATop, int AWidth, int AHeight) =>
+            base.SetBounds(ALeft, ATop, HandleAllocated() ? Math.Max(AWidth, MinWidth) : AWidth, HandleAllocated() ? Math.Max(AHeight, MinHeight) : AHeight);
 
         public TCanvas Canvas => FCanvas;
         public TMonthCalColors CalColors { get => FCalColors; set => FCalColors.Assign(value); }
@@ -59,6 +67,8 @@ namespace Borland.Vcl.ComCtrls
         public TDateTime MinDate { get; set; }
         public TDateTime MaxDate { get; set; }
         public TNotifyEvent OnChange { get; set; }
+        /// <summary>Asked, when the calendar paints, which days of the month shown are drawn bold.</summary>
+        public TOnGetMonthInfoEvent OnGetMonthInfo { get; set; }
         public TDateTime Date
         {
             get => TDateTime.FromDateTime(FDate);
@@ -125,6 +135,8 @@ namespace Borland.Vcl.ComCtrls
                 FCanvas.TextRect(new TRect(1, 1, 1 + 7 * CellWidth, 1 + CellHeight), 1 + CellWidth, 1, FDate.ToString("MMMM yyyy"));
                 FCanvas.Brush.Color = FCalColors.MonthBackColor;
                 FCanvas.Font.Color = FCalColors.TextColor;
+                uint bold = 0;
+                OnGetMonthInfo?.Invoke(this, (uint)FDate.Month, ref bold);
                 DateTime d = GridStart();
                 for (int c = 0; c < 7; c++)
                     FCanvas.TextRect(Cell(-1, c), Cell(-1, c).Left + 2, Cell(-1, c).Top, dtf.AbbreviatedDayNames[((int)d.DayOfWeek + c) % 7]);
@@ -134,6 +146,7 @@ namespace Borland.Vcl.ComCtrls
                     bool sel = d == FDate;
                     FCanvas.Brush.Color = sel ? TColor.clHighlight : FCalColors.MonthBackColor;
                     FCanvas.Font.Color = sel ? TColor.clHighlightText : d.Month == FDate.Month ? FCalColors.TextColor : FCalColors.TrailingTextColor;
+                    FCanvas.Font.Style = d.Month == FDate.Month && (bold >> (d.Day - 1) & 1) != 0 ? TFontStyles.fsBold : 0;
                     FCanvas.TextRect(R, R.Left + 2, R.Top, d.Day.ToString());
                     if (ShowTodayCircle && d == DateTime.Today) FCanvas.FrameRect(R);
                 }

@@ -173,12 +173,12 @@ namespace Borland.Vcl.Controls
         internal virtual void SizeChanged() => Resize();
         protected internal virtual void Resize() { if ((ComponentState & TComponentState.csLoading) == 0) OnResize?.Invoke(this); }
 
-        /// <summary>Screen position of the client area's origin (top-level controls sit at their Left/Top).</summary>
+        /// <summary>Screen position of the client area's origin (top-level controls and popup windows sit at their Left/Top).</summary>
         public TPoint ClientOrigin
         {
             get
             {
-                if (FParent == null) return new TPoint(FLeft, FTop);
+                if (FParent == null || this is TWinControl w && (w.WindowStyle & W.WS_POPUP) != 0) return new TPoint(FLeft, FTop);
                 TPoint P = FParent.ClientOrigin;
                 return new TPoint(P.X + FLeft, P.Y + FTop);
             }

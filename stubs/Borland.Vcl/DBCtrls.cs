@@ -148,6 +148,12 @@ namespace Borland.Vcl.DBCtrls
     public class TPopupDataList : TDBLookupListBox
     {
         public TPopupDataList(Component AOwner) : base(AOwner) { }
+        /// <summary>A popup window with a border: placed in screen coordinates.</summary>
+        protected override void CreateParams(ref TCreateParams Params)
+        {
+            base.CreateParams(ref Params);
+            Params.Style = Borland.Vcl.Windows.Unit.WS_POPUP | Borland.Vcl.Windows.Unit.WS_BORDER;
+        }
 
         public class __nfafad9cefdd9d1f2894e8bb1 : TComponentClass
         {

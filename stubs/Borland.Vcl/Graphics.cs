@@ -105,6 +105,8 @@ namespace Borland.Vcl.Graphics
         public class TDrawItem
         {
             public string Kind; public TRect Rect; public string Text; public TColor Color; public object Image;
+            /// <summary>The font style a text is drawn in.</summary>
+            public TFontStyles Style;
             public override string ToString() => string.Format("{0} ({1},{2},{3},{4}) {5}", Kind, Rect.Left, Rect.Top, Rect.Right, Rect.Bottom, Text ?? Image?.GetType().Name ?? Color.ToString());
         }
 
@@ -148,7 +150,7 @@ namespace Borland.Vcl.Graphics
         internal static TCanvas FromHandle(uint DC) { lock (Handles) return Handles.TryGetValue(DC, out var c) ? c : null; }
 
         internal void Record(string Kind, TRect R, string Text, TColor Color, object Image = null) =>
-            Drawn.Add(new TDrawItem { Kind = Kind, Rect = R, Text = Text, Color = Color, Image = Image });
+            Drawn.Add(new TDrawItem { Kind = Kind, Rect = R, Text = Text, Color = Color, Image = Image, Style = Kind == "Text" ? FFont.Style : 0 });
         internal void RecordText(TRect R, string Text) => Record("Text", R, Text, FFont.Color);
         static TRect Bounds(int X, int Y, int W, int H) => new TRect { Left = X, Top = Y, Right = X + W, Bottom = Y + H };
 

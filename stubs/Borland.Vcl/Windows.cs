@@ -1,6 +1,6 @@
 // Stand-in for the VCL.NET unit Borland.Vcl.Windows: the Win32 calls the project makes. No window system here: messages go to
-// the stand-in controls by handle number through a real posted-message queue; text drawn on a canvas's DC is recorded on that canvas;
-// GDI drawing, clipping and cursors do nothing; FindWindow finds no window.
+// the stand-in controls by handle number through a real posted-message queue; text and edges drawn on a canvas's DC are recorded on
+// that canvas; other GDI drawing, clipping and cursors do nothing; FindWindow finds no window.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -53,6 +53,7 @@ namespace Borland.Vcl.Windows
             SM_CYVTHUMB = 9, SM_CXHTHUMB = 10, SM_CYVSCROLL = 20, SM_CXHSCROLL = 21, SM_CXEDGE = 45, SM_CYEDGE = 46;
         public const int VK_SHIFT = 0x10, VK_CONTROL = 0x11, VK_MENU = 0x12;
         public const int GWL_STYLE = -16;
+        public const int WS_POPUP = unchecked((int)0x80000000), WS_BORDER = 0x800000;
 
         // ---- the message queue ----
         static readonly LinkedList<tagMSG> Queue = new LinkedList<tagMSG>();
@@ -187,7 +188,14 @@ namespace Borland.Vcl.Windows
         }
 
         // ---- device contexts and drawing ----
-        public static uint GetDC([HWND] uint hWnd) => hWnd != 0 && Window(hWnd) is TCustomControl c ? c.Canvas.Handle : 0;
+        /// <summary>The DC of a window that paints on a canvas (custom controls, list boxes, calendars): its canvas's handle.</summary>
+        public static uint GetDC([HWND] uint hWnd) => (hWnd != 0 ? Window(hWnd) : null) switch
+        {
+            TCustomControl c => c.Canvas.Handle,
+            Borland.Vcl.StdCtrls.TCustomListBox l => l.Canvas.Handle,
+            Borland.Vcl.ComCtrls.TCommonCalendar m => m.Canvas.Handle,
+            _ => 0
+        };
         public static uint GetWindowDC([HWND] uint hWnd) => GetDC(hWnd);
         public static int ReleaseDC([HWND] uint hWnd, uint hDC) => 1;
 
@@ -217,7 +225,12 @@ namespace Borland.Vcl.Windows
         public static uint GetSysColorBrush(int nIndex) => (uint)(0x2000 + nIndex);
         public static int SetBkMode(uint hdc, int iBkMode) => 2;
 
-        public static bool DrawEdge(uint hdc, ref TRect qrc, uint edge, uint grfFlags) => true;
+        /// <summary>Records the edge on the canvas owning the DC: its rectangle, and the edge and border flags as "edge/flags".</summary>
+        public static bool DrawEdge(uint hdc, ref TRect qrc, uint edge, uint grfFlags)
+        {
+            TCanvas.FromHandle(hdc)?.Record("Edge", qrc, edge + "/" + grfFlags, TColor.clBtnFace);
+            return true;
+        }
         public static bool DrawFocusRect(uint hDC, ref TRect lprc) => true;
         public static bool DrawFrameControl(uint hdc, ref TRect lprc, uint uType, uint uState) => true;
         public static int FillRect(uint hDC, ref TRect lprc, uint hbr) => 1;

@@ -874,6 +874,17 @@ namespace XDBGrids
             }
         }
 
+        /// <summary>
+        /// Frames a drop-down as ListBorderStyle() says: lbMild and lbGray with the grid's own two frames, lbDefault
+        /// with the popup window's border alone.
+        /// </summary>
+        internal void ListBorderFrame(TWinControl Popup)
+        {
+            TListBorder Style = ListBorderStyle();
+            if (Style != TListBorder.lbDefault)
+                BorderFrame(Popup, Style == TListBorder.lbMild);
+        }
+
         #endregion
         #region Loaded
 

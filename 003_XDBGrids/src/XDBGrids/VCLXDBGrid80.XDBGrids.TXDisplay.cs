@@ -44,5 +44,15 @@ namespace XDBGrids
         public TXDisplay(System.ComponentModel.Component AOwner) : base(AOwner)
         {
         }
+
+        /// <summary>
+        /// Draws the shape, then the number right-aligned in it.
+        /// </summary>
+        protected internal override void Paint()
+        {
+            base.Paint();
+            Canvas.Font = Font;
+            Canvas.TextRect(ClientRect, Width - Canvas.TextWidth(Text) - 4, (Height - Canvas.TextHeight(Text)) / 2, Text);
+        }
     }
 }

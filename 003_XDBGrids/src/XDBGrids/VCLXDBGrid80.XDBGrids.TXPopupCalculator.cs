@@ -166,16 +166,34 @@ namespace XDBGrids
         }
 
         /// <summary>
-        /// F9 toggles the sign and Delete clears, as on the buttons.
+        /// A popup window with a border, placed in screen coordinates below the editor.
         /// </summary>
-        protected internal override void KeyDown(ref ushort Key, Borland.Vcl.Classes.TShiftState Shift)
+        protected override void CreateParams(ref Borland.Vcl.Controls.TCreateParams Params)
         {
-            if (Key == 120)
-                Press('\u00B1');
-            else if (Key == 46)
-                Press('C');
-            else
-                base.KeyDown(ref Key, Shift);
+            base.CreateParams(ref Params);
+            Params.Style = Borland.Vcl.Windows.Unit.WS_POPUP | Borland.Vcl.Windows.Unit.WS_BORDER;
+        }
+
+        /// <summary>
+        /// Draws the buttons where MouseUp finds them, each a raised edge with its caption in the
+        /// middle; the "=" spans its two places.
+        /// </summary>
+        protected internal override void Paint()
+        {
+            base.Paint();
+            int W = ClientWidth, H = ClientHeight - DisplayHeight;
+            Canvas.Font = Font;
+            for (int I = 0; I < Buttons.Length; I++)
+                if (I == 0 || Buttons[I] != Buttons[I - 1])
+                {
+                    int Span = I + 1 < Buttons.Length && Buttons[I + 1] == Buttons[I] ? 2 : 1;
+                    Borland.Vcl.Types.TRect R = new Borland.Vcl.Types.TRect(I % 4 * W / 4, DisplayHeight + I / 4 * H / 5, (I % 4 + Span) * W / 4, DisplayHeight + (I / 4 + 1) * H / 5);
+                    string Caption = Buttons[I] == '\b' ? "\u2190" : Buttons[I].ToString();
+                    Borland.Vcl.Windows.Unit.DrawEdge(Canvas.Handle, ref R, Consts.Edge_Raised, Consts.Bf_Rect);
+                    Canvas.TextRect(R, (R.Left + R.Right - Canvas.TextWidth(Caption)) / 2, (R.Top + R.Bottom - Canvas.TextHeight(Caption)) / 2, Caption);
+                }
+            if (FGrid != null)
+                FGrid.ListBorderFrame(this);
         }
 
         protected internal override void MouseUp(Borland.Vcl.Controls.TMouseButton Button, Borland.Vcl.Classes.TShiftState Shift, int X, int Y)

@@ -39,7 +39,6 @@ namespace XDBGrids
         }
 
         internal TXCustomDBGrid FGrid;
-        internal DateTime FDate = DateTime.Today;
         /// <summary>
         /// The bold days of the month shown (index 0 is the 1st), as the grid's OnCalcBoldDays
         /// marks them.
@@ -48,15 +47,13 @@ namespace XDBGrids
 
         public TXPopupCalendar(System.ComponentModel.Component AOwner) : base(AOwner)
         {
-            Width = 191;
-            Height = 154;
-            UpdateBoldDays();
+            OnGetMonthInfo = GetMonthInfo;
         }
 
         public TXCustomDBGrid Grid
         {
             get { return FGrid; }
-            set { FGrid = value; UpdateBoldDays(); }
+            set { FGrid = value; }
         }
 
         /// <summary>
@@ -64,84 +61,67 @@ namespace XDBGrids
         /// </summary>
         internal new void CreateWnd() => base.CreateWnd();
 
-        public DateTime Date
+        /// <summary>
+        /// A popup window with a border, placed in screen coordinates below the editor.
+        /// </summary>
+        protected override void CreateParams(ref Borland.Vcl.Controls.TCreateParams Params)
         {
-            get { return FDate; }
-            set
-            {
-                bool NewMonth = value.Year != FDate.Year || value.Month != FDate.Month;
-                FDate = value;
-                if (NewMonth)
-                    UpdateBoldDays();
-            }
+            base.CreateParams(ref Params);
+            Params.Style = Borland.Vcl.Windows.Unit.WS_POPUP | Borland.Vcl.Windows.Unit.WS_BORDER;
         }
 
         /// <summary>
-        /// The chosen date as text, written as the date field writes its own (time only when
-        /// there is one); text that is no date shows today.
+        /// The calendar's date as text, written as the date field writes its own; text that is no
+        /// date shows today.
         /// </summary>
         public string Result
         {
-            get { return FDate.ToString(FDate.TimeOfDay == TimeSpan.Zero ? "d" : "G", System.Globalization.CultureInfo.CurrentCulture); }
+            get { return Date.ToDateTime().ToString("d", System.Globalization.CultureInfo.CurrentCulture); }
             set
             {
                 DateTime D;
-                Date = DateTime.TryParse(value, System.Globalization.CultureInfo.CurrentCulture, System.Globalization.DateTimeStyles.None, out D) ? D : DateTime.Today;
+                Date = Borland.Delphi.System.TDateTime.FromDateTime(DateTime.TryParse(value, System.Globalization.CultureInfo.CurrentCulture, System.Globalization.DateTimeStyles.None, out D) ? D : DateTime.Today);
             }
         }
 
-        internal void UpdateBoldDays()
+        internal void UpdateBoldDays(int Month)
         {
             TCalcBoldDaysEvent OnCalcBoldDays = FGrid != null ? FGrid.get_OnCalcBoldDays() : null;
-            DateTime First = new DateTime(FDate.Year, FDate.Month, 1);
+            DateTime First = new DateTime(Date.ToDateTime().Year, Month, 1);
             for (int I = 0; I < FBoldDays.Length; I++)
             {
                 bool Bold = false;
-                if (OnCalcBoldDays != null && I < DateTime.DaysInMonth(FDate.Year, FDate.Month))
+                if (OnCalcBoldDays != null && I < DateTime.DaysInMonth(First.Year, First.Month))
                     OnCalcBoldDays(FGrid, Borland.Delphi.System.TDateTime.FromDateTime(First.AddDays(I)), ref Bold);
                 FBoldDays[I] = Bold;
             }
         }
 
         /// <summary>
-        /// Arrows move by a day or a week, PgUp/PgDn by a month (with Ctrl a year), Home/End to
-        /// the month's first or last day.
+        /// Tells the calendar the bold days of the month it shows, one bit a day.
         /// </summary>
-        protected internal override void KeyDown(ref ushort Key, Borland.Vcl.Classes.TShiftState Shift)
+        internal void GetMonthInfo(object Sender, uint Month, ref uint MonthBoldInfo)
         {
-            bool Ctrl = (Shift & Borland.Vcl.Classes.TShiftState.ssCtrl) != 0;
-            switch (Key)
-            {
-                case 33: Date = FDate.AddMonths(Ctrl ? -12 : -1); break;
-                case 34: Date = FDate.AddMonths(Ctrl ? 12 : 1); break;
-                case 35: Date = FDate.AddDays(DateTime.DaysInMonth(FDate.Year, FDate.Month) - FDate.Day); break;
-                case 36: Date = FDate.AddDays(1 - FDate.Day); break;
-                case 37: Date = FDate.AddDays(-1); break;
-                case 38: Date = FDate.AddDays(-7); break;
-                case 39: Date = FDate.AddDays(1); break;
-                case 40: Date = FDate.AddDays(7); break;
-                default: base.KeyDown(ref Key, Shift); return;
-            }
-            Key = 0;
-            Invalidate();
+            UpdateBoldDays((int)Month);
+            for (int I = 0; I < FBoldDays.Length; I++)
+                if (FBoldDays[I])
+                    MonthBoldInfo |= 1u << I;
+        }
+
+        protected internal override void PaintWindow(uint DC)
+        {
+            base.PaintWindow(DC);
+            if (FGrid != null)
+                FGrid.ListBorderFrame(this);
         }
 
         /// <summary>
-        /// A click on a day picks it and closes the popup. The client area holds a title row, a
-        /// row of weekday names and six weeks, seven days wide (eight with week numbers).
+        /// A click on a day, which the press has picked, closes the popup with it.
         /// </summary>
         protected internal override void MouseUp(Borland.Vcl.Controls.TMouseButton Button, Borland.Vcl.Classes.TShiftState Shift, int X, int Y)
         {
-            int Cols = WeekNumbers ? 8 : 7;
-            int Col = X * Cols / Math.Max(1, ClientWidth) - (Cols - 7), Row = Y * 8 / Math.Max(1, ClientHeight) - 2;
-            if (Button == Borland.Vcl.Controls.TMouseButton.mbLeft && Col >= 0 && Col < 7 && Row >= 0 && Row < 6)
-            {
-                DateTime First = new DateTime(FDate.Year, FDate.Month, 1);
-                int Offset = ((int)First.DayOfWeek - (int)System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek + 7) % 7;
-                Date = First.AddDays(Row * 7 + Col - Offset).Add(FDate.TimeOfDay);
-                if (Owner is TXInplaceEditList)
-                    (Owner as TXInplaceEditList).CloseUp(true);
-            }
+            if (Button == Borland.Vcl.Controls.TMouseButton.mbLeft && DateAtPos(X, Y) != null && Owner is TXInplaceEditList)
+                (Owner as TXInplaceEditList).CloseUp(true);
             base.MouseUp(Button, Shift, X, Y);
         }
     }

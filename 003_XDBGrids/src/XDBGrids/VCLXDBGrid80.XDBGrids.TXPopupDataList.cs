@@ -50,6 +50,13 @@ namespace XDBGrids
             set { FGrid = value; }
         }
 
+        protected internal override void PaintWindow(uint DC)
+        {
+            base.PaintWindow(DC);
+            if (FGrid != null)
+                FGrid.ListBorderFrame(this);
+        }
+
         /// <summary>
         /// Gives the lookup list the grid's flat scroll-bar colours and style.
         /// </summary>

@@ -51,6 +51,22 @@ namespace XDBGrids
         }
 
         /// <summary>
+        /// A popup window with a border, placed in screen coordinates below the editor.
+        /// </summary>
+        protected override void CreateParams(ref Borland.Vcl.Controls.TCreateParams Params)
+        {
+            base.CreateParams(ref Params);
+            Params.Style = Borland.Vcl.Windows.Unit.WS_POPUP | Borland.Vcl.Windows.Unit.WS_BORDER;
+        }
+
+        protected internal override void PaintWindow(uint DC)
+        {
+            base.PaintWindow(DC);
+            if (FGrid != null)
+                FGrid.ListBorderFrame(this);
+        }
+
+        /// <summary>
         /// Gives the list the grid's flat scroll-bar colours and style.
         /// </summary>
         protected internal void UpdateFlatSB()
