@@ -105,6 +105,8 @@ namespace Borland.Vcl.Graphics
         public class TDrawItem
         {
             public string Kind; public TRect Rect; public string Text; public TColor Color; public object Image;
+            /// <summary>The font style a text is drawn in.</summary>
+            public TFontStyles Style;
             public override string ToString() => string.Format("{0} ({1},{2},{3},{4}) {5}", Kind, Rect.Left, Rect.Top, Rect.Right, Rect.Bottom, Text ?? Image?.GetType().Name ?? Color.ToString());
         }
 
@@ -154,7 +156,7 @@ namespace Borland.Vcl.Graphics
         {
             if (FOriginX != 0 && Kind == "Line") R = new TRect { Left = FOriginX - R.Left, Top = R.Top, Right = FOriginX - R.Right, Bottom = R.Bottom };
             else if (FOriginX != 0) R = new TRect { Left = FOriginX - R.Right, Top = R.Top, Right = FOriginX - R.Left, Bottom = R.Bottom };
-            Drawn.Add(new TDrawItem { Kind = Kind, Rect = R, Text = Text, Color = Color, Image = Image });
+            Drawn.Add(new TDrawItem { Kind = Kind, Rect = R, Text = Text, Color = Color, Image = Image, Style = Kind == "Text" ? FFont.Style : 0 });
         }
         internal void RecordText(TRect R, string Text) => Record("Text", R, Text, FFont.Color);
         static TRect Bounds(int X, int Y, int W, int H) => new TRect { Left = X, Top = Y, Right = X + W, Bottom = Y + H };

@@ -53,6 +53,7 @@ namespace Borland.Vcl.Windows
             SM_CYVTHUMB = 9, SM_CXHTHUMB = 10, SM_CYVSCROLL = 20, SM_CXHSCROLL = 21, SM_CXEDGE = 45, SM_CYEDGE = 46;
         public const int VK_SHIFT = 0x10, VK_CONTROL = 0x11, VK_MENU = 0x12;
         public const int GWL_STYLE = -16;
+        public const int WS_POPUP = unchecked((int)0x80000000), WS_BORDER = 0x800000;
 
         // ---- the message queue ----
         static readonly LinkedList<tagMSG> Queue = new LinkedList<tagMSG>();
@@ -187,7 +188,14 @@ namespace Borland.Vcl.Windows
         }
 
         // ---- device contexts and drawing ----
-        public static uint GetDC([HWND] uint hWnd) => hWnd != 0 && Window(hWnd) is TCustomControl c ? c.Canvas.Handle : 0;
+        /// <summary>The DC of a window that paints on a canvas (custom controls, list boxes, calendars): its canvas's handle.</summary>
+        public static uint GetDC([HWND] uint hWnd) => (hWnd != 0 ? Window(hWnd) : null) switch
+        {
+            TCustomControl c => c.Canvas.Handle,
+            Borland.Vcl.StdCtrls.TCustomListBox l => l.Canvas.Handle,
+            Borland.Vcl.ComCtrls.TCommonCalendar m => m.Canvas.Handle,
+            _ => 0
+        };
         public static uint GetWindowDC([HWND] uint hWnd) => GetDC(hWnd);
         public static int ReleaseDC([HWND] uint hWnd, uint hDC) => 1;
 
@@ -217,34 +225,10 @@ namespace Borland.Vcl.Windows
         public static uint GetSysColorBrush(int nIndex) => (uint)(0x2000 + nIndex);
         public static int SetBkMode(uint hdc, int iBkMode) => 2;
 
-        /// <summary>
-        /// Records the sides grfFlags names (BF_LEFT 1, BF_TOP 2, BF_RIGHT 4, BF_BOTTOM 8) as lines on the canvas owning the DC:
-        /// the outer border (edge 1 raised, 2 sunken) on the rectangle, the inner one (4 raised, 8 sunken) a pixel inside, each
-        /// in its top-left and bottom-right colours (BF_FLAT 0x4000 and BF_MONO 0x8000 in one colour); BF_MIDDLE 0x800 fills the rest.
-        /// </summary>
+        /// <summary>Records the edge on the canvas owning the DC: its rectangle, and the edge and border flags as "edge/flags".</summary>
         public static bool DrawEdge(uint hdc, ref TRect qrc, uint edge, uint grfFlags)
         {
-            TCanvas C = TCanvas.FromHandle(hdc);
-            if (C == null) return true;
-            TRect R = qrc;
-            TColor[] TopLeft = { TColor.cl3DLight, TColor.clBtnShadow, TColor.clBtnHighlight, TColor.cl3DDkShadow };
-            TColor[] BottomRight = { TColor.cl3DDkShadow, TColor.clBtnHighlight, TColor.clBtnShadow, TColor.cl3DLight };
-            for (int Inner = 0; Inner <= 1; Inner++)
-            {
-                uint B = (edge >> (Inner * 2)) & 3;
-                if (B == 1 || B == 2)
-                {
-                    TColor TL = TopLeft[Inner * 2 + (int)B - 1], BR = BottomRight[Inner * 2 + (int)B - 1];
-                    if ((grfFlags & 0x8000) != 0) TL = BR = Inner == 0 ? TColor.clWindowFrame : TColor.clWindow;
-                    else if ((grfFlags & 0x4000) != 0) TL = BR = Inner == 0 ? TColor.clBtnShadow : TColor.clBtnFace;
-                    if ((grfFlags & 1) != 0) C.Record("Line", new TRect(R.Left, R.Top, R.Left, R.Bottom), null, TL);
-                    if ((grfFlags & 2) != 0) C.Record("Line", new TRect(R.Left, R.Top, R.Right, R.Top), null, TL);
-                    if ((grfFlags & 4) != 0) C.Record("Line", new TRect(R.Right - 1, R.Top, R.Right - 1, R.Bottom), null, BR);
-                    if ((grfFlags & 8) != 0) C.Record("Line", new TRect(R.Left, R.Bottom - 1, R.Right, R.Bottom - 1), null, BR);
-                }
-                InflateRect(ref R, -1, -1);
-            }
-            if ((grfFlags & 0x800) != 0) C.Record("Fill", R, null, (grfFlags & 0x8000) != 0 ? TColor.clWindow : TColor.clBtnFace);
+            TCanvas.FromHandle(hdc)?.Record("Edge", qrc, edge + "/" + grfFlags, TColor.clBtnFace);
             return true;
         }
         /// <summary>Records the dotted focus frame on the canvas owning the DC.</summary>
