@@ -347,13 +347,19 @@ namespace Tests
         [Fact]
         public void G29_ColumnsSurviveFormStreamFileAndColumnsStream()
         {
-            TXDBGrid a = Customized();
+            TXDBGrid a = Customized(), other = NewGrid();
             Assert.Equal(Saved, State(a));
+            foreach (TXDBGrid g in new[] { a, other }) { g.DataSource.Name = "Source"; g.DataSource.DataSet.Name = "Data"; }
+            a.Name = "Grid";
             TMemoryStream form = new TMemoryStream();
-            form.WriteComponent(a);
+            form.WriteComponent((TComponent)a.Owner);
             form.Position = 0;
-            TXDBGrid b = NewGrid();
-            form.ReadComponent(b);
+            // The form's text read into a new form holding its data set and source: the reader makes the grid of the registered class.
+            Borland.Vcl.Classes.Unit.RegisterClass(TXDBGrid.__n1186b9a4b1b51d8301a81344.__nb235c1e93c71e7796b98d39c);
+            TComponent newForm = (TComponent)other.Owner;
+            form.ReadComponent(newForm);
+            TXDBGrid b = Enumerable.Range(0, newForm.ComponentCount).Select(newForm.get_Components).OfType<TXDBGrid>().Single(g => g.Name == "Grid");
+            Assert.True(b.Parent == newForm && b.DataSource == other.DataSource);
             Assert.Equal(Saved, State(b));
             string file = System.IO.Path.GetTempFileName();
             try

@@ -30,7 +30,10 @@ namespace Borland.Vcl.Design
                 Palette.Add(new KeyValuePair<string, List<__na21253d601aa31a4612b438b>>(Page, list));
             }
             foreach (__na21253d601aa31a4612b438b c in Classes)
+            {
                 if (!list.Contains(c)) list.Add(c);
+                Borland.Vcl.Classes.Unit.RegisterClass(c); // the IDE registers what it puts on the palette, so forms' texts find it
+            }
         }
 
         // The classes on a palette page, or null.

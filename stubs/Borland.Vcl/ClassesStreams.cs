@@ -228,6 +228,7 @@ namespace Borland.Vcl.Classes
         {
             if (!(P.GetCustomAttribute<DefaultValueAttribute>() is DefaultValueAttribute d)) return false;
             if (d.Value == null || V == null) return d.Value == V;
+            if (V is bool b && (d.Value is Enum || d.Value.GetType().IsPrimitive)) return b == (Convert.ToInt64(d.Value) != 0); // True is DefaultValue((short)-1)
             if ((V is Enum || V.GetType().IsPrimitive) && (d.Value is Enum || d.Value.GetType().IsPrimitive) && !(V is bool) && !(d.Value is bool))
                 return Convert.ToInt64(V) == Convert.ToInt64(d.Value);
             return Equals(V, d.Value);
@@ -269,12 +270,20 @@ namespace Borland.Vcl.Classes
             FIndent++;
             TComponent tc = Instance as TComponent;
             if (tc != null) tc.FComponentState |= TComponentState.csWriting;
-            try { WriteProperties(Instance, "", 0); }
+            try
+            {
+                WriteProperties(Instance, "", 0);
+                // As VCL's GetChildren: a windowed control's controls that the root owns, then the root's components that are no controls.
+                if (Instance is Borland.Vcl.Controls.TWinControl w)
+                    for (int i = 0; i < w.ControlCount; i++) if (w.get_Controls(i).Owner == Root) WriteComponent(w.get_Controls(i));
+                if (Instance == Root && tc != null)
+                    for (int i = 0; i < tc.ComponentCount; i++) if (!(tc.get_Components(i) is Borland.Vcl.Controls.TControl)) WriteComponent(tc.get_Components(i));
+            }
             finally { if (tc != null) tc.FComponentState &= ~TComponentState.csWriting; }
             FIndent--;
             NewLine();
             FText.Append("end");
-            NewLine();
+            if (FIndent == 0) NewLine();
         }
         void NewLineIfNeeded() { if (FText.Length > 0 && FText[FText.Length - 1] != '\n' && FText[FText.Length - 1] != ' ') NewLine(); }
 
@@ -408,7 +417,6 @@ namespace Borland.Vcl.Classes
         private Dictionary<string, TReaderProc> FDefined;
         private readonly List<Action> FFixups = new List<Action>();
         private readonly List<TComponent> FLoaded = new List<TComponent>();
-        private static readonly Dictionary<string, Type> FClasses = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase);
         /// <summary>Set for form layouts: unknown properties, enum names and event handlers are skipped, not errors.</summary>
         internal bool Lenient;
 
@@ -624,8 +632,8 @@ namespace Borland.Vcl.Classes
             if (Instance == null && Owner != null && name.Length > 0) Instance = FindComponent(Owner, name);
             if (Instance == null)
             {
-                __na21253d601aa31a4612b438b meta = Unit.GetClass(cls) ?? (FindType(cls) is Type ft ? __na21253d601aa31a4612b438b.Of(ft) : Unit.FindClass(cls));
-                if (!typeof(Component).IsAssignableFrom(meta.InstanceType)) throw new EReadError("Class " + cls + " is not a component class");
+                __na21253d601aa31a4612b438b meta = (Root == null ? null : FindFieldClass(Root.GetType(), cls)) ?? Unit.GetClass(cls);
+                if (meta == null || !typeof(Component).IsAssignableFrom(meta.InstanceType)) throw new EClassNotFound("Class " + cls + " not found");
                 Instance = (Component)(meta is TComponentClass cm ? cm.__n44d8890f883820620ec58307(Owner) : Activator.CreateInstance(meta.InstanceType, new object[] { Owner }));
             }
             if (Root == null) Root = Instance;
@@ -658,24 +666,14 @@ namespace Borland.Vcl.Classes
             return Instance;
         }
 
-        /// <summary>A component class by name in the loaded assemblies (the stand-in's first), for classes nobody registered.</summary>
-        static Type FindType(string Name)
+        /// <summary>A class by name among the types of the root class's published (public) fields, its declared components.</summary>
+        static __na21253d601aa31a4612b438b FindFieldClass(Type RootType, string Name)
         {
-            lock (FClasses)
-            {
-                if (FClasses.TryGetValue(Name, out Type found)) return found;
-                var asms = new List<Assembly> { typeof(TReader).Assembly };
-                asms.AddRange(AppDomain.CurrentDomain.GetAssemblies());
-                foreach (Assembly a in asms)
-                {
-                    Type[] types;
-                    try { types = a.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types; }
-                    foreach (Type x in types)
-                        if (x != null && x.Name.Equals(Name, StringComparison.OrdinalIgnoreCase) && typeof(Component).IsAssignableFrom(x) && !x.IsAbstract)
-                            return FClasses[Name] = x;
-                }
-                return null;
-            }
+            for (Type t = RootType; t != null; t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+                    if (f.FieldType.Name.Equals(Name, StringComparison.OrdinalIgnoreCase) && typeof(Component).IsAssignableFrom(f.FieldType))
+                        return __na21253d601aa31a4612b438b.Of(f.FieldType);
+            return null;
         }
 
         static Component FindComponent(Component Owner, string Name)

@@ -124,7 +124,7 @@ namespace Borland.Vcl.Controls
         }
 
         // ---- tree ----
-        public TWinControl Parent { get => FParent; set => SetParent(value); }
+        [System.ComponentModel.Browsable(false)] public TWinControl Parent { get => FParent; set => SetParent(value); }
         protected internal virtual void SetParent(TWinControl AParent)
         {
             if (FParent == AParent) return;
@@ -147,8 +147,8 @@ namespace Borland.Vcl.Controls
         }
         public TRect ClientRect => GetClientRect();
         protected internal virtual TRect GetClientRect() => new TRect(0, 0, FWidth, FHeight);
-        public int ClientWidth { get => ClientRect.Right - ClientRect.Left; set => SetBounds(FLeft, FTop, FWidth - ClientWidth + value, FHeight); }
-        public int ClientHeight { get => ClientRect.Bottom - ClientRect.Top; set => SetBounds(FLeft, FTop, FWidth, FHeight - ClientHeight + value); }
+        [System.ComponentModel.Browsable(false)] public int ClientWidth { get => ClientRect.Right - ClientRect.Left; set => SetBounds(FLeft, FTop, FWidth - ClientWidth + value, FHeight); }
+        [System.ComponentModel.Browsable(false)] public int ClientHeight { get => ClientRect.Bottom - ClientRect.Top; set => SetBounds(FLeft, FTop, FWidth, FHeight - ClientHeight + value); }
         public TSizeConstraints Constraints { get => FConstraints; set => FConstraints = value ?? new TSizeConstraints(); }
         public TConstrainedResizeEvent OnConstrainedResize { get; set; }
         public TNotifyEvent OnResize { get; set; }
@@ -313,7 +313,7 @@ namespace Borland.Vcl.Controls
 
         /// <summary>The control holding the mouse capture (a window's capture also shows in Windows.GetCapture).</summary>
         internal static TControl CaptureControl;
-        public bool MouseCapture
+        [System.ComponentModel.Browsable(false)] public bool MouseCapture
         {
             get => CaptureControl == this;
             set

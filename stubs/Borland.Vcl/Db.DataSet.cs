@@ -235,7 +235,7 @@ namespace Borland.Vcl.Db
         /// <summary>The number of posted records.</summary>
         public int RecordCount => FRows.Count - (FState == TDataSetState.dsInsert ? 1 : 0);
         /// <summary>The 1-based number of the active buffer's record (-1 for a record being inserted, 0 for none).</summary>
-        public int RecNo
+        [System.ComponentModel.Browsable(false)] public int RecNo
         {
             get
             {
@@ -272,7 +272,7 @@ namespace Borland.Vcl.Db
         }
 
         // Bookmarks: the string form is the record's id; the pointer form holds that string in ANSI memory.
-        public string Bookmark
+        [System.ComponentModel.Browsable(false)] public string Bookmark
         {
             get { TRec r = ActiveRec; return r == null ? "" : r.Id.ToString("D8", CultureInfo.InvariantCulture); }
             set => GotoBookmark(value);

@@ -57,7 +57,7 @@ namespace Borland.Vcl.Graphics
         public byte Charset { get; set; } = 1;
         public TFontPitch Pitch { get; set; }
         public int PixelsPerInch { get; set; } = 96;
-        public uint Handle { get => FHandle != 0 ? FHandle : FHandle = NextHandle++; set { FHandle = value; Changed(); } }
+        [System.ComponentModel.Browsable(false)] public uint Handle { get => FHandle != 0 ? FHandle : FHandle = NextHandle++; set { FHandle = value; Changed(); } }
         public override void Assign(MarshalByRefObject Source)
         {
             if (Source is TFont f)

@@ -186,10 +186,10 @@ namespace Borland.Vcl.Grids
         }
 
         // ---- position
-        public int Col { get => FCurrent.X; set { if (value != FCurrent.X) FocusCell(value, FCurrent.Y, true); } }
-        public int Row { get => FCurrent.Y; set { if (value != FCurrent.Y) FocusCell(FCurrent.X, value, true); } }
-        public int LeftCol { get => FTopLeft.X; set { if (value != FTopLeft.X) MoveTopLeft(value, FTopLeft.Y); } }
-        public int TopRow { get => FTopLeft.Y; set { if (value != FTopLeft.Y) MoveTopLeft(FTopLeft.X, value); } }
+        [System.ComponentModel.Browsable(false)] public int Col { get => FCurrent.X; set { if (value != FCurrent.X) FocusCell(value, FCurrent.Y, true); } }
+        [System.ComponentModel.Browsable(false)] public int Row { get => FCurrent.Y; set { if (value != FCurrent.Y) FocusCell(FCurrent.X, value, true); } }
+        [System.ComponentModel.Browsable(false)] public int LeftCol { get => FTopLeft.X; set { if (value != FTopLeft.X) MoveTopLeft(value, FTopLeft.Y); } }
+        [System.ComponentModel.Browsable(false)] public int TopRow { get => FTopLeft.Y; set { if (value != FTopLeft.Y) MoveTopLeft(FTopLeft.X, value); } }
         public int VisibleColCount { get { TGridDrawInfo D = default; CalcDrawInfo(ref D); return Math.Max(0, D.Horz.LastFullVisibleCell - LeftCol + 1); } }
         public int VisibleRowCount { get { TGridDrawInfo D = default; CalcDrawInfo(ref D); return Math.Max(0, D.Vert.LastFullVisibleCell - TopRow + 1); } }
         public TGridRect Selection

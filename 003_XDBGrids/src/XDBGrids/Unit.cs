@@ -817,6 +817,13 @@ namespace XDBGrids
             }
             return result;
         }
+        // Initialization: the units this one uses run theirs first (XDBFields registers its field classes).
+        static Unit()
+        {
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBFields.Unit).TypeHandle);
+            XDBGrids();
+        }
+
         public static void XDBGrids()
         { }
     }
