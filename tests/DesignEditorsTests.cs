@@ -245,6 +245,25 @@ namespace Tests
         }
 
         [Fact]
+        public void D10_CutAndPasteMoveAColumnWithItsProperties()
+        {
+            TDesignWindow window = OpenColumnsEditor(out TListView list);
+            Run(window, "AddAll");
+            Grid.Columns[0].Title.Caption = "Who";
+            list.Selected = list.Items[0];
+            Assert.True(window.EditAction(TEditAction.eaCut));
+            Assert.Equal(new[] { "Qty", "Addr", "Addr.Town" }, FieldNames());
+            Assert.Equal(Enumerable.Range(0, Grid.Columns.Count).Select(i => i + " - " + Grid.Columns[i].DisplayName), Captions(list));
+            // Pasted into the collection of the selected column: "Name" comes back at the end, its title with it.
+            list.Selected = list.Items[0];
+            Assert.True((window.GetEditState() & TEditState.esCanPaste) != 0);
+            Assert.True(window.EditAction(TEditAction.eaPaste));
+            Assert.Equal(new[] { "Qty", "Addr", "Addr.Town", "Name" }, FieldNames());
+            Assert.Equal("Who", Grid.Columns[3].Title.Caption);
+            Assert.Equal(Enumerable.Range(0, Grid.Columns.Count).Select(i => i + " - " + Grid.Columns[i].DisplayName), Captions(list));
+        }
+
+        [Fact]
         public void D10_StretchLabelsToolbarRestoreAndSynchroFollowTheirRules()
         {
             TDesignWindow window = OpenColumnsEditor(out _);

@@ -144,8 +144,10 @@ namespace Tests
             Assert.Equal(new[] { IDEAboutDlg.Unit.ProductName, "-", "Test Dialog" }, Verbs(editor));
             dialog.HelpContext = (Borland.Vcl.Classes.THelpContext)7;
             var help = new List<int>();
-            var shown = Answering("CancelButton", f => help.Add(f.HelpContext));
+            int modified = designer.ModifiedCount;
+            var shown = Answering("OKButton", f => help.Add(f.HelpContext));
             editor.ExecuteVerb(2);
+            Assert.True(designer.ModifiedCount > modified);   // OK told the designer of the grid's change
             editor.Edit();
             Assert.Equal(new[] { "TXDBColumnsForm", "TXDBColumnsForm" }, shown);
             Assert.Equal(new[] { 0, 0 }, help);

@@ -130,8 +130,13 @@ namespace Borland.Vcl.Design.DesignEditors
         public TComponentProperty(IDesigner ADesigner, int APropCount) : base(ADesigner, APropCount) { }
         public override TPropertyAttributes GetAttributes() => TPropertyAttributes.paMultiSelect | TPropertyAttributes.paValueList | TPropertyAttributes.paSortList | TPropertyAttributes.paRevertable;
         public override string GetValue() => (GetOrdValue() as TComponent)?.Name ?? "";
-        public override void SetValue(string Value) =>
-            SetOrdValue(Value == "" ? null : (Designer as IDesigner60)?.GetComponent(Value));
+        // A name that is no component of the property's type raises "Invalid property value"; the value stays.
+        public override void SetValue(string Value)
+        {
+            Component c = Value == "" ? null : (Designer as IDesigner60)?.GetComponent(Value);
+            if (Value != "" && !GetPropInfo().PropertyType.IsInstanceOfType(c)) throw new EPropertyError("Invalid property value");
+            SetOrdValue(c);
+        }
         public override void GetValues(TGetStrProc Proc)
         {
             if (Designer is IDesignerComponents d)

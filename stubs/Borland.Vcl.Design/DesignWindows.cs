@@ -22,9 +22,10 @@ namespace Borland.Vcl.Design.DesignWindows
         public virtual bool EditAction(TEditAction Action) => false;
         public virtual TEditState GetEditState() => 0;
         public virtual void ItemDeleted(IDesigner ADesigner, MarshalByRefObject AItem) { }
+        public virtual void ItemInserted(IDesigner ADesigner, MarshalByRefObject AItem) { }
         public virtual void ItemsModified(IDesigner ADesigner) { }
         public virtual void SelectionChanged(IDesigner ADesigner, IDesignerSelections ASelection) { }
-        protected bool ClipboardComponents() => TFormDesigner.Clipboard.Count > 0;
+        protected bool ClipboardComponents() => (Designer as TFormDesigner)?.CanPaste() == true;
         protected void SetSelection(IDesignerSelections Selection) => (Designer as TFormDesigner)?.SetSelection(Selection);
 
         protected internal override void SetVisible(bool Value) { base.SetVisible(Value); if (Value) Activated(); }

@@ -66,9 +66,11 @@ namespace Borland.Vcl.Design
     using Borland.Vcl.Design.DesignWindows;
 
     // The IDE's form designer over a root component: its components, the selection and a modified count.
-    public class TFormDesigner : IDesigner, IDesigner60, IDesignerComponents
+    public class TFormDesigner : IDesigner, IDesigner60, IDesignerComponents, IDesignerNotify
     {
         public static readonly List<MarshalByRefObject> Clipboard = new List<MarshalByRefObject>();
+        // Each copied object's properties as streamed when it was copied: Paste creates it again from them.
+        static readonly Dictionary<MarshalByRefObject, string> ClipboardText = new Dictionary<MarshalByRefObject, string>();
         public readonly TComponent Root;
         public readonly List<MarshalByRefObject> Selection = new List<MarshalByRefObject>();
         public int ModifiedCount;
@@ -77,6 +79,7 @@ namespace Borland.Vcl.Design
         {
             Root = ARoot;
             Root.SetDesigning(true);
+            if (Root is Borland.Vcl.Forms.TCustomForm form) form.Designer = this;
         }
 
         IEnumerable<TDesignWindow> Windows() => TDesignWindow.Windows.ToArray();
@@ -143,6 +146,8 @@ namespace Borland.Vcl.Design
         {
             Clipboard.Clear();
             Clipboard.AddRange(Selection);
+            ClipboardText.Clear();
+            foreach (MarshalByRefObject o in Selection) ClipboardText[o] = TWriter.PropertiesText(o, Root);
         }
 
         public void CutSelection()
@@ -151,10 +156,28 @@ namespace Borland.Vcl.Design
             DeleteSelection(false);
         }
 
+        // Paste creates components on the form, and collection items in the collection that is or holds the selection.
+        TCollection PasteTarget() => Selection.Count == 0 ? null : Selection[0] as TCollection ?? (Selection[0] as TCollectionItem)?.Collection;
+        static bool CanPaste(MarshalByRefObject Copied, TCollection Target) => Copied is TComponent
+            ? __na21253d601aa31a4612b438b.Of(Copied.GetType()) is TComponentClass
+            : Copied is TCollectionItem && Target != null && Target.ItemClass.InstanceType.IsInstanceOfType(Copied);
+        public bool CanPaste() => Clipboard.Exists(o => ClipboardText.ContainsKey(o) && CanPaste(o, PasteTarget()));
+
+        // Creates each copied object again with its properties; the design windows hear of each.
         public void PasteSelection()
         {
+            TCollection target = PasteTarget();
+            bool pasted = false;
             foreach (MarshalByRefObject o in Clipboard.ToArray())
-                if (o is TComponent) CreateComponent(__na21253d601aa31a4612b438b.Of(o.GetType()));
+            {
+                if (!ClipboardText.TryGetValue(o, out string text) || !CanPaste(o, target)) continue;
+                MarshalByRefObject made = o is TComponent ? (MarshalByRefObject)CreateComponent(__na21253d601aa31a4612b438b.Of(o.GetType())) : target.Add();
+                new TReader(text) { Root = Root }.ReadProperties(made);
+                if (made is Borland.Vcl.Controls.TControl control && Root is Borland.Vcl.Controls.TWinControl form) control.Parent = form;
+                foreach (TDesignWindow w in Windows()) w.ItemInserted(this, made);
+                pasted = true;
+            }
+            if (pasted) Modified();
         }
 
         public void DeleteSelection(bool ADoAll)

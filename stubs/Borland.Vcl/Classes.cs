@@ -15,7 +15,8 @@ namespace Borland.Vcl.Classes
         MarshalByRefObject GetOwner();
     }
 
-    public interface IDesignerNotify { }
+    /// <summary>What a form tells the designer that designs it.</summary>
+    public interface IDesignerNotify { void Modified(); }
 
     [Flags]
     public enum TComponentState

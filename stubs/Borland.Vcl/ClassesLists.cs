@@ -692,4 +692,5 @@ namespace Borland.Vcl.Classes
     public class EFilerError : Exception { public EFilerError(string Msg) : base(Msg) { } }
     public class EReadError : EFilerError { public EReadError(string Msg) : base(Msg) { } }
     public class EClassNotFound : EFilerError { public EClassNotFound(string Msg) : base(Msg) { } }
+    public class EPropertyError : Exception { public EPropertyError(string Msg) : base(Msg) { } }
 }

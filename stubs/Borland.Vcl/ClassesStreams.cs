@@ -258,6 +258,15 @@ namespace Borland.Vcl.Classes
             return w.FText.ToString();
         }
 
+        /// <summary>The text an object's properties stream to, closed by "end" (what the IDE's clipboard keeps of a copied object).</summary>
+        internal static string PropertiesText(object Instance, Component Root)
+        {
+            TWriter w = new TWriter { Root = Root };
+            w.WriteProperties(Instance, "", 0);
+            w.NewLine();
+            return w.FText.Append("end").ToString();
+        }
+
         void NewLine() { FText.Append("\r\n").Append(' ', FIndent * 2); }
 
         public void WriteComponent(Component Instance)
@@ -686,6 +695,13 @@ namespace Borland.Vcl.Classes
                 if (string.Equals(TComponentHelper.get_Name(c), Name, StringComparison.OrdinalIgnoreCase)) return c;
             }
             return null;
+        }
+
+        /// <summary>Reads what TWriter.PropertiesText wrote into Instance, then links the references it names.</summary>
+        internal void ReadProperties(object Instance)
+        {
+            ReadPropertiesOf(Instance);
+            foreach (Action fix in FFixups) fix();
         }
 
         /// <summary>Reads "Prop = value" lines (and child objects) up to and including "end".</summary>

@@ -306,7 +306,7 @@ namespace Borland.Vcl.ComCtrls
         private readonly TListColumns FColumns;
         private readonly TListItems FItems;
         private readonly TCanvas FCanvas = new TCanvas();
-        private TListItem FItemFocused;
+        private TListItem FItemFocused, FPressed;
         private int FTopIndex;
         public TCustomListView(Component AOwner) : base(AOwner)
         {
@@ -380,10 +380,12 @@ namespace Borland.Vcl.ComCtrls
             }
             return null;
         }
-        /// <summary>A click selects the item under the mouse (Ctrl toggles it, Shift extends from the focused one).</summary>
+        /// <summary>A click selects the item under the mouse (Ctrl toggles it, Shift extends from the focused one); a plain
+        /// click on an item of a multi-selection selects it alone on release, unless a drag started.</summary>
         protected internal override void MouseDown(TMouseButton Button, TShiftState Shift, int X, int Y)
         {
             TListItem it = GetItemAt(X, Y);
+            FPressed = null;
             if (Button == TMouseButton.mbLeft || it != null && !it.Selected)
             {
                 if (it == null) { if (!MultiSelect || (Shift & (TShiftState.ssCtrl | TShiftState.ssShift)) == 0) ClearSelection(); }
@@ -394,8 +396,20 @@ namespace Borland.Vcl.ComCtrls
                     for (int i = 0; i < FItems.Count; i++) FItems[i].Selected = i >= a && i <= b;
                 }
                 else if (!(Button == TMouseButton.mbLeft && MultiSelect && it.Selected && SelCount > 1)) Selected = it;
+                else FPressed = it;
             }
             base.MouseDown(Button, Shift, X, Y);
+        }
+        protected internal override void MouseMove(TShiftState Shift, int X, int Y)
+        {
+            if (Dragging()) FPressed = null;
+            base.MouseMove(Shift, X, Y);
+        }
+        protected internal override void MouseUp(TMouseButton Button, TShiftState Shift, int X, int Y)
+        {
+            if (FPressed != null && !Dragging()) Selected = FPressed;
+            FPressed = null;
+            base.MouseUp(Button, Shift, X, Y);
         }
         protected internal override void KeyDown(ref ushort Key, TShiftState Shift)
         {

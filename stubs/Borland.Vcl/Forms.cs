@@ -68,6 +68,8 @@ namespace Borland.Vcl.Forms
         public bool Scaled { get; set; } = true;
         public int PixelsPerInch { get; set; } = 96;
         public TModalResult ModalResult { get; set; }
+        /// <summary>The designer designing the form (it attaches itself), or null.</summary>
+        public IDesignerNotify Designer { get; set; }
         public bool Active => Unit.Screen.ActiveForm == this;
 
         public TWinControl ActiveControl
@@ -122,10 +124,12 @@ namespace Borland.Vcl.Forms
             else if (action == TCloseAction.caFree) { Hide(); Release(); }
         }
 
-        /// <summary>Shows the form, fires OnShow, lets ModalUser act, closes it through OnClose and returns ModalResult (mrCancel when unset).</summary>
+        /// <summary>Shows the form, fires OnShow, lets ModalUser act, closes it through OnClose, gives the activation back to the
+        /// form that had it and returns ModalResult (mrCancel when unset).</summary>
         public virtual TModalResult ShowModal()
         {
             if (Visible || FModal) throw new EInvalidOperation("Cannot make a visible window modal");
+            TCustomForm active = Unit.Screen.ActiveForm;
             ModalResult = TModalResult.mrNone;
             FModal = true;
             try
@@ -137,6 +141,7 @@ namespace Borland.Vcl.Forms
                 DoClose(ref action);
                 if (ModalResult == TModalResult.mrNone) ModalResult = TModalResult.mrCancel;
                 Hide();
+                if (active != null && active.Visible) Unit.Screen.ActiveForm = active;
             }
             finally { FModal = false; }
             return ModalResult;

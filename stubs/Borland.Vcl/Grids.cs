@@ -111,7 +111,7 @@ namespace Borland.Vcl.Grids
             set { if (value == FDefaultRowHeight) return; FDefaultRowHeight = value; FRowHeights.Clear(); RowHeightsChanged(); InvalidateGrid(); }
         }
         public int GridLineWidth { get => FGridLineWidth; set { if (value == FGridLineWidth) return; FGridLineWidth = Math.Max(0, value); InvalidateGrid(); } }
-        public TGridOptions Options
+        protected internal TGridOptions Options
         {
             get => FOptions;
             set
@@ -430,7 +430,11 @@ namespace Borland.Vcl.Grids
             MoveTopLeft(Math.Min(L, MaxFirstCell(true, D.Horz)), Math.Min(T, MaxFirstCell(false, D.Vert)));
         }
 
-        protected internal void UpdateDesigner() { }
+        /// <summary>Tells the designer of the form that the grid, being designed, changed.</summary>
+        protected internal void UpdateDesigner()
+        {
+            if ((ComponentState & TComponentState.csDesigning) != 0) Borland.Vcl.Forms.Unit.GetParentForm(this)?.Designer?.Modified();
+        }
 
         /// <summary>Moves a column (its width and tab stop) and the current cell with it, then calls ColumnMoved.</summary>
         protected internal void MoveColumn(int FromIndex, int ToIndex)

@@ -501,12 +501,28 @@ namespace IDEGridsDlg
         }
         public override void ItemDeleted([In]Borland.Vcl.Design.DesignIntf.IDesigner ADesigner, System.MarshalByRefObject AItem)
         {
+            int i=0;
             // If the edited grid is deleted, the reference is dropped before closing, so later
-            // updates, which check DBGrid for null, do nothing.
+            // updates, which check DBGrid for null, do nothing. A deleted column leaves the list.
             if (System.Object.Equals(AItem, DBGrid))
             {
                 FDBGrid = null;
                 Close();
+            }
+            else
+                for (i=FormListView.Items.Count - 1; i>=0; i--)
+                    if (System.Object.Equals(FormListView.Items[i].Data, AItem))
+                        FormListView.Items.Delete(i);
+        }
+        public override void ItemInserted([In]Borland.Vcl.Design.DesignIntf.IDesigner ADesigner, System.MarshalByRefObject AItem)
+        {
+            Borland.Vcl.ComCtrls.TListItem Item;
+            // A column pasted into the edited grid joins the list at its place.
+            if ((DBGrid != null) && (AItem is TXColumn) && System.Object.Equals((AItem as TXColumn).Collection, DBGrid.Columns))
+            {
+                Item = FormListView.Items.Insert(((Borland.Vcl.Classes.TCollectionItem)(AItem as TXColumn)).Index);
+                Item.Data = AItem;
+                UpdateListText();
             };
         }
         public override TEditState GetEditState()
