@@ -68,6 +68,26 @@ namespace Tests
             Assert.False(grid.Columns[2].Visible);
         }
 
+        // The user drags "Paid" with the mouse (pressed on its text, moved past the drag threshold) and drops it on "Name".
+        [Fact]
+        public void MouseDrag_MovesTheColumn()
+        {
+            TXDBColumnsDialog dialog = Dialog(out TXDBGrid grid);
+            TCustomForm.ModalUser = f =>
+            {
+                var form = (TXDBColumnsForm)f;
+                var list = form.ColumnsList;
+                int from = list.ItemRect(2).Top + 4, to = list.ItemRect(0).Top + 4;
+                list.Perform(M.WM_LBUTTONDOWN, 1, (from << 16) | 40);
+                list.Perform(M.WM_MOUSEMOVE, 1, (to << 16) | 40);
+                list.Perform(M.WM_LBUTTONUP, 0, (to << 16) | 40);
+                Assert.False(list.Dragging());
+                form.OKButton.PerformClick();
+            };
+            Assert.True(dialog.Execute());
+            Assert.Equal("Paid|Name|Qty", Titles(grid));
+        }
+
         [Fact]
         public void Cancel_ChangesNothing()
         {

@@ -108,7 +108,7 @@ namespace Borland.Vcl.Controls
         internal TWinControl FParent;
         int FLeft, FTop, FWidth, FHeight, FWheelAccumulator;
         bool FVisible = true, FEnabled = true, FParentFont = true, FParentColor, FShowHint, FParentShowHint = true, FParentBiDiMode = true;
-        bool FDragging, FClicked, FFontFromParent;
+        bool FClicked, FFontFromParent;
         internal bool FInvalid;
         TColor FColor = TColor.clWindow;
         readonly TFont FFont = new TFont();
@@ -164,8 +164,9 @@ namespace Borland.Vcl.Controls
             if (AHeight < minH) AHeight = minH;
             bool sized = AWidth != FWidth || AHeight != FHeight;
             if (!sized && ALeft == FLeft && ATop == FTop) return;
+            int dw = AWidth - FWidth, dh = AHeight - FHeight;
             FLeft = ALeft; FTop = ATop; FWidth = AWidth; FHeight = AHeight;
-            if (sized) SizeChanged();
+            if (sized) { (this as TWinControl)?.ApplyAnchors(dw, dh); SizeChanged(); }
             if (FAlign != TAlign.alNone) FParent?.Realign();
             Invalidate();
         }
@@ -281,26 +282,72 @@ namespace Borland.Vcl.Controls
         public bool IsRightToLeft() => Borland.Vcl.SysUtils.Unit.SysLocale.MiddleEast && FBiDiMode != TBiDiMode.bdLeftToRight;
         public virtual bool UseRightToLeftAlignment() => Borland.Vcl.SysUtils.Unit.SysLocale.MiddleEast && FBiDiMode == TBiDiMode.bdRightToLeft;
 
-        // ---- dragging (recorded) ----
+        // ---- dragging (VCL's drag manager) ----
         public TCursor DragCursor { get; set; } = TCursor.crDrag;
         public TDragKind DragKind { get; set; }
         public TDragMode DragMode { get; set; }
-        /// <summary>Counts BeginDrag calls; Dragging() is true until EndDrag.</summary>
+        /// <summary>Counts BeginDrag calls.</summary>
         public int DragStarts;
+        /// <summary>The drag under way: its control, where it began, the threshold, whether the mouse has passed it, the control
+        /// under the mouse, the point there and that control's last answer.</summary>
+        static TControl DragControl, DragTarget;
+        static TPoint DragStartPos, DragTargetPos;
+        static int DragThreshold;
+        static bool DragActive, DragAccepted;
+        /// <summary>Begins a drag (OnStartDrag, or OnStartDock for dkDock); it starts at once when Immediate, else once the mouse has
+        /// moved Threshold pixels (-1: Mouse.DragThreshold, 5) with the button held. The control takes the mouse until the release.</summary>
         public void BeginDrag(bool Immediate, int Threshold = -1)
         {
             DragStarts++;
-            FDragging = true;
+            if (DragControl != null) return;
+            DragControl = this;
+            DragTarget = null;
+            DragActive = Immediate;
+            DragAccepted = false;
+            DragThreshold = Threshold < 0 ? 5 : Threshold;
+            DragStartPos = Borland.Vcl.Controls.Unit.Mouse.CursorPos;
             TDragObject obj = null;
             if (DragKind == TDragKind.dkDrag) OnStartDrag?.Invoke(this, ref obj);
             else { TDragDockObject dock = null; OnStartDock?.Invoke(this, ref dock); }
+            if (DragControl != this) return;
+            if (!MouseCapture) MouseCapture = true;
+            if (Immediate) DragTo(DragStartPos);
         }
-        public bool Dragging() => FDragging;
-        public void EndDrag(bool Drop)
+        public bool Dragging() => DragControl == this;
+        public void EndDrag(bool Drop) { if (Dragging()) DragDone(Drop); }
+        /// <summary>The mouse at screen point P: once past the threshold, the control under it gets DragOver (dsDragLeave for the one
+        /// it left, dsDragEnter for a new one, then dsDragMove, whose answer is kept).</summary>
+        static void DragTo(TPoint P)
         {
-            if (!FDragging) return;
-            FDragging = false;
-            if (DragKind == TDragKind.dkDrag) OnEndDrag?.Invoke(this, null, 0, 0); else OnEndDock?.Invoke(this, null, 0, 0);
+            TControl source = DragControl;
+            if (source.DragKind != TDragKind.dkDrag) return;
+            if (!DragActive && Math.Abs(P.X - DragStartPos.X) < DragThreshold && Math.Abs(P.Y - DragStartPos.Y) < DragThreshold) return;
+            DragActive = true;
+            TControl target = TWinControl.ControlAtScreen(P);
+            if (target != DragTarget)
+            {
+                DragTarget?.DragOver(source, DragTarget.ScreenToClient(P).X, DragTarget.ScreenToClient(P).Y, TDragState.dsDragLeave);
+                DragTarget = target;
+                target?.DragOver(source, target.ScreenToClient(P).X, target.ScreenToClient(P).Y, TDragState.dsDragEnter);
+            }
+            DragTargetPos = target?.ScreenToClient(P) ?? P;
+            DragAccepted = target != null && target.DragOver(source, DragTargetPos.X, DragTargetPos.Y, TDragState.dsDragMove);
+        }
+        /// <summary>Ends the drag: dropped on a target that accepted it, the target gets DragDrop; the control then gets its end
+        /// (OnEndDrag/OnEndDock) with that target, or null and 0,0; the mouse is released; Dragging() is false afterwards.</summary>
+        static void DragDone(bool Drop)
+        {
+            TControl source = DragControl, target = DragActive && DragAccepted && Drop ? DragTarget : null;
+            TPoint at = target != null ? DragTargetPos : new TPoint(0, 0);
+            DragTarget = null;
+            if (source.MouseCapture) source.MouseCapture = false;
+            try
+            {
+                target?.DragDrop(source, at.X, at.Y);
+                if (source.DragKind == TDragKind.dkDrag) source.OnEndDrag?.Invoke(source, target, at.X, at.Y);
+                else source.OnEndDock?.Invoke(source, target, at.X, at.Y);
+            }
+            finally { DragControl = null; }
         }
         public virtual void DragDrop(object Source, int X, int Y) => OnDragDrop?.Invoke(this, Source, X, Y);
         /// <summary>Asks OnDragOver whether Source may be dropped here.</summary>
@@ -387,7 +434,28 @@ namespace Borland.Vcl.Controls
         {
             int msg = Message.Msg;
             if (msg >= M.WM_KEYDOWN && msg <= M.WM_SYSKEYUP) W.TrackKey(msg, Message.WParam);
+            if (msg >= M.WM_MOUSEMOVE && msg <= M.WM_MBUTTONDBLCLK && CapturedOrDragged(ref Message)) return;
             Dispatch(ref Message);
+        }
+        /// <summary>As in Windows, the mouse goes to the control holding the capture (in its client coordinates). The dragged
+        /// control's moves and button up drive the drag; a button up ending a drag that never passed the threshold reaches the
+        /// control too. True when the message was taken here.</summary>
+        bool CapturedOrDragged(ref TMessage Message)
+        {
+            TPoint P = ClientToScreen(new TPoint((short)(Message.LParam & 0xFFFF), (short)(Message.LParam >> 16)));
+            if (CaptureControl != null && CaptureControl != this)
+            {
+                TPoint C = CaptureControl.ScreenToClient(P);
+                Message.Result = CaptureControl.Perform(new TMessage(Message.Msg, Message.WParam, (C.X & 0xFFFF) | (C.Y << 16)));
+                return true;
+            }
+            if (DragControl != this) return false;
+            Borland.Vcl.Controls.Unit.Mouse.CursorPos = P;
+            if (Message.Msg == M.WM_MOUSEMOVE) { DragTo(P); return true; }
+            if (Message.Msg != M.WM_LBUTTONUP && Message.Msg != M.WM_RBUTTONUP) return false;
+            bool active = DragActive;
+            DragDone(true);
+            return active;
         }
 
         /// <summary>Calls the most derived method marked [MessageMethod(Msg)], else DefaultHandler.</summary>
@@ -465,7 +533,11 @@ namespace Borland.Vcl.Controls
             MouseMove(KeysToShiftState(Message.Keys), Message.XPos, Message.YPos);
         }
         [MessageMethod(M.WM_LBUTTONDOWN)]
-        protected internal virtual void WMLButtonDown(ref TWMMouse Message) => DoMouseDown(Message, TMouseButton.mbLeft, 0);
+        protected internal virtual void WMLButtonDown(ref TWMMouse Message)
+        {
+            DoMouseDown(Message, TMouseButton.mbLeft, 0);
+            if (DragMode == TDragMode.dmAutomatic && (ComponentState & TComponentState.csDesigning) == 0) BeginDrag(false);
+        }
         [MessageMethod(M.WM_RBUTTONDOWN)]
         protected internal virtual void WMRButtonDown(ref TWMMouse Message) => DoMouseDown(Message, TMouseButton.mbRight, 0);
         [MessageMethod(M.WM_MBUTTONDOWN)]
@@ -549,6 +621,8 @@ namespace Borland.Vcl.Controls
             base.Destroy();
             if (CaptureControl == this) CaptureControl = null;
             if (MouseControl == this) MouseControl = null;
+            if (DragControl == this) DragControl = null;
+            if (DragTarget == this) DragTarget = null;
             FParent?.RemoveControl(this);
         }
     }
@@ -719,6 +793,47 @@ namespace Borland.Vcl.Controls
                     }
             }
             finally { FAligning = false; }
+        }
+        /// <summary>Once loaded, children anchored right (bottom) follow a size change by DW (DH): moved, or stretched when also
+        /// anchored left (top).</summary>
+        internal void ApplyAnchors(int DW, int DH)
+        {
+            if ((ComponentState & TComponentState.csLoading) != 0) return;
+            foreach (TControl c in FControls.ToArray())
+            {
+                TAnchors a = c.Anchors;
+                if (c.Align != TAlign.alNone || (a & (TAnchors.akRight | TAnchors.akBottom)) == 0) continue;
+                int l = c.Left, t = c.Top, w = c.Width, h = c.Height;
+                if ((a & TAnchors.akRight) != 0) { if ((a & TAnchors.akLeft) != 0) w += DW; else l += DW; }
+                if ((a & TAnchors.akBottom) != 0) { if ((a & TAnchors.akTop) != 0) h += DH; else t += DH; }
+                c.SetBounds(l, t, w, h);
+            }
+        }
+        /// <summary>The control under screen point P: the showing form holding it (the active form first, else the newest), then
+        /// its visible children from the top down.</summary>
+        internal static TControl ControlAtScreen(TPoint P)
+        {
+            TWinControl w = Borland.Vcl.Forms.Unit.Screen.ActiveForm;
+            if (w == null || !w.Showing || !Borland.Vcl.Types.Unit.PtInRect(w.BoundsRect, P))
+            {
+                w = null;
+                lock (Windows)
+                    foreach (TWinControl f in Windows.Values)
+                        if (f is Borland.Vcl.Forms.TCustomForm && f.FParent == null && f.Showing && Borland.Vcl.Types.Unit.PtInRect(f.BoundsRect, P)
+                            && (w == null || f.FHandle > w.FHandle)) w = f;
+            }
+            TControl result = w;
+            while (w != null)
+            {
+                TPoint q = w.ScreenToClient(P);
+                TControl child = null;
+                for (int i = w.FControls.Count - 1; i >= 0 && child == null; i--)
+                    if (w.FControls[i].Visible && Borland.Vcl.Types.Unit.PtInRect(w.FControls[i].BoundsRect, q)) child = w.FControls[i];
+                if (child == null) break;
+                result = child;
+                w = child as TWinControl;
+            }
+            return result;
         }
         internal override void SizeChanged()
         {

@@ -38,6 +38,7 @@ object XDBColumnsForm: TXDBColumnsForm
       object OKButton: TButton
         Left = 8
         Top = 8
+        Anchors = [akRight, akBottom]
         Caption = 'OK'
         Default = True
         ModalResult = 1
@@ -45,6 +46,7 @@ object XDBColumnsForm: TXDBColumnsForm
       object CancelButton: TButton
         Left = 88
         Top = 8
+        Anchors = [akRight, akBottom]
         Caption = 'Cancel'
         Cancel = True
         ModalResult = 2
@@ -52,12 +54,14 @@ object XDBColumnsForm: TXDBColumnsForm
       object ApplyButton: TButton
         Left = 168
         Top = 8
+        Anchors = [akRight, akBottom]
         Caption = '&Apply'
         OnClick = ApplyButtonClick
       end
       object HelpButton: TButton
         Left = 248
         Top = 8
+        Anchors = [akRight, akBottom]
         Caption = '&Help'
         OnClick = HelpButtonClick
       end
