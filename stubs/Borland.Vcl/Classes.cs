@@ -177,6 +177,8 @@ namespace Borland.Vcl.Classes
         public void FreeNotification(Component AComponent)
         {
             if (AComponent == null || AComponent == this) return;
+            // Components of one owner are told by the owner itself (RemoveComponent), so VCL registers no pair for them.
+            if (FOwner != null && AComponent is TComponent sibling && sibling.FOwner == FOwner) return;
             FFreeNotifies ??= new List<Component>();
             if (!FFreeNotifies.Contains(AComponent)) FFreeNotifies.Add(AComponent);
             if (AComponent is TComponent other)

@@ -351,9 +351,9 @@ namespace Borland.Vcl.Controls
             OnMouseWheel?.Invoke(this, Shift, WheelDelta, MousePos, ref handled);
             if (handled) return true;
             FWheelAccumulator += WheelDelta;
-            while (!handled && FWheelAccumulator >= 120) { FWheelAccumulator -= 120; handled = DoMouseWheelUp(Shift, MousePos); }
-            while (!handled && FWheelAccumulator <= -120) { FWheelAccumulator += 120; handled = DoMouseWheelDown(Shift, MousePos); }
-            if (handled) FWheelAccumulator = 0;
+            // Every whole notch runs, as in VCL; the result is the last notch's.
+            while (FWheelAccumulator >= 120) { FWheelAccumulator -= 120; handled = DoMouseWheelUp(Shift, MousePos); }
+            while (FWheelAccumulator <= -120) { FWheelAccumulator += 120; handled = DoMouseWheelDown(Shift, MousePos); }
             return handled;
         }
         protected virtual bool DoMouseWheelDown(TShiftState Shift, TPoint MousePos)

@@ -145,11 +145,16 @@ namespace Borland.Vcl.Db
         public void Open()
         {
             if (Active) return;
+            // Default fields are rebuilt from the definitions on each open: data fields no definition of their name and
+            // type stands for any more are freed (the others keep what the program set on them).
+            if (DefaultFields)
+                foreach (TField f in Fields.FList.ToArray())
+                    if (f.FieldKind == TFieldKind.fkData && !FieldDefs.FList.Exists(d => string.Equals(d.Name, f.FieldName, StringComparison.OrdinalIgnoreCase) && d.DataType == f.DataType)) f.Free();
             // Fields for the definitions that have none (all of them unless the program made persistent fields),
             // in definition order, then the other persistent fields (lookups, calculated).
             if (FieldDefs.FList.Exists(d => Fields.FindField(d.Name) == null))
             {
-                DefaultFields = Fields.Count == 0;
+                DefaultFields = DefaultFields || Fields.Count == 0;
                 List<TField> order = new List<TField>();
                 foreach (TFieldDef d in FieldDefs.FList) order.Add(Fields.FindField(d.Name) ?? d.CreateField(this));
                 foreach (TField f in Fields.FList) if (!order.Contains(f)) order.Add(f);

@@ -86,6 +86,7 @@ namespace Borland.Vcl.Grids
                 if (value < 0 || value >= FColCount) throw new EInvalidGridOperation("Fixed column count must be less than column count");
                 if (value == FFixedCols) return;
                 FFixedCols = value;
+                Initialize();
                 FixedChanged();
             }
         }
@@ -97,6 +98,7 @@ namespace Borland.Vcl.Grids
                 if (value < 0 || value >= FRowCount) throw new EInvalidGridOperation("Fixed row count must be less than row count");
                 if (value == FFixedRows) return;
                 FFixedRows = value;
+                Initialize();
                 FixedChanged();
             }
         }
@@ -145,7 +147,7 @@ namespace Borland.Vcl.Grids
             SetExtent(FRowHeights, FDefaultRowHeight, Index, Value);
             RowHeightsChanged();
         }
-        public bool get_TabStops(int Index) => Index < 0 || Index >= FTabStops.Count || FTabStops[Index];
+        public bool get_TabStops(int Index) => Index >= 0 && Index < FColCount && (Index >= FTabStops.Count || FTabStops[Index]);
         public void set_TabStops(int Index, bool Value)
         {
             while (FTabStops.Count <= Index) FTabStops.Add(true);
@@ -167,6 +169,13 @@ namespace Borland.Vcl.Grids
             if (FFixedCols >= FColCount) FFixedCols = FColCount - 1;
             if (FFixedRows >= FRowCount) FFixedRows = FRowCount - 1;
             FixedChanged();
+        }
+        /// <summary>As VCL's grid after a change of its fixed counts: the top-left, current and anchor cells go back to the first scrollable cell.</summary>
+        void Initialize()
+        {
+            FTopLeft = new TGridCoord(FFixedCols, FFixedRows);
+            FCurrent = FTopLeft; FAnchor = FCurrent;
+            if ((FOptions & TGridOptions.goRowSelect) != 0) FAnchor.X = FColCount - 1;
         }
         /// <summary>After a change of counts: the editor stays on its cell unless that cell had to move.</summary>
         void FixedChanged()

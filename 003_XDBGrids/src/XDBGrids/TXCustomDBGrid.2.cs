@@ -339,14 +339,19 @@ namespace XDBGrids
         {
             try
             {
+                // The changed columns are collected before any is rebased: rebasing one while
+                // stretched stretches the grid again, which changes the later columns' widths.
+                var Changed = new System.Collections.Generic.List<(TXColumn Column, int Width)>();
                 for (int I = FIndicatorOffset; I <= Unit.Min(ColCount, FColumns.Count + FIndicatorOffset) - 1; I++)
                 {
                     TXColumn Column = FColumns[RawToDataColumn(I)];
                     if (Column.Showing && base.get_ColWidths(I) >= 0 && base.get_ColWidths(I) != Column.Width)
-                    {
-                        Column.WidthBase = base.get_ColWidths(I);
-                        Resized = true;
-                    }
+                        Changed.Add((Column, base.get_ColWidths(I)));
+                }
+                foreach (var C in Changed)
+                {
+                    C.Column.WidthBase = C.Width;
+                    Resized = true;
                 }
             }
             finally {

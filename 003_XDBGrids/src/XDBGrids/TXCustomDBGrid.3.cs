@@ -889,10 +889,11 @@ namespace XDBGrids
         #endregion
         #region MouseDown
 
-        // The column whose divider is under the mouse: a double or middle click on it sets its width (MouseDown).
+        // The column whose divider is under the mouse (only with roColumnResize): a double or middle click on it sets its width (MouseDown).
         protected internal override void CalcSizingState(int X, int Y, ref TGridState State, ref int Index, ref int SizingPos, ref int SizingOfs, ref TGridDrawInfo FixedInfo)
         {
             base.CalcSizingState(X, Y, ref State, ref Index, ref SizingPos, ref SizingOfs, ref FixedInfo);
+            if (State == TGridState.gsColSizing && (ResizeOptions & TXResizeOptions.roColumnResize) == 0) State = TGridState.gsNormal;
             FSizingCol = State == TGridState.gsColSizing && Index >= FIndicatorOffset ? FColumns[RawToDataColumn(Index)] : null;
         }
 

@@ -692,9 +692,9 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
                     if (col < Self.FIndicatorOffset + Self.FFixedCols)
                     {
                         PriorRow(ref context, Self, false);
-                        // This keeps the wrapped column inside the column range; the loop then
-                        // skips any column without a tab stop.
-                        col = Self.ColCount - Self.FIndicatorOffset;
+                        // The wrap goes to the last column; the loop then skips any column
+                        // without a tab stop.
+                        col = Self.ColCount - 1;
                     }
                 if (col == startCol)
                 {

@@ -159,6 +159,10 @@ namespace XDBGrids
 
         protected internal override void DataSetChanged()
         {
+            // A forced sequence is recounted after a change in browse state (insert, append, delete),
+            // but not while the grid itself moves the dataset under its scroll lock.
+            if (FGrid.ForcedSequence() && DataSet.State == Borland.Vcl.Db.TDataSetState.dsBrowse && FGrid.FScrollLock == 0)
+                FGrid.UpdateSequence();
             FGrid.DataChanged();
             FModified = false;
         }

@@ -1065,7 +1065,8 @@ namespace XDBGrids {
         }
         /// <summary>
         /// The width is kept between WidthMin and WidthMax. Outside a stretch pass it is also the
-        /// base width that stretching shares the grid width out by.
+        /// base width that stretching shares the grid width out by, and a stretched grid is
+        /// stretched again.
         /// </summary>
         internal void SetWidth(int Value) {
             TXCustomDBGrid vGrid = GetGrid();
@@ -1081,6 +1082,8 @@ namespace XDBGrids {
                 Changed(false);
                 Synchronize();
             }
+            if (!Object.Equals(vGrid, null) && !vGrid.FStretching)
+                vGrid.StretchGrid();
         }
         internal void SetAutoNumber(bool Value) {
             if (Value != FAutoNumber) {

@@ -649,103 +649,95 @@ namespace XDBGrids
             bool GridClosed, GridOpened;
             base.Notification(AComponent, Operation);
             // Clears every reference to a component being removed so the grid never keeps a
-            // pointer to a freed component. The checks form one else-if chain, so a component that
-            // matches an earlier test is not checked against the later ones.
+            // pointer to a freed component. A component may sit in several grid slots and also in
+            // column slots, so each of those is checked on its own.
             if (Operation == TOperation.opRemove)
+            {
                 if (object.Equals(AComponent, FillerPopupMenu))
                     FillerPopupMenu = null;
+                if (object.Equals(AComponent, IndicatorPopupMenu))
+                    IndicatorPopupMenu = null;
+                if (object.Equals(AComponent, IndicatorImages))
+                    IndicatorImages = null;
+                if (object.Equals(AComponent, TitleMarkers))
+                    TitleMarkers = null;
+                if (object.Equals(AComponent, TitleImages))
+                    TitleImages = null;
+                if (object.Equals(AComponent, MasterGrid))
+                    MasterGrid = null;
                 else
-                    if (object.Equals(AComponent, IndicatorPopupMenu))
-                        IndicatorPopupMenu = null;
+                    if (AComponent is TDataSet)
+                    {
+                        for (I = 0; I <= Columns.Count - 1; I++)
+                            if (object.Equals(Columns[I].LookupDataSet, AComponent))
+                                Columns[I].LookupDataSet = null;
+                    }
                     else
-                        if (object.Equals(AComponent, IndicatorImages))
-                            IndicatorImages = null;
+                        if (AComponent is TImageList)
+                        {
+                            for (I = 0; I <= Columns.Count - 1; I++)
+                                if (object.Equals(Columns[I].Images, AComponent))
+                                    Columns[I].Images = null;
+                        }
                         else
-                            if (object.Equals(AComponent, TitleMarkers))
-                                TitleMarkers = null;
+                            if (AComponent is TPopupMenu)
+                            {
+                                // A popup menu is cleared from each of the four column
+                                // slots it sits in.
+                                for (I = 0; I <= Columns.Count - 1; I++)
+                                {
+                                    Column = Columns[I];
+                                    if (object.Equals(Column.Title.DropDownMenu, AComponent))
+                                        Column.Title.DropDownMenu = null;
+                                    if (object.Equals(Column.Title.PopupMenu, AComponent))
+                                        Column.Title.PopupMenu = null;
+                                    if (object.Equals(Column.DropDownMenu, AComponent))
+                                        Column.DropDownMenu = null;
+                                    if (object.Equals(Column.PopupMenu, AComponent))
+                                        Column.PopupMenu = null;
+                                }
+                            }
                             else
-                                if (object.Equals(AComponent, TitleImages))
-                                    TitleImages = null;
-                                else
-                                    if (object.Equals(AComponent, MasterGrid))
-                                        MasterGrid = null;
+                                if (FDataLink != null)
+                                    if (object.Equals(AComponent, DataSource))
+                                        DataSource = null;
                                     else
-                                        if (AComponent is TDataSet)
+                                        if (AComponent is TField)
                                         {
-                                            for (I = 0; I <= Columns.Count - 1; I++)
-                                                if (object.Equals(Columns[I].LookupDataSet, AComponent))
-                                                    Columns[I].LookupDataSet = null;
-                                        }
-                                        else
-                                            if (AComponent is TImageList)
+                                            GridClosed = false;
+                                            // BeginLayout is always paired with either EndLayout
+                                            // or DeferLayout in the finally block, so the layout
+                                            // lock is released even if clearing a column field
+                                            // throws.
+                                            BeginLayout();
+                                            try
                                             {
                                                 for (I = 0; I <= Columns.Count - 1; I++)
-                                                    if (object.Equals(Columns[I].Images, AComponent))
-                                                        Columns[I].Images = null;
-                                            }
-                                            else
-                                                if (AComponent is TPopupMenu)
                                                 {
-                                                    // A single popup menu is cleared from only the first
-                                                    // of the four column slots it matches; a menu
-                                                    // assigned to two slots of the same column keeps the
-                                                    // others.
-                                                    for (I = 0; I <= Columns.Count - 1; I++)
+                                                    Column = Columns[I];
+                                                    if (object.Equals(Column.Field, AComponent))
                                                     {
-                                                        Column = Columns[I];
-                                                        if (object.Equals(Column.Title.DropDownMenu, AComponent))
-                                                            Column.Title.DropDownMenu = null;
-                                                        else
-                                                            if (object.Equals(Column.Title.PopupMenu, AComponent))
-                                                                Column.Title.PopupMenu = null;
-                                                            else
-                                                                if (object.Equals(Column.DropDownMenu, AComponent))
-                                                                    Column.DropDownMenu = null;
-                                                                else
-                                                                    if (object.Equals(Column.PopupMenu, AComponent))
-                                                                        Column.PopupMenu = null;
+                                                        Column.Field = null;
+                                                        GridClosed = true;
                                                     }
                                                 }
+                                            }
+                                            finally
+                                            {
+                                                // The layout is rebuilt at once only when a column
+                                                // actually lost its field and the dataset is
+                                                // present, not being destroyed and not running with
+                                                // controls disabled; otherwise the rebuild is
+                                                // deferred, because fields are usually removed in
+                                                // bulk while a dataset closes or is destroyed.
+                                                GridOpened = GridClosed && (FDataLink.DataSet != null) && ((TComponentHelper.get_ComponentState(FDataLink.DataSet) & TComponentState.csDestroying) == 0 && !(FDataLink.DataSet.ControlsDisabled()));
+                                                if (GridOpened)
+                                                    EndLayout();
                                                 else
-                                                    if (FDataLink != null)
-                                                        if (object.Equals(AComponent, DataSource))
-                                                            DataSource = null;
-                                                        else
-                                                            if (AComponent is TField)
-                                                            {
-                                                                GridClosed = false;
-                                                                // BeginLayout is always paired with either EndLayout
-                                                                // or DeferLayout in the finally block, so the layout
-                                                                // lock is released even if clearing a column field
-                                                                // throws.
-                                                                BeginLayout();
-                                                                try
-                                                                {
-                                                                    for (I = 0; I <= Columns.Count - 1; I++)
-                                                                    {
-                                                                        Column = Columns[I];
-                                                                        if (object.Equals(Column.Field, AComponent))
-                                                                        {
-                                                                            Column.Field = null;
-                                                                            GridClosed = true;
-                                                                        }
-                                                                    }
-                                                                }
-                                                                finally
-                                                                {
-                                                                    // The layout is rebuilt at once only when a column
-                                                                    // actually lost its field and the dataset is
-                                                                    // present, not being destroyed and not running with
-                                                                    // controls disabled; otherwise the rebuild is
-                                                                    // deferred, because fields are usually removed in
-                                                                    // bulk while a dataset closes or is destroyed.
-                                                                    GridOpened = GridClosed && (FDataLink.DataSet != null) && ((TComponentHelper.get_ComponentState(FDataLink.DataSet) & TComponentState.csDestroying) == 0 && !(FDataLink.DataSet.ControlsDisabled()));
-                                                                    if (GridOpened)
-                                                                        EndLayout();
-                                                                    else
-                                                                        DeferLayout();
-                                                                }
-                                                            }
+                                                    DeferLayout();
+                                            }
+                                        }
+            }
         }
 
         protected internal virtual void OrderChanged()
@@ -784,11 +776,11 @@ namespace XDBGrids
                         if (get_RowHeights(I) != DefaultRowHeight)
                         {
                             // Converts a changed row height back into a line count: each extra
-                            // line needs FLineHeight pixels after a 3-pixel margin, the row line
+                            // line needs FLineHeight pixels after the GridStyle.DataRowSpace margin, the row line
                             // width and half a line are taken off, and the clamp at 0 keeps the
-                            // result at least 1. Example: FLineHeight 13, RowLineWidth 1, row
+                            // result at least 1. Example: FLineHeight 13, DataRowSpace 3, RowLineWidth 1, row
                             // height 30 gives (30-3-1-6)/13+1 = 2 lines.
-                            LinesCount = Math.Max(0, get_RowHeights(I) - 3 - RowLineWidth - FLineHeight / 2) / FLineHeight + 1;
+                            LinesCount = Math.Max(0, get_RowHeights(I) - GridStyle.DataRowSpace - RowLineWidth - FLineHeight / 2) / FLineHeight + 1;
                             // Only the first data row whose height differs from DefaultRowHeight
                             // decides the count; the remaining rows are not examined.
                             break;
