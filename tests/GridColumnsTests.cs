@@ -253,6 +253,10 @@ namespace Tests
             g.SetBounds(0, 0, 300, 200);                          // narrower: the minimums hold
             Assert.Equal(new[] { 80, 100, 100 }, Enumerable.Range(1, 3).Select(g.get_ColWidths));
             Assert.Equal(64, g.Columns[1].WidthBase);
+            g.SetBounds(0, 0, 400, 200);
+            int x = Title(g, 1).Right, qty = g.get_ColWidths(2);
+            Drag(g, x, 10, x + 20, 10);                           // Qty's divider while stretched: only Qty is rebased
+            Assert.Equal(new[] { 64, qty + 20, 52 }, Enumerable.Range(0, 3).Select(i => g.Columns[i].WidthBase));
         }
 
         // ---- G19 frozen columns ----

@@ -257,6 +257,8 @@ namespace Tests
             g.RecNumber = 15; Assert.Equal(15, Id(g));
             Assert.Equal((15, 28), Bar(g));
             g.Perform(M.WM_MOUSEWHEEL, -120 << 16, 0); Key(g, Up); Assert.Equal((17, 17), (g.RecNumber, Id(g)));
+            Answering("OK", () => Key(g, Del, Ctrl));               // the sequence is recounted after a delete
+            Key(g, End, Ctrl); Assert.Equal((19, 19), (g.RecCount, g.RecNumber));
         }
 
         [Fact]
@@ -340,9 +342,9 @@ namespace Tests
             var form = (TForm)g.Owner;
             var menu = new Borland.Vcl.Menus.TPopupMenu(form);
             var images = new Borland.Vcl.Controls.TImageList(form);
-            g.FillerPopupMenu = menu; g.Columns[0].PopupMenu = menu; g.TitleImages = images;
+            g.FillerPopupMenu = menu; g.Columns[0].PopupMenu = menu; g.Columns[0].Title.PopupMenu = menu; g.TitleImages = images;
             menu.Free(); images.Free();
-            Assert.Equal((null, null, null), (g.FillerPopupMenu, g.Columns[0].PopupMenu, g.TitleImages));
+            Assert.Equal((null, null, null, null), (g.FillerPopupMenu, g.Columns[0].PopupMenu, g.Columns[0].Title.PopupMenu, g.TitleImages));
             g.DataSource.Free();
             Assert.Null(g.DataSource);
             Assert.Equal(new string[0], Rows(g));
