@@ -32,7 +32,6 @@ namespace Borland.Vcl.ActnList
         public bool Visible { get; set; } = true;
         public bool AutoCheck { get; set; }
         public int ImageIndex { get; set; } = -1;
-        public int GroupIndex { get; set; }
         public int HelpContext { get; set; }
         public int ShortCut { get; set; }
         /// <summary>A disabled action does nothing; the list's OnExecute may handle it first.</summary>

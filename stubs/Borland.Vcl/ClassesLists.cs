@@ -12,7 +12,6 @@ namespace Borland.Vcl.Classes
     public class EStringListError : EListError { public EStringListError(string Msg) : base(Msg) { } }
 
     public enum TListNotification { lnAdded, lnExtracted, lnDeleted }
-    public enum TDuplicates { dupIgnore, dupAccept, dupError }
 
     /// <summary>Delphi's TList: a list of object references.</summary>
     public class TList
@@ -81,11 +80,6 @@ namespace Borland.Vcl.Classes
             return i;
         }
         public int IndexOf(object Item) => FList.IndexOf(Item);
-        public void Exchange(int Index1, int Index2)
-        {
-            CheckIndex(Index1); CheckIndex(Index2);
-            (FList[Index1], FList[Index2]) = (FList[Index2], FList[Index1]);
-        }
         public void Move(int CurIndex, int NewIndex)
         {
             if (CurIndex == NewIndex) return;
@@ -176,17 +170,6 @@ namespace Borland.Vcl.Classes
             }
             finally { EndUpdate(); }
         }
-        public virtual void Exchange(int Index1, int Index2)
-        {
-            BeginUpdate();
-            try
-            {
-                string s1 = Get(Index1); object o1 = GetObject(Index1);
-                Put(Index1, Get(Index2)); PutObject(Index1, GetObject(Index2));
-                Put(Index2, s1); PutObject(Index2, o1);
-            }
-            finally { EndUpdate(); }
-        }
         public void BeginUpdate()
         {
             if (FUpdateCount++ == 0) SetUpdateState(true);
@@ -228,71 +211,6 @@ namespace Borland.Vcl.Classes
             }
         }
 
-        /// <summary>The items separated by commas; items holding spaces, quotes or commas are double-quoted.</summary>
-        public string CommaText
-        {
-            get => GetDelimitedText(',', '"', true);
-            set => SetDelimitedText(value, ',', '"', true);
-        }
-
-        string GetDelimitedText(char Delim, char Quote, bool SpaceSeparates)
-        {
-            if (GetCount() == 1 && Get(0) == "") return Quote.ToString() + Quote;
-            StringBuilder sb = new StringBuilder();
-            for (int i = 0; i < GetCount(); i++)
-            {
-                string s = Get(i);
-                bool quote = s.IndexOf(Delim) >= 0 || s.IndexOf(Quote) >= 0;
-                foreach (char ch in s) if (ch <= ' ' && (SpaceSeparates || ch != ' ')) quote = true;
-                if (i > 0) sb.Append(Delim);
-                if (quote) sb.Append(Quote).Append(s.Replace(Quote.ToString(), Quote.ToString() + Quote)).Append(Quote);
-                else sb.Append(s);
-            }
-            return sb.ToString();
-        }
-
-        void SetDelimitedText(string Value, char Delim, char Quote, bool SpaceSeparates)
-        {
-            BeginUpdate();
-            try
-            {
-                Clear();
-                string t = Value ?? "";
-                int p = 0;
-                bool IsSep(char c) => c == Delim || (SpaceSeparates && c <= ' ');
-                while (p < t.Length && t[p] > ' ' == false && SpaceSeparates) p++;
-                while (p < t.Length)
-                {
-                    StringBuilder item = new StringBuilder();
-                    if (t[p] == Quote)
-                    {
-                        p++;
-                        while (p < t.Length)
-                        {
-                            if (t[p] == Quote)
-                            {
-                                if (p + 1 < t.Length && t[p + 1] == Quote) { item.Append(Quote); p += 2; continue; }
-                                p++;
-                                break;
-                            }
-                            item.Append(t[p++]);
-                        }
-                    }
-                    else
-                        while (p < t.Length && !IsSep(t[p])) item.Append(t[p++]);
-                    Add(item.ToString());
-                    while (p < t.Length && t[p] <= ' ' && SpaceSeparates) p++;
-                    if (p < t.Length && t[p] == Delim)
-                    {
-                        p++;
-                        while (p < t.Length && t[p] <= ' ' && SpaceSeparates) p++;
-                        if (p >= t.Length) Add("");
-                    }
-                }
-            }
-            finally { EndUpdate(); }
-        }
-
         public override void Assign(MarshalByRefObject Source)
         {
             if (Source is TStrings src)
@@ -319,29 +237,19 @@ namespace Borland.Vcl.Classes
         public override string ToString() => Text;
     }
 
-    /// <summary>Delphi's TStringList: strings with objects, optionally sorted.</summary>
+    /// <summary>Delphi's TStringList: strings with objects.</summary>
     public class TStringList : TStrings
     {
         private readonly List<string> FStrings = new List<string>();
         private readonly List<object> FObjects = new List<object>();
-        private bool FSorted;
-
-        public TDuplicates Duplicates { get; set; }
         public TNotifyEvent OnChange { get; set; }
         public TNotifyEvent OnChanging { get; set; }
-
-        public bool Sorted
-        {
-            get => FSorted;
-            set { if (FSorted != value) { if (value) Sort(); FSorted = value; } }
-        }
 
         protected override string Get(int Index) { CheckIndex(Index); return FStrings[Index]; }
         protected override int GetCount() => FStrings.Count;
         protected override object GetObject(int Index) { CheckIndex(Index); return FObjects[Index]; }
         protected override void Put(int Index, string S)
         {
-            if (FSorted) throw new EStringListError("Operation not allowed on sorted list");
             CheckIndex(Index);
             Changing(); FStrings[Index] = S; Changed();
         }
@@ -364,20 +272,13 @@ namespace Borland.Vcl.Classes
         public override int Add(string S) => AddObject(S, null);
         public override int AddObject(string S, object AObject)
         {
-            int i;
-            if (!FSorted) i = FStrings.Count;
-            else if (Find(S, out i))
-            {
-                if (Duplicates == TDuplicates.dupIgnore) return i;
-                if (Duplicates == TDuplicates.dupError) throw new EStringListError("String list does not allow duplicates");
-            }
+            int i = FStrings.Count;
             InsertItem(i, S, AObject);
             return i;
         }
         public override void Insert(int Index, string S) => InsertObject(Index, S, null);
         public override void InsertObject(int Index, string S, object AObject)
         {
-            if (FSorted) throw new EStringListError("Operation not allowed on sorted list");
             if (Index < 0 || Index > FStrings.Count) throw new EStringListError("List index out of bounds (" + Index + ")");
             InsertItem(Index, S, AObject);
         }
@@ -402,55 +303,6 @@ namespace Borland.Vcl.Classes
             Changing();
             FStrings.Clear();
             FObjects.Clear();
-            Changed();
-        }
-        public override void Move(int CurIndex, int NewIndex)
-        {
-            if (FSorted) throw new EStringListError("Operation not allowed on sorted list");
-            base.Move(CurIndex, NewIndex);
-        }
-        public override void Exchange(int Index1, int Index2)
-        {
-            CheckIndex(Index1); CheckIndex(Index2);
-            Changing();
-            (FStrings[Index1], FStrings[Index2]) = (FStrings[Index2], FStrings[Index1]);
-            (FObjects[Index1], FObjects[Index2]) = (FObjects[Index2], FObjects[Index1]);
-            Changed();
-        }
-        public override int IndexOf(string S)
-        {
-            if (!FSorted) return base.IndexOf(S);
-            return Find(S, out int i) ? i : -1;
-        }
-
-        /// <summary>Binary search in a sorted list: true when found; Index is where S is or would go.</summary>
-        public virtual bool Find(string S, out int Index)
-        {
-            int lo = 0, hi = FStrings.Count - 1;
-            bool found = false;
-            while (lo <= hi)
-            {
-                int mid = (lo + hi) / 2;
-                int c = CompareStrings(FStrings[mid], S);
-                if (c < 0) lo = mid + 1;
-                else
-                {
-                    hi = mid - 1;
-                    if (c == 0) { found = true; if (Duplicates != TDuplicates.dupAccept) lo = mid; }
-                }
-            }
-            Index = lo;
-            return found;
-        }
-        public virtual void Sort()
-        {
-            if (FStrings.Count < 2) return;
-            Changing();
-            var pairs = new List<KeyValuePair<string, object>>();
-            for (int i = 0; i < FStrings.Count; i++) pairs.Add(new KeyValuePair<string, object>(FStrings[i], FObjects[i]));
-            var sorted = new List<KeyValuePair<string, object>>(pairs);
-            sorted.Sort((a, b) => { int c = CompareStrings(a.Key, b.Key); return c != 0 ? c : pairs.IndexOf(a) - pairs.IndexOf(b); });
-            for (int i = 0; i < sorted.Count; i++) { FStrings[i] = sorted[i].Key; FObjects[i] = sorted[i].Value; }
             Changed();
         }
     }

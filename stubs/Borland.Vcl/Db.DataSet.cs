@@ -288,16 +288,9 @@ namespace Borland.Vcl.Db
             return FRows.FindIndex(r => r.Id == id);
         }
         private static string BookmarkText(IntPtr Bookmark) => Bookmark == IntPtr.Zero ? "" : Marshal.PtrToStringAnsi(Bookmark);
-        public IntPtr GetBookmark()
-        {
-            string b = Bookmark;
-            return b.Length == 0 ? IntPtr.Zero : Marshal.StringToHGlobalAnsi(b);
-        }
-        public void FreeBookmark(IntPtr Bookmark) { if (Bookmark != IntPtr.Zero) Marshal.FreeHGlobal(Bookmark); }
         public virtual bool BookmarkValid(IntPtr Bookmark) => FindBookmark(BookmarkText(Bookmark)) >= 0;
         public bool BookmarkValid(string Bookmark) => FindBookmark(Bookmark) >= 0;
         /// <summary>Orders two bookmarks by the position of their records (-1, 0, 1); an empty one comes first.</summary>
-        public virtual int CompareBookmarks(IntPtr Bookmark1, IntPtr Bookmark2) => CompareBookmarks(BookmarkText(Bookmark1), BookmarkText(Bookmark2));
         public int CompareBookmarks(string Bookmark1, string Bookmark2)
         {
             if (string.IsNullOrEmpty(Bookmark1) || string.IsNullOrEmpty(Bookmark2))
@@ -306,7 +299,6 @@ namespace Borland.Vcl.Db
             int c = i1 >= 0 && i2 >= 0 ? i1.CompareTo(i2) : string.CompareOrdinal(Bookmark1, Bookmark2);
             return Math.Sign(c);
         }
-        public void GotoBookmark(IntPtr Bookmark) => GotoBookmark(BookmarkText(Bookmark));
         public void GotoBookmark(string Bookmark)
         {
             CheckBrowseMode();

@@ -1,5 +1,5 @@
-// Stand-in for the VCL.NET unit Borland.Vcl.ExtCtrls: panels, shapes, splitters, images and bevels; they paint onto
-// their canvas and keep their state.
+// Stand-in for the VCL.NET unit Borland.Vcl.ExtCtrls: panels, shapes and splitters; they paint onto their canvas
+// and keep their state.
 using System;
 using System.ComponentModel;
 using Borland.Vcl.Classes;
@@ -11,8 +11,6 @@ namespace Borland.Vcl.ExtCtrls
 {
     public enum TBevelCut { bvNone, bvLowered, bvRaised, bvSpace }
     public enum TShapeType { stRectangle, stSquare, stRoundRect, stRoundSquare, stEllipse, stCircle }
-    public enum TBevelShape { bsBox, bsFrame, bsTopLine, bsBottomLine, bsLeftLine, bsRightLine, bsSpacer }
-    public enum TBevelStyle { bsLowered, bsRaised }
     public delegate void TCanResizeEvent(object Sender, ref int NewSize, ref bool Accept);
 
     public class TCustomPanel : TCustomControl
@@ -139,44 +137,6 @@ namespace Borland.Vcl.ExtCtrls
         {
             Canvas.Brush.Color = Color;
             Canvas.FillRect(ClientRect);
-        }
-    }
-
-    public class TImage : TGraphicControl
-    {
-        private readonly TPicture FPicture = new TPicture();
-        public TImage(Component AOwner) : base(AOwner) { SetBounds(0, 0, 105, 105); FPicture.OnChange = s => Invalidate(); }
-        public TPicture Picture { get => FPicture; set => FPicture.Assign(value); }
-        public bool Stretch { get; set; }
-        public bool Center { get; set; }
-        public bool Transparent { get; set; }
-        public bool AutoSize { get; set; }
-        protected internal override void Paint()
-        {
-            TGraphic g = FPicture.Graphic;
-            if (g == null) return;
-            if (Stretch) Canvas.StretchDraw(ClientRect, g);
-            else if (Center) Canvas.Draw((Width - g.Width) / 2, (Height - g.Height) / 2, g);
-            else Canvas.Draw(0, 0, g);
-        }
-    }
-
-    public class TBevel : TGraphicControl
-    {
-        public TBevel(Component AOwner) : base(AOwner) { SetBounds(0, 0, 50, 50); }
-        public TBevelShape Shape { get; set; }
-        public TBevelStyle Style { get; set; }
-        protected internal override void Paint()
-        {
-            Canvas.Brush.Color = Style == TBevelStyle.bsLowered ? TColor.clBtnShadow : TColor.clBtnHighlight;
-            if (Shape == TBevelShape.bsBox || Shape == TBevelShape.bsFrame) Canvas.FrameRect(ClientRect);
-            else if (Shape != TBevelShape.bsSpacer)
-            {
-                bool horz = Shape == TBevelShape.bsTopLine || Shape == TBevelShape.bsBottomLine;
-                int at = Shape == TBevelShape.bsBottomLine ? Height - 1 : Shape == TBevelShape.bsRightLine ? Width - 1 : 0;
-                Canvas.Pen.Color = Canvas.Brush.Color;
-                if (horz) { Canvas.MoveTo(0, at); Canvas.LineTo(Width, at); } else { Canvas.MoveTo(at, 0); Canvas.LineTo(at, Height); }
-            }
         }
     }
 

@@ -28,7 +28,6 @@ namespace Borland.Vcl.Graphics
     public enum TBrushStyle { bsSolid, bsClear, bsHorizontal, bsVertical, bsFDiagonal, bsBDiagonal, bsCross, bsDiagCross }
     public enum TPenStyle { psSolid, psDash, psDot, psDashDot, psDashDotDot, psClear, psInsideFrame }
     public enum TPenMode { pmBlack, pmWhite, pmNop, pmNot, pmCopy, pmNotCopy, pmMergePenNot, pmMaskPenNot, pmMergeNotPen, pmMaskNotPen, pmMerge, pmNotMerge, pmMask, pmNotMask, pmXor, pmNotXor }
-    public enum TFontStyle { fsBold, fsItalic, fsUnderline, fsStrikeOut }
     [Flags] public enum TFontStyles { fsBold = 1, fsItalic = 2, fsUnderline = 4, fsStrikeOut = 8 }
     public enum TFontPitch { fpDefault, fpVariable, fpFixed }
     public enum TCanvasOrientation { coLeftToRight, coRightToLeft }

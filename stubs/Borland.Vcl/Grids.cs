@@ -199,7 +199,6 @@ namespace Borland.Vcl.Grids
         [System.ComponentModel.Browsable(false)] public int Row { get => FCurrent.Y; set { if (value != FCurrent.Y) FocusCell(FCurrent.X, value, true); } }
         [System.ComponentModel.Browsable(false)] public int LeftCol { get => FTopLeft.X; set { if (value != FTopLeft.X) MoveTopLeft(value, FTopLeft.Y); } }
         [System.ComponentModel.Browsable(false)] public int TopRow { get => FTopLeft.Y; set { if (value != FTopLeft.Y) MoveTopLeft(FTopLeft.X, value); } }
-        public int VisibleColCount { get { TGridDrawInfo D = default; CalcDrawInfo(ref D); return Math.Max(0, D.Horz.LastFullVisibleCell - LeftCol + 1); } }
         public int VisibleRowCount { get { TGridDrawInfo D = default; CalcDrawInfo(ref D); return Math.Max(0, D.Vert.LastFullVisibleCell - TopRow + 1); } }
         public TGridRect Selection
         {
@@ -634,50 +633,6 @@ namespace Borland.Vcl.Grids
         }
 
         // ---- keys
-        protected internal override void KeyDown(ref ushort Key, TShiftState Shift)
-        {
-            base.KeyDown(ref Key, Shift);
-            if (Key == 0 || !CanGridAcceptKey(Key, Shift)) return;
-            bool Ctrl = (Shift & TShiftState.ssCtrl) != 0, RowSelect = (FOptions & TGridOptions.goRowSelect) != 0;
-            int C = FCurrent.X, R = FCurrent.Y, Page = Math.Max(1, VisibleRowCount);
-            switch (Key)
-            {
-                case VK_UP: R--; break;
-                case VK_DOWN: R++; break;
-                case VK_PRIOR: R = Ctrl ? FTopLeft.Y : R - Page; break;
-                case VK_NEXT: R = Ctrl ? FTopLeft.Y + Page - 1 : R + Page; break;
-                case VK_LEFT: if (RowSelect) { LeftCol = LeftCol - 1; return; } C--; break;
-                case VK_RIGHT: if (RowSelect) { TGridDrawInfo D = default; CalcDrawInfo(ref D); LeftCol = Math.Min(LeftCol + 1, MaxFirstCell(true, D.Horz)); return; } C++; break;
-                case VK_HOME: if (Ctrl || RowSelect) R = FFixedRows; C = FFixedCols; break;
-                case VK_END: if (Ctrl || RowSelect) R = FRowCount - 1; C = FColCount - 1; break;
-                case VK_TAB:
-                    if ((FOptions & TGridOptions.goTabs) == 0 || (Shift & TShiftState.ssAlt) != 0) return;
-                    if (!TabMove((Shift & TShiftState.ssShift) == 0, ref C, ref R)) return;
-                    break;
-                case VK_F2: EditorMode = true; return;
-                case VK_ESCAPE:
-                    if (FEditorMode && (FOptions & TGridOptions.goAlwaysShowEditor) == 0) { FInplaceEdit?.Reset(); HideEditor(); }
-                    return;
-                default: return;
-            }
-            C = Math.Min(Math.Max(C, FFixedCols), FColCount - 1);
-            R = Math.Min(Math.Max(R, FFixedRows), FRowCount - 1);
-            if (C != FCurrent.X || R != FCurrent.Y)
-                MoveCurrent(C, R, (Shift & TShiftState.ssShift) == 0 || (FOptions & TGridOptions.goRangeSelect) == 0, true);
-        }
-        bool TabMove(bool Forward, ref int C, ref int R)
-        {
-            int Cells = (FColCount - FFixedCols) * (FRowCount - FFixedRows);
-            for (int N = 0; N < Cells; N++)
-            {
-                C += Forward ? 1 : -1;
-                if (C >= FColCount) { C = FFixedCols; R++; } else if (C < FFixedCols) { C = FColCount - 1; R--; }
-                if (R >= FRowCount) R = FFixedRows; else if (R < FFixedRows) R = FRowCount - 1;
-                if (get_TabStops(C)) return true;
-            }
-            return false;
-        }
-
         protected internal override void KeyPress(ref char Key)
         {
             base.KeyPress(ref Key);
@@ -697,11 +652,7 @@ namespace Borland.Vcl.Grids
         }
 
         /// <summary>Runs a key the editor passes on through the grid's own handlers (not back to the editor).</summary>
-        internal void EditorKeyDown(ref ushort Key, TShiftState Shift)
-        {
-            FEditorKey = true;
-            try { KeyDown(ref Key, Shift); } finally { FEditorKey = false; }
-        }
+        internal void EditorKeyDown(ref ushort Key, TShiftState Shift) => KeyDown(ref Key, Shift);
         internal void EditorKeyPress(ref char Key)
         {
             FEditorKey = true;

@@ -27,7 +27,6 @@ namespace Borland.Vcl.Menus
         public int ImageIndex { get => Act?.ImageIndex ?? FImageIndex; set { FImageIndex = value; if (Act != null) Act.ImageIndex = value; } }
         public string Hint { get; set; } = "";
         public int ShortCut { get; set; }
-        public int GroupIndex { get; set; }
         public bool AutoCheck { get; set; }
         public TNotifyEvent OnClick { get; set; }
         public int Count => FItems.Count;

@@ -1,4 +1,4 @@
-// Stand-in for the VCL.NET unit Borland.Vcl.StdCtrls: list boxes, buttons, check boxes, labels, group boxes and memos
+// Stand-in for the VCL.NET unit Borland.Vcl.StdCtrls: list boxes, buttons, labels, group boxes and memos
 // (TCustomEdit/TEdit are in Edits.cs). They keep their state, paint onto their canvas and fire their events.
 using System;
 using System.Collections.Generic;
@@ -34,15 +34,11 @@ namespace Borland.Vcl.StdCtrls
         public override void Delete(int Index) { FList.RemoveAt(Index); FListBox.ItemsChanged(); }
         public override void Insert(int Index, string S)
         {
-            if (FListBox.Sorted && Index == FList.Count)
-                while (Index > 0 && CompareStrings(FList[Index - 1].S, S) > 0) Index--;
-            FList.Insert(FLastIndex = Index, new Entry { S = S });
+            FList.Insert(Index, new Entry { S = S });
             FListBox.ItemsChanged();
         }
-        int FLastIndex;
-        /// <summary>Returns where the item went (a sorted list puts it in order).</summary>
-        public override int Add(string S) { Insert(FList.Count, S); return FLastIndex; }
-        public override int AddObject(string S, object AObject) { Insert(FList.Count, S); FList[FLastIndex].O = AObject; return FLastIndex; }
+        public override int Add(string S) { Insert(FList.Count, S); return FList.Count - 1; }
+        public override int AddObject(string S, object AObject) { int i = Add(S); FList[i].O = AObject; return i; }
         public override void Move(int CurIndex, int NewIndex)
         {
             if (CurIndex == NewIndex) return;
@@ -50,11 +46,6 @@ namespace Borland.Vcl.StdCtrls
             FList.RemoveAt(CurIndex);
             FList.Insert(NewIndex, e);
             if (FListBox.FItemIndex == CurIndex) FListBox.FItemIndex = NewIndex;
-            FListBox.Invalidate();
-        }
-        public override void Exchange(int Index1, int Index2)
-        {
-            (FList[Index1], FList[Index2]) = (FList[Index2], FList[Index1]);
             FListBox.Invalidate();
         }
     }
@@ -66,7 +57,6 @@ namespace Borland.Vcl.StdCtrls
         private readonly TCanvas FCanvas = new TCanvas();
         internal int FItemIndex = -1;
         private int FTopIndex, FItemHeight = 16;
-        private bool FSorted;
 
         public TCustomListBox(Component AOwner) : base(AOwner)
         {
@@ -84,17 +74,6 @@ namespace Borland.Vcl.StdCtrls
         public TListBoxStyle Style { get; set; }
         public int Columns { get; set; }
         public TDrawItemEvent OnDrawItem { get; set; }
-        public bool Sorted
-        {
-            get => FSorted;
-            set
-            {
-                if (FSorted == value) return;
-                FSorted = value;
-                if (value) FItems.FList.Sort((a, b) => FItems.CompareStrings(a.S, b.S));
-                Invalidate();
-            }
-        }
         public int ItemHeight { get => FItemHeight; set { if (value > 0) { FItemHeight = value; Invalidate(); } } }
 
         /// <summary>The current item (-1 for none); without MultiSelect it is also the only selected item.</summary>
@@ -229,11 +208,6 @@ namespace Borland.Vcl.StdCtrls
         }
     }
 
-    public class TListBox : TCustomListBox
-    {
-        public TListBox(Component AOwner) : base(AOwner) { }
-    }
-
     public class TButtonControl : TWinControl
     {
         public TButtonControl(Component AOwner) : base(AOwner) { TabStop = true; }
@@ -254,38 +228,6 @@ namespace Borland.Vcl.StdCtrls
         }
         /// <summary>Clicks the button as the user would (only when it is enabled).</summary>
         public void PerformClick() { if (Enabled) Click(); }
-    }
-
-    public class TCustomCheckBox : TButtonControl
-    {
-        private TCheckBoxState FState;
-        public TCustomCheckBox(Component AOwner) : base(AOwner) { SetBounds(0, 0, 97, 17); }
-        public bool AllowGrayed { get; set; }
-        public TAlignment Alignment { get; set; } = TAlignment.taRightJustify;
-        public TCheckBoxState State
-        {
-            get => FState;
-            set { if (FState == value) return; FState = value; Invalidate(); FSetting = true; try { Click(); } finally { FSetting = false; } }
-        }
-        public bool Checked { get => FState == TCheckBoxState.cbChecked; set => State = value ? TCheckBoxState.cbChecked : TCheckBoxState.cbUnchecked; }
-        bool FSetting;
-        /// <summary>A user's click (mouse or Space) moves to the next state, whose change fires OnClick.</summary>
-        protected internal override void Click()
-        {
-            if (FSetting) { base.Click(); return; }
-            State = FState == TCheckBoxState.cbUnchecked ? TCheckBoxState.cbChecked
-                : FState == TCheckBoxState.cbChecked && AllowGrayed ? TCheckBoxState.cbGrayed : TCheckBoxState.cbUnchecked;
-        }
-        protected internal override void KeyPress(ref char Key)
-        {
-            base.KeyPress(ref Key);
-            if (Key == ' ') { Click(); Key = '\0'; }
-        }
-    }
-
-    public class TCheckBox : TCustomCheckBox
-    {
-        public TCheckBox(Component AOwner) : base(AOwner) { }
     }
 
     public class TCustomLabel : TGraphicControl

@@ -208,14 +208,6 @@ namespace Borland.Vcl.Windows
             else TCanvas.FromHandle(hDC)?.RecordText(lpRect, s);
             return TCanvas.CharHeight;
         }
-        /// <summary>Records the text (clipped to Rect when given) on the canvas owning the DC.</summary>
-        public static bool ExtTextOut(uint DC, int X, int Y, uint Options, ref TRect Rect, string Str, int Count, IntPtr Dx)
-        {
-            string s = Str ?? "";
-            if (Count >= 0 && Count < s.Length) s = s.Substring(0, Count);
-            TCanvas.FromHandle(DC)?.RecordText(new TRect(X, Y, X + s.Length * TCanvas.CharWidth, Y + TCanvas.CharHeight), s);
-            return true;
-        }
         public static bool GetTextMetrics(uint hdc, out tagTEXTMETRIC lptm)
         {
             lptm = new tagTEXTMETRIC { tmHeight = TCanvas.CharHeight, tmAscent = 10, tmDescent = 3, tmAveCharWidth = TCanvas.CharWidth, tmMaxCharWidth = TCanvas.CharWidth, tmWeight = 400 };
