@@ -90,7 +90,6 @@ namespace Borland.Vcl.Classes
         }
         public object First() => get_Items(0);
         public object Last() => get_Items(FList.Count - 1);
-        public void Sort(Comparison<object> Compare) => FList.Sort(Compare);
         public virtual void Clear()
         {
             while (FList.Count > 0) Delete(FList.Count - 1);

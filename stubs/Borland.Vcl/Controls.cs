@@ -601,7 +601,6 @@ namespace Borland.Vcl.Controls
         }
         public virtual void Update() => FParent?.Update();
         public virtual void Repaint() { Invalidate(); Update(); }
-        public void Refresh() => Repaint();
 
         // ---- stored specifiers ----
         protected bool stored_Anchors() => Anchors != (TAnchors.akLeft | TAnchors.akTop);

@@ -10,7 +10,6 @@ using Borland.Vcl.Types;
 namespace Borland.Vcl.ExtCtrls
 {
     public enum TBevelCut { bvNone, bvLowered, bvRaised, bvSpace }
-    public enum TShapeType { stRectangle, stSquare, stRoundRect, stRoundSquare, stEllipse, stCircle }
     public delegate void TCanResizeEvent(object Sender, ref int NewSize, ref bool Accept);
 
     public class TCustomPanel : TCustomControl
@@ -55,7 +54,6 @@ namespace Borland.Vcl.ExtCtrls
     {
         private readonly TBrush FBrush = new TBrush();
         private readonly TPen FPen = new TPen();
-        private TShapeType FShape;
         public TShape(Component AOwner) : base(AOwner)
         {
             SetBounds(0, 0, 65, 65);
@@ -64,14 +62,11 @@ namespace Borland.Vcl.ExtCtrls
         void StyleChanged(object Sender) => Invalidate();
         public TBrush Brush { get => FBrush; set => FBrush.Assign(value); }
         public TPen Pen { get => FPen; set => FPen.Assign(value); }
-        public TShapeType Shape { get => FShape; set { FShape = value; Invalidate(); } }
         protected internal override void Paint()
         {
             Canvas.Pen = FPen;
             Canvas.Brush = FBrush;
-            int w = Width, h = Height;
-            if (FShape == TShapeType.stSquare || FShape == TShapeType.stRoundSquare || FShape == TShapeType.stCircle) w = h = Math.Min(w, h);
-            Canvas.Rectangle(0, 0, w, h);
+            Canvas.Rectangle(0, 0, Width, Height);
         }
         public class __n3a9c3bd391576e5d3407e733 : TComponentClass
         {

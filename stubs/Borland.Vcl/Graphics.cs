@@ -215,7 +215,6 @@ namespace Borland.Vcl.Graphics
         public void set_Pixels(int X, int Y, TColor Value) => FPixels[((long)X << 32) | (uint)Y] = Value;
         public void Lock() { }
         public void Unlock() { }
-        public virtual void Refresh() { }
         public override void Destroy() { Handle = 0; }
     }
 

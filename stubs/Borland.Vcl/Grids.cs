@@ -46,8 +46,7 @@ namespace Borland.Vcl.Grids
 
     public class TCustomGrid : TCustomControl
     {
-        const int VK_TAB = 9, VK_ESCAPE = 27, VK_PRIOR = 33, VK_NEXT = 34, VK_END = 35, VK_HOME = 36, VK_LEFT = 37,
-            VK_UP = 38, VK_RIGHT = 39, VK_DOWN = 40, VK_F2 = 113, SizingTolerance = 3;
+        const int SizingTolerance = 3;
 
         int FColCount = 5, FRowCount = 5, FFixedCols = 1, FFixedRows = 1, FDefaultColWidth = 64, FDefaultRowHeight = 24, FGridLineWidth = 1;
         readonly List<int> FColWidths = new List<int>(), FRowHeights = new List<int>();

@@ -32,7 +32,6 @@ namespace Borland.Vcl.Messages
         public ushort CharCode { get => (ushort)WParam; set => SetWParam(value); }
         public int KeyData { get => LParam; set => SetLParam(value); }
     }
-    public class TWMChar : TWMKey { public TWMChar() { } public TWMChar(TMessage M) : base(M) { } }
 
     public class TWMPosition : TMessage
     {
