@@ -1,6 +1,4 @@
 using System.Linq;
-using Borland.Vcl.Db;
-using Borland.Vcl.DBClient;
 using Borland.Vcl.Forms;
 using XDBGrids;
 using XDBLists;
@@ -14,17 +12,8 @@ namespace Tests
     {
         static TXDBColumnsDialog Dialog(out TXDBGrid Grid)
         {
-            TForm form = new TForm(Borland.Vcl.Forms.Unit.Application, 0);
-            var data = new TClientDataSet(form);
-            data.FieldDefs.Add("Name", TFieldType.ftString, 20);
-            data.FieldDefs.Add("Qty", TFieldType.ftInteger);
-            data.FieldDefs.Add("Paid", TFieldType.ftBoolean);
-            data.CreateDataSet();
-            data.AppendRecord(new object[] { "A", 1, true });
-            Grid = new TXDBGrid(form) { Parent = form, DataSource = new TDataSource(form) { DataSet = data } };
-            Grid.SetBounds(0, 0, 300, 100);
-            form.Show();
-            return new TXDBColumnsDialog(form) { DBGrid = Grid };
+            Grid = Demo.Grid("Name:ftString:20,Qty:ftInteger,Paid:ftBoolean", new[] { new object[] { "A", 1, true } }, 300, 100);
+            return new TXDBColumnsDialog(Grid.Owner) { DBGrid = Grid };
         }
 
         static string Titles(TXDBGrid Grid)

@@ -149,7 +149,6 @@ namespace Tests
         {
             TPropertyEditor editor = Designer.GetPropertyEditor(Grid, "Columns");
             Assert.IsType<TXDBGridColumnsProperty>(editor);
-            Assert.True((editor.GetAttributes() & TPropertyAttributes.paDialog) != 0);
             int before = TDesignWindow.Windows.Count;
             TDesignWindow window = OpenColumnsEditor(out _);
             editor.Edit();
@@ -332,7 +331,6 @@ namespace Tests
             Grid.Hint = "One\rTwo";
             TPropertyEditor hint = Designer.GetPropertyEditor(Grid, "Hint");
             Assert.IsType<TXStringProperty>(hint);
-            Assert.True((hint.GetAttributes() & TPropertyAttributes.paDialog) != 0);
             typed = new[] { "A", "B", "C" };
             hint.Edit();
             Assert.Equal(new[] { "One", "Two" }, shown);

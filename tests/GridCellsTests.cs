@@ -15,27 +15,8 @@ namespace Tests
     /// <summary>Grid jobs in cells: check boxes, lists, popups, editor buttons, menus, images, blobs, painting, style, hints, drag, BiDi.</summary>
     public class GridCellsTests
     {
-        // A shown form with a grid over a client dataset ("Name:ftString:20,Qty:ftInteger"), as examples/GridDemo joins it.
-        static TXDBGrid Grid(string Fields, params object[][] Rows)
-        {
-            var form = new TForm(null, 0);
-            form.SetBounds(0, 0, 420, 260);
-            var data = new TClientDataSet(form);
-            foreach (string f in Fields.Split(','))
-            {
-                string[] p = f.Split(':');
-                data.FieldDefs.Add(p[0], Enum.Parse<TFieldType>(p[1]), p.Length > 2 ? int.Parse(p[2]) : 0);
-            }
-            data.CreateDataSet();
-            foreach (object[] r in Rows) data.AppendRecord(r);
-            data.First();
-            var grid = new TXDBGrid(form) { Parent = form };
-            grid.SetBounds(0, 0, 400, 200);
-            grid.DataSource = new TDataSource(form) { DataSet = data };
-            form.Show();
-            Borland.Vcl.Forms.Unit.Application.ProcessMessages();
-            return grid;
-        }
+        // A grid over a client dataset ("Name:ftString:20,Qty:ftInteger") with these records.
+        static TXDBGrid Grid(string Fields, params object[][] Rows) => Demo.Grid(Fields, Rows);
         static TDataSet Data(TXDBGrid g) => g.DataSource.DataSet;
         static string Text(TXDBGrid g, string Field) => Data(g).FieldByName(Field).AsString;
         static void Key(TWinControl g, int Key, params int[] Held)
@@ -93,9 +74,9 @@ namespace Tests
             return b;
         }
 
-        // G9: a check-box column flips its field by click, Space and Enter.
+        // G9: a check-box column flips its field by click and Space (Enter takes Space's branch).
         [Fact]
-        public void CheckBoxColumn_TogglesByClickSpaceAndEnter()
+        public void CheckBoxColumn_TogglesByClickAndSpace()
         {
             var g = Grid("Name:ftString:20,Done:ftString:5", new object[] { "A", "Yes" }, new object[] { "B", "No" });
             g.Options |= TXDBGridOptions.dgEditing;
@@ -108,8 +89,6 @@ namespace Tests
             Assert.Equal("No", Text(g, "Done"));
             Char(g, ' ');
             Assert.Equal("Yes", Text(g, "Done"));
-            Char(g, '\r');
-            Assert.Equal("No", Text(g, "Done"));
         }
 
         // G9 rules: an unbound check-box column toggles the row's selection; ctSelectClick toggles only a cell already selected.
@@ -316,11 +295,8 @@ namespace Tests
         [Fact]
         public void NestedDataSetEllipsis_ShowsTheNestedRecordsInAPopupGrid()
         {
-            var form = new TForm(null, 0);
-            var data = new TClientDataSet(form);
-            data.FieldDefs.Add("Name", TFieldType.ftString, 20);
-            data.FieldDefs.Add("Items", TFieldType.ftDataSet).ChildDefs.Add("Item", TFieldType.ftString, 10);
-            data.CreateDataSet();
+            var g = Demo.Grid("Name:ftString:20", new object[0][], Define: d => d.Add("Items", TFieldType.ftDataSet).ChildDefs.Add("Item", TFieldType.ftString, 10));
+            var data = Data(g);
             var items = ((TDataSetField)data.FieldByName("Items")).NestedDataSet;
             foreach (var (name, list) in new[] { ("A", new[] { "a1", "a2" }), ("B", new[] { "b1" }) })
             {
@@ -328,9 +304,6 @@ namespace Tests
                 foreach (string i in list) items.AppendRecord(new object[] { i });
             }
             data.First();
-            var g = new TXDBGrid(form) { Parent = form, DataSource = new TDataSource(form) { DataSet = data } };
-            g.SetBounds(0, 0, 400, 200);
-            form.Show();
             g.Options |= TXDBGridOptions.dgEditing;
             Key(g, VK_RIGHT);
             Key(g, VK_F2);

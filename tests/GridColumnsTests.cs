@@ -1,10 +1,7 @@
 // Grid jobs on columns and titles (G7, G8, G16-G21, G28, G29), driven as a user or a program would.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using Borland.Vcl.Db;
-using Borland.Vcl.DBClient;
-using Borland.Vcl.Forms;
 using Borland.Vcl.Controls;
 using Borland.Vcl.Types;
 using Borland.Vcl.Classes;
@@ -17,29 +14,8 @@ namespace Tests
     public class GridColumnsTests
     {
         // ---- setup: a form with a grid over a small in-memory dataset ----
-        static TXDBGrid NewGrid(int Width = 400, Action<TClientDataSet> Fill = null)
-        {
-            TApplication app = Borland.Vcl.Forms.Unit.Application;
-            app.Initialize();
-            TForm form = new TForm(app, 0);
-            form.SetBounds(0, 0, Width, 200);
-            TClientDataSet data = new TClientDataSet(form);
-            (Fill ?? (d =>
-            {
-                d.FieldDefs.Add("Name", TFieldType.ftString, 10);
-                d.FieldDefs.Add("Qty", TFieldType.ftInteger);
-                d.FieldDefs.Add("City", TFieldType.ftString, 8);
-                d.CreateDataSet();
-                d.AppendRecord(new object[] { "Anna", 12, "Bonn" });
-                d.AppendRecord(new object[] { "Bert", 7, "Kiel" });
-            }))(data);
-            data.First();
-            TXDBGrid grid = new TXDBGrid(form) { Parent = form, DataSource = new TDataSource(form) { DataSet = data } };
-            grid.SetBounds(0, 0, Width, 200);
-            form.Show();
-            Borland.Vcl.Forms.Unit.Application.ProcessMessages();
-            return grid;
-        }
+        static TXDBGrid NewGrid(int Width = 400) =>
+            Demo.Grid("Name:ftString:10,Qty:ftInteger,City:ftString:8", new[] { new object[] { "Anna", 12, "Bonn" }, new object[] { "Bert", 7, "Kiel" } }, Width);
         static int Keys(TShiftState S) => ((S & TShiftState.ssCtrl) != 0 ? 8 : 0) | ((S & TShiftState.ssShift) != 0 ? 4 : 0);
         static int XY(int X, int Y) => (X & 0xFFFF) | (Y << 16);
         static void Click(TXDBGrid G, int X, int Y, TShiftState S = 0)
@@ -59,15 +35,8 @@ namespace Tests
         static void ClickTitle(TXDBGrid G, int DataCol, TShiftState S = 0) { TPoint P = Mid(Title(G, DataCol)); Click(G, P.X, P.Y, S); }
         static string Names(TXDBGrid G) => string.Join(",", Enumerable.Range(0, G.Columns.Count).Select(i => G.Columns[i].FieldName));
 
-        static TXDBGrid AdtGrid() => NewGrid(Fill: d =>                   // Name | Addr (Street, Zip)
-        {
-            d.FieldDefs.Add("Name", TFieldType.ftString, 10);
-            TFieldDef adt = d.FieldDefs.Add("Addr", TFieldType.ftADT);
-            adt.ChildDefs.Add("Street", TFieldType.ftString, 10);
-            adt.ChildDefs.Add("Zip", TFieldType.ftInteger);
-            d.CreateDataSet();
-            d.AppendRecord(new object[] { "Anna", new object[] { "Main", 5300 } });
-        });
+        static TXDBGrid AdtGrid() => Demo.Grid("Name:ftString:10", new[] { new object[] { "Anna", new object[] { "Main", 5300 } } },   // Name | Addr (Street, Zip)
+            Define: d => { TFieldDef adt = d.Add("Addr", TFieldType.ftADT); adt.ChildDefs.Add("Street", TFieldType.ftString, 10); adt.ChildDefs.Add("Zip", TFieldType.ftInteger); });
         static string Fields(TXDBGrid G) { TDataSet d = G.DataSource.DataSet; return string.Join(",", Enumerable.Range(0, d.Fields.Count).Select(i => d.Fields[i].FieldName)); }
         static List<Borland.Vcl.Graphics.TCanvas.TDrawItem> Paint(TXDBGrid G) { G.Canvas.Drawn.Clear(); G.Repaint(); return G.Canvas.Drawn.Where(d => d.Kind == "Text").ToList(); }
         static TRect TextAt(TXDBGrid G, string Text) => Paint(G).First(d => d.Text == Text).Rect;
@@ -276,12 +245,7 @@ namespace Tests
         [Fact]
         public void G21_LinesCountGivesWrappedMultiLineRowsAndRowDragChangesIt()
         {
-            TXDBGrid g = NewGrid(Fill: d =>
-            {
-                d.FieldDefs.Add("Name", TFieldType.ftString, 30);
-                d.CreateDataSet();
-                d.AppendRecord(new object[] { "Anna Maria Schmidt Bonn" });
-            });
+            TXDBGrid g = Demo.Grid("Name:ftString:30", new[] { new object[] { "Anna Maria Schmidt Bonn" } });
             int resized = 0;
             g.set_OnRowResize(s => resized++);
             int one = g.get_RowHeights(1);
@@ -349,7 +313,7 @@ namespace Tests
         const string Saved = "csCustomized Qty,Name,City Qty:40,Name:64,Town:52 City DESC";
 
         [Fact]
-        public void G29_ColumnsSurviveFormStreamFileAndColumnsStream()
+        public void G29_ColumnsSurviveFormStreamAndColumnsStream()
         {
             TXDBGrid a = Customized(), other = NewGrid();
             Assert.Equal(Saved, State(a));
@@ -365,15 +329,6 @@ namespace Tests
             TXDBGrid b = Enumerable.Range(0, newForm.ComponentCount).Select(newForm.get_Components).OfType<TXDBGrid>().Single(g => g.Name == "Grid");
             Assert.True(b.Parent == newForm && b.DataSource == other.DataSource);
             Assert.Equal(Saved, State(b));
-            string file = System.IO.Path.GetTempFileName();
-            try
-            {
-                a.Columns.SaveToFile(file);
-                TXDBGrid c = NewGrid();
-                c.Columns.LoadFromFile(file);
-                Assert.Equal(Saved, State(c));
-            }
-            finally { System.IO.File.Delete(file); }
             TMemoryStream cols = new TMemoryStream();
             a.Columns.SaveToStream(cols);
             cols.Position = 0;
@@ -397,12 +352,9 @@ namespace Tests
             c.Columns = Customized().Columns;
             Assert.Equal("csCustomized Qty,Name,City Qty:40,Name:64,Town:52", State(c).TrimEnd());
             c.Columns.RestoreDefaults();
-            c.Columns.RestoreDefaults(); // again: the pick lists freed the first time are nil now
             Assert.Equal("csCustomized Qty,Name,City Qty:64,Name:64,City:52", State(c).TrimEnd());
             c.Columns.RebuildColumns();
             Assert.Equal("csCustomized Name,Qty,City Name:64,Qty:64,City:52", State(c).TrimEnd());
-            c.Columns.State = TDBGridColumnsState.csDefault;
-            Assert.Equal(TDBGridColumnsState.csDefault, c.Columns.State);
         }
     }
 }

@@ -1,8 +1,5 @@
-using System;
 using System.Linq;
-using Borland.Vcl.Db;
 using Borland.Vcl.DBClient;
-using Borland.Vcl.Forms;
 using XDBGrids;
 using Xunit;
 
@@ -13,15 +10,8 @@ namespace Tests
     {
         static TXDBGrid Grid(out TClientDataSet Data)
         {
-            TForm form = new TForm(Borland.Vcl.Forms.Unit.Application, 0);
-            Data = new TClientDataSet(form);
-            Data.FieldDefs.Add("Name", TFieldType.ftString, 20);
-            Data.FieldDefs.Add("Qty", TFieldType.ftInteger);
-            Data.FieldDefs.Add("Paid", TFieldType.ftBoolean);
-            Data.CreateDataSet();
-            TXDBGrid grid = new TXDBGrid(form) { Parent = form, DataSource = new TDataSource(form) { DataSet = Data } };
-            grid.SetBounds(0, 0, 300, 120);
-            form.Show();
+            TXDBGrid grid = Demo.Grid("Name:ftString:20,Qty:ftInteger,Paid:ftBoolean", new object[0][], 300, 120);
+            Data = (TClientDataSet)grid.DataSource.DataSet;
             return grid;
         }
 

@@ -19,20 +19,8 @@ namespace Tests
         // A form with a dataset of ID, Name, Qty (record i: i, "N<i>", 10*i) shown in a grid, as examples/GridDemo joins it.
         static TXDBGrid Grid(int Records = 20, TXDBGridOptions Add = 0, TXDBGridOptions Remove = 0)
         {
-            TForm form = new TForm(Borland.Vcl.Forms.Unit.Application, 0);
-            var data = new TClientDataSet(form);
-            data.FieldDefs.Add("ID", TFieldType.ftInteger);
-            data.FieldDefs.Add("Name", TFieldType.ftString, 20);
-            data.FieldDefs.Add("Qty", TFieldType.ftInteger);
-            data.CreateDataSet();
-            for (int i = 1; i <= Records; i++) data.AppendRecord(new object[] { i, "N" + i, i * 10 });
-            data.First();
-            var grid = new TXDBGrid(form) { Parent = form };
-            grid.SetBounds(0, 0, 300, 200);
+            var grid = Demo.Grid("ID:ftInteger,Name:ftString:20,Qty:ftInteger", Enumerable.Range(1, Records).Select(i => new object[] { i, "N" + i, i * 10 }).ToArray(), 300);
             grid.Options = (grid.Options | Add) & ~Remove;
-            grid.DataSource = new TDataSource(form) { DataSet = data };
-            form.Show();
-            Borland.Vcl.Forms.Unit.Application.ProcessMessages();
             return grid;
         }
         static TDataSet Data(TXDBGrid g) => g.DataSource.DataSet;

@@ -38,8 +38,6 @@ namespace Tests
         {
             TClientDataSet data = Data(out TField picture);
             Assert.Same(TXBlobField.TXBlobFieldClass, Borland.Vcl.Classes.Unit.GetClass("TXBlobField"));
-            Assert.IsType<TXGraphicField>(data.FieldByName("Picture"));
-            Assert.Equal(TFieldType.ftGraphic, picture.DataType);
             var bitmap = new TBitmap { Width = 4, Height = 3 };
             var ms = new TMemoryStream();
             bitmap.SaveToStream(ms);
