@@ -39,12 +39,6 @@ namespace XDBGrids
         }
 
         internal TXCustomDBGrid FGrid;
-        /// <summary>
-        /// The bold days of the month shown (index 0 is the 1st), as the grid's OnCalcBoldDays
-        /// marks them.
-        /// </summary>
-        internal bool[] FBoldDays = new bool[31];
-
         public TXPopupCalendar(System.ComponentModel.Component AOwner) : base(AOwner)
         {
             OnGetMonthInfo = GetMonthInfo;
@@ -84,28 +78,22 @@ namespace XDBGrids
             }
         }
 
-        internal void UpdateBoldDays(int Month)
-        {
-            TCalcBoldDaysEvent OnCalcBoldDays = FGrid != null ? FGrid.get_OnCalcBoldDays() : null;
-            DateTime First = new DateTime(Date.ToDateTime().Year, Month, 1);
-            for (int I = 0; I < FBoldDays.Length; I++)
-            {
-                bool Bold = false;
-                if (OnCalcBoldDays != null && I < DateTime.DaysInMonth(First.Year, First.Month))
-                    OnCalcBoldDays(FGrid, Borland.Delphi.System.TDateTime.FromDateTime(First.AddDays(I)), ref Bold);
-                FBoldDays[I] = Bold;
-            }
-        }
-
         /// <summary>
-        /// Tells the calendar the bold days of the month it shows, one bit a day.
+        /// Tells the calendar the bold days of the month it shows, one bit a day, as the grid's
+        /// OnCalcBoldDays marks them.
         /// </summary>
         internal void GetMonthInfo(object Sender, uint Month, ref uint MonthBoldInfo)
         {
-            UpdateBoldDays((int)Month);
-            for (int I = 0; I < FBoldDays.Length; I++)
-                if (FBoldDays[I])
-                    MonthBoldInfo |= 1u << I;
+            TCalcBoldDaysEvent OnCalcBoldDays = FGrid != null ? FGrid.get_OnCalcBoldDays() : null;
+            DateTime First = new DateTime(Date.ToDateTime().Year, (int)Month, 1);
+            if (OnCalcBoldDays != null)
+                for (int I = 0; I < DateTime.DaysInMonth(First.Year, First.Month); I++)
+                {
+                    bool Bold = false;
+                    OnCalcBoldDays(FGrid, Borland.Delphi.System.TDateTime.FromDateTime(First.AddDays(I)), ref Bold);
+                    if (Bold)
+                        MonthBoldInfo |= 1u << I;
+                }
         }
 
         protected internal override void PaintWindow(uint DC)
