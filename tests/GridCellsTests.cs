@@ -152,6 +152,8 @@ namespace Tests
             Key(g, VK_F2);
             Assert.False(g.InplaceEditor.ReadOnly);
             Char(g.InplaceEditor, 'Q');
+            Char(g.InplaceEditor, 'q'); // a typed 'q' is no F2: the list stays closed and the letter is typed
+            Assert.Equal((false, "Qq"), ((bool)Ed(g, "ListVisible"), g.InplaceEditor.Text));
             Key(g.InplaceEditor, VK_RETURN);
             Char(g.InplaceEditor, '\r');
             Assert.Equal("", Text(g, "Code"));

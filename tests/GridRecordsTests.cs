@@ -141,6 +141,9 @@ namespace Tests
             g.Perform(M.WM_VSCROLL, 4 | (15 << 16), 0); Assert.Equal(15, Id(g)); // SB_THUMBPOSITION
             Key(g, Ins); g.Perform(M.WM_MOUSEWHEEL, -120 << 16, 0); // the wheel drops an untouched new record
             Assert.Equal((TDataSetState.dsBrowse, 20), (Data(g).State, Data(g).RecordCount));
+            g.ScrollBars = Borland.Vcl.StdCtrls.TScrollStyle.ssBoth; // a horizontal range shows the horizontal bar
+            Borland.Vcl.FlatSB.Unit.FlatSB_SetScrollInfo(g.Handle, 0, new Borland.Vcl.Windows.tagSCROLLINFO { fMask = 1, nMax = 10 }, false);
+            Assert.Equal(Borland.Vcl.Windows.Unit.GetSystemMetrics(3), g.ScrollBarHeight);
         }
 
         [Fact]
@@ -151,6 +154,8 @@ namespace Tests
             Key(g, F2); Assert.Equal("N2", g.InplaceEditor.Text);
             Type(g, "\r"); Assert.Equal("N2", Data(g).FieldByName("Name").AsString);
             Key(g, F2); Type(g, "x\r"); Assert.Equal("N2x", Data(g).FieldByName("Name").AsString);
+            Key(g, F2); Type(g, "y"); g.InplaceEditor.GetType().GetMethod("RestoreContents").Invoke(g.InplaceEditor, null);
+            Type(g, "\r"); Assert.Equal("N2x", Data(g).FieldByName("Name").AsString); // the edit is undone
             Key(g, Down); Assert.Equal(TDataSetState.dsBrowse, Data(g).State);
             Type(g, "New"); Assert.True(g.EditorMode); Assert.Equal("New", g.InplaceEditor.Text); // typing opens the editor
             Key(g, Esc); Assert.Equal(("N3", TDataSetState.dsEdit), (g.InplaceEditor.Text, Data(g).State)); // the editor is reset

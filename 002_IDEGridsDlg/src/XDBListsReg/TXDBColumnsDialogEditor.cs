@@ -40,9 +40,12 @@ dialog = base.Component as XDBLists.TXDBColumnsDialog;
 // unchanged.
 helpContext = dialog.HelpContext;
 dialog.HelpContext = 0;
+try {
 dialog.Execute();
-// Not in a finally block, so an exception from Execute leaves HelpContext at 0.
+}
+finally {
 dialog.HelpContext = helpContext;
+}
 }
 public override void Edit () => TestDialog();
 public override void ExecuteVerb (int Index) {

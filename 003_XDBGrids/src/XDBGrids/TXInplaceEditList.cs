@@ -627,16 +627,17 @@ namespace XDBGrids
 
         protected internal override void WndProc(ref TMessage Message)
         {
-            // In pick-list style, key messages go through the drop-down key handling first; any
-            // key it did not use is sent straight to the open list so arrows and typing move its
-            // selection.
+            // In pick-list style, key-down messages go through the drop-down key handling first
+            // (a character code is no key code: 'q' is VK_F2); any key it did not use is sent
+            // straight to the open list so arrows and typing move its selection.
             if ((Message.Msg == Consts.Wm_KeyDown) || (Message.Msg == Consts.Wm_SysKeyDown) || (Message.Msg == Consts.Wm_Char))
             {
                 if (EditStyle == TXEditStyle.esPickList)
                 {
                     TWMKey Msg = new TWMKey(Message);
                     ushort Key = Msg.CharCode;
-                    DoDropDownKeys(ref Key, Borland.Vcl.Forms.Unit.KeyDataToShiftState(Msg.KeyData));
+                    if (Message.Msg != Consts.Wm_Char)
+                        DoDropDownKeys(ref Key, Borland.Vcl.Forms.Unit.KeyDataToShiftState(Msg.KeyData));
                     Msg.CharCode = Key;
                     if ((Msg.CharCode != 0) && ListVisible)
                     {

@@ -396,7 +396,8 @@ return ((Options & TXDBGridOptions.dgRowLines) !=  0 ? 1 : 0) * GridLineWidth;
         {
 int Min = 0, Max = 0;
 int Result = 0;
-if(ScrollBars ==  Borland.Vcl.StdCtrls.TScrollStyle.ssHorizontal)
+Borland.Vcl.StdCtrls.TScrollStyle ss = ScrollBars;
+if((ss ==  Borland.Vcl.StdCtrls.TScrollStyle.ssBoth) || (ss ==  Borland.Vcl.StdCtrls.TScrollStyle.ssHorizontal))
 {Borland.Vcl.FlatSB.Unit.FlatSB_GetScrollRange(Handle, 0, out Min, out Max); // SB_HORZ
 // A scroll range with Min equal to Max means the bar is not shown, so it adds no height.
 if( Min !=  Max )
