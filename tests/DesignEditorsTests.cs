@@ -25,7 +25,7 @@ namespace Tests
     // D6-D11: 002's property editors, the Columns editor window and the lines dialog, through the designer as examples/IdeHost runs it.
     public class DesignEditorsTests : IDisposable
     {
-        static __na21253d601aa31a4612b438b GridClass => TXDBGrid.__n1186b9a4b1b51d8301a81344.__nb235c1e93c71e7796b98d39c;
+        static _TClass GridClass => TXDBGrid.MetaTXDBGrid.Instance;
 
         readonly TFormDesigner Designer;
         readonly TClientDataSet Data;

@@ -21,8 +21,8 @@ namespace Tests
     // D2-D5, D12: the design-time package as examples/IdeHost runs it (the IDE's part).
     public class DesignTests
     {
-        static __na21253d601aa31a4612b438b GridClass => TXDBGrid.__n1186b9a4b1b51d8301a81344.__nb235c1e93c71e7796b98d39c;
-        static __na21253d601aa31a4612b438b DialogClass => TXDBColumnsDialog.__n482e46092100bd6196ceb36a.__nb235c1e93c71e7796b98d39c;
+        static _TClass GridClass => TXDBGrid.MetaTXDBGrid.Instance;
+        static _TClass DialogClass => TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance;
 
         // A design form with a dataset, a grid and a columns dialog created from their palette classes.
         static TFormDesigner Designer(out TXDBGrid Grid, out TXDBColumnsDialog Dialog)
@@ -65,7 +65,7 @@ namespace Tests
         {
             Designer(out _, out _);
             Assert.Contains(GridClass, Ide.PalettePage("Data Controls"));
-            Assert.Same(XDBGridsReg.TXDBGridEditor.l.y, DI.FindComponentEditor(typeof(TXDBGrid)));
+            Assert.Same(XDBGridsReg.TXDBGridEditor.MetaTXDBGridEditor.Instance, DI.FindComponentEditor(typeof(TXDBGrid)));
             Type grid = typeof(TXDBGrid), column = typeof(TXColumn), title = typeof(TXColumnTitle), s = typeof(string), i = typeof(int);
             var expected = new (Type, Type, string, Type)[] {
                 (typeof(TXDBGridColumns), grid, "Columns", typeof(TXDBGridColumnsProperty)),
@@ -93,7 +93,7 @@ namespace Tests
         {
             Designer(out _, out _);
             Assert.Contains(DialogClass, Ide.PalettePage("Data Controls"));
-            Assert.Same(XDBListsReg.TXDBColumnsDialogEditor.m.z, DI.FindComponentEditor(typeof(TXDBColumnsDialog)));
+            Assert.Same(XDBListsReg.TXDBColumnsDialogEditor.MetaTXDBColumnsDialogEditor.Instance, DI.FindComponentEditor(typeof(TXDBColumnsDialog)));
             var categories = DI.PropertyCategories.Where(c => c.Value.Key == DialogClass).ToList();
             Assert.Equal(new[] { "Linkage", "Localizable", "Visual", "XDBColumnsDialog", "XDBColumnsDialog" }, categories.Select(c => c.Key).ToArray());
             Assert.All(categories.SelectMany(c => c.Value.Value), n => Assert.True(Has(typeof(TXDBColumnsDialog), n), n));

@@ -323,7 +323,7 @@ namespace Tests
             form.WriteComponent((TComponent)a.Owner);
             form.Position = 0;
             // The form's text read into a new form holding its data set and source: the reader makes the grid of the registered class.
-            Borland.Vcl.Classes.Unit.RegisterClass(TXDBGrid.__n1186b9a4b1b51d8301a81344.__nb235c1e93c71e7796b98d39c);
+            Borland.Vcl.Classes.Unit.RegisterClass(TXDBGrid.MetaTXDBGrid.Instance);
             TComponent newForm = (TComponent)other.Owner;
             form.ReadComponent(newForm);
             TXDBGrid b = Enumerable.Range(0, newForm.ComponentCount).Select(newForm.get_Components).OfType<TXDBGrid>().Single(g => g.Name == "Grid");

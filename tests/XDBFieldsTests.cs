@@ -17,7 +17,7 @@ namespace Tests
             var data = new TClientDataSet(null);
             data.FieldDefs.Add("Name", TFieldType.ftString, 10);
             data.FieldDefs.Add("Picture", TFieldType.ftGraphic);
-            Picture = (TField)((TComponentClass)Borland.Vcl.Classes.Unit.FindClass("TXGraphicField")).__n44d8890f883820620ec58307(data);
+            Picture = (TField)((TComponentClass)Borland.Vcl.Classes.Unit.FindClass("TXGraphicField")).Create(data);
             Picture.FieldName = "Picture";
             Picture.DataSet = data;
             data.CreateDataSet();

@@ -29,7 +29,7 @@ namespace IdeHost
             foreach (var page in Ide.Palette)
             {
                 Console.WriteLine("Page " + page.Key + ":");
-                foreach (__na21253d601aa31a4612b438b c in page.Value)
+                foreach (_TClass c in page.Value)
                     Console.WriteLine("  " + TObjectHelper.ClassName(c));
             }
 

@@ -11,14 +11,14 @@ using Borland.Vcl.Design.DesignIntf;
 namespace Borland.Vcl.Design.DesignEditors
 {
     // "class of TComponentEditor": the IDE creates component editors through it.
-    public class TComponentEditorClass : __na21253d601aa31a4612b438b
+    public class TComponentEditorClass : _TClass
     {
         public virtual object CreateEditor(Component AComponent, IDesigner ADesigner) =>
             Activator.CreateInstance(InstanceType, new object[] { AComponent, ADesigner });
     }
 
     // "class of TPropertyEditor": the IDE creates property editors through it.
-    public class TPropertyEditorClass : __na21253d601aa31a4612b438b
+    public class TPropertyEditorClass : _TClass
     {
         public virtual object CreateEditor(IDesigner ADesigner, int APropCount) =>
             Activator.CreateInstance(InstanceType, new object[] { ADesigner, APropCount });
@@ -72,7 +72,7 @@ namespace Borland.Vcl.Design.DesignEditors
         // Creates the editor the IDE uses for a property: the registered one, else a plain one.
         public static TPropertyEditor Create(IDesigner ADesigner, MarshalByRefObject Instance, PropertyInfo Prop)
         {
-            __na21253d601aa31a4612b438b cls = DesignIntf.Unit.FindPropertyEditor(Prop.PropertyType, Instance.GetType(), Prop.Name);
+            _TClass cls = DesignIntf.Unit.FindPropertyEditor(Prop.PropertyType, Instance.GetType(), Prop.Name);
             TPropertyEditor editor = cls is TPropertyEditorClass ec ? (TPropertyEditor)ec.CreateEditor(ADesigner, 1) : new TPropertyEditor(ADesigner, 1);
             editor.SetPropEntry(0, Instance, Prop);
             return editor;

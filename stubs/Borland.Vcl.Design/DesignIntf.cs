@@ -82,34 +82,34 @@ namespace Borland.Vcl.Design.DesignIntf
 
     public class TPropertyEditorRegistration
     {
-        public Type PropertyType; public __na21253d601aa31a4612b438b ComponentClass; public string PropertyName; public __na21253d601aa31a4612b438b EditorClass;
+        public Type PropertyType; public _TClass ComponentClass; public string PropertyName; public _TClass EditorClass;
     }
 
     public static class Unit
     {
-        public static readonly Dictionary<__na21253d601aa31a4612b438b, __na21253d601aa31a4612b438b> ComponentEditors =
-            new Dictionary<__na21253d601aa31a4612b438b, __na21253d601aa31a4612b438b>();
+        public static readonly Dictionary<_TClass, _TClass> ComponentEditors =
+            new Dictionary<_TClass, _TClass>();
         public static readonly List<TPropertyEditorRegistration> PropertyEditors = new List<TPropertyEditorRegistration>();
         // Property categories: (category, component class) -> property names.
-        public static readonly List<KeyValuePair<string, KeyValuePair<__na21253d601aa31a4612b438b, string[]>>> PropertyCategories =
-            new List<KeyValuePair<string, KeyValuePair<__na21253d601aa31a4612b438b, string[]>>>();
+        public static readonly List<KeyValuePair<string, KeyValuePair<_TClass, string[]>>> PropertyCategories =
+            new List<KeyValuePair<string, KeyValuePair<_TClass, string[]>>>();
 
         static Unit() { }
 
-        public static void RegisterComponentEditor(__na21253d601aa31a4612b438b ComponentClass, __na21253d601aa31a4612b438b ComponentEditor) =>
+        public static void RegisterComponentEditor(_TClass ComponentClass, _TClass ComponentEditor) =>
             ComponentEditors[ComponentClass] = ComponentEditor;
 
-        public static void RegisterPropertyEditor(Type PropertyType, __na21253d601aa31a4612b438b ComponentClass, string PropertyName, __na21253d601aa31a4612b438b EditorClass) =>
+        public static void RegisterPropertyEditor(Type PropertyType, _TClass ComponentClass, string PropertyName, _TClass EditorClass) =>
             PropertyEditors.Add(new TPropertyEditorRegistration { PropertyType = PropertyType, ComponentClass = ComponentClass, PropertyName = PropertyName, EditorClass = EditorClass });
 
-        public static void RegisterPropertiesInCategory(string Category, __na21253d601aa31a4612b438b ComponentClass, string[] Filters) =>
-            PropertyCategories.Add(new KeyValuePair<string, KeyValuePair<__na21253d601aa31a4612b438b, string[]>>(Category,
-                new KeyValuePair<__na21253d601aa31a4612b438b, string[]>(ComponentClass, Filters)));
+        public static void RegisterPropertiesInCategory(string Category, _TClass ComponentClass, string[] Filters) =>
+            PropertyCategories.Add(new KeyValuePair<string, KeyValuePair<_TClass, string[]>>(Category,
+                new KeyValuePair<_TClass, string[]>(ComponentClass, Filters)));
 
         public static IDesignerSelections CreateSelectionList() => new TDesignerSelections();
 
         // The editor class registered for a component's class (walking up its ancestors), or null.
-        public static __na21253d601aa31a4612b438b FindComponentEditor(Type ComponentType)
+        public static _TClass FindComponentEditor(Type ComponentType)
         {
             for (Type t = ComponentType; t != null; t = t.BaseType)
                 foreach (var e in ComponentEditors)
@@ -118,7 +118,7 @@ namespace Borland.Vcl.Design.DesignIntf
         }
 
         // The property editor class registered for a property of a component class, or null (last registration wins).
-        public static __na21253d601aa31a4612b438b FindPropertyEditor(Type PropertyType, Type ComponentType, string PropertyName)
+        public static _TClass FindPropertyEditor(Type PropertyType, Type ComponentType, string PropertyName)
         {
             for (int i = PropertyEditors.Count - 1; i >= 0; i--)
             {

@@ -13,23 +13,23 @@ namespace Borland.Vcl.Design
     public static class Ide
     {
         // Palette pages in the order they were first used; each keeps its classes in registration order.
-        public static readonly List<KeyValuePair<string, List<__na21253d601aa31a4612b438b>>> Palette =
-            new List<KeyValuePair<string, List<__na21253d601aa31a4612b438b>>>();
+        public static readonly List<KeyValuePair<string, List<_TClass>>> Palette =
+            new List<KeyValuePair<string, List<_TClass>>>();
 
         static Ide()
         {
             Borland.Vcl.Classes.Unit.RegisterComponentsProc = AddToPalette;
         }
 
-        static void AddToPalette(string Page, __na21253d601aa31a4612b438b[] Classes)
+        static void AddToPalette(string Page, _TClass[] Classes)
         {
-            List<__na21253d601aa31a4612b438b> list = PalettePage(Page);
+            List<_TClass> list = PalettePage(Page);
             if (list == null)
             {
-                list = new List<__na21253d601aa31a4612b438b>();
-                Palette.Add(new KeyValuePair<string, List<__na21253d601aa31a4612b438b>>(Page, list));
+                list = new List<_TClass>();
+                Palette.Add(new KeyValuePair<string, List<_TClass>>(Page, list));
             }
-            foreach (__na21253d601aa31a4612b438b c in Classes)
+            foreach (_TClass c in Classes)
             {
                 if (!list.Contains(c)) list.Add(c);
                 Borland.Vcl.Classes.Unit.RegisterClass(c); // the IDE registers what it puts on the palette, so forms' texts find it
@@ -37,7 +37,7 @@ namespace Borland.Vcl.Design
         }
 
         // The classes on a palette page, or null.
-        public static List<__na21253d601aa31a4612b438b> PalettePage(string Page)
+        public static List<_TClass> PalettePage(string Page)
         {
             foreach (var p in Palette)
                 if (string.Equals(p.Key, Page, StringComparison.OrdinalIgnoreCase)) return p.Value;
@@ -57,8 +57,8 @@ namespace Borland.Vcl.Design
         }
 
         // Creates a component from its class on the palette, through the meta class's factory.
-        public static Component CreateComponent(__na21253d601aa31a4612b438b ComponentClass, Component AOwner) =>
-            (Component)((TComponentClass)ComponentClass).__n44d8890f883820620ec58307(AOwner);
+        public static Component CreateComponent(_TClass ComponentClass, Component AOwner) =>
+            (Component)((TComponentClass)ComponentClass).Create(AOwner);
     }
 }
 
@@ -93,7 +93,7 @@ namespace Borland.Vcl.Design
         }
 
         // Creates a component from its class on the design form, with a unique name.
-        public Component CreateComponent(__na21253d601aa31a4612b438b ComponentClass)
+        public Component CreateComponent(_TClass ComponentClass)
         {
             Component c = Ide.CreateComponent(ComponentClass, Root);
             if (c is TComponent tc) tc.Name = UniqueName(ComponentClass.InstanceType.Name);
@@ -162,7 +162,7 @@ namespace Borland.Vcl.Design
         // Paste creates components on the form, and collection items in the collection that is or holds the selection.
         TCollection PasteTarget() => Selection.Count == 0 ? null : Selection[0] as TCollection ?? (Selection[0] as TCollectionItem)?.Collection;
         static bool CanPaste(MarshalByRefObject Copied, TCollection Target) => Copied is TComponent
-            ? __na21253d601aa31a4612b438b.Of(Copied.GetType()) is TComponentClass
+            ? _TClass.Of(Copied.GetType()) is TComponentClass
             : Copied is TCollectionItem && Target != null && Target.ItemClass.InstanceType.IsInstanceOfType(Copied);
         public bool CanPaste() => Clipboard.Exists(o => ClipboardText.ContainsKey(o) && CanPaste(o, PasteTarget()));
 
@@ -174,7 +174,7 @@ namespace Borland.Vcl.Design
             foreach (MarshalByRefObject o in Clipboard.ToArray())
             {
                 if (!ClipboardText.TryGetValue(o, out string text) || !CanPaste(o, target)) continue;
-                MarshalByRefObject made = o is TComponent ? (MarshalByRefObject)CreateComponent(__na21253d601aa31a4612b438b.Of(o.GetType())) : target.Add();
+                MarshalByRefObject made = o is TComponent ? (MarshalByRefObject)CreateComponent(_TClass.Of(o.GetType())) : target.Add();
                 new TReader(text) { Root = Root }.ReadProperties(made);
                 if (made is Borland.Vcl.Controls.TControl control && Root is Borland.Vcl.Controls.TWinControl form) control.Parent = form;
                 foreach (TDesignWindow w in Windows()) w.ItemInserted(this, made);

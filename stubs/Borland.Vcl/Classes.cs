@@ -8,7 +8,7 @@ using Borland.Delphi.System;
 namespace Borland.Vcl.Classes
 {
     /// <summary>TPersistent's virtual methods, as Delphi for .NET exposes them on MarshalByRefObject.</summary>
-    public interface __n25f2fd84ce619450d147d096
+    public interface IPersistentMethods
     {
         void AssignTo(MarshalByRefObject Dest);
         void DefineProperties(TFiler Filer);
@@ -53,12 +53,12 @@ namespace Borland.Vcl.Classes
     }
 
     /// <summary>Delphi's TPersistent (not named by the code: it is MarshalByRefObject plus the interface above).</summary>
-    public partial class TPersistent : MarshalByRefObject, __n25f2fd84ce619450d147d096
+    public partial class TPersistent : MarshalByRefObject, IPersistentMethods
     {
         public virtual void Assign(MarshalByRefObject Source)
         {
             if (Source is TPersistent p) { p.AssignTo(this); return; }
-            if (Source is __n25f2fd84ce619450d147d096 i) { i.AssignTo(this); return; }
+            if (Source is IPersistentMethods i) { i.AssignTo(this); return; }
             AssignError(Source);
         }
         protected internal virtual void AssignTo(MarshalByRefObject Dest)
@@ -76,9 +76,9 @@ namespace Borland.Vcl.Classes
         public virtual string GetNamePath() => GetType().Name;
         public virtual void Destroy() { }
 
-        void __n25f2fd84ce619450d147d096.AssignTo(MarshalByRefObject Dest) => AssignTo(Dest);
-        void __n25f2fd84ce619450d147d096.DefineProperties(TFiler Filer) => DefineProperties(Filer);
-        MarshalByRefObject __n25f2fd84ce619450d147d096.GetOwner() => GetOwner();
+        void IPersistentMethods.AssignTo(MarshalByRefObject Dest) => AssignTo(Dest);
+        void IPersistentMethods.DefineProperties(TFiler Filer) => DefineProperties(Filer);
+        MarshalByRefObject IPersistentMethods.GetOwner() => GetOwner();
     }
 
     public class EConvertError : Exception { public EConvertError(string Msg) : base(Msg) { } }
@@ -91,7 +91,7 @@ namespace Borland.Vcl.Classes
         public static void Assign(MarshalByRefObject Self, MarshalByRefObject Source)
         {
             if (Self is TPersistent p) { p.Assign(Source); return; }
-            if (Source is __n25f2fd84ce619450d147d096 src) { src.AssignTo(Self); return; }
+            if (Source is IPersistentMethods src) { src.AssignTo(Self); return; }
             throw new EConvertError(string.Format("Cannot assign a {0} to a {1}", Source == null ? "nil" : Source.GetType().Name, Self.GetType().Name));
         }
         public static void AssignTo(MarshalByRefObject Self, MarshalByRefObject Dest) =>
@@ -104,16 +104,16 @@ namespace Borland.Vcl.Classes
     }
 
     /// <summary>"class of TComponent": the meta of every component class; its factory is the virtual constructor.</summary>
-    public class TComponentClass : __na21253d601aa31a4612b438b
+    public class TComponentClass : _TClass
     {
-        public static new TComponentClass __nb235c1e93c71e7796b98d39c = new TComponentClass();
+        public static new TComponentClass Instance = new TComponentClass();
         public TComponentClass()
         {
             FInstanceTypeHandle = typeof(TComponent).TypeHandle;
-            FClassParent = __na21253d601aa31a4612b438b.__nb235c1e93c71e7796b98d39c;
+            FClassParent = _TClass.Instance;
         }
         /// <summary>Creates an instance of the class this meta stands for, owned by AOwner.</summary>
-        public virtual object __n44d8890f883820620ec58307(Component AOwner) =>
+        public virtual object Create(Component AOwner) =>
             Activator.CreateInstance(InstanceType, new object[] { AOwner });
     }
 
@@ -233,9 +233,9 @@ namespace Borland.Vcl.Classes
     public static partial class Unit
     {
         /// <summary>The IDE's hook for RegisterComponents (set by the host that loads design packages).</summary>
-        public static Action<string, __na21253d601aa31a4612b438b[]> RegisterComponentsProc;
+        public static Action<string, _TClass[]> RegisterComponentsProc;
 
-        public static void RegisterComponents(string Page, __na21253d601aa31a4612b438b[] ComponentClasses)
+        public static void RegisterComponents(string Page, _TClass[] ComponentClasses)
         {
             if (RegisterComponentsProc == null) throw new EComponentError("Invalid component registration");
             RegisterComponentsProc(Page, ComponentClasses);

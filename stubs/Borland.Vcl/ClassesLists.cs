@@ -18,13 +18,13 @@ namespace Borland.Vcl.Classes
     {
         private readonly List<object> FList = new List<object>();
 
-        public class __n0e4d4525bb9617f3d90c531d : __na21253d601aa31a4612b438b
+        public class MetaTList : _TClass
         {
-            public static new __n0e4d4525bb9617f3d90c531d __nb235c1e93c71e7796b98d39c = new __n0e4d4525bb9617f3d90c531d();
-            public __n0e4d4525bb9617f3d90c531d()
+            public static new MetaTList Instance = new MetaTList();
+            public MetaTList()
             {
                 FInstanceTypeHandle = typeof(TList).TypeHandle;
-                FClassParent = __na21253d601aa31a4612b438b.__nb235c1e93c71e7796b98d39c;
+                FClassParent = _TClass.Instance;
             }
         }
 
@@ -312,16 +312,16 @@ namespace Borland.Vcl.Classes
         private TCollection FCollection;
         private int FID;
 
-        public class __n60825413b35711fca7359582 : __na21253d601aa31a4612b438b
+        public class MetaTCollectionItem : _TClass
         {
-            public static new __n60825413b35711fca7359582 __nb235c1e93c71e7796b98d39c = new __n60825413b35711fca7359582();
-            public __n60825413b35711fca7359582()
+            public static new MetaTCollectionItem Instance = new MetaTCollectionItem();
+            public MetaTCollectionItem()
             {
                 FInstanceTypeHandle = typeof(TCollectionItem).TypeHandle;
-                FClassParent = __na21253d601aa31a4612b438b.__nb235c1e93c71e7796b98d39c;
+                FClassParent = _TClass.Instance;
             }
             /// <summary>Creates an item of the class this meta stands for, in Collection.</summary>
-            public virtual object __n44d8890f883820620ec58307(TCollection Collection) =>
+            public virtual object Create(TCollection Collection) =>
                 Activator.CreateInstance(InstanceType, new object[] { Collection });
         }
 
@@ -380,23 +380,23 @@ namespace Borland.Vcl.Classes
     public class TCollection : TPersistent
     {
         private readonly List<TCollectionItem> FItems = new List<TCollectionItem>();
-        private readonly TCollectionItem.__n60825413b35711fca7359582 FItemClass;
+        private readonly TCollectionItem.MetaTCollectionItem FItemClass;
         private int FUpdateCount;
         private int FNextID;
 
-        public class __n9b6f30f05d18bef4c68d63d9 : __na21253d601aa31a4612b438b
+        public class MetaTCollection : _TClass
         {
-            public static new __n9b6f30f05d18bef4c68d63d9 __nb235c1e93c71e7796b98d39c = new __n9b6f30f05d18bef4c68d63d9();
-            public __n9b6f30f05d18bef4c68d63d9()
+            public static new MetaTCollection Instance = new MetaTCollection();
+            public MetaTCollection()
             {
                 FInstanceTypeHandle = typeof(TCollection).TypeHandle;
-                FClassParent = __na21253d601aa31a4612b438b.__nb235c1e93c71e7796b98d39c;
+                FClassParent = _TClass.Instance;
             }
         }
 
-        public TCollection(TCollectionItem.__n60825413b35711fca7359582 ItemClass) { FItemClass = ItemClass; }
+        public TCollection(TCollectionItem.MetaTCollectionItem ItemClass) { FItemClass = ItemClass; }
 
-        public TCollectionItem.__n60825413b35711fca7359582 ItemClass => FItemClass;
+        public TCollectionItem.MetaTCollectionItem ItemClass => FItemClass;
         public MarshalByRefObject Owner => GetOwner();
         public int Count => FItems.Count;
         protected internal int UpdateCount => FUpdateCount;
@@ -414,7 +414,7 @@ namespace Borland.Vcl.Classes
             return FItems[Index];
         }
 
-        public TCollectionItem Add() => (TCollectionItem)FItemClass.__n44d8890f883820620ec58307(this);
+        public TCollectionItem Add() => (TCollectionItem)FItemClass.Create(this);
         public TCollectionItem Insert(int Index)
         {
             TCollectionItem item = Add();
@@ -504,31 +504,31 @@ namespace Borland.Vcl.Classes
 
     public static partial class Unit
     {
-        static readonly List<__na21253d601aa31a4612b438b> ClassTable = new List<__na21253d601aa31a4612b438b>();
+        static readonly List<_TClass> ClassTable = new List<_TClass>();
 
         /// <summary>Adds a class to the class table, so that streaming can find it by name.</summary>
-        public static void RegisterClass(__na21253d601aa31a4612b438b AClass)
+        public static void RegisterClass(_TClass AClass)
         {
             lock (ClassTable)
             {
-                __na21253d601aa31a4612b438b known = GetClass(TObjectHelper.ClassName(AClass));
+                _TClass known = GetClass(TObjectHelper.ClassName(AClass));
                 if (known == AClass || known != null && known.InstanceType == AClass.InstanceType) return;
                 if (known != null) throw new EFilerError("A class named " + TObjectHelper.ClassName(AClass) + " already exists");
                 ClassTable.Add(AClass);
             }
         }
-        public static void UnRegisterClass(__na21253d601aa31a4612b438b AClass)
+        public static void UnRegisterClass(_TClass AClass)
         {
             lock (ClassTable) ClassTable.RemoveAll(c => c == AClass || c.InstanceType == AClass.InstanceType);
         }
         /// <summary>The registered class of that name, or null.</summary>
-        public static __na21253d601aa31a4612b438b GetClass(string AClassName)
+        public static _TClass GetClass(string AClassName)
         {
             lock (ClassTable)
                 return ClassTable.Find(c => string.Equals(TObjectHelper.ClassName(c), AClassName, StringComparison.OrdinalIgnoreCase));
         }
         /// <summary>The registered class of that name; raises EClassNotFound when there is none.</summary>
-        public static __na21253d601aa31a4612b438b FindClass(string ClassName) =>
+        public static _TClass FindClass(string ClassName) =>
             GetClass(ClassName) ?? throw new EClassNotFound("Class " + ClassName + " not found");
 
         /// <summary>True when both collections stream the same text (null counts as empty).</summary>

@@ -180,7 +180,7 @@ namespace Borland.Vcl.Classes
         internal static void CallDefineProperties(object Instance, TFiler Filer)
         {
             if (Instance is TComponent c) c.CallDefineProperties(Filer);
-            else if (Instance is __n25f2fd84ce619450d147d096 p) p.DefineProperties(Filer);
+            else if (Instance is IPersistentMethods p) p.DefineProperties(Filer);
         }
         internal static bool IsStored(object Instance, PropertyInfo Prop)
         {
@@ -641,9 +641,9 @@ namespace Borland.Vcl.Classes
             if (Instance == null && Owner != null && name.Length > 0) Instance = FindComponent(Owner, name);
             if (Instance == null)
             {
-                __na21253d601aa31a4612b438b meta = (Root == null ? null : FindFieldClass(Root.GetType(), cls)) ?? Unit.GetClass(cls);
+                _TClass meta = (Root == null ? null : FindFieldClass(Root.GetType(), cls)) ?? Unit.GetClass(cls);
                 if (meta == null || !typeof(Component).IsAssignableFrom(meta.InstanceType)) throw new EClassNotFound("Class " + cls + " not found");
-                Instance = (Component)(meta is TComponentClass cm ? cm.__n44d8890f883820620ec58307(Owner) : Activator.CreateInstance(meta.InstanceType, new object[] { Owner }));
+                Instance = (Component)(meta is TComponentClass cm ? cm.Create(Owner) : Activator.CreateInstance(meta.InstanceType, new object[] { Owner }));
             }
             if (Root == null) Root = Instance;
             TComponent tc = Instance as TComponent;
@@ -676,12 +676,12 @@ namespace Borland.Vcl.Classes
         }
 
         /// <summary>A class by name among the types of the root class's published (public) fields, its declared components.</summary>
-        static __na21253d601aa31a4612b438b FindFieldClass(Type RootType, string Name)
+        static _TClass FindFieldClass(Type RootType, string Name)
         {
             for (Type t = RootType; t != null; t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
                     if (f.FieldType.Name.Equals(Name, StringComparison.OrdinalIgnoreCase) && typeof(Component).IsAssignableFrom(f.FieldType))
-                        return __na21253d601aa31a4612b438b.Of(f.FieldType);
+                        return _TClass.Of(f.FieldType);
             return null;
         }
 

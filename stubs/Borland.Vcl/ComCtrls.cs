@@ -159,13 +159,13 @@ namespace Borland.Vcl.ComCtrls
     public class TMonthCalendar : TCommonCalendar
     {
         public TMonthCalendar(Component AOwner) : base(AOwner) { }
-        public class __na4fefdfc58dc13ba6d139133 : TComponentClass
+        public class MetaTMonthCalendar : TComponentClass
         {
-            public static new __na4fefdfc58dc13ba6d139133 __nb235c1e93c71e7796b98d39c = new __na4fefdfc58dc13ba6d139133();
-            public __na4fefdfc58dc13ba6d139133()
+            public static new MetaTMonthCalendar Instance = new MetaTMonthCalendar();
+            public MetaTMonthCalendar()
             {
                 FInstanceTypeHandle = typeof(TMonthCalendar).TypeHandle;
-                FClassParent = TComponentClass.__nb235c1e93c71e7796b98d39c;
+                FClassParent = TComponentClass.Instance;
             }
         }
     }
@@ -208,22 +208,22 @@ namespace Borland.Vcl.ComCtrls
             if (!(Source is TListColumn c)) { base.Assign(Source); return; }
             FCaption = c.FCaption; FWidth = c.FWidth; Alignment = c.Alignment; AutoSize = c.AutoSize; ImageIndex = c.ImageIndex;
         }
-        public class TListColumnClass : TCollectionItem.__n60825413b35711fca7359582
+        public class TListColumnClass : TCollectionItem.MetaTCollectionItem
         {
-            public static new TListColumnClass __nb235c1e93c71e7796b98d39c = new TListColumnClass();
+            public static new TListColumnClass Instance = new TListColumnClass();
             public TListColumnClass()
             {
                 FInstanceTypeHandle = typeof(TListColumn).TypeHandle;
-                FClassParent = TCollectionItem.__n60825413b35711fca7359582.__nb235c1e93c71e7796b98d39c;
+                FClassParent = TCollectionItem.MetaTCollectionItem.Instance;
             }
-            public override object __n44d8890f883820620ec58307(TCollection Collection) => new TListColumn(Collection);
+            public override object Create(TCollection Collection) => new TListColumn(Collection);
         }
     }
 
     public class TListColumns : TCollection
     {
         private readonly TCustomListView FOwner;
-        public TListColumns(TCustomListView AOwner) : base(TListColumn.TListColumnClass.__nb235c1e93c71e7796b98d39c) { FOwner = AOwner; }
+        public TListColumns(TCustomListView AOwner) : base(TListColumn.TListColumnClass.Instance) { FOwner = AOwner; }
         public new TListColumn Add() => (TListColumn)base.Add();
         public new TListColumn get_Items(int Index) => (TListColumn)base.get_Items(Index);
         public new TListColumn this[int Index] => (TListColumn)base.get_Items(Index);

@@ -62,7 +62,7 @@ namespace Borland.Vcl.Controls
         public string HintStr;
         public object HintData;
         /// <summary>The hint window class the hint is shown in (the application's THintWindow unless CM_HINTSHOW hands another).</summary>
-        public THintWindow.__n217e352e9b8b2769e62aaf87 HintWindowClass;
+        public THintWindow.MetaTHintWindow HintWindowClass;
     }
 
     /// <summary>CM_HINTSHOW: the control may change HintInfo (text, rectangle, data); a non-zero Result shows no hint.</summary>
@@ -1049,13 +1049,13 @@ namespace Borland.Vcl.Controls
             Canvas.Font.Color = TColor.clInfoText;
             Canvas.TextRect(ClientRect, 2, 1, Caption);
         }
-        public class __n217e352e9b8b2769e62aaf87 : TComponentClass
+        public class MetaTHintWindow : TComponentClass
         {
-            public static new __n217e352e9b8b2769e62aaf87 __nb235c1e93c71e7796b98d39c = new __n217e352e9b8b2769e62aaf87();
-            public __n217e352e9b8b2769e62aaf87()
+            public static new MetaTHintWindow Instance = new MetaTHintWindow();
+            public MetaTHintWindow()
             {
                 FInstanceTypeHandle = typeof(THintWindow).TypeHandle;
-                FClassParent = TComponentClass.__nb235c1e93c71e7796b98d39c;
+                FClassParent = TComponentClass.Instance;
             }
         }
     }

@@ -155,13 +155,13 @@ namespace Borland.Vcl.DBCtrls
             Params.Style = Borland.Vcl.Windows.Unit.WS_POPUP | Borland.Vcl.Windows.Unit.WS_BORDER;
         }
 
-        public class __nfafad9cefdd9d1f2894e8bb1 : TComponentClass
+        public class MetaTPopupDataList : TComponentClass
         {
-            public static new __nfafad9cefdd9d1f2894e8bb1 __nb235c1e93c71e7796b98d39c = new __nfafad9cefdd9d1f2894e8bb1();
-            public __nfafad9cefdd9d1f2894e8bb1()
+            public static new MetaTPopupDataList Instance = new MetaTPopupDataList();
+            public MetaTPopupDataList()
             {
                 FInstanceTypeHandle = typeof(TPopupDataList).TypeHandle;
-                FClassParent = TComponentClass.__nb235c1e93c71e7796b98d39c;
+                FClassParent = TComponentClass.Instance;
             }
         }
     }

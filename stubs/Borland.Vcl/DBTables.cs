@@ -8,13 +8,13 @@ namespace Borland.Vcl.DBTables
     public class TStoredProc : TComponent
     {
         public TStoredProc(Component AOwner) : base(AOwner) { }
-        public class __n59ec6be978b25e295acb94f8 : TComponentClass
+        public class MetaTStoredProc : TComponentClass
         {
-            public static new __n59ec6be978b25e295acb94f8 __nb235c1e93c71e7796b98d39c = new __n59ec6be978b25e295acb94f8();
-            public __n59ec6be978b25e295acb94f8()
+            public static new MetaTStoredProc Instance = new MetaTStoredProc();
+            public MetaTStoredProc()
             {
                 FInstanceTypeHandle = typeof(TStoredProc).TypeHandle;
-                FClassParent = TComponentClass.__nb235c1e93c71e7796b98d39c;
+                FClassParent = TComponentClass.Instance;
             }
         }
     }
@@ -23,13 +23,13 @@ namespace Borland.Vcl.DBTables
     public class TUpdateSQL : TComponent
     {
         public TUpdateSQL(Component AOwner) : base(AOwner) { }
-        public class __n3e5a54935edb753e4cd31d72 : TComponentClass
+        public class MetaTUpdateSQL : TComponentClass
         {
-            public static new __n3e5a54935edb753e4cd31d72 __nb235c1e93c71e7796b98d39c = new __n3e5a54935edb753e4cd31d72();
-            public __n3e5a54935edb753e4cd31d72()
+            public static new MetaTUpdateSQL Instance = new MetaTUpdateSQL();
+            public MetaTUpdateSQL()
             {
                 FInstanceTypeHandle = typeof(TUpdateSQL).TypeHandle;
-                FClassParent = TComponentClass.__nb235c1e93c71e7796b98d39c;
+                FClassParent = TComponentClass.Instance;
             }
         }
     }
@@ -38,13 +38,13 @@ namespace Borland.Vcl.DBTables
     public class TNestedTable : TComponent
     {
         public TNestedTable(Component AOwner) : base(AOwner) { }
-        public class __n7a76d80f4b58f794da18ae69 : TComponentClass
+        public class MetaTNestedTable : TComponentClass
         {
-            public static new __n7a76d80f4b58f794da18ae69 __nb235c1e93c71e7796b98d39c = new __n7a76d80f4b58f794da18ae69();
-            public __n7a76d80f4b58f794da18ae69()
+            public static new MetaTNestedTable Instance = new MetaTNestedTable();
+            public MetaTNestedTable()
             {
                 FInstanceTypeHandle = typeof(TNestedTable).TypeHandle;
-                FClassParent = TComponentClass.__nb235c1e93c71e7796b98d39c;
+                FClassParent = TComponentClass.Instance;
             }
         }
     }

@@ -354,13 +354,13 @@ namespace Borland.Vcl.Db
     /// <summary>A blob: the value is a byte[] (a string for memos).</summary>
     public class TBlobField : TField
     {
-        public class __n637a8b8d7df93ea0319a9172 : TComponentClass
+        public class MetaTBlobField : TComponentClass
         {
-            public static new __n637a8b8d7df93ea0319a9172 __nb235c1e93c71e7796b98d39c = new __n637a8b8d7df93ea0319a9172();
-            public __n637a8b8d7df93ea0319a9172()
+            public static new MetaTBlobField Instance = new MetaTBlobField();
+            public MetaTBlobField()
             {
                 FInstanceTypeHandle = typeof(TBlobField).TypeHandle;
-                FClassParent = TComponentClass.__nb235c1e93c71e7796b98d39c;
+                FClassParent = TComponentClass.Instance;
             }
         }
 

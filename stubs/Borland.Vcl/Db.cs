@@ -142,13 +142,13 @@ namespace Borland.Vcl.Db
         private int FBufferCount = 1;
         internal int FFirst;                  // index in the dataset of the window's first record
 
-        public class __n856b4730ce9f3567d49ab462 : Borland.Delphi.System.__na21253d601aa31a4612b438b
+        public class MetaTDataLink : Borland.Delphi.System._TClass
         {
-            public static new __n856b4730ce9f3567d49ab462 __nb235c1e93c71e7796b98d39c = new __n856b4730ce9f3567d49ab462();
-            public __n856b4730ce9f3567d49ab462()
+            public static new MetaTDataLink Instance = new MetaTDataLink();
+            public MetaTDataLink()
             {
                 FInstanceTypeHandle = typeof(TDataLink).TypeHandle;
-                FClassParent = Borland.Delphi.System.__na21253d601aa31a4612b438b.__nb235c1e93c71e7796b98d39c;
+                FClassParent = Borland.Delphi.System._TClass.Instance;
             }
         }
 

@@ -39,13 +39,13 @@ namespace Borland.Vcl.ExtCtrls
     public class TPanel : TCustomPanel
     {
         public TPanel(Component AOwner) : base(AOwner) { }
-        public class __n861fcff202ffccfb11eab08b : TComponentClass
+        public class MetaTPanel : TComponentClass
         {
-            public static new __n861fcff202ffccfb11eab08b __nb235c1e93c71e7796b98d39c = new __n861fcff202ffccfb11eab08b();
-            public __n861fcff202ffccfb11eab08b()
+            public static new MetaTPanel Instance = new MetaTPanel();
+            public MetaTPanel()
             {
                 FInstanceTypeHandle = typeof(TPanel).TypeHandle;
-                FClassParent = TComponentClass.__nb235c1e93c71e7796b98d39c;
+                FClassParent = TComponentClass.Instance;
             }
         }
     }
@@ -68,13 +68,13 @@ namespace Borland.Vcl.ExtCtrls
             Canvas.Brush = FBrush;
             Canvas.Rectangle(0, 0, Width, Height);
         }
-        public class __n3a9c3bd391576e5d3407e733 : TComponentClass
+        public class MetaTShape : TComponentClass
         {
-            public static new __n3a9c3bd391576e5d3407e733 __nb235c1e93c71e7796b98d39c = new __n3a9c3bd391576e5d3407e733();
-            public __n3a9c3bd391576e5d3407e733()
+            public static new MetaTShape Instance = new MetaTShape();
+            public MetaTShape()
             {
                 FInstanceTypeHandle = typeof(TShape).TypeHandle;
-                FClassParent = TComponentClass.__nb235c1e93c71e7796b98d39c;
+                FClassParent = TComponentClass.Instance;
             }
         }
     }

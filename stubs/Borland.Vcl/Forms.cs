@@ -19,7 +19,7 @@ namespace Borland.Vcl.Forms
     public enum TScrollBarStyle { ssRegular, ssFlat, ssHotTrack }
     public enum TPosition { poDesigned, poDefault, poDefaultPosOnly, poDefaultSizeOnly, poScreenCenter, poDesktopCenter, poMainFormCenter, poOwnerFormCenter }
     /// <summary>The tag parameter of the CreateNew factory (no values are used).</summary>
-    public enum __n5282dcb73b7e25acd120ba7d { }
+    public enum TCreateNewTag { }
 
     public delegate void TCloseEvent(object Sender, ref TCloseAction Action);
     public delegate void TCloseQueryEvent(object Sender, ref bool CanClose);
@@ -185,16 +185,16 @@ namespace Borland.Vcl.Forms
         public TForm(Component AOwner) : base(AOwner) { }
         public TForm(Component AOwner, int Dummy) : base(AOwner, Dummy) { }
 
-        public class __n5b1e0a34e8ae09a62a0eb5a3 : TComponentClass
+        public class MetaTForm : TComponentClass
         {
-            public static new __n5b1e0a34e8ae09a62a0eb5a3 __nb235c1e93c71e7796b98d39c = new __n5b1e0a34e8ae09a62a0eb5a3();
-            public __n5b1e0a34e8ae09a62a0eb5a3()
+            public static new MetaTForm Instance = new MetaTForm();
+            public MetaTForm()
             {
                 FInstanceTypeHandle = typeof(TForm).TypeHandle;
-                FClassParent = TComponentClass.__nb235c1e93c71e7796b98d39c;
+                FClassParent = TComponentClass.Instance;
             }
             /// <summary>CreateNew: the form class's (Component, int) constructor, without a layout.</summary>
-            public virtual object __n031d950c2947446590b0e203(Component AOwner, int Dummy = 0, __n5282dcb73b7e25acd120ba7d AConstructing = 0) =>
+            public virtual object CreateNew(Component AOwner, int Dummy = 0, TCreateNewTag AConstructing = 0) =>
                 Activator.CreateInstance(InstanceType, new object[] { AOwner, Dummy });
         }
     }
@@ -223,11 +223,11 @@ namespace Borland.Vcl.Forms
             if (c == null || !ShowHint) return;
             TCMHintShow m = new TCMHintShow();
             m.HintInfo = new THintInfo { HintControl = c, CursorPos = c.ScreenToClient(CursorPos), HintStr = c.Hint, CursorRect = c.ClientRect, HintMaxWidth = 300, HintColor = TColor.clInfoBk,
-                HintWindowClass = THintWindow.__n217e352e9b8b2769e62aaf87.__nb235c1e93c71e7796b98d39c };
+                HintWindowClass = THintWindow.MetaTHintWindow.Instance };
             c.Perform(m);
             if (m.Result != 0 || string.IsNullOrEmpty(m.HintInfo.HintStr)) return;
             if (HintWindow != null && HintWindow.GetType() != m.HintInfo.HintWindowClass.InstanceType) { HintWindow.Free(); HintWindow = null; }
-            if (HintWindow == null) HintWindow = (THintWindow)m.HintInfo.HintWindowClass.__n44d8890f883820620ec58307(this);
+            if (HintWindow == null) HintWindow = (THintWindow)m.HintInfo.HintWindowClass.Create(this);
             Borland.Vcl.Types.TRect r = HintWindow.CalcHintRect(m.HintInfo.HintMaxWidth, m.HintInfo.HintStr, m.HintInfo.HintData);
             Borland.Vcl.Types.Unit.OffsetRect(ref r, CursorPos.X, CursorPos.Y + 16);
             HintWindow.ActivateHintData(r, m.HintInfo.HintStr, m.HintInfo.HintData);

@@ -227,12 +227,12 @@ namespace Borland.Vcl.Graphics
     }
 
     /// <summary>"class of TGraphic": Create makes a new graphic of the class.</summary>
-    public class TGraphicClass : __na21253d601aa31a4612b438b
+    public class TGraphicClass : _TClass
     {
         public TGraphicClass(Type AClass)
         {
             FInstanceTypeHandle = AClass.TypeHandle;
-            FClassParent = __na21253d601aa31a4612b438b.__nb235c1e93c71e7796b98d39c;
+            FClassParent = _TClass.Instance;
         }
         public virtual object Create() => Activator.CreateInstance(InstanceType);
     }

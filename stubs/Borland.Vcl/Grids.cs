@@ -64,13 +64,13 @@ namespace Borland.Vcl.Grids
 
         public TCustomGrid(Component AOwner) : base(AOwner) { TabStop = true; }
 
-        public class __n3f72c0076b3c2d4af8a16424 : TComponentClass
+        public class MetaTCustomGrid : TComponentClass
         {
-            public static new __n3f72c0076b3c2d4af8a16424 __nb235c1e93c71e7796b98d39c = new __n3f72c0076b3c2d4af8a16424();
-            public __n3f72c0076b3c2d4af8a16424()
+            public static new MetaTCustomGrid Instance = new MetaTCustomGrid();
+            public MetaTCustomGrid()
             {
                 FInstanceTypeHandle = typeof(TCustomGrid).TypeHandle;
-                FClassParent = TComponentClass.__nb235c1e93c71e7796b98d39c;
+                FClassParent = TComponentClass.Instance;
             }
         }
 
@@ -720,13 +720,13 @@ namespace Borland.Vcl.Grids
 
         public TInplaceEdit(Component AOwner) : base(AOwner) { base.Visible = false; }
 
-        public class __nf6db7105cf440f884c25396b : TComponentClass
+        public class MetaTInplaceEdit : TComponentClass
         {
-            public static new __nf6db7105cf440f884c25396b __nb235c1e93c71e7796b98d39c = new __nf6db7105cf440f884c25396b();
-            public __nf6db7105cf440f884c25396b()
+            public static new MetaTInplaceEdit Instance = new MetaTInplaceEdit();
+            public MetaTInplaceEdit()
             {
                 FInstanceTypeHandle = typeof(TInplaceEdit).TypeHandle;
-                FClassParent = TComponentClass.__nb235c1e93c71e7796b98d39c;
+                FClassParent = TComponentClass.Instance;
             }
         }
 

@@ -9,7 +9,7 @@ using Borland.Vcl.Types;
 namespace Borland.Vcl.ImgList
 {
     /// <summary>Tag of TImageList's (Width, Height) constructor.</summary>
-    public enum __n8237f5502e21c9b92304abaa { }
+    public enum TCreateSizeTag { }
 
     public enum TDrawingStyle { dsFocus, dsSelected, dsNormal, dsTransparent }
 
@@ -80,6 +80,6 @@ namespace Borland.Vcl.Controls
     public class TImageList : Borland.Vcl.ImgList.TCustomImageList
     {
         public TImageList(Component AOwner) : base(AOwner) { }
-        public TImageList(int AWidth, int AHeight, Borland.Vcl.ImgList.__n8237f5502e21c9b92304abaa Tag = default) : base(AWidth, AHeight) { }
+        public TImageList(int AWidth, int AHeight, Borland.Vcl.ImgList.TCreateSizeTag Tag = default) : base(AWidth, AHeight) { }
     }
 }

@@ -197,13 +197,13 @@ namespace Borland.Vcl.StdCtrls
             finally { if (FCanvas.Handle != own) FCanvas.Handle = own; }
         }
 
-        public class __n5afdc34f78a814b0e2751639 : TComponentClass
+        public class MetaTCustomListBox : TComponentClass
         {
-            public static new __n5afdc34f78a814b0e2751639 __nb235c1e93c71e7796b98d39c = new __n5afdc34f78a814b0e2751639();
-            public __n5afdc34f78a814b0e2751639()
+            public static new MetaTCustomListBox Instance = new MetaTCustomListBox();
+            public MetaTCustomListBox()
             {
                 FInstanceTypeHandle = typeof(TCustomListBox).TypeHandle;
-                FClassParent = TComponentClass.__nb235c1e93c71e7796b98d39c;
+                FClassParent = TComponentClass.Instance;
             }
         }
     }

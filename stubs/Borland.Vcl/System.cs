@@ -7,40 +7,40 @@ using System.Reflection;
 namespace Borland.Delphi.System
 {
     /// <summary>The root meta class: one instance per class ("class of X"); FClassParent links to the ancestor's meta.</summary>
-    public class __na21253d601aa31a4612b438b
+    public class _TClass
     {
         protected internal RuntimeTypeHandle FInstanceTypeHandle;
-        protected internal __na21253d601aa31a4612b438b FClassParent;
+        protected internal _TClass FClassParent;
 
-        public static __na21253d601aa31a4612b438b __nb235c1e93c71e7796b98d39c = new __na21253d601aa31a4612b438b(typeof(object));
+        public static _TClass Instance = new _TClass(typeof(object));
 
-        public __na21253d601aa31a4612b438b() { }
-        internal __na21253d601aa31a4612b438b(Type t) { FInstanceTypeHandle = t.TypeHandle; }
+        public _TClass() { }
+        internal _TClass(Type t) { FInstanceTypeHandle = t.TypeHandle; }
 
         /// <summary>The class this meta instance stands for.</summary>
         public Type InstanceType => Type.GetTypeFromHandle(FInstanceTypeHandle);
 
-        static readonly Dictionary<Type, __na21253d601aa31a4612b438b> Metas = new Dictionary<Type, __na21253d601aa31a4612b438b>();
+        static readonly Dictionary<Type, _TClass> Metas = new Dictionary<Type, _TClass>();
 
         /// <summary>The meta instance of a class: the static singleton of the meta class nested in it (found lazily).</summary>
-        public static __na21253d601aa31a4612b438b Of(Type t)
+        public static _TClass Of(Type t)
         {
             lock (Metas)
             {
                 if (Metas.TryGetValue(t, out var found)) return found;
             }
-            __na21253d601aa31a4612b438b meta = null;
+            _TClass meta = null;
             foreach (Type nested in t.GetNestedTypes(BindingFlags.Public | BindingFlags.NonPublic))
             {
-                if (!typeof(__na21253d601aa31a4612b438b).IsAssignableFrom(nested)) continue;
+                if (!typeof(_TClass).IsAssignableFrom(nested)) continue;
                 foreach (FieldInfo f in nested.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.DeclaredOnly))
                 {
-                    if (f.FieldType == nested && f.GetValue(null) is __na21253d601aa31a4612b438b m && m.InstanceType == t) { meta = m; break; }
+                    if (f.FieldType == nested && f.GetValue(null) is _TClass m && m.InstanceType == t) { meta = m; break; }
                 }
                 if (meta != null) break;
             }
             if (meta == null)
-                meta = t.BaseType == null ? __nb235c1e93c71e7796b98d39c : new __na21253d601aa31a4612b438b(t) { FClassParent = Of(t.BaseType) };
+                meta = t.BaseType == null ? Instance : new _TClass(t) { FClassParent = Of(t.BaseType) };
             lock (Metas) { Metas[t] = meta; }
             return meta;
         }
@@ -49,7 +49,7 @@ namespace Borland.Delphi.System
     }
 
     /// <summary>Delphi's TClass ("class of TObject").</summary>
-    public class TClass : __na21253d601aa31a4612b438b { }
+    public class TClass : _TClass { }
 
     /// <summary>TObject's methods, reached statically (TObject is System.Object).</summary>
     public static class TObjectHelper
@@ -116,17 +116,17 @@ namespace Borland.Delphi.System
             Invoke(dh, Self, args);
             Message = args[0];
         }
-        public static __na21253d601aa31a4612b438b ClassType(object Self) => __na21253d601aa31a4612b438b.Of(Self.GetType());
-        public static string ClassName(__na21253d601aa31a4612b438b Self) => Self.InstanceType.Name;
-        public static bool ClassNameIs(__na21253d601aa31a4612b438b Self, string Name) =>
+        public static _TClass ClassType(object Self) => _TClass.Of(Self.GetType());
+        public static string ClassName(_TClass Self) => Self.InstanceType.Name;
+        public static bool ClassNameIs(_TClass Self, string Name) =>
             string.Equals(ClassName(Self), Name, StringComparison.OrdinalIgnoreCase);
-        public static __na21253d601aa31a4612b438b ClassParent(__na21253d601aa31a4612b438b Self) => Self.FClassParent;
-        public static Type ClassInfo(__na21253d601aa31a4612b438b Self) => Self.InstanceType;
-        public static bool InheritsFrom(__na21253d601aa31a4612b438b Self, __na21253d601aa31a4612b438b AClass) =>
+        public static _TClass ClassParent(_TClass Self) => Self.FClassParent;
+        public static Type ClassInfo(_TClass Self) => Self.InstanceType;
+        public static bool InheritsFrom(_TClass Self, _TClass AClass) =>
             AClass != null && AClass.InstanceType.IsAssignableFrom(Self.InstanceType);
-        public static MemberInfo MethodAddress(__na21253d601aa31a4612b438b Self, string Name) =>
+        public static MemberInfo MethodAddress(_TClass Self, string Name) =>
             Self.InstanceType.GetMethod(Name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.IgnoreCase);
-        public static string MethodName(__na21253d601aa31a4612b438b Self, MemberInfo Address) => Address?.Name ?? "";
+        public static string MethodName(_TClass Self, MemberInfo Address) => Address?.Name ?? "";
         public static object FieldAddress(object Self, string Name) =>
             Self.GetType().GetField(Name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.IgnoreCase)?.GetValue(Self);
     }
@@ -215,10 +215,10 @@ namespace Borland.Delphi.System
             return S.IndexOf(Substr, StringComparison.Ordinal) + 1;
         }
         /// <summary>String comparison as the callers use it: 0 when both strings are equal (null is empty), else the ordinal order.</summary>
-        public static int __n5c13c701d68c16d38d30a747(string S1, string S2) => string.CompareOrdinal(S1 ?? "", S2 ?? "");
+        public static int WStrCmp(string S1, string S2) => string.CompareOrdinal(S1 ?? "", S2 ?? "");
         /// <summary>Set routine as the callers use it: they pass a set value with (1, 0, 1, 0) (a TShiftState) or (4, 0, 4, 0)
         /// (the grid Options) and mask bits of the result; for those it gives the set back unchanged.</summary>
-        public static ulong __n6ffda8d2dab056e496fa4ef9(ulong Value, int A1, int A2, int A3, int A4) => Value;
+        public static ulong ConvertSet(ulong Value, int A1, int A2, int A3, int A4) => Value;
     }
 
     public static partial class Unit

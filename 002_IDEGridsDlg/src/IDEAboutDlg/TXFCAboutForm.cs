@@ -12,29 +12,29 @@ namespace IDEAboutDlg {
       ProductLabel.Caption = Unit.ProductName;
     }
 
-    public TXFCAboutForm(System.ComponentModel.Component AOwner, int Dummy, Borland.Vcl.Forms.__n5282dcb73b7e25acd120ba7d AConstructing) : base(AOwner, Dummy) {
+    public TXFCAboutForm(System.ComponentModel.Component AOwner, int Dummy, Borland.Vcl.Forms.TCreateNewTag AConstructing) : base(AOwner, Dummy) {
     }
 
     [System.CLSCompliantAttribute(false)]
       [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-      protected internal partial class Meta : Borland.Vcl.Forms.TForm.__n5b1e0a34e8ae09a62a0eb5a3 {
-        public static Meta p;
+      protected internal partial class Meta : Borland.Vcl.Forms.TForm.MetaTForm {
+        public static new Meta Instance;
 
         public Meta() {
           FInstanceTypeHandle = typeof(TXFCAboutForm).TypeHandle;
-          FClassParent = Borland.Vcl.Forms.TForm.__n5b1e0a34e8ae09a62a0eb5a3.__nb235c1e93c71e7796b98d39c;
+          FClassParent = Borland.Vcl.Forms.TForm.MetaTForm.Instance;
         }
 
         static Meta() {
-          p = new TXFCAboutForm.Meta();
+          Instance = new TXFCAboutForm.Meta();
           System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TXFCAboutForm).TypeHandle);
         }
 
-        public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) {
+        public override object Create(System.ComponentModel.Component AOwner) {
           return new TXFCAboutForm(AOwner);
         }
 
-        public override object __n031d950c2947446590b0e203(System.ComponentModel.Component AOwner, [System.Runtime.InteropServices.DefaultParameterValue(0)] int Dummy, [System.Runtime.InteropServices.In][System.Runtime.InteropServices.DefaultParameterValue((Borland.Vcl.Forms.__n5282dcb73b7e25acd120ba7d)0)] Borland.Vcl.Forms.__n5282dcb73b7e25acd120ba7d AConstructing) {
+        public override object CreateNew(System.ComponentModel.Component AOwner, [System.Runtime.InteropServices.DefaultParameterValue(0)] int Dummy, [System.Runtime.InteropServices.In][System.Runtime.InteropServices.DefaultParameterValue((Borland.Vcl.Forms.TCreateNewTag)0)] Borland.Vcl.Forms.TCreateNewTag AConstructing) {
           return new TXFCAboutForm(AOwner, Dummy, AConstructing);
         }
       }

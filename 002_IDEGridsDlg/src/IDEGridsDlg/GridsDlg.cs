@@ -720,10 +720,10 @@ namespace IDEGridsDlg
               : base(ADesigner, APropCount)
         {
         }
-        public class i : TPropertyEditorClass
+        public class MetaTXDBGridMasterGridProperty : TPropertyEditorClass
         {
-            public static i v = new i();
-            public i() { FInstanceTypeHandle = typeof(TXDBGridMasterGridProperty).TypeHandle; FClassParent = Of(typeof(TComponentProperty)); }
+            public static new MetaTXDBGridMasterGridProperty Instance = new MetaTXDBGridMasterGridProperty();
+            public MetaTXDBGridMasterGridProperty() { FInstanceTypeHandle = typeof(TXDBGridMasterGridProperty).TypeHandle; FClassParent = Of(typeof(TComponentProperty)); }
             public override object CreateEditor(IDesigner ADesigner, int APropCount) => new TXDBGridMasterGridProperty(ADesigner, APropCount);
         }
     }

@@ -85,9 +85,9 @@ dataSet.EnableControls();
 }
 static TXDBGridFieldNameProperty () => RuntimeHelpers.RunClassConstructor(typeof(Unit).TypeHandle);
 public TXDBGridFieldNameProperty ([In] IDesigner ADesigner, int APropCount) : base(ADesigner,  APropCount) { }
-public class j : TPropertyEditorClass {
-public static j w = new j();
-public j () { FInstanceTypeHandle = typeof(TXDBGridFieldNameProperty).TypeHandle; FClassParent = Of(typeof(TStringProperty)); }
+public class MetaTXDBGridFieldNameProperty : TPropertyEditorClass {
+public static new MetaTXDBGridFieldNameProperty Instance = new MetaTXDBGridFieldNameProperty();
+public MetaTXDBGridFieldNameProperty () { FInstanceTypeHandle = typeof(TXDBGridFieldNameProperty).TypeHandle; FClassParent = Of(typeof(TStringProperty)); }
 public override object CreateEditor (IDesigner ADesigner, int APropCount) => new TXDBGridFieldNameProperty(ADesigner, APropCount);
 }
 
@@ -260,9 +260,9 @@ else Borland.Vcl.Design.VCLEditors.Unit.DefaultPropertyDrawValue(this, ACanvas, 
 }
 static TXDBGridImageIndexProperty () => RuntimeHelpers.RunClassConstructor(typeof(Unit).TypeHandle);
 public TXDBGridImageIndexProperty ([In] IDesigner ADesigner, int APropCount) : base(ADesigner,  APropCount) { }
-public class k : TPropertyEditorClass {
-public static k x = new k();
-public k () { FInstanceTypeHandle = typeof(TXDBGridImageIndexProperty).TypeHandle; FClassParent = Of(typeof(TIntegerProperty)); }
+public class MetaTXDBGridImageIndexProperty : TPropertyEditorClass {
+public static new MetaTXDBGridImageIndexProperty Instance = new MetaTXDBGridImageIndexProperty();
+public MetaTXDBGridImageIndexProperty () { FInstanceTypeHandle = typeof(TXDBGridImageIndexProperty).TypeHandle; FClassParent = Of(typeof(TIntegerProperty)); }
 public override object CreateEditor (IDesigner ADesigner, int APropCount) => new TXDBGridImageIndexProperty(ADesigner, APropCount);
 }
 }

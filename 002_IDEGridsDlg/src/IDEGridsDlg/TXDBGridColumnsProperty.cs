@@ -17,9 +17,9 @@ if (Borland.Vcl.Forms.Unit.Application.get_Components(i) is TXDBGridColumnsEdito
 new TXDBGridColumnsEditor(Designer, grid).Show();
 }
 public TXDBGridColumnsProperty (IDesigner ADesigner, int APropCount) : base(ADesigner, APropCount) { }
-public class g : TPropertyEditorClass {
-public static g t = new g();
-public g () { FInstanceTypeHandle = typeof(TXDBGridColumnsProperty).TypeHandle; FClassParent = Of(typeof(TClassProperty)); }
+public class MetaTXDBGridColumnsProperty : TPropertyEditorClass {
+public static new MetaTXDBGridColumnsProperty Instance = new MetaTXDBGridColumnsProperty();
+public MetaTXDBGridColumnsProperty () { FInstanceTypeHandle = typeof(TXDBGridColumnsProperty).TypeHandle; FClassParent = Of(typeof(TClassProperty)); }
 public override object CreateEditor (IDesigner ADesigner, int APropCount) => new TXDBGridColumnsProperty(ADesigner, APropCount);
 }
 }

@@ -11,9 +11,9 @@ public override TPropertyAttributes GetAttributes () => base.GetAttributes() | (
 public override void Edit () { string S = GetValue(); if (TXLinesForm.Execute(GetName(), ref S, Separator)) SetValue(S); }
 protected virtual string Separator => "\r";
 public TXStringProperty (IDesigner ADesigner, int APropCount) : base(ADesigner, APropCount) { }
-public class d : TPropertyEditorClass {
-public static d q = new d();
-public d () { FInstanceTypeHandle = typeof(TXStringProperty).TypeHandle; FClassParent = Of(typeof(TStringProperty)); }
+public class MetaTXStringProperty : TPropertyEditorClass {
+public static new MetaTXStringProperty Instance = new MetaTXStringProperty();
+public MetaTXStringProperty () { FInstanceTypeHandle = typeof(TXStringProperty).TypeHandle; FClassParent = Of(typeof(TStringProperty)); }
 public override object CreateEditor (IDesigner ADesigner, int APropCount) => new TXStringProperty(ADesigner, APropCount);
 }
 }
@@ -25,9 +25,9 @@ public override object CreateEditor (IDesigner ADesigner, int APropCount) => new
 public class TXHeaderProperty : TXStringProperty {
 protected override string Separator => "|";
 public TXHeaderProperty (IDesigner ADesigner, int APropCount) : base(ADesigner, APropCount) { }
-public class f : TPropertyEditorClass {
-public static f s = new f();
-public f () { FInstanceTypeHandle = typeof(TXHeaderProperty).TypeHandle; FClassParent = Of(typeof(TXStringProperty)); }
+public class MetaTXHeaderProperty : TPropertyEditorClass {
+public static new MetaTXHeaderProperty Instance = new MetaTXHeaderProperty();
+public MetaTXHeaderProperty () { FInstanceTypeHandle = typeof(TXHeaderProperty).TypeHandle; FClassParent = Of(typeof(TXStringProperty)); }
 public override object CreateEditor (IDesigner ADesigner, int APropCount) => new TXHeaderProperty(ADesigner, APropCount);
 }
 }

@@ -70,9 +70,9 @@ return "";
 public override int GetVerbCount () => 3;
 static TXDBGridEditor () => RuntimeHelpers.RunClassConstructor(typeof(Unit).TypeHandle);
 public TXDBGridEditor (Component AComponent, Borland.Vcl.Design.DesignIntf.IDesigner ADesigner) : base(AComponent,  ADesigner) { }
-public class l : TComponentEditorClass {
-public static l y = new l();
-public l () { FInstanceTypeHandle = typeof(TXDBGridEditor).TypeHandle; FClassParent = Of(typeof(TDefaultEditor)); }
+public class MetaTXDBGridEditor : TComponentEditorClass {
+public static new MetaTXDBGridEditor Instance = new MetaTXDBGridEditor();
+public MetaTXDBGridEditor () { FInstanceTypeHandle = typeof(TXDBGridEditor).TypeHandle; FClassParent = Of(typeof(TDefaultEditor)); }
 public override object CreateEditor (Component AComponent, Borland.Vcl.Design.DesignIntf.IDesigner ADesigner) => new TXDBGridEditor(AComponent, ADesigner);
 }
 }

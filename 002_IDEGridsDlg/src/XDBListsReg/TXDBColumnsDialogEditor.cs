@@ -75,9 +75,9 @@ return "";
 public override int GetVerbCount () => 3;
 static TXDBColumnsDialogEditor () => RuntimeHelpers.RunClassConstructor(typeof(Unit).TypeHandle);
 public TXDBColumnsDialogEditor (Component AComponent, Borland.Vcl.Design.DesignIntf.IDesigner ADesigner) : base(AComponent,  ADesigner) { }
-public class m : TComponentEditorClass {
-public static m z = new m();
-public m () { FInstanceTypeHandle = typeof(TXDBColumnsDialogEditor).TypeHandle; FClassParent = Of(typeof(TDefaultEditor)); }
+public class MetaTXDBColumnsDialogEditor : TComponentEditorClass {
+public static new MetaTXDBColumnsDialogEditor Instance = new MetaTXDBColumnsDialogEditor();
+public MetaTXDBColumnsDialogEditor () { FInstanceTypeHandle = typeof(TXDBColumnsDialogEditor).TypeHandle; FClassParent = Of(typeof(TDefaultEditor)); }
 public override object CreateEditor (Component AComponent, Borland.Vcl.Design.DesignIntf.IDesigner ADesigner) => new TXDBColumnsDialogEditor(AComponent, ADesigner);
 }
 }

@@ -13,18 +13,18 @@ using Borland.Delphi.System;
 namespace XDBListsReg {
   public class Unit {
     public static void Register() {
-      Borland.Delphi.System.__na21253d601aa31a4612b438b[] r = new Borland.Delphi.System.__na21253d601aa31a4612b438b[1 - 1 + 1];
-      r[0] = XDBLists.TXDBColumnsDialog.__n482e46092100bd6196ceb36a.__nb235c1e93c71e7796b98d39c;
+      Borland.Delphi.System._TClass[] r = new Borland.Delphi.System._TClass[1 - 1 + 1];
+      r[0] = XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance;
       Borland.Vcl.Classes.Unit.RegisterComponents("Data Controls", r);
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(XDBLists.TXDBColumnsDialog.__n482e46092100bd6196ceb36a.__nb235c1e93c71e7796b98d39c, TXDBColumnsDialogEditor.m.z);
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance, TXDBColumnsDialogEditor.MetaTXDBColumnsDialogEditor.Instance);
       string[] _76 = new string[1 - 1 + 1];
       _76[0] = "DBGrid";
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Linkage", XDBLists.TXDBColumnsDialog.__n482e46092100bd6196ceb36a.__nb235c1e93c71e7796b98d39c, _76);
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Linkage", XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance, _76);
       string[] _77 = new string[3 - 1 + 1];
       _77[0] = "ButtonsTitles";
       _77[1] = "ColumnsTitle";
       _77[2] = "Title";
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Localizable", XDBLists.TXDBColumnsDialog.__n482e46092100bd6196ceb36a.__nb235c1e93c71e7796b98d39c, _77);
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Localizable", XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance, _77);
       string[] _78 = new string[7 - 1 + 1];
       _78[0] = "ButtonsTitles";
       _78[1] = "ColumnsTitle";
@@ -33,7 +33,7 @@ namespace XDBListsReg {
       _78[4] = "MinimumCount";
       _78[5] = "MinimumWidth";
       _78[6] = "Title";
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Visual", XDBLists.TXDBColumnsDialog.__n482e46092100bd6196ceb36a.__nb235c1e93c71e7796b98d39c, _78);
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Visual", XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance, _78);
       string[] _79 = new string[11 - 1 + 1];
       _79[0] = "BorderStyle";
       _79[1] = "ButtonsTitles";
@@ -46,13 +46,13 @@ namespace XDBListsReg {
       _79[8] = "MinimumWidth";
       _79[9] = "Options";
       _79[10] = "Title";
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("XDBColumnsDialog", XDBLists.TXDBColumnsDialog.__n482e46092100bd6196ceb36a.__nb235c1e93c71e7796b98d39c, _79);
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("XDBColumnsDialog", XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance, _79);
       string[] _80 = new string[4 - 1 + 1];
       _80[0] = "OnApply";
       _80[1] = "OnClose";
       _80[2] = "OnCreate";
       _80[3] = "onShow";
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("XDBColumnsDialog", XDBLists.TXDBColumnsDialog.__n482e46092100bd6196ceb36a.__nb235c1e93c71e7796b98d39c, _80);
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("XDBColumnsDialog", XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance, _80);
     }
 
     public static void XDBListsReg() {
@@ -74,32 +74,32 @@ namespace XDBListsReg {
 namespace XDBGridsReg {
   public class Unit {
     public static void Register() {
-      Borland.Delphi.System.__na21253d601aa31a4612b438b[] r = new Borland.Delphi.System.__na21253d601aa31a4612b438b[1 - 1 + 1];
-      r[0] = XDBGrids.TXDBGrid.__n1186b9a4b1b51d8301a81344.__nb235c1e93c71e7796b98d39c;
+      Borland.Delphi.System._TClass[] r = new Borland.Delphi.System._TClass[1 - 1 + 1];
+      r[0] = XDBGrids.TXDBGrid.MetaTXDBGrid.Instance;
       Borland.Vcl.Classes.Unit.RegisterComponents("Data Controls", r);
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(XDBGrids.TXDBGrid.__n1186b9a4b1b51d8301a81344.__nb235c1e93c71e7796b98d39c, TXDBGridEditor.l.y);
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(XDBGrids.TXDBGridColumns), XDBGrids.TXDBGrid.__n1186b9a4b1b51d8301a81344.__nb235c1e93c71e7796b98d39c, "Columns", IDEGridsDlg.TXDBGridColumnsProperty.g.t);
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(XDBGrids.TXCustomDBGrid), XDBGrids.TXDBGrid.__n1186b9a4b1b51d8301a81344.__nb235c1e93c71e7796b98d39c, "MasterGrid", IDEGridsDlg.TXDBGridMasterGridProperty.i.v);
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), XDBGrids.TXColumn.__n6871f7e902590d288c8f4580.__nb235c1e93c71e7796b98d39c, "FieldName", IDEGridsDlg.TXDBGridFieldNameProperty.j.w);
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(int), XDBGrids.TXDBGrid.__n1186b9a4b1b51d8301a81344.__nb235c1e93c71e7796b98d39c, "FillerIndex", IDEGridsDlg.TXDBGridImageIndexProperty.k.x);
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(int), XDBGrids.TXColumnTitle.__n00b9bf349e8adf1db2a1ced6.__nb235c1e93c71e7796b98d39c, "ImageIndex", IDEGridsDlg.TXDBGridImageIndexProperty.k.x);
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(int), XDBGrids.TXColumnTitle.__n00b9bf349e8adf1db2a1ced6.__nb235c1e93c71e7796b98d39c, "MarkerIndex", IDEGridsDlg.TXDBGridImageIndexProperty.k.x);
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), XDBGrids.TXDBGrid.__n1186b9a4b1b51d8301a81344.__nb235c1e93c71e7796b98d39c, "Hint", IDELinesDlg.TXStringProperty.d.q);
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), XDBGrids.TXDBGrid.__n1186b9a4b1b51d8301a81344.__nb235c1e93c71e7796b98d39c, "FillerHint", IDELinesDlg.TXStringProperty.d.q);
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), XDBGrids.TXDBGrid.__n1186b9a4b1b51d8301a81344.__nb235c1e93c71e7796b98d39c, "IndicatorHint", IDELinesDlg.TXStringProperty.d.q);
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), XDBGrids.TXColumn.__n6871f7e902590d288c8f4580.__nb235c1e93c71e7796b98d39c, "EditorHint", IDELinesDlg.TXStringProperty.d.q);
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), XDBGrids.TXColumn.__n6871f7e902590d288c8f4580.__nb235c1e93c71e7796b98d39c, "Hint", IDELinesDlg.TXStringProperty.d.q);
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), XDBGrids.TXColumnTitle.__n00b9bf349e8adf1db2a1ced6.__nb235c1e93c71e7796b98d39c, "Hint", IDELinesDlg.TXStringProperty.d.q);
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), XDBGrids.TXColumnTitle.__n00b9bf349e8adf1db2a1ced6.__nb235c1e93c71e7796b98d39c, "Caption", IDELinesDlg.TXStringProperty.d.q);
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), XDBGrids.TXColumnTitle.__n00b9bf349e8adf1db2a1ced6.__nb235c1e93c71e7796b98d39c, "Header", IDELinesDlg.TXHeaderProperty.f.s);
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), XDBGrids.TXColumnTitle.__n00b9bf349e8adf1db2a1ced6.__nb235c1e93c71e7796b98d39c, "HeaderHint", IDELinesDlg.TXHeaderProperty.f.s);
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(XDBGrids.TXDBGrid.MetaTXDBGrid.Instance, TXDBGridEditor.MetaTXDBGridEditor.Instance);
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(XDBGrids.TXDBGridColumns), XDBGrids.TXDBGrid.MetaTXDBGrid.Instance, "Columns", IDEGridsDlg.TXDBGridColumnsProperty.MetaTXDBGridColumnsProperty.Instance);
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(XDBGrids.TXCustomDBGrid), XDBGrids.TXDBGrid.MetaTXDBGrid.Instance, "MasterGrid", IDEGridsDlg.TXDBGridMasterGridProperty.MetaTXDBGridMasterGridProperty.Instance);
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), XDBGrids.TXColumn.MetaTXColumn.Instance, "FieldName", IDEGridsDlg.TXDBGridFieldNameProperty.MetaTXDBGridFieldNameProperty.Instance);
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(int), XDBGrids.TXDBGrid.MetaTXDBGrid.Instance, "FillerIndex", IDEGridsDlg.TXDBGridImageIndexProperty.MetaTXDBGridImageIndexProperty.Instance);
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(int), XDBGrids.TXColumnTitle.MetaTXColumnTitle.Instance, "ImageIndex", IDEGridsDlg.TXDBGridImageIndexProperty.MetaTXDBGridImageIndexProperty.Instance);
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(int), XDBGrids.TXColumnTitle.MetaTXColumnTitle.Instance, "MarkerIndex", IDEGridsDlg.TXDBGridImageIndexProperty.MetaTXDBGridImageIndexProperty.Instance);
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), XDBGrids.TXDBGrid.MetaTXDBGrid.Instance, "Hint", IDELinesDlg.TXStringProperty.MetaTXStringProperty.Instance);
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), XDBGrids.TXDBGrid.MetaTXDBGrid.Instance, "FillerHint", IDELinesDlg.TXStringProperty.MetaTXStringProperty.Instance);
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), XDBGrids.TXDBGrid.MetaTXDBGrid.Instance, "IndicatorHint", IDELinesDlg.TXStringProperty.MetaTXStringProperty.Instance);
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), XDBGrids.TXColumn.MetaTXColumn.Instance, "EditorHint", IDELinesDlg.TXStringProperty.MetaTXStringProperty.Instance);
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), XDBGrids.TXColumn.MetaTXColumn.Instance, "Hint", IDELinesDlg.TXStringProperty.MetaTXStringProperty.Instance);
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), XDBGrids.TXColumnTitle.MetaTXColumnTitle.Instance, "Hint", IDELinesDlg.TXStringProperty.MetaTXStringProperty.Instance);
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), XDBGrids.TXColumnTitle.MetaTXColumnTitle.Instance, "Caption", IDELinesDlg.TXStringProperty.MetaTXStringProperty.Instance);
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), XDBGrids.TXColumnTitle.MetaTXColumnTitle.Instance, "Header", IDELinesDlg.TXHeaderProperty.MetaTXHeaderProperty.Instance);
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), XDBGrids.TXColumnTitle.MetaTXColumnTitle.Instance, "HeaderHint", IDELinesDlg.TXHeaderProperty.MetaTXHeaderProperty.Instance);
       string[] _76 = new string[1 - 1 + 1];
       _76[0] = "FieldName";
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Database", XDBGrids.TXColumn.__n6871f7e902590d288c8f4580.__nb235c1e93c71e7796b98d39c, _76);
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Database", XDBGrids.TXColumn.MetaTXColumn.Instance, _76);
       string[] _77 = new string[2 - 1 + 1];
       _77[0] = "ToolTips";
       _77[1] = "ToolTipsWidth";
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Help and Hints", XDBGrids.TXColumn.__n6871f7e902590d288c8f4580.__nb235c1e93c71e7796b98d39c, _77);
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Help and Hints", XDBGrids.TXColumn.MetaTXColumn.Instance, _77);
       string[] _78 = new string[13 - 1 + 1];
       _78[0] = "Alignment";
       _78[1] = "CheckBox";
@@ -114,24 +114,24 @@ namespace XDBGridsReg {
       _78[10] = "TransparentColor";
       _78[11] = "VAlignment";
       _78[12] = "Wallpaper";
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Image", XDBGrids.TXColumn.__n6871f7e902590d288c8f4580.__nb235c1e93c71e7796b98d39c, _78);
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Image", XDBGrids.TXColumn.MetaTXColumn.Instance, _78);
       string[] _79 = new string[1 - 1 + 1];
       _79[0] = "ShowEdit";
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Input", XDBGrids.TXColumn.__n6871f7e902590d288c8f4580.__nb235c1e93c71e7796b98d39c, _79);
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Input", XDBGrids.TXColumn.MetaTXColumn.Instance, _79);
       string[] _80 = new string[5 - 1 + 1];
       _80[0] = "DropDownRows";
       _80[1] = "DropDownWidth";
       _80[2] = "WidthBase";
       _80[3] = "WidthMax";
       _80[4] = "WidthMin";
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Layout", XDBGrids.TXColumn.__n6871f7e902590d288c8f4580.__nb235c1e93c71e7796b98d39c, _80);
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Layout", XDBGrids.TXColumn.MetaTXColumn.Instance, _80);
       string[] _81 = new string[5 - 1 + 1];
       _81[0] = "EditorHint";
       _81[1] = "PickList";
       _81[2] = "PickText";
       _81[3] = "SuppressRTL";
       _81[4] = "Title";
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Localizable", XDBGrids.TXColumn.__n6871f7e902590d288c8f4580.__nb235c1e93c71e7796b98d39c, _81);
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Localizable", XDBGrids.TXColumn.MetaTXColumn.Instance, _81);
       string[] _82 = new string[11 - 1 + 1];
       _82[0] = "AutoNumber";
       _82[1] = "CheckBox";
@@ -144,7 +144,7 @@ namespace XDBGridsReg {
       _82[8] = "VAlignment";
       _82[9] = "WidthBase";
       _82[10] = "WordWrap";
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Visual", XDBGrids.TXColumn.__n6871f7e902590d288c8f4580.__nb235c1e93c71e7796b98d39c, _82);
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Visual", XDBGrids.TXColumn.MetaTXColumn.Instance, _82);
       string[] _83 = new string[37 - 1 + 1];
       _83[0] = "AutoNumber";
       _83[1] = "ButtonStyle";
@@ -183,22 +183,22 @@ namespace XDBGridsReg {
       _83[34] = "WidthMax";
       _83[35] = "WidthMin";
       _83[36] = "WordWrap";
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("XDBGrid", XDBGrids.TXColumn.__n6871f7e902590d288c8f4580.__nb235c1e93c71e7796b98d39c, _83);
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("XDBGrid", XDBGrids.TXColumn.MetaTXColumn.Instance, _83);
       string[] _84 = new string[1 - 1 + 1];
       _84[0] = "StretchMode";
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Action", XDBGrids.TXCustomDBGrid.__n027c17223a710436566ee75f.__nb235c1e93c71e7796b98d39c, _84);
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Action", XDBGrids.TXCustomDBGrid.MetaTXCustomDBGrid.Instance, _84);
       string[] _85 = new string[3 - 1 + 1];
       _85[0] = "Columns";
       _85[1] = "OrderFields";
       _85[2] = "OnOrderChanged";
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Database", XDBGrids.TXCustomDBGrid.__n027c17223a710436566ee75f.__nb235c1e93c71e7796b98d39c, _85);
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Database", XDBGrids.TXCustomDBGrid.MetaTXCustomDBGrid.Instance, _85);
       string[] _86 = new string[5 - 1 + 1];
       _86[0] = "FillerIndex";
       _86[1] = "IndicatorImages";
       _86[2] = "TitleImages";
       _86[3] = "TitleMarkers";
       _86[4] = "OnCalcImageIndex";
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Image", XDBGrids.TXCustomDBGrid.__n027c17223a710436566ee75f.__nb235c1e93c71e7796b98d39c, _86);
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Image", XDBGrids.TXCustomDBGrid.MetaTXCustomDBGrid.Instance, _86);
       string[] _87 = new string[9 - 1 + 1];
       _87[0] = "GridStyle";
       _87[1] = "HeaderLinesCount";
@@ -209,13 +209,13 @@ namespace XDBGridsReg {
       _87[6] = "StretchWidthMax";
       _87[7] = "StretchWidthMin";
       _87[8] = "TitleLinesCount";
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Layout", XDBGrids.TXCustomDBGrid.__n027c17223a710436566ee75f.__nb235c1e93c71e7796b98d39c, _87);
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Layout", XDBGrids.TXCustomDBGrid.MetaTXCustomDBGrid.Instance, _87);
       string[] _88 = new string[1 - 1 + 1];
       _88[0] = "Ctl3DAuto";
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Legacy", XDBGrids.TXCustomDBGrid.__n027c17223a710436566ee75f.__nb235c1e93c71e7796b98d39c, _88);
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Legacy", XDBGrids.TXCustomDBGrid.MetaTXCustomDBGrid.Instance, _88);
       string[] _89 = new string[1 - 1 + 1];
       _89[0] = "FillerHint";
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Localizable", XDBGrids.TXCustomDBGrid.__n027c17223a710436566ee75f.__nb235c1e93c71e7796b98d39c, _89);
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Localizable", XDBGrids.TXCustomDBGrid.MetaTXCustomDBGrid.Instance, _89);
       string[] _90 = new string[14 - 1 + 1];
       _90[0] = "FixedCols";
       _90[1] = "FixedStyle";
@@ -231,7 +231,7 @@ namespace XDBGridsReg {
       _90[11] = "ScrollProp";
       _90[12] = "StretchMode";
       _90[13] = "TitleLinesCount";
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Visual", XDBGrids.TXCustomDBGrid.__n027c17223a710436566ee75f.__nb235c1e93c71e7796b98d39c, _90);
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Visual", XDBGrids.TXCustomDBGrid.MetaTXCustomDBGrid.Instance, _90);
       string[] _91 = new string[45 - 1 + 1];
       _91[0] = "Ctl3DAuto";
       _91[1] = "DoubleBuffered";
@@ -278,7 +278,7 @@ namespace XDBGridsReg {
       _91[42] = "TitleLinesCount";
       _91[43] = "TitleMarkers";
       _91[44] = "WheelScrollRows";
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("XDBGrid", XDBGrids.TXCustomDBGrid.__n027c17223a710436566ee75f.__nb235c1e93c71e7796b98d39c, _91);
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("XDBGrid", XDBGrids.TXCustomDBGrid.MetaTXCustomDBGrid.Instance, _91);
       string[] _92 = new string[16 - 1 + 1];
       _92[0] = "OnCalcImageIndex";
       _92[1] = "OnCellHint";
@@ -296,7 +296,7 @@ namespace XDBGridsReg {
       _92[13] = "OnPaintColumnCell";
       _92[14] = "OnRowResize";
       _92[15] = "OnRowSelect";
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("XDBGrid", XDBGrids.TXCustomDBGrid.__n027c17223a710436566ee75f.__nb235c1e93c71e7796b98d39c, _92);
+      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("XDBGrid", XDBGrids.TXCustomDBGrid.MetaTXCustomDBGrid.Instance, _92);
     }
 
     public static void XDBGridsReg() {

@@ -19,30 +19,30 @@ namespace XDBFields
     {
         [System.CLSCompliantAttribute(false)]
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-        public partial class x : Borland.Vcl.Db.TBlobField.__n637a8b8d7df93ea0319a9172
+        public partial class MetaTXBlobField : Borland.Vcl.Db.TBlobField.MetaTBlobField
         {
-            public static x cy;
+            public static new MetaTXBlobField Instance;
             /// <summary>
-            /// Keeps one shared instance in cy and runs TXBlobField's static constructor.
-            /// TXGraphicField.w reads cy as its parent, so cy must be set here.
+            /// Keeps one shared instance in Instance and runs TXBlobField's static constructor.
+            /// TXGraphicField.MetaTXGraphicField reads Instance as its parent, so Instance must be set here.
             /// </summary>
             [System.Diagnostics.DebuggerHidden()]
-            static x() { cy = new x(); System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBFields.TXBlobField).TypeHandle); }
+            static MetaTXBlobField() { Instance = new MetaTXBlobField(); System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBFields.TXBlobField).TypeHandle); }
             /// <summary>
             /// Records which type this instance describes and links it to the TBlobField entry
             /// above it.
             /// </summary>
             [System.Diagnostics.DebuggerHidden()]
-            public x() { FInstanceTypeHandle = typeof(XDBFields.TXBlobField).TypeHandle; FClassParent = Borland.Vcl.Db.TBlobField.__n637a8b8d7df93ea0319a9172.__nb235c1e93c71e7796b98d39c; }
+            public MetaTXBlobField() { FInstanceTypeHandle = typeof(XDBFields.TXBlobField).TypeHandle; FClassParent = Borland.Vcl.Db.TBlobField.MetaTBlobField.Instance; }
             /// <summary>
             /// Builds a new TXBlobField owned by AOwner.
             /// </summary>
-            public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) => new TXBlobField(AOwner);
+            public override object Create(System.ComponentModel.Component AOwner) => new TXBlobField(AOwner);
         }
         public TXBlobField(System.ComponentModel.Component AOwner) : base(AOwner) { }
         /// <summary>
         /// The class reference that registration passes: the shared meta instance itself.
         /// </summary>
-        public static x TXBlobFieldClass => x.cy;
+        public static MetaTXBlobField TXBlobFieldClass => MetaTXBlobField.Instance;
     }
 }

@@ -19,31 +19,31 @@ namespace XDBFields
     {
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
         [System.CLSCompliantAttribute(false)]
-        public partial class w : XDBFields.TXBlobField.x
+        public partial class MetaTXGraphicField : XDBFields.TXBlobField.MetaTXBlobField
         {
-            public static w cx;
+            public static new MetaTXGraphicField Instance;
             /// <summary>
-            /// Creates the single shared instance in cx, then forces TXGraphicField's own static
+            /// Creates the single shared instance in Instance, then forces TXGraphicField's own static
             /// constructor to run. The outer class's static state is then initialised before
             /// anything uses this instance.
             /// </summary>
             [System.Diagnostics.DebuggerHidden()]
-            static w() { cx = new w(); System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBFields.TXGraphicField).TypeHandle); }
+            static MetaTXGraphicField() { Instance = new MetaTXGraphicField(); System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBFields.TXGraphicField).TypeHandle); }
             /// <summary>
-            /// Reading TXBlobField.x.cy runs x's static constructor first, so the parent link is
+            /// Reading TXBlobField.MetaTXBlobField.Instance runs MetaTXBlobField's static constructor first, so the parent link is
             /// never left null here.
             /// </summary>
             [System.Diagnostics.DebuggerHidden()]
-            public w() { FInstanceTypeHandle = typeof(XDBFields.TXGraphicField).TypeHandle; FClassParent = XDBFields.TXBlobField.x.cy; }
+            public MetaTXGraphicField() { FInstanceTypeHandle = typeof(XDBFields.TXGraphicField).TypeHandle; FClassParent = XDBFields.TXBlobField.MetaTXBlobField.Instance; }
             /// <summary>
             /// Factory that builds a TXGraphicField for the given owner.
             /// </summary>
-            public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) => new TXGraphicField(AOwner);
+            public override object Create(System.ComponentModel.Component AOwner) => new TXGraphicField(AOwner);
         }
         /// <summary>
         /// A graphic field: the grid tells it apart by its ftGraphic data type and its class name.
         /// </summary>
         public TXGraphicField(System.ComponentModel.Component AOwner) : base(AOwner) { SetDataType(Borland.Vcl.Db.TFieldType.ftGraphic); }
-        public static w TXGraphicFieldClass => w.cx;
+        public static MetaTXGraphicField TXGraphicFieldClass => MetaTXGraphicField.Instance;
     }
 }

@@ -280,10 +280,10 @@ namespace XDBGrids {
         /// <summary>
         /// The class reference of TXColumnTitle, read by the design-time package under this name.
         /// </summary>
-        public class __n00b9bf349e8adf1db2a1ced6 : __na21253d601aa31a4612b438b {
-            public static new __n00b9bf349e8adf1db2a1ced6 __nb235c1e93c71e7796b98d39c = new __n00b9bf349e8adf1db2a1ced6();
-            public __n00b9bf349e8adf1db2a1ced6() => FInstanceTypeHandle = typeof(TXColumnTitle).TypeHandle;
-            public virtual object __n44d8890f883820620ec58307(TXColumn Column) => new TXColumnTitle(Column);
+        public class MetaTXColumnTitle : _TClass {
+            public static new MetaTXColumnTitle Instance = new MetaTXColumnTitle();
+            public MetaTXColumnTitle() => FInstanceTypeHandle = typeof(TXColumnTitle).TypeHandle;
+            public virtual object Create(TXColumn Column) => new TXColumnTitle(Column);
         }
     }
 }

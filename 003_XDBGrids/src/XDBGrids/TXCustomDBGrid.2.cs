@@ -365,7 +365,7 @@ namespace XDBGrids
 
     protected internal virtual TXDBGridColumns CreateColumns()
     {
-        return new TXDBGridColumns(this, TXColumn.z.da);
+        return new TXDBGridColumns(this, TXColumn.MetaTXColumn.Instance);
     }
 
 

@@ -145,7 +145,7 @@ namespace XDBGrids
         private static void LoadImageList(ref u Frame, ref TImageList ImageList, string ResName)
         {
             Frame.Bmp.LoadFromResourceName(ResName, "XDBGrids", Frame.BaseAssembly, null);
-            ImageList = new TImageList(Frame.Bmp.Height, Frame.Bmp.Height, default(Borland.Vcl.ImgList.__n8237f5502e21c9b92304abaa));
+            ImageList = new TImageList(Frame.Bmp.Height, Frame.Bmp.Height, default(Borland.Vcl.ImgList.TCreateSizeTag));
             ImageList.AddMasked(Frame.Bmp, Borland.Vcl.Graphics.Unit.clOlive);
         }
         private static bool OffsetRectUnlessThemed(ref l Frame, ref TRect Rect, int DX, int DY)
@@ -274,7 +274,7 @@ namespace XDBGrids
                     {
                         // A title cell gives its title menu only when the click is not on a header
                         // row of the title and column moving does not apply to it.
-                        if((Coord.X < FIndicatorOffset + FFixedCols || (ResizeOptions & TXResizeOptions.roColumnMoving) == 0 || (2147483664u & (uint)Borland.Delphi.System.Unit.__n6ffda8d2dab056e496fa4ef9((ulong)(uint)Options, 4, 0, 4, 0)) != 2147483664u) && ((Options & TXDBGridOptions.dgTitleHeaders) == 0 || HeaderRow(M.YPos, Columns[RawToDataColumn(Coord.X)]) < 0))
+                        if((Coord.X < FIndicatorOffset + FFixedCols || (ResizeOptions & TXResizeOptions.roColumnMoving) == 0 || (2147483664u & (uint)Borland.Delphi.System.Unit.ConvertSet((ulong)(uint)Options, 4, 0, 4, 0)) != 2147483664u) && ((Options & TXDBGridOptions.dgTitleHeaders) == 0 || HeaderRow(M.YPos, Columns[RawToDataColumn(Coord.X)]) < 0))
                             PopupMenu = Columns[RawToDataColumn(Coord.X)].Title.PopupMenu;
                     }
                     else

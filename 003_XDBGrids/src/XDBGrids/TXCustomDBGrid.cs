@@ -899,7 +899,7 @@ namespace XDBGrids
     public virtual void CMHintShow(ref TCMHintShow Message)
     {
       if (!CellHint(ref Message.HintInfo)) Message.HintInfo.HintStr = FMainHint;
-      else Message.HintInfo.HintWindowClass = TXHintWindow.ap.dr;
+      else Message.HintInfo.HintWindowClass = TXHintWindow.MetaTXHintWindow.Instance;
     }
   }
 }

@@ -18,25 +18,25 @@ namespace XDBGrids
     {
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
         [System.CLSCompliantAttribute(false)]
-        public partial class ad : Borland.Delphi.System.__na21253d601aa31a4612b438b
+        public partial class MetaTXBookmarkList : Borland.Delphi.System._TClass
         {
-            public static ad de;
+            public static new MetaTXBookmarkList Instance;
             /// <summary>
-            /// Stores the shared instance in de and forces TXBookmarkList's static initialisation
+            /// Stores the shared instance in Instance and forces TXBookmarkList's static initialisation
             /// to run.
             /// </summary>
             [System.Diagnostics.DebuggerHidden()]
-            static ad() { de = new ad(); System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBGrids.TXBookmarkList).TypeHandle); }
+            static MetaTXBookmarkList() { Instance = new MetaTXBookmarkList(); System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBGrids.TXBookmarkList).TypeHandle); }
             /// <summary>
             /// No parent link is set here, unlike the other entries, since TXBookmarkList derives
             /// only from IDisposable.
             /// </summary>
             [System.Diagnostics.DebuggerHidden()]
-            public ad() => FInstanceTypeHandle = typeof(XDBGrids.TXBookmarkList).TypeHandle;
+            public MetaTXBookmarkList() => FInstanceTypeHandle = typeof(XDBGrids.TXBookmarkList).TypeHandle;
             /// <summary>
             /// Virtual rather than override, because no base entry declares a grid-based factory.
             /// </summary>
-            public virtual object __n44d8890f883820620ec58307(XDBGrids.TXCustomDBGrid AGrid) => new TXBookmarkList(AGrid);
+            public virtual object Create(XDBGrids.TXCustomDBGrid AGrid) => new TXBookmarkList(AGrid);
         }
 
         internal TXCustomDBGrid FGrid;

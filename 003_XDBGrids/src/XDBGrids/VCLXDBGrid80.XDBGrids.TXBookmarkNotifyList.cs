@@ -18,26 +18,26 @@ namespace XDBGrids
     {
         [System.CLSCompliantAttribute(false)]
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-        protected internal partial class ae : Borland.Vcl.Classes.TList.__n0e4d4525bb9617f3d90c531d
+        protected internal partial class MetaTXBookmarkNotifyList : Borland.Vcl.Classes.TList.MetaTList
         {
-            public static ae df;
+            public static new MetaTXBookmarkNotifyList Instance;
             /// <summary>
-            /// Keeps the shared instance in df and runs TXBookmarkNotifyList's static constructor
+            /// Keeps the shared instance in Instance and runs TXBookmarkNotifyList's static constructor
             /// first.
             /// </summary>
             [System.Diagnostics.DebuggerHidden()]
-            static ae() { df = new ae(); System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBGrids.TXBookmarkNotifyList).TypeHandle); }
+            static MetaTXBookmarkNotifyList() { Instance = new MetaTXBookmarkNotifyList(); System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBGrids.TXBookmarkNotifyList).TypeHandle); }
             /// <summary>
             /// Ties this instance to TXBookmarkNotifyList and chains it to the TList entry as its
             /// parent.
             /// </summary>
             [System.Diagnostics.DebuggerHidden()]
-            public ae() { FInstanceTypeHandle = typeof(XDBGrids.TXBookmarkNotifyList).TypeHandle; FClassParent = Borland.Vcl.Classes.TList.__n0e4d4525bb9617f3d90c531d.__nb235c1e93c71e7796b98d39c; }
+            public MetaTXBookmarkNotifyList() { FInstanceTypeHandle = typeof(XDBGrids.TXBookmarkNotifyList).TypeHandle; FClassParent = Borland.Vcl.Classes.TList.MetaTList.Instance; }
             /// <summary>
             /// Builds the notify list bound to the given bookmark list, not to an owner component.
             /// Virtual rather than override, because no base entry declares such a factory.
             /// </summary>
-            public virtual object __n44d8890f883820620ec58307(XDBGrids.TXBookmarkList AList) => new TXBookmarkNotifyList(AList);
+            public virtual object Create(XDBGrids.TXBookmarkList AList) => new TXBookmarkNotifyList(AList);
         }
 
         internal TXBookmarkList FBookmarks;

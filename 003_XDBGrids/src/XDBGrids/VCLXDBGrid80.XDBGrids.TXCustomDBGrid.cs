@@ -18,26 +18,24 @@ namespace XDBGrids
     {
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
         [System.CLSCompliantAttribute(false)]
-        public partial class aa : Borland.Vcl.Grids.TCustomGrid.__n3f72c0076b3c2d4af8a16424
+        public partial class MetaTXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid.MetaTCustomGrid
         {
-            public static aa db;
+            public static new MetaTXCustomDBGrid Instance;
             /// <summary>
-            /// Stores the shared instance in db. TXDBGrid.ar uses db as its parent, so this must
-            /// complete before ar is built.
+            /// Stores the shared instance in Instance. TXDBGrid.MetaTXDBGrid uses Instance as its parent, so this must
+            /// complete before MetaTXDBGrid is built.
             /// </summary>
             [System.Diagnostics.DebuggerHidden()]
-            static aa() { db = new aa(); System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBGrids.TXCustomDBGrid).TypeHandle); }
+            static MetaTXCustomDBGrid() { Instance = new MetaTXCustomDBGrid(); System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBGrids.TXCustomDBGrid).TypeHandle); }
             /// <summary>
             /// Ties this instance to TXCustomDBGrid, with the TCustomGrid entry as its parent.
             /// </summary>
             [System.Diagnostics.DebuggerHidden()]
-            public aa() { FInstanceTypeHandle = typeof(XDBGrids.TXCustomDBGrid).TypeHandle; FClassParent = Borland.Vcl.Grids.TCustomGrid.__n3f72c0076b3c2d4af8a16424.__nb235c1e93c71e7796b98d39c; }
+            public MetaTXCustomDBGrid() { FInstanceTypeHandle = typeof(XDBGrids.TXCustomDBGrid).TypeHandle; FClassParent = Borland.Vcl.Grids.TCustomGrid.MetaTCustomGrid.Instance; }
             /// <summary>
             /// Builds a TXCustomDBGrid owned by AOwner.
             /// </summary>
-            public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) => new TXCustomDBGrid(AOwner);
+            public override object Create(System.ComponentModel.Component AOwner) => new TXCustomDBGrid(AOwner);
         }
-        // The name the design-time package reads this entry under: the same shared instance.
-        public class __n027c17223a710436566ee75f : aa { public static new aa __nb235c1e93c71e7796b98d39c => db; }
     }
 }

@@ -18,25 +18,23 @@ namespace XDBGrids
     {
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
         [System.CLSCompliantAttribute(false)]
-        public partial class ar : XDBGrids.TXCustomDBGrid.aa
+        public partial class MetaTXDBGrid : XDBGrids.TXCustomDBGrid.MetaTXCustomDBGrid
         {
-            public static ar dt;
+            public static new MetaTXDBGrid Instance;
             /// <summary>
-            /// Stores the shared instance in dt and runs TXDBGrid's static initialisation.
+            /// Stores the shared instance in Instance and runs TXDBGrid's static initialisation.
             /// </summary>
             [System.Diagnostics.DebuggerHidden()]
-            static ar() { dt = new ar(); System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBGrids.TXDBGrid).TypeHandle); }
+            static MetaTXDBGrid() { Instance = new MetaTXDBGrid(); System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBGrids.TXDBGrid).TypeHandle); }
             /// <summary>
-            /// Reading aa.db runs TXCustomDBGrid's entry setup first, so the parent is never null.
+            /// Reading MetaTXCustomDBGrid.Instance runs TXCustomDBGrid's entry setup first, so the parent is never null.
             /// </summary>
             [System.Diagnostics.DebuggerHidden()]
-            public ar() { FInstanceTypeHandle = typeof(XDBGrids.TXDBGrid).TypeHandle; FClassParent = XDBGrids.TXCustomDBGrid.aa.db; }
+            public MetaTXDBGrid() { FInstanceTypeHandle = typeof(XDBGrids.TXDBGrid).TypeHandle; FClassParent = XDBGrids.TXCustomDBGrid.MetaTXCustomDBGrid.Instance; }
             /// <summary>
             /// Builds a TXDBGrid owned by AOwner.
             /// </summary>
-            public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) => new TXDBGrid(AOwner);
+            public override object Create(System.ComponentModel.Component AOwner) => new TXDBGrid(AOwner);
         }
-        // The name the design-time package reads this entry under: the same shared instance.
-        public class __n1186b9a4b1b51d8301a81344 : ar { public static new ar __nb235c1e93c71e7796b98d39c => dt; }
     }
 }

@@ -18,25 +18,25 @@ namespace XDBGrids
     {
         [System.CLSCompliantAttribute(false)]
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-        protected internal partial class ag : XDBGrids.TXInplaceEditList.ah
+        protected internal partial class MetaTXDBGridInplaceEdit : XDBGrids.TXInplaceEditList.MetaTXInplaceEditList
         {
-            public static ag dh;
+            public static new MetaTXDBGridInplaceEdit Instance;
             /// <summary>
-            /// Stores the shared instance in dh. TXDBGridInplaceEdit's static initialisation runs
+            /// Stores the shared instance in Instance. TXDBGridInplaceEdit's static initialisation runs
             /// before the instance is used.
             /// </summary>
             [System.Diagnostics.DebuggerHidden()]
-            static ag() { dh = new ag(); System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBGrids.TXDBGridInplaceEdit).TypeHandle); }
+            static MetaTXDBGridInplaceEdit() { Instance = new MetaTXDBGridInplaceEdit(); System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBGrids.TXDBGridInplaceEdit).TypeHandle); }
             /// <summary>
-            /// Reading ah.di runs TXInplaceEditList's entry setup first, so the parent link here is
+            /// Reading MetaTXInplaceEditList.Instance runs TXInplaceEditList's entry setup first, so the parent link here is
             /// always filled.
             /// </summary>
             [System.Diagnostics.DebuggerHidden()]
-            public ag() { FInstanceTypeHandle = typeof(XDBGrids.TXDBGridInplaceEdit).TypeHandle; FClassParent = XDBGrids.TXInplaceEditList.ah.di; }
+            public MetaTXDBGridInplaceEdit() { FInstanceTypeHandle = typeof(XDBGrids.TXDBGridInplaceEdit).TypeHandle; FClassParent = XDBGrids.TXInplaceEditList.MetaTXInplaceEditList.Instance; }
             /// <summary>
             /// Builds a TXDBGridInplaceEdit owned by Owner.
             /// </summary>
-            public override object __n44d8890f883820620ec58307(System.ComponentModel.Component Owner) => new TXDBGridInplaceEdit(Owner);
+            public override object Create(System.ComponentModel.Component Owner) => new TXDBGridInplaceEdit(Owner);
         }
     }
 }

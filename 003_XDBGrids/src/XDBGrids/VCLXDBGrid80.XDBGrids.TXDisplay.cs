@@ -18,24 +18,24 @@ namespace XDBGrids
     {
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
         [System.CLSCompliantAttribute(false)]
-        protected internal partial class al : Borland.Vcl.ExtCtrls.TShape.__n3a9c3bd391576e5d3407e733
+        protected internal partial class MetaTXDisplay : Borland.Vcl.ExtCtrls.TShape.MetaTShape
         {
-            public static al dm;
+            public static new MetaTXDisplay Instance;
             /// <summary>
-            /// Keeps the shared instance in dm and forces TXDisplay's static constructor to run
+            /// Keeps the shared instance in Instance and forces TXDisplay's static constructor to run
             /// first.
             /// </summary>
             [System.Diagnostics.DebuggerHidden()]
-            static al() { dm = new al(); System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBGrids.TXDisplay).TypeHandle); }
+            static MetaTXDisplay() { Instance = new MetaTXDisplay(); System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBGrids.TXDisplay).TypeHandle); }
             /// <summary>
             /// Links the TXDisplay type to the TShape entry as its parent.
             /// </summary>
             [System.Diagnostics.DebuggerHidden()]
-            public al() { FInstanceTypeHandle = typeof(XDBGrids.TXDisplay).TypeHandle; FClassParent = Borland.Vcl.ExtCtrls.TShape.__n3a9c3bd391576e5d3407e733.__nb235c1e93c71e7796b98d39c; }
+            public MetaTXDisplay() { FInstanceTypeHandle = typeof(XDBGrids.TXDisplay).TypeHandle; FClassParent = Borland.Vcl.ExtCtrls.TShape.MetaTShape.Instance; }
             /// <summary>
             /// Builds a TXDisplay owned by AOwner.
             /// </summary>
-            public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) => new TXDisplay(AOwner);
+            public override object Create(System.ComponentModel.Component AOwner) => new TXDisplay(AOwner);
         }
 
         /// <summary>

@@ -18,25 +18,25 @@ namespace XDBGrids
     {
         [System.CLSCompliantAttribute(false)]
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-        public partial class ab : Borland.Vcl.Db.TDataLink.__n856b4730ce9f3567d49ab462
+        public partial class MetaTXGridDataLink : Borland.Vcl.Db.TDataLink.MetaTDataLink
         {
-            public static ab dc;
+            public static new MetaTXGridDataLink Instance;
             /// <summary>
-            /// Keeps the shared instance in dc and runs TXGridDataLink's static constructor before
+            /// Keeps the shared instance in Instance and runs TXGridDataLink's static constructor before
             /// any use.
             /// </summary>
             [System.Diagnostics.DebuggerHidden()]
-            static ab() { dc = new ab(); System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBGrids.TXGridDataLink).TypeHandle); }
+            static MetaTXGridDataLink() { Instance = new MetaTXGridDataLink(); System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBGrids.TXGridDataLink).TypeHandle); }
             /// <summary>
             /// Records the TXGridDataLink type and links it to the TDataLink entry above it.
             /// </summary>
             [System.Diagnostics.DebuggerHidden()]
-            public ab() { FInstanceTypeHandle = typeof(XDBGrids.TXGridDataLink).TypeHandle; FClassParent = Borland.Vcl.Db.TDataLink.__n856b4730ce9f3567d49ab462.__nb235c1e93c71e7796b98d39c; }
+            public MetaTXGridDataLink() { FInstanceTypeHandle = typeof(XDBGrids.TXGridDataLink).TypeHandle; FClassParent = Borland.Vcl.Db.TDataLink.MetaTDataLink.Instance; }
             /// <summary>
             /// Takes the grid the link serves, rather than an owner component. Virtual rather than
             /// override, because no base entry declares a grid-based factory.
             /// </summary>
-            public virtual object __n44d8890f883820620ec58307(XDBGrids.TXCustomDBGrid AGrid) => new TXGridDataLink(AGrid);
+            public virtual object Create(XDBGrids.TXCustomDBGrid AGrid) => new TXGridDataLink(AGrid);
         }
 
         internal TXCustomDBGrid FGrid;

@@ -18,24 +18,24 @@ namespace XDBGrids
     {
         [System.CLSCompliantAttribute(false)]
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-        protected internal partial class ap : Borland.Vcl.Controls.THintWindow.__n217e352e9b8b2769e62aaf87
+        protected internal partial class MetaTXHintWindow : Borland.Vcl.Controls.THintWindow.MetaTHintWindow
         {
-            public static ap dr;
+            public static new MetaTXHintWindow Instance;
             /// <summary>
-            /// Keeps the shared instance in dr and runs TXHintWindow's static constructor, so its
+            /// Keeps the shared instance in Instance and runs TXHintWindow's static constructor, so its
             /// static state exists when the entry is read.
             /// </summary>
             [System.Diagnostics.DebuggerHidden()]
-            static ap() { dr = new ap(); System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBGrids.TXHintWindow).TypeHandle); }
+            static MetaTXHintWindow() { Instance = new MetaTXHintWindow(); System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBGrids.TXHintWindow).TypeHandle); }
             /// <summary>
             /// Records the TXHintWindow type, with the THintWindow entry as its parent.
             /// </summary>
             [System.Diagnostics.DebuggerHidden()]
-            public ap() { FInstanceTypeHandle = typeof(XDBGrids.TXHintWindow).TypeHandle; FClassParent = Borland.Vcl.Controls.THintWindow.__n217e352e9b8b2769e62aaf87.__nb235c1e93c71e7796b98d39c; }
+            public MetaTXHintWindow() { FInstanceTypeHandle = typeof(XDBGrids.TXHintWindow).TypeHandle; FClassParent = Borland.Vcl.Controls.THintWindow.MetaTHintWindow.Instance; }
             /// <summary>
             /// Builds a TXHintWindow owned by AOwner.
             /// </summary>
-            public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) => new TXHintWindow(AOwner);
+            public override object Create(System.ComponentModel.Component AOwner) => new TXHintWindow(AOwner);
         }
 
         internal TXHintData FData;

@@ -18,24 +18,24 @@ namespace XDBGrids
     {
         [System.CLSCompliantAttribute(false)]
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-        protected internal partial class ah : Borland.Vcl.Grids.TInplaceEdit.__nf6db7105cf440f884c25396b
+        protected internal partial class MetaTXInplaceEditList : Borland.Vcl.Grids.TInplaceEdit.MetaTInplaceEdit
         {
-            public static ah di;
+            public static new MetaTXInplaceEditList Instance;
             /// <summary>
-            /// Keeps the shared instance in di. The derived entry ag reads di as its parent, so
+            /// Keeps the shared instance in Instance. The derived entry MetaTXDBGridInplaceEdit reads Instance as its parent, so
             /// this must finish first.
             /// </summary>
             [System.Diagnostics.DebuggerHidden()]
-            static ah() { di = new ah(); System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBGrids.TXInplaceEditList).TypeHandle); }
+            static MetaTXInplaceEditList() { Instance = new MetaTXInplaceEditList(); System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBGrids.TXInplaceEditList).TypeHandle); }
             /// <summary>
             /// Records the TXInplaceEditList type, with the TInplaceEdit entry as its parent.
             /// </summary>
             [System.Diagnostics.DebuggerHidden()]
-            public ah() { FInstanceTypeHandle = typeof(XDBGrids.TXInplaceEditList).TypeHandle; FClassParent = Borland.Vcl.Grids.TInplaceEdit.__nf6db7105cf440f884c25396b.__nb235c1e93c71e7796b98d39c; }
+            public MetaTXInplaceEditList() { FInstanceTypeHandle = typeof(XDBGrids.TXInplaceEditList).TypeHandle; FClassParent = Borland.Vcl.Grids.TInplaceEdit.MetaTInplaceEdit.Instance; }
             /// <summary>
             /// Builds a TXInplaceEditList owned by Owner.
             /// </summary>
-            public override object __n44d8890f883820620ec58307(System.ComponentModel.Component Owner) => new TXInplaceEditList(Owner);
+            public override object Create(System.ComponentModel.Component Owner) => new TXInplaceEditList(Owner);
         }
     }
 }

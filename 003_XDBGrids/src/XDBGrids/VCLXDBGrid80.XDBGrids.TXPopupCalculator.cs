@@ -18,24 +18,24 @@ namespace XDBGrids
     {
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
         [System.CLSCompliantAttribute(false)]
-        protected internal partial class ak : Borland.Vcl.ExtCtrls.TPanel.__n861fcff202ffccfb11eab08b
+        protected internal partial class MetaTXPopupCalculator : Borland.Vcl.ExtCtrls.TPanel.MetaTPanel
         {
-            public static ak dl;
+            public static new MetaTXPopupCalculator Instance;
             /// <summary>
-            /// Stores the shared instance in dl and runs TXPopupCalculator's static initialisation
+            /// Stores the shared instance in Instance and runs TXPopupCalculator's static initialisation
             /// before the instance is handed out.
             /// </summary>
             [System.Diagnostics.DebuggerHidden()]
-            static ak() { dl = new ak(); System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBGrids.TXPopupCalculator).TypeHandle); }
+            static MetaTXPopupCalculator() { Instance = new MetaTXPopupCalculator(); System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBGrids.TXPopupCalculator).TypeHandle); }
             /// <summary>
             /// Records the TXPopupCalculator type, with the TPanel entry as its parent.
             /// </summary>
             [System.Diagnostics.DebuggerHidden()]
-            public ak() { FInstanceTypeHandle = typeof(XDBGrids.TXPopupCalculator).TypeHandle; FClassParent = Borland.Vcl.ExtCtrls.TPanel.__n861fcff202ffccfb11eab08b.__nb235c1e93c71e7796b98d39c; }
+            public MetaTXPopupCalculator() { FInstanceTypeHandle = typeof(XDBGrids.TXPopupCalculator).TypeHandle; FClassParent = Borland.Vcl.ExtCtrls.TPanel.MetaTPanel.Instance; }
             /// <summary>
             /// Builds a TXPopupCalculator owned by AOwner.
             /// </summary>
-            public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) => new TXPopupCalculator(AOwner);
+            public override object Create(System.ComponentModel.Component AOwner) => new TXPopupCalculator(AOwner);
         }
 
         /// <summary>

@@ -18,24 +18,24 @@ namespace XDBGrids
     {
         [System.CLSCompliantAttribute(false)]
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-        protected internal partial class aj : Borland.Vcl.ComCtrls.TMonthCalendar.__na4fefdfc58dc13ba6d139133
+        protected internal partial class MetaTXPopupCalendar : Borland.Vcl.ComCtrls.TMonthCalendar.MetaTMonthCalendar
         {
-            public static aj dk;
+            public static new MetaTXPopupCalendar Instance;
             /// <summary>
-            /// Keeps the shared instance in dk and runs TXPopupCalendar's static constructor, so
+            /// Keeps the shared instance in Instance and runs TXPopupCalendar's static constructor, so
             /// its static state is ready.
             /// </summary>
             [System.Diagnostics.DebuggerHidden()]
-            static aj() { dk = new aj(); System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBGrids.TXPopupCalendar).TypeHandle); }
+            static MetaTXPopupCalendar() { Instance = new MetaTXPopupCalendar(); System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBGrids.TXPopupCalendar).TypeHandle); }
             /// <summary>
             /// Ties this instance to TXPopupCalendar and chains it to the TMonthCalendar entry.
             /// </summary>
             [System.Diagnostics.DebuggerHidden()]
-            public aj() { FInstanceTypeHandle = typeof(XDBGrids.TXPopupCalendar).TypeHandle; FClassParent = Borland.Vcl.ComCtrls.TMonthCalendar.__na4fefdfc58dc13ba6d139133.__nb235c1e93c71e7796b98d39c; }
+            public MetaTXPopupCalendar() { FInstanceTypeHandle = typeof(XDBGrids.TXPopupCalendar).TypeHandle; FClassParent = Borland.Vcl.ComCtrls.TMonthCalendar.MetaTMonthCalendar.Instance; }
             /// <summary>
             /// Builds a TXPopupCalendar owned by AOwner.
             /// </summary>
-            public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) => new TXPopupCalendar(AOwner);
+            public override object Create(System.ComponentModel.Component AOwner) => new TXPopupCalendar(AOwner);
         }
 
         internal TXCustomDBGrid FGrid;

@@ -18,24 +18,24 @@ namespace XDBGrids
     {
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
         [System.CLSCompliantAttribute(false)]
-        protected internal partial class am : Borland.Vcl.DBCtrls.TPopupDataList.__nfafad9cefdd9d1f2894e8bb1
+        protected internal partial class MetaTXPopupDataList : Borland.Vcl.DBCtrls.TPopupDataList.MetaTPopupDataList
         {
-            public static am dn;
+            public static new MetaTXPopupDataList Instance;
             /// <summary>
-            /// Stores the shared instance in dn and runs TXPopupDataList's static initialisation
+            /// Stores the shared instance in Instance and runs TXPopupDataList's static initialisation
             /// before use.
             /// </summary>
             [System.Diagnostics.DebuggerHidden()]
-            static am() { dn = new am(); System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBGrids.TXPopupDataList).TypeHandle); }
+            static MetaTXPopupDataList() { Instance = new MetaTXPopupDataList(); System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBGrids.TXPopupDataList).TypeHandle); }
             /// <summary>
             /// Ties this instance to TXPopupDataList and chains it to the TPopupDataList entry.
             /// </summary>
             [System.Diagnostics.DebuggerHidden()]
-            public am() { FInstanceTypeHandle = typeof(XDBGrids.TXPopupDataList).TypeHandle; FClassParent = Borland.Vcl.DBCtrls.TPopupDataList.__nfafad9cefdd9d1f2894e8bb1.__nb235c1e93c71e7796b98d39c; }
+            public MetaTXPopupDataList() { FInstanceTypeHandle = typeof(XDBGrids.TXPopupDataList).TypeHandle; FClassParent = Borland.Vcl.DBCtrls.TPopupDataList.MetaTPopupDataList.Instance; }
             /// <summary>
             /// Builds a TXPopupDataList owned by AOwner.
             /// </summary>
-            public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) => new TXPopupDataList(AOwner);
+            public override object Create(System.ComponentModel.Component AOwner) => new TXPopupDataList(AOwner);
         }
 
         internal TXCustomDBGrid FGrid;

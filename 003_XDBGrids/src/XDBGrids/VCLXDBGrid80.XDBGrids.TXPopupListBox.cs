@@ -18,24 +18,24 @@ namespace XDBGrids
     {
         [System.CLSCompliantAttribute(false)]
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-        protected internal partial class ai : Borland.Vcl.StdCtrls.TCustomListBox.__n5afdc34f78a814b0e2751639
+        protected internal partial class MetaTXPopupListBox : Borland.Vcl.StdCtrls.TCustomListBox.MetaTCustomListBox
         {
-            public static ai dj;
+            public static new MetaTXPopupListBox Instance;
             /// <summary>
-            /// Stores the shared instance in dj and forces TXPopupListBox's static initialisation
+            /// Stores the shared instance in Instance and forces TXPopupListBox's static initialisation
             /// to run before any use.
             /// </summary>
             [System.Diagnostics.DebuggerHidden()]
-            static ai() { dj = new ai(); System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBGrids.TXPopupListBox).TypeHandle); }
+            static MetaTXPopupListBox() { Instance = new MetaTXPopupListBox(); System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBGrids.TXPopupListBox).TypeHandle); }
             /// <summary>
             /// Links the TXPopupListBox type to the TCustomListBox entry as its parent.
             /// </summary>
             [System.Diagnostics.DebuggerHidden()]
-            public ai() { FInstanceTypeHandle = typeof(XDBGrids.TXPopupListBox).TypeHandle; FClassParent = Borland.Vcl.StdCtrls.TCustomListBox.__n5afdc34f78a814b0e2751639.__nb235c1e93c71e7796b98d39c; }
+            public MetaTXPopupListBox() { FInstanceTypeHandle = typeof(XDBGrids.TXPopupListBox).TypeHandle; FClassParent = Borland.Vcl.StdCtrls.TCustomListBox.MetaTCustomListBox.Instance; }
             /// <summary>
             /// Builds a TXPopupListBox owned by AOwner.
             /// </summary>
-            public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) => new TXPopupListBox(AOwner);
+            public override object Create(System.ComponentModel.Component AOwner) => new TXPopupListBox(AOwner);
         }
 
         internal TXCustomDBGrid FGrid;

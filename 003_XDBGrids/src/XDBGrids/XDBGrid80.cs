@@ -88,7 +88,7 @@ namespace XDBGrids
       }
     }
 
-    public TXDBGridColumns(TXCustomDBGrid Grid, [TAliasType(typeof(TXColumnClass))] TXColumn.z ColumnClass) : base((Borland.Vcl.Classes.TCollectionItem.__n60825413b35711fca7359582)ColumnClass)
+    public TXDBGridColumns(TXCustomDBGrid Grid, [TAliasType(typeof(TXColumnClass))] TXColumn.MetaTXColumn ColumnClass) : base((Borland.Vcl.Classes.TCollectionItem.MetaTCollectionItem)ColumnClass)
     {
       FGrid = Grid;
       FOrder = new Borland.Vcl.Classes.TList();
@@ -317,20 +317,20 @@ namespace XDBGrids
 
     [ComVisible(false)]
     [CLSCompliant(false)]
-    public partial class ac : Borland.Vcl.Classes.TCollection.__n9b6f30f05d18bef4c68d63d9
+    public partial class MetaTXDBGridColumns : Borland.Vcl.Classes.TCollection.MetaTCollection
     {
-      public static ac dd;
-      public ac() : base()
+      public static new MetaTXDBGridColumns Instance;
+      public MetaTXDBGridColumns() : base()
       {
         FInstanceTypeHandle = typeof(TXDBGridColumns).TypeHandle;
-        FClassParent = Borland.Vcl.Classes.TCollection.__n9b6f30f05d18bef4c68d63d9.__nb235c1e93c71e7796b98d39c;
+        FClassParent = Borland.Vcl.Classes.TCollection.MetaTCollection.Instance;
       }
-      static ac()
+      static MetaTXDBGridColumns()
       {
-        dd = new TXDBGridColumns.ac();
+        Instance = new TXDBGridColumns.MetaTXDBGridColumns();
         System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TXDBGridColumns).TypeHandle);
       }
-      public virtual object __n44d8890f883820620ec58307(TXCustomDBGrid Grid, [TAliasType(typeof(TXColumnClass))] TXColumn.z ColumnClass)
+      public virtual object Create(TXCustomDBGrid Grid, [TAliasType(typeof(TXColumnClass))] TXColumn.MetaTXColumn ColumnClass)
       {
         return new TXDBGridColumns(Grid, ColumnClass);
       }
@@ -372,7 +372,7 @@ namespace XDBGrids
     }
   }
 
-  public partial class TXScrollProp : System.MarshalByRefObject, Borland.Vcl.Classes.__n25f2fd84ce619450d147d096
+  public partial class TXScrollProp : System.MarshalByRefObject, Borland.Vcl.Classes.IPersistentMethods
   {
     private const int clBtnHighlight = -16777196;
     internal TXCustomDBGrid FGrid;
@@ -619,7 +619,7 @@ namespace XDBGrids
       Borland.Vcl.Classes.TPersistentHelper.AssignTo(this, Dest);
     }
                
-    void Borland.Vcl.Classes.__n25f2fd84ce619450d147d096.AssignTo(System.MarshalByRefObject Dest)
+    void Borland.Vcl.Classes.IPersistentMethods.AssignTo(System.MarshalByRefObject Dest)
     {
       this.AssignTo(Dest);
     }
@@ -629,7 +629,7 @@ namespace XDBGrids
       Borland.Vcl.Classes.TPersistentHelper.DefineProperties(this, Filer);
     }
                
-    void Borland.Vcl.Classes.__n25f2fd84ce619450d147d096.DefineProperties(Borland.Vcl.Classes.TFiler Filer)
+    void Borland.Vcl.Classes.IPersistentMethods.DefineProperties(Borland.Vcl.Classes.TFiler Filer)
     {
       this.DefineProperties(Filer);
     }
@@ -639,7 +639,7 @@ namespace XDBGrids
       return Borland.Vcl.Classes.TPersistentHelper.GetOwner(this);
     }
                
-    System.MarshalByRefObject Borland.Vcl.Classes.__n25f2fd84ce619450d147d096.GetOwner()
+    System.MarshalByRefObject Borland.Vcl.Classes.IPersistentMethods.GetOwner()
     {
       return this.GetOwner();
     }
@@ -666,62 +666,62 @@ namespace XDBGrids
 
     [ComVisible(false)]
     [CLSCompliant(false)]
-    public partial class af : Borland.Delphi.System.__na21253d601aa31a4612b438b
+    public partial class MetaTXScrollProp : Borland.Delphi.System._TClass
     {
-      public static af dg;
-      public af() : base()
+      public static new MetaTXScrollProp Instance;
+      public MetaTXScrollProp() : base()
       {
         FInstanceTypeHandle = typeof(TXScrollProp).TypeHandle;
       }
-      static af()
+      static MetaTXScrollProp()
       {
-        dg = new TXScrollProp.af();
+        Instance = new TXScrollProp.MetaTXScrollProp();
         System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TXScrollProp).TypeHandle);
       }
-      public virtual object __n44d8890f883820620ec58307(TXCustomDBGrid AGrid)
+      public virtual object Create(TXCustomDBGrid AGrid)
       {
         return new TXScrollProp(AGrid);
       }
     }
 
     [return:TAliasType(typeof(Borland.Delphi.System.TClass))]
-    public __na21253d601aa31a4612b438b ClassType()
+    public _TClass ClassType()
     {
       return TObjectHelper.ClassType(this);
     }
      
-    public static string ClassName(TXScrollProp.af Self)
+    public static string ClassName(TXScrollProp.MetaTXScrollProp Self)
     {
       return TObjectHelper.ClassName(Self);
     }
      
-    public static bool ClassNameIs(TXScrollProp.af Self, [In] string Name)
+    public static bool ClassNameIs(TXScrollProp.MetaTXScrollProp Self, [In] string Name)
     {
       return TObjectHelper.ClassNameIs(Self, Name);
     }
      
     [return:TAliasType(typeof(Borland.Delphi.System.TClass))]
-    public static __na21253d601aa31a4612b438b ClassParent(TXScrollProp.af Self)
+    public static _TClass ClassParent(TXScrollProp.MetaTXScrollProp Self)
     {
       return TObjectHelper.ClassParent(Self);
     }
      
-    public static System.Type ClassInfo(TXScrollProp.af Self)
+    public static System.Type ClassInfo(TXScrollProp.MetaTXScrollProp Self)
     {
       return TObjectHelper.ClassInfo(Self);
     }
      
-    public static bool InheritsFrom(TXScrollProp.af Self, Borland.Delphi.System.__na21253d601aa31a4612b438b AClass)
+    public static bool InheritsFrom(TXScrollProp.MetaTXScrollProp Self, Borland.Delphi.System._TClass AClass)
     {
       return TObjectHelper.InheritsFrom(Self, AClass);
     }
      
-    public static MemberInfo MethodAddress(TXScrollProp.af Self, [In] string AName)
+    public static MemberInfo MethodAddress(TXScrollProp.MetaTXScrollProp Self, [In] string AName)
     {
       return TObjectHelper.MethodAddress(Self, AName);
     }
      
-    public static string MethodName(TXScrollProp.af Self, MemberInfo ACode)
+    public static string MethodName(TXScrollProp.MetaTXScrollProp Self, MemberInfo ACode)
     {
       return TObjectHelper.MethodName(Self, ACode);
     }
@@ -746,7 +746,7 @@ namespace XDBGrids
     #endregion    
   }
 
-  public partial class TXGridStyle : System.MarshalByRefObject, Borland.Vcl.Classes.__n25f2fd84ce619450d147d096
+  public partial class TXGridStyle : System.MarshalByRefObject, Borland.Vcl.Classes.IPersistentMethods
   {
     internal TXCustomDBGrid FGrid;
     internal int FDataRowSpace;
@@ -947,7 +947,7 @@ namespace XDBGrids
       Borland.Vcl.Classes.TPersistentHelper.AssignTo(this, Dest);
     }
                
-    void Borland.Vcl.Classes.__n25f2fd84ce619450d147d096.AssignTo(System.MarshalByRefObject Dest)
+    void Borland.Vcl.Classes.IPersistentMethods.AssignTo(System.MarshalByRefObject Dest)
     {
       this.AssignTo(Dest);
     }
@@ -957,7 +957,7 @@ namespace XDBGrids
       Borland.Vcl.Classes.TPersistentHelper.DefineProperties(this, Filer);
     }
                
-    void Borland.Vcl.Classes.__n25f2fd84ce619450d147d096.DefineProperties(Borland.Vcl.Classes.TFiler Filer)
+    void Borland.Vcl.Classes.IPersistentMethods.DefineProperties(Borland.Vcl.Classes.TFiler Filer)
     {
       this.DefineProperties(Filer);
     }
@@ -967,7 +967,7 @@ namespace XDBGrids
       return Borland.Vcl.Classes.TPersistentHelper.GetOwner(this);
     }
                
-    System.MarshalByRefObject Borland.Vcl.Classes.__n25f2fd84ce619450d147d096.GetOwner()
+    System.MarshalByRefObject Borland.Vcl.Classes.IPersistentMethods.GetOwner()
     {
       return this.GetOwner();
     }
@@ -994,62 +994,62 @@ namespace XDBGrids
 
     [CLSCompliant(false)]
     [ComVisible(false)]
-    public partial class an : Borland.Delphi.System.__na21253d601aa31a4612b438b
+    public partial class MetaTXGridStyle : Borland.Delphi.System._TClass
     {
-      public static an dp;
-      public an() : base()
+      public static new MetaTXGridStyle Instance;
+      public MetaTXGridStyle() : base()
       {
         FInstanceTypeHandle = typeof(TXGridStyle).TypeHandle;
       }
-      static an()
+      static MetaTXGridStyle()
       {
-        dp = new TXGridStyle.an();
+        Instance = new TXGridStyle.MetaTXGridStyle();
         System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TXGridStyle).TypeHandle);
       }
-      public virtual object __n44d8890f883820620ec58307(TXCustomDBGrid AGrid)
+      public virtual object Create(TXCustomDBGrid AGrid)
       {
         return new TXGridStyle(AGrid);
       }
     }
 
     [return:TAliasType(typeof(Borland.Delphi.System.TClass))]
-    public __na21253d601aa31a4612b438b ClassType()
+    public _TClass ClassType()
     {
       return TObjectHelper.ClassType(this);
     }
      
-    public static string ClassName(TXGridStyle.an Self)
+    public static string ClassName(TXGridStyle.MetaTXGridStyle Self)
     {
       return TObjectHelper.ClassName(Self);
     }
      
-    public static bool ClassNameIs(TXGridStyle.an Self, [In] string Name)
+    public static bool ClassNameIs(TXGridStyle.MetaTXGridStyle Self, [In] string Name)
     {
       return TObjectHelper.ClassNameIs(Self, Name);
     }
      
     [return:TAliasType(typeof(Borland.Delphi.System.TClass))]
-    public static __na21253d601aa31a4612b438b ClassParent(TXGridStyle.an Self)
+    public static _TClass ClassParent(TXGridStyle.MetaTXGridStyle Self)
     {
       return TObjectHelper.ClassParent(Self);
     }
      
-    public static System.Type ClassInfo(TXGridStyle.an Self)
+    public static System.Type ClassInfo(TXGridStyle.MetaTXGridStyle Self)
     {
       return TObjectHelper.ClassInfo(Self);
     }
      
-    public static bool InheritsFrom(TXGridStyle.an Self, Borland.Delphi.System.__na21253d601aa31a4612b438b AClass)
+    public static bool InheritsFrom(TXGridStyle.MetaTXGridStyle Self, Borland.Delphi.System._TClass AClass)
     {
       return TObjectHelper.InheritsFrom(Self, AClass);
     }
      
-    public static MemberInfo MethodAddress(TXGridStyle.an Self, [In] string AName)
+    public static MemberInfo MethodAddress(TXGridStyle.MetaTXGridStyle Self, [In] string AName)
     {
       return TObjectHelper.MethodAddress(Self, AName);
     }
      
-    public static string MethodName(TXGridStyle.an Self, MemberInfo ACode)
+    public static string MethodName(TXGridStyle.MetaTXGridStyle Self, MemberInfo ACode)
     {
       return TObjectHelper.MethodName(Self, ACode);
     }

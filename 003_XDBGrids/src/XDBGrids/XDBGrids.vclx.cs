@@ -951,7 +951,7 @@ namespace XDBGrids
             TPoint P;
             if (!(Column.Field is TDataSetField))
                 return;
-            SubGrid = (TXCustomDBGrid)((TComponentClass)Borland.Delphi.System.TObjectHelper.ClassType(this)).__n44d8890f883820620ec58307(this);
+            SubGrid = (TXCustomDBGrid)((TComponentClass)Borland.Delphi.System.TObjectHelper.ClassType(this)).Create(this);
             DS = new TDataSource(SubGrid);
             DS.DataSet = ((TDataSetField)Column.Field).NestedDataSet;
             DS.DataSet.CheckBrowseMode();

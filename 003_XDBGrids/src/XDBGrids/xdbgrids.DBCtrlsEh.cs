@@ -54,7 +54,7 @@ namespace XDBGrids
             bool Result = false;
             // Clearing needs non-empty text that is fully selected. A partial selection falls
             // through to ordinary Delete editing.
-            if (Borland.Delphi.System.Unit.__n5c13c701d68c16d38d30a747(Text, "") != 0 && Borland.Delphi.System.Unit.__n5c13c701d68c16d38d30a747(SelText, Text) == 0)
+            if (Borland.Delphi.System.Unit.WStrCmp(Text, "") != 0 && Borland.Delphi.System.Unit.WStrCmp(SelText, Text) == 0)
             {
                 if (ActiveList != null && ReferenceEquals(ActiveList, DataList))
                 {
@@ -213,7 +213,7 @@ namespace XDBGrids
                     {
                         FLookupSource.DataSet = Field.LookupDataSet;
                         FDataList.KeyField = Field.LookupKeyFields;
-                        if (Borland.Delphi.System.Unit.__n5c13c701d68c16d38d30a747(Column.LookupListFields, "") != 0)
+                        if (Borland.Delphi.System.Unit.WStrCmp(Column.LookupListFields, "") != 0)
                             FDataList.ListField = Column.LookupListFields;
                         else
                             FDataList.ListField = Field.LookupResultField;
@@ -228,7 +228,7 @@ namespace XDBGrids
                     {
                         FLookupSource.DataSet = Column.LookupDataSet;
                         FDataList.KeyField = Column.LookupKeyField;
-                        if (Borland.Delphi.System.Unit.__n5c13c701d68c16d38d30a747(Column.LookupListFields, "") != 0)
+                        if (Borland.Delphi.System.Unit.WStrCmp(Column.LookupListFields, "") != 0)
                             FDataList.ListField = Column.LookupListFields;
                         else
                             FDataList.ListField = Column.LookupKeyField;
@@ -264,7 +264,7 @@ namespace XDBGrids
                 // The bit mask with 6 tests the modifier state. Plus and minus cycle values only
                 // when it is clear. The WM_CHAR that the key would send is then removed, so no '+'
                 // or '-' is typed into the text.
-                if (((Byte)(6 & (Byte)(Borland.Delphi.System.Unit.__n6ffda8d2dab056e496fa4ef9((UInt32)Shift, 1, 0, 1, 0)))) == 0 && SelectNextValue(Key == 107))
+                if (((Byte)(6 & (Byte)(Borland.Delphi.System.Unit.ConvertSet((UInt32)Shift, 1, 0, 1, 0)))) == 0 && SelectNextValue(Key == 107))
                 {
                     Unit.KillMessage(Handle, WM_CHAR);
                     return;
@@ -272,7 +272,7 @@ namespace XDBGrids
             }
             // Delete clears the value only under the same modifier test. Only when ClearListValue
             // succeeds is the key kept from the base handler. Otherwise normal editing goes ahead.
-            if (Key != 46 || (Byte)(6 & (Byte)(Borland.Delphi.System.Unit.__n6ffda8d2dab056e496fa4ef9((UInt32)Shift, 1, 0, 1, 0))) != 0 || !ClearListValue())
+            if (Key != 46 || (Byte)(6 & (Byte)(Borland.Delphi.System.Unit.ConvertSet((UInt32)Shift, 1, 0, 1, 0))) != 0 || !ClearListValue())
             {
                 base.KeyDown(ref Key, Shift);
             }

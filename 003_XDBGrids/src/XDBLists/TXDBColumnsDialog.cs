@@ -171,15 +171,15 @@ namespace XDBLists
         }
 
         [System.CLSCompliantAttribute(false)]
-        public class __n482e46092100bd6196ceb36a : TComponentClass
+        public class MetaTXDBColumnsDialog : TComponentClass
         {
-            public static new __n482e46092100bd6196ceb36a __nb235c1e93c71e7796b98d39c = new __n482e46092100bd6196ceb36a();
-            public __n482e46092100bd6196ceb36a()
+            public static new MetaTXDBColumnsDialog Instance = new MetaTXDBColumnsDialog();
+            public MetaTXDBColumnsDialog()
             {
                 FInstanceTypeHandle = typeof(XDBLists.TXDBColumnsDialog).TypeHandle;
-                FClassParent = TComponentClass.__nb235c1e93c71e7796b98d39c;
+                FClassParent = TComponentClass.Instance;
             }
-            public override object __n44d8890f883820620ec58307(Component AOwner) => new TXDBColumnsDialog(AOwner);
+            public override object Create(Component AOwner) => new TXDBColumnsDialog(AOwner);
         }
     }
 }

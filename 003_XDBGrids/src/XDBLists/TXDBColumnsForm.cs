@@ -413,7 +413,7 @@ namespace XDBLists
         {
         }
 
-        public TXDBColumnsForm(Component AOwner, int Dummy, Borland.Vcl.Forms.__n5282dcb73b7e25acd120ba7d AConstructing) : base(AOwner, Dummy)
+        public TXDBColumnsForm(Component AOwner, int Dummy, Borland.Vcl.Forms.TCreateNewTag AConstructing) : base(AOwner, Dummy)
         {
         }
         
