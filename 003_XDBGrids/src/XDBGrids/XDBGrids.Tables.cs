@@ -1,6 +1,6 @@
 // The unit's typed constants (lookup tables indexed by the grid's enums), the Win32 values the
 // in-place editor names, and the other names under which the grid's parts read the types of
-// VCLX.Unit1.cs.
+// XDBGrids.Types.cs.
 global using TDrawCellContext = XDBGrids.DrawFixedCellContext;
 global using l = XDBGrids.DrawFixedCellContext;
 global using TKeyDownState = XDBGrids.ShiftStateContext;
