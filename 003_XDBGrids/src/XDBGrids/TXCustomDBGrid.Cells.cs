@@ -571,7 +571,7 @@ namespace XDBGrids
 
     protected override void DrawCell(int ACol, int ARow, TRect ARect, TGridDrawState AState)
     {
-        TDrawCellContext Context = default(TDrawCellContext);
+        DrawFixedCellContext Context = default(DrawFixedCellContext);
         Context.AState = AState;
         Context.ARect = ARect;
         Context.ARow = ARow;

@@ -519,7 +519,7 @@ namespace XDBGrids
         /// </summary>
         protected internal override void KeyDown(ref ushort Key, TShiftState Shift)
         {
-            TKeyDownState S = new TKeyDownState();
+            ShiftStateContext S = new ShiftStateContext();
             S.Shift = Shift;
             // The shift state is saved so later mouse and selection logic can read the last
             // modifier keys.

@@ -9,7 +9,7 @@ namespace XDBGrids
                 public virtual void WMSetCursor(ref Borland.Vcl.Messages.TWMSetCursor Msg)
                 {
                         const int csDesigning = 16;
-                        if (((int)Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & csDesigning) != 0 && (this.FDataLink == null || Columns.State == TXColumnsState.csDefault && (this.FDataLink.DefaultFields || !this.FDataLink.Active)))
+                        if (((int)Borland.Vcl.Classes.TComponentHelper.get_ComponentState(this) & csDesigning) != 0 && (this.FDataLink == null || Columns.State == TDBGridColumnsState.csDefault && (this.FDataLink.DefaultFields || !this.FDataLink.Active)))
                                 Borland.Vcl.Windows.Unit.SetCursor(Borland.Vcl.Windows.Unit.LoadCursor(0, 32512)); // IDC_ARROW
                         else
                                 base.WMSetCursor(ref Msg);
@@ -319,7 +319,7 @@ TXColumn Column;
 string As = "";
 // Default columns with no active dataset fall back to the last built order text, because the
 // column list then holds no field order.
-if (Columns.State == TXColumnsState.csDefault)
+if (Columns.State == TDBGridColumnsState.csDefault)
 if(DataLink == null || !DataLink.Active || !DataLink.DataSet.Active)
 return FLastOrderFields;
 for (I = 0; I <= Columns.Order.Count - 1; I++)

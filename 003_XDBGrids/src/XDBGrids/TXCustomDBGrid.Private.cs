@@ -33,7 +33,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
     /// 0 normal, 1 pressed, 2 hot, 3 disabled. Pressed and hot apply only to the tracked column's
     /// own title, never to header rows or the expand button.
     /// </summary>
-    private static void DrawThemedFrame([System.Runtime.InteropServices.In] ref TDrawCellContext frame, [System.Runtime.InteropServices.In] TXCustomDBGrid Self, Borland.Vcl.Graphics.TCanvas Canvas, Borland.Vcl.Types.TRect ARect, TXColumn MasterCol, bool CheckButton)
+    private static void DrawThemedFrame([System.Runtime.InteropServices.In] ref DrawFixedCellContext frame, [System.Runtime.InteropServices.In] TXCustomDBGrid Self, Borland.Vcl.Graphics.TCanvas Canvas, Borland.Vcl.Types.TRect ARect, TXColumn MasterCol, bool CheckButton)
     {
         int state = 0;
         if (!Self.DrawEnabled())
@@ -144,7 +144,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
     /// Draws the classic 3D border, the grid lines and the button edges of a fixed cell. Themed
     /// cells are skipped because DrawThemedFrame already drew them.
     /// </summary>
-    private static void DrawFixedFrame([System.Runtime.InteropServices.In] TXCustomDBGrid Self, [System.Runtime.InteropServices.In] ref TDrawCellContext frame, Borland.Vcl.Graphics.TCanvas Canvas, ref Borland.Vcl.Types.TRect ARect, TXColumn MasterCol, bool CheckButton)
+    private static void DrawFixedFrame([System.Runtime.InteropServices.In] TXCustomDBGrid Self, [System.Runtime.InteropServices.In] ref DrawFixedCellContext frame, Borland.Vcl.Graphics.TCanvas Canvas, ref Borland.Vcl.Types.TRect ARect, TXColumn MasterCol, bool CheckButton)
     {
         if (((byte)frame.AState & GridDrawStateFixed) != 0 && !frame.IsThemed)
         {
@@ -334,7 +334,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
     /// expand or drop-down button, title image, marker and caption. A null masterCol means no
     /// column owns this cell, so it is only filled.
     /// </summary>
-    private static void DrawTitleCell([System.Runtime.InteropServices.In] ref TDrawCellContext frame, [System.Runtime.InteropServices.In] TXCustomDBGrid Self, int ACol, int ARow, TXColumn Column, ref Borland.Vcl.Grids.TGridDrawState AState)
+    private static void DrawTitleCell([System.Runtime.InteropServices.In] ref DrawFixedCellContext frame, [System.Runtime.InteropServices.In] TXCustomDBGrid Self, int ACol, int ARow, TXColumn Column, ref Borland.Vcl.Grids.TGridDrawState AState)
     {
         int pos, buttonState, shift;
         TXColumn masterCol = null;
@@ -592,7 +592,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
     /// Moves Direction rows (+1 or -1). With Shift held (bit 1 of Shift), the move extends or
     /// shrinks the multi-row selection from the anchor. Any other move clears the selection.
     /// </summary>
-    private static void MoveRowBy([System.Runtime.InteropServices.In] ref TKeyDownContext context, [System.Runtime.InteropServices.In] TXCustomDBGrid Self, bool Select, int Direction)
+    private static void MoveRowBy([System.Runtime.InteropServices.In] ref ShiftStateContext context, [System.Runtime.InteropServices.In] TXCustomDBGrid Self, bool Select, int Direction)
     {
         bool extendSelection = false;
         Self.BeginUpdate();
@@ -636,7 +636,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
     /// An untouched inserted record is cancelled rather than moved past. If it is already at the
     /// end, nothing happens, so Down does not append a second empty record.
     /// </summary>
-    private static void NextRow([System.Runtime.InteropServices.In] ref TKeyDownContext context, [System.Runtime.InteropServices.In] TXCustomDBGrid Self, bool Select)
+    private static void NextRow([System.Runtime.InteropServices.In] ref ShiftStateContext context, [System.Runtime.InteropServices.In] TXCustomDBGrid Self, bool Select)
     {
         Borland.Vcl.Db.TDataSet dataSet = Self.FDataLink.DataSet;
         if (dataSet.State == Borland.Vcl.Db.TDataSetState.dsInsert && !dataSet.Modified && !Self.FDataLink.FModified)
@@ -655,7 +655,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
             dataSet.Append();
     }
 
-    private static void PriorRow([System.Runtime.InteropServices.In] ref TKeyDownContext context, [System.Runtime.InteropServices.In] TXCustomDBGrid Self, bool Select)
+    private static void PriorRow([System.Runtime.InteropServices.In] ref ShiftStateContext context, [System.Runtime.InteropServices.In] TXCustomDBGrid Self, bool Select)
     {
         Borland.Vcl.Db.TDataSet dataSet = Self.FDataLink.DataSet;
         // Moving up from an untouched appended record at the end discards it.
@@ -670,7 +670,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
     /// ends. If the search comes back to the start column, it stops with no move. The finally block
     /// still ends the update.
     /// </summary>
-    private static void TabToColumn([System.Runtime.InteropServices.In] ref TKeyDownContext context, [System.Runtime.InteropServices.In] TXCustomDBGrid Self, bool GoForward)
+    private static void TabToColumn([System.Runtime.InteropServices.In] ref ShiftStateContext context, [System.Runtime.InteropServices.In] TXCustomDBGrid Self, bool GoForward)
     {
         int col = Self.Col;
         int startCol = col;
@@ -787,7 +787,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
     /// </summary>
     private static void CalcRowHeights([System.Runtime.InteropServices.In] TXCustomDBGrid Self)
     {
-        TRowHeightsContext context = default(TRowHeightsContext);
+        RowHeightsContext context = default(RowHeightsContext);
         int row, rowEnd;
         bool ownDC = !Self.HandleAllocated();
         if (ownDC)
@@ -882,7 +882,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
     /// Each title row depth takes the tallest expanded column at that depth. It then recurses into
     /// that column's children, which span Index + 1 to ExpandIndex, at the next depth.
     /// </summary>
-    private static void CalcTitleHeights([System.Runtime.InteropServices.In] ref TRowHeightsContext context, [System.Runtime.InteropServices.In] TXCustomDBGrid Self, int First, int Last, int Depth)
+    private static void CalcTitleHeights([System.Runtime.InteropServices.In] ref RowHeightsContext context, [System.Runtime.InteropServices.In] TXCustomDBGrid Self, int First, int Last, int Depth)
     {
         int first = First;
         int index;
@@ -909,7 +909,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
     /// own depth to the last one, so the last row grows until those rows hold its title. Expanded
     /// columns pass the check on to their children at the next depth.
     /// </summary>
-    private static void bu([System.Runtime.InteropServices.In] ref TRowHeightsContext context, [System.Runtime.InteropServices.In] TXCustomDBGrid Self, int First, int Last, int Depth)
+    private static void bu([System.Runtime.InteropServices.In] ref RowHeightsContext context, [System.Runtime.InteropServices.In] TXCustomDBGrid Self, int First, int Last, int Depth)
     {
         int lastRow = context.Heights.Length - 1;
         for (int index = First; index <= Last; index++)

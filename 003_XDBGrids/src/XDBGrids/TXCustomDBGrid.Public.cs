@@ -142,13 +142,13 @@ namespace XDBGrids
             get { return GetDataSource(); }
             set { SetDataSource(value); }
         }
-        private static void LoadImageList(ref u Frame, ref TImageList ImageList, string ResName)
+        private static void LoadImageList(ref BitmapResourceContext Frame, ref TImageList ImageList, string ResName)
         {
             Frame.Bmp.LoadFromResourceName(ResName, "XDBGrids", Frame.BaseAssembly, null);
             ImageList = new TImageList(Frame.Bmp.Height, Frame.Bmp.Height, default(Borland.Vcl.ImgList.TCreateSizeTag));
             ImageList.AddMasked(Frame.Bmp, Borland.Vcl.Graphics.Unit.clOlive);
         }
-        private static bool OffsetRectUnlessThemed(ref l Frame, ref TRect Rect, int DX, int DY)
+        private static bool OffsetRectUnlessThemed(ref DrawFixedCellContext Frame, ref TRect Rect, int DX, int DY)
         {
             if(Frame.IsThemed)
                 return true;

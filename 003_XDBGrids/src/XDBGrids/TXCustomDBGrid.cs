@@ -193,7 +193,7 @@ namespace XDBGrids
     /// </summary>
     public TXCustomDBGrid(System.ComponentModel.Component AOwner) : base(AOwner)
     {
-      u Frame = default(u);
+      BitmapResourceContext Frame = default(BitmapResourceContext);
       FScrollProp = CreateScrollProp();
       FGridStyle = CreateGridStyle();
       FColumns = CreateColumns();

@@ -26,7 +26,7 @@ namespace XDBGrids
 {
     public class Unit
     {
-        public const AVarious ColumnTitleValues = AVarious.cvTitleColor | AVarious.cvTitleCaption | AVarious.cvTitleAlignment | AVarious.cvTitleFont;
+        public const TColumnValueSet ColumnTitleValues = TColumnValueSet.cvTitleColor | TColumnValueSet.cvTitleCaption | TColumnValueSet.cvTitleAlignment | TColumnValueSet.cvTitleFont;
         public const ushort cm_DeferLayout = 1124;
         public const byte IndicatorWidth = 20;
         public const sbyte iiClear = -1;
@@ -424,7 +424,7 @@ namespace XDBGrids
         /// pictures fill the cell minus the offsets on each side. Other pictures keep their own
         /// size and are placed by Alignment and VAlignment, with the offsets moving them inward.
         /// </summary>
-        internal static TRect GetImageRect([In]ref r Self, int Left, int Top)
+        internal static TRect GetImageRect([In]ref DrawImageContext Self, int Left, int Top)
         {
             TRect result;
             int W, H;
@@ -486,7 +486,7 @@ namespace XDBGrids
             return result;
         }
 
-        internal static void TileGraphic([In]ref r Self, TCanvas ACanvas, TRect ARect, TGraphic Graphic, int Left, int Top)
+        internal static void TileGraphic([In]ref DrawImageContext Self, TCanvas ACanvas, TRect ARect, TGraphic Graphic, int Left, int Top)
         {
             int A, B;
             // The offsets are turned into a phase within one tile, so tiling starts at a whole
@@ -514,7 +514,7 @@ namespace XDBGrids
         /// On a right-to-left canvas the tiling phase is measured from the right edge, so the tiles
         /// stay aligned to that side.
         /// </summary>
-        internal static int TileOffset([In]ref r Self, TCanvas ACanvas, TRect ARect)
+        internal static int TileOffset([In]ref DrawImageContext Self, TCanvas ACanvas, TRect ARect)
         {
             int result;
             if (ACanvas.CanvasOrientation != TCanvasOrientation.coRightToLeft)

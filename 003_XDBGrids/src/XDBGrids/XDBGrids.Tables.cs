@@ -1,15 +1,5 @@
-// The unit's typed constants (lookup tables indexed by the grid's enums), the Win32 values the
-// in-place editor names, and the other names under which the grid's parts read the types of
-// XDBGrids.Types.cs.
-global using TDrawCellContext = XDBGrids.DrawFixedCellContext;
-global using l = XDBGrids.DrawFixedCellContext;
-global using TKeyDownState = XDBGrids.ShiftStateContext;
-global using TKeyDownContext = XDBGrids.ShiftStateContext;
-global using TRowHeightsContext = XDBGrids.RowHeightsContext;
-global using u = XDBGrids.BitmapResourceContext;
-global using r = XDBGrids.DrawImageContext;
-global using AVarious = XDBGrids.TColumnValueSet;
-global using TXColumnsState = XDBGrids.TDBGridColumnsState;
+// The unit's typed constants (lookup tables indexed by the grid's enums) and the Win32 values the
+// in-place editor names.
 
 namespace XDBGrids
 {
