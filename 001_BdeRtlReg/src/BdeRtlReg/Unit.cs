@@ -1,16 +1,13 @@
 namespace BdeRtlReg {
 public class Unit {
 	public static void Register() {
-		string page;
-		Borland.Delphi.System._TClass[] componentClasses;
-		page = "BDE";
 		// The array length must match the three classes assigned below.
-		componentClasses = new Borland.Delphi.System._TClass[3];
+		Borland.Delphi.System._TClass[] componentClasses = new Borland.Delphi.System._TClass[3];
 		componentClasses[0] = Borland.Vcl.DBTables.TStoredProc.MetaTStoredProc.Instance;
 		componentClasses[1] = Borland.Vcl.DBTables.TUpdateSQL.MetaTUpdateSQL.Instance;
 		componentClasses[2] = Borland.Vcl.DBTables.TNestedTable.MetaTNestedTable.Instance;
 		// All three classes land on the same palette page.
-		Borland.Vcl.Classes.Unit.RegisterComponents(page, componentClasses);
+		Borland.Vcl.Classes.Unit.RegisterComponents("BDE", componentClasses);
 	}
 	static Unit() {
 		// Each unit's class constructor is run explicitly, in dependency order, so the system,
