@@ -1,15 +1,10 @@
 using System;
 using System.Runtime.InteropServices;
-using d = Borland.Delphi.System;
-using b = Borland.Vcl.Db;
-using dc = Borland.Vcl.Data;
-using c = Borland.Vcl.Classes;
-using w = Borland.Vcl.Windows;
-using g = Borland.Vcl.Graphics;
-using f = Borland.Vcl.Forms;
 using Borland.Delphi;
 using Borland.Vcl;
 using Borland.Vcl.Types;
+using Borland.Vcl.Classes;
+using Borland.Vcl.Db;
 using Borland.Vcl.Messages;
 using Borland.Vcl.Grids;
 using Borland.Vcl.Buttons;
@@ -126,11 +121,11 @@ namespace XDBGrids
             Column = Columns[SelectedIndex];
             if (Column.ReadOnly == false && Column.Field != null && Column.Field.CanModify)
             {
-                b.TFieldType dt = Column.Field.DataType;
+                TFieldType dt = Column.Field.DataType;
                 // Editing goes ahead for types below ftBytes, ftAutoInc, the ftFixedChar to
                 // ftLargeint range, ftOraBlob and above, or any field with an OnSetText handler.
                 // This test depends on the declared order of TFieldType.
-                if (dt < b.TFieldType.ftBytes || dt == b.TFieldType.ftAutoInc || (dt >= b.TFieldType.ftFixedChar && dt <= b.TFieldType.ftLargeint) || dt >= b.TFieldType.ftOraBlob || Column.Field.OnSetText != null)
+                if (dt < TFieldType.ftBytes || dt == TFieldType.ftAutoInc || (dt >= TFieldType.ftFixedChar && dt <= TFieldType.ftLargeint) || dt >= TFieldType.ftOraBlob || Column.Field.OnSetText != null)
                 {
                     // Edit() puts the dataset into edit state. The result is read back from
                     // Editing, because the dataset may refuse. Modified() is called only once edit
@@ -432,8 +427,8 @@ namespace XDBGrids
         tagMSG Message = new tagMSG();
         // Message 1124 is posted only if one is not already queued for this handle. Repeated calls
         // therefore give a single deferred layout. The current layout is cancelled every time.
-        if (HandleAllocated() && w.Unit.PeekMessage(out Message, Handle, 1124, 1124, 0) == false)
-            w.Unit.PostMessage(Handle, 1124, 0, 0);
+        if (HandleAllocated() && Borland.Vcl.Windows.Unit.PeekMessage(out Message, Handle, 1124, 1124, 0) == false)
+            Borland.Vcl.Windows.Unit.PostMessage(Handle, 1124, 0, 0);
         CancelLayout();
     }
 
@@ -441,7 +436,7 @@ namespace XDBGrids
     protected internal virtual void DefineFieldMap()
     {
         int I = 0;
-        b.TField TmpField = null;
+        TField TmpField = null;
         // Customized columns map their own field names with a sparse map, so names that do not
         // resolve are allowed. Otherwise, every visible field in the dataset's FieldList is mapped
         // in order, by its full name.
@@ -453,7 +448,7 @@ namespace XDBGrids
         }
          else {
             DataLink.SparseMap = false;
-            b.TDataSet UseDataSet = DataLink.DataSet;
+            TDataSet UseDataSet = DataLink.DataSet;
             for (I = 0; I <= UseDataSet.FieldList.Count - 1; I++)
             {
                 TmpField = UseDataSet.FieldList.get_Fields(I);
@@ -466,7 +461,7 @@ namespace XDBGrids
     }
 
 
-    protected override void DefineProperties(c.TFiler Filer)
+    protected override void DefineProperties(TFiler Filer)
     {
         TDBGridColumnsState persState = Columns.State;
         bool shouldPersist = false;
@@ -477,7 +472,7 @@ namespace XDBGrids
             shouldPersist = persState == TDBGridColumnsState.csCustomized;
          else if (persState != (Filer.Ancestor as TXCustomDBGrid).Columns.State)
             shouldPersist = true;
-         else if (persState != TDBGridColumnsState.csCustomized || c.Unit.CollectionsEqual(Columns, (Filer.Ancestor as
+         else if (persState != TDBGridColumnsState.csCustomized || Borland.Vcl.Classes.Unit.CollectionsEqual(Columns, (Filer.Ancestor as
         TXCustomDBGrid).Columns, this, Filer.Ancestor as TXCustomDBGrid))
             shouldPersist = false;
          else
@@ -487,10 +482,10 @@ namespace XDBGrids
     }
 
 
-    protected override bool DoMouseWheelDown(c.TShiftState Shift, TPoint MousePos)
+    protected override bool DoMouseWheelDown(TShiftState Shift, TPoint MousePos)
     {
         bool result = false;
-        b.TDataSet DataSet = null;
+        TDataSet DataSet = null;
         FHintPause = 0;
         result = false;
         if (OnMouseWheelDown != null)
@@ -503,7 +498,7 @@ namespace XDBGrids
             // An untouched insert row is cancelled instead of scrolled, as long as it is not at
             // Eof, so the wheel does not leave empty records behind. The wheel-up handler differs:
             // it cancels only when at Eof.
-            if (DataSet.State == b.TDataSetState.dsInsert && DataSet.Modified == false && FDataLink.FModified == false)
+            if (DataSet.State == TDataSetState.dsInsert && DataSet.Modified == false && FDataLink.FModified == false)
             {
                 if (FDataLink.Eof == false)
                     DataSet.Cancel();
@@ -533,10 +528,10 @@ namespace XDBGrids
     }
 
 
-    protected override bool DoMouseWheelUp(c.TShiftState Shift, TPoint MousePos)
+    protected override bool DoMouseWheelUp(TShiftState Shift, TPoint MousePos)
     {
         bool result = false;
-        b.TDataSet DataSet = null;
+        TDataSet DataSet = null;
         FHintPause = 0;
         result = false;
         if (OnMouseWheelUp != null)
@@ -544,7 +539,7 @@ namespace XDBGrids
         if (result == false && FDataLink.Active == true)
         {
             DataSet = FDataLink.DataSet;
-            if (DataSet.State == b.TDataSetState.dsInsert && DataSet.Modified == false && FDataLink.FModified ==
+            if (DataSet.State == TDataSetState.dsInsert && DataSet.Modified == false && FDataLink.FModified ==
             false && FDataLink.Eof)
                 DataSet.Cancel();
              else {
@@ -581,14 +576,14 @@ namespace XDBGrids
         string S = "";
         bool MultiSelected = false;
         bool Marked = false;
-        g.TBitmap Data = null;
-        g.TGraphic Picture = null;
+        TBitmap Data = null;
+        TGraphic Picture = null;
         MarshalByRefObject Graphic = null;
         TColor Colors;
         TXColumn Column = null;
         TCanvas Canvas = base.Canvas;
         bool FrameRectPending = false;
-        if ((c.TComponentHelper.get_ComponentState(this) & c.TComponentState.csLoading) != 0)
+        if ((TComponentHelper.get_ComponentState(this) & TComponentState.csLoading) != 0)
         {
             Canvas.Brush.Color = Color;
             Canvas.FillRect(Context.ARect);
@@ -612,7 +607,7 @@ namespace XDBGrids
             // use a frame offset of 1. Other cells use a text offset of 2.
             if ((Context.AState & TGridDrawState.gdFixed) != 0 && (Options & (TXDBGridOptions.dgColLines | TXDBGridOptions.dgRowLines)) == (TXDBGridOptions.dgColLines | TXDBGridOptions.dgRowLines))
             {
-                w.Unit.InflateRect(ref Context.ARect, -1, -1);
+                Borland.Vcl.Windows.Unit.InflateRect(ref Context.ARect, -1, -1);
                 Context.FrameOffs = 1;
                 switch (FFixedStyle)
                 {
@@ -632,7 +627,7 @@ namespace XDBGrids
              else
                 Context.FrameOffs = 2;
             Context.FixFrame = Canvas.CanvasOrientation == TCanvasOrientation.coRightToLeft && (Context.AState & TGridDrawState.gdFixed)
-            != 0 && (Ctl3D || BorderStyle == f.TBorderStyle.bsNone) && (Options & TXDBGridOptions.dgColLines) != 0
+            != 0 && (Ctl3D || BorderStyle == TBorderStyle.bsNone) && (Options & TXDBGridOptions.dgColLines) != 0
             && Context.IsThemed == false;
             if (Context.FixFrame && Context.ACol == -FIndicatorOffset)
                 Context.ARect.Left = Context.ARect.Left + 1;
@@ -693,13 +688,13 @@ namespace XDBGrids
                         {
                             switch (FDataLink.DataSet.State)
                             {
-                                case b.TDataSetState.dsEdit:
+                                case TDataSetState.dsEdit:
                                     DI = 1;
                                     break;
-                                case b.TDataSetState.dsInsert:
+                                case TDataSetState.dsInsert:
                                     DI = 2;
                                     break;
-                                case b.TDataSetState.dsBrowse:
+                                case TDataSetState.dsBrowse:
                                     if (MultiSelected)
                                         DI = 4;
                                     break;
@@ -785,7 +780,7 @@ namespace XDBGrids
                             FRowNumber = Context.ARow - OldRow;
                             if (Column.Field != null)
                             {
-                                if (Column.ShowBlob && (Column.Field.DataType == b.TFieldType.ftMemo || Column.Field.DataType == b.TFieldType.ftFmtMemo))
+                                if (Column.ShowBlob && (Column.Field.DataType == TFieldType.ftMemo || Column.Field.DataType == TFieldType.ftFmtMemo))
                                     S = ColGetText(Column, Column.Field.AsString, TTextKind.tkDisplay);
                                  else
                                     S = ColGetText(Column, Column.Field.DisplayText, TTextKind.tkDisplay);
@@ -798,19 +793,19 @@ namespace XDBGrids
                             FHighlight = HighlightCell(Context.ACol, Context.ARow, S, Context.AState);
                             if (FHighlight)
                             {
-                                Canvas.Brush.Color = g.Unit.clHighlight;
-                                Canvas.Font.Color = g.Unit.clHighlightText;
+                                Canvas.Brush.Color = Borland.Vcl.Graphics.Unit.clHighlight;
+                                Canvas.Font.Color = Borland.Vcl.Graphics.Unit.clHighlightText;
                             }
                              else if ((Context.AState & TGridDrawState.gdFixed) == 0)
-                                if (SelectRowColor != g.Unit.clNone && Context.ARow == OldRow)
-                                    if (SelectRowColor != g.Unit.clDefault)
+                                if (SelectRowColor != Borland.Vcl.Graphics.Unit.clNone && Context.ARow == OldRow)
+                                    if (SelectRowColor != Borland.Vcl.Graphics.Unit.clDefault)
                                         Canvas.Brush.Color = SelectRowColor;
                                      else
                                         Canvas.Brush.Color = DefaultSelectRowColor();
-                                 else if (StripeColor != g.Unit.clNone)
+                                 else if (StripeColor != Borland.Vcl.Graphics.Unit.clNone)
                                 {
                                     if ((Context.ARow & 1) != 0)
-                                        if (StripeColor != g.Unit.clDefault)
+                                        if (StripeColor != Borland.Vcl.Graphics.Unit.clDefault)
                                             Canvas.Brush.Color = StripeColor;
                                          else
                                             Canvas.Brush.Color = DefaultStripeColor();
@@ -818,12 +813,12 @@ namespace XDBGrids
                                         Canvas.Brush.Color = Color;
                                     // A stripe or base color that resolves to RGB 12632256 is
                                     // replaced with 15263976.
-                                    if (g.Unit.ColorToRGB(Canvas.Brush.Color) == 12632256)
+                                    if (Borland.Vcl.Graphics.Unit.ColorToRGB(Canvas.Brush.Color) == 12632256)
                                         Canvas.Brush.Color = ((TColor) 15263976);
                                 }
 
                             if (DrawEnabled() == false)
-                                Canvas.Font.Color = g.Unit.clGrayText;
+                                Canvas.Font.Color = Borland.Vcl.Graphics.Unit.clGrayText;
                             // FSelections is rebuilt for each cell and passed to PaintColumnCell,
                             // which can change the brush color through Colors.
                             FSelections = 0;
@@ -837,42 +832,42 @@ namespace XDBGrids
                                 FSelections |= TSelections.slMultiSelected;
                             if ((Context.AState & TGridDrawState.gdFixed) != 0)
                                 FSelections |= TSelections.slCellFixed;
-                            if (StripeColor != g.Unit.clNone && (Context.ARow & 1) != 0)
+                            if (StripeColor != Borland.Vcl.Graphics.Unit.clNone && (Context.ARow & 1) != 0)
                                 FSelections |= TSelections.slRowStriped;
                             if (FHighlight && (FSelections & TSelections.slMultiSelected) != 0)
-                                if (SelectRowColor != g.Unit.clNone && Context.ARow == OldRow)
-                                    if (SelectRowColor != g.Unit.clDefault)
+                                if (SelectRowColor != Borland.Vcl.Graphics.Unit.clNone && Context.ARow == OldRow)
+                                    if (SelectRowColor != Borland.Vcl.Graphics.Unit.clDefault)
                                         Canvas.Brush.Color = SelectRowColor;
                                      else
                                         Canvas.Brush.Color = DefaultSelectRowColor();
-                                 else if (SelectionColor != g.Unit.clNone)
-                                    if (SelectionColor != g.Unit.clDefault)
+                                 else if (SelectionColor != Borland.Vcl.Graphics.Unit.clNone)
+                                    if (SelectionColor != Borland.Vcl.Graphics.Unit.clDefault)
                                         Canvas.Brush.Color = SelectionColor;
                                      else
                                         Canvas.Brush.Color = DefaultSelectionColor();
                             if (FHighlight && (FSelections & TSelections.slCellSelected) != 0)
-                                if (SelectCellColor != g.Unit.clNone)
-                                    if (SelectCellColor != g.Unit.clDefault)
+                                if (SelectCellColor != Borland.Vcl.Graphics.Unit.clNone)
+                                    if (SelectCellColor != Borland.Vcl.Graphics.Unit.clDefault)
                                         Canvas.Brush.Color = SelectCellColor;
                                      else
                                         Canvas.Brush.Color = DefaultSelectCellColor();
                                  else if ((FSelections & TSelections.slMultiSelected) == 0)
                                 {
-                                    if (SelectRowColor != g.Unit.clNone && Context.ARow == OldRow)
-                                        if (SelectRowColor != g.Unit.clDefault)
+                                    if (SelectRowColor != Borland.Vcl.Graphics.Unit.clNone && Context.ARow == OldRow)
+                                        if (SelectRowColor != Borland.Vcl.Graphics.Unit.clDefault)
                                             Canvas.Brush.Color = SelectRowColor;
                                          else
                                             Canvas.Brush.Color = DefaultSelectRowColor();
-                                     else if (StripeColor != g.Unit.clNone)
+                                     else if (StripeColor != Borland.Vcl.Graphics.Unit.clNone)
                                     {
                                         if ((Context.ARow & 1) != 0)
-                                            if (StripeColor != g.Unit.clDefault)
+                                            if (StripeColor != Borland.Vcl.Graphics.Unit.clDefault)
                                                 Canvas.Brush.Color = StripeColor;
                                              else
                                                 Canvas.Brush.Color = DefaultStripeColor();
                                          else
                                             Canvas.Brush.Color = Color;
-                                        if (g.Unit.ColorToRGB(Canvas.Brush.Color) == 12632256)
+                                        if (Borland.Vcl.Graphics.Unit.ColorToRGB(Canvas.Brush.Color) == 12632256)
                                             Canvas.Brush.Color = ((TColor) 15263976);
                                     }
                                      else
@@ -954,20 +949,20 @@ namespace XDBGrids
                     // an update lock, and when this grid is the active control of its form.
                     if (FDefaultDrawing && (Context.AState & TGridDrawState.gdSelected) != 0)
                         if ((Options & TXDBGridOptions.dgAlwaysShowSelection) != 0 || this.Focused())
-                            if ((c.TComponentHelper.get_ComponentState(this) & c.TComponentState.csDesigning) == 0 && (Options & TXDBGridOptions.dgRowSelect) == 0
-                            && UpdateLock == 0 && object.Equals(f.Unit.ValidParentForm(this, true).ActiveControl, this))
+                            if ((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) == 0 && (Options & TXDBGridOptions.dgRowSelect) == 0
+                            && UpdateLock == 0 && object.Equals(Borland.Vcl.Forms.Unit.ValidParentForm(this, true).ActiveControl, this))
                                 switch (FocusRectStyle())
                                 {
                                     case TFocusRect.frDefault:
-                                        w.Unit.DrawFocusRect(Canvas.Handle, ref Context.ARect);
+                                        Borland.Vcl.Windows.Unit.DrawFocusRect(Canvas.Handle, ref Context.ARect);
                                         break;
                                     case TFocusRect.frGray:
-                                        w.Unit.DrawEdge(Canvas.Handle, ref Context.ARect, 8, 3);
-                                        w.Unit.DrawEdge(Canvas.Handle, ref Context.ARect, 1, 12);
+                                        Borland.Vcl.Windows.Unit.DrawEdge(Canvas.Handle, ref Context.ARect, 8, 3);
+                                        Borland.Vcl.Windows.Unit.DrawEdge(Canvas.Handle, ref Context.ARect, 1, 12);
                                         break;
                                     case TFocusRect.frMild:
-                                        w.Unit.DrawEdge(Canvas.Handle, ref Context.ARect, 2, 3);
-                                        w.Unit.DrawEdge(Canvas.Handle, ref Context.ARect, 4, 12);
+                                        Borland.Vcl.Windows.Unit.DrawEdge(Canvas.Handle, ref Context.ARect, 2, 3);
+                                        Borland.Vcl.Windows.Unit.DrawEdge(Canvas.Handle, ref Context.ARect, 4, 12);
                                         break;
                                 }
                 }
@@ -978,7 +973,7 @@ namespace XDBGrids
     }
 
 
-    protected internal virtual void DrawDataCell([In] TRect Rect, b.TField Field, TGridDrawState State)
+    protected internal virtual void DrawDataCell([In] TRect Rect, TField Field, TGridDrawState State)
     {
         if (FOnDrawDataCell != null)
             FOnDrawDataCell(this, Rect, Field, State);
@@ -1113,9 +1108,9 @@ namespace XDBGrids
     }
 
 
-    protected internal b.TField GetColField(int DataCol)
+    protected internal TField GetColField(int DataCol)
     {
-        b.TField result = null;
+        TField result = null;
         result = null;
         // Returns null for an out-of-range column or an inactive link instead of throwing.
         if (DataCol >= 0 && FDataLink.Active && DataCol < Columns.Count)
