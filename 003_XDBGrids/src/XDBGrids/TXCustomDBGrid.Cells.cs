@@ -425,10 +425,10 @@ namespace XDBGrids
     protected internal void DeferLayout()
     {
         tagMSG Message = new tagMSG();
-        // Message 1124 is posted only if one is not already queued for this handle. Repeated calls
+        // cm_DeferLayout is posted only if one is not already queued for this handle. Repeated calls
         // therefore give a single deferred layout. The current layout is cancelled every time.
-        if (HandleAllocated() && Borland.Vcl.Windows.Unit.PeekMessage(out Message, Handle, 1124, 1124, 0) == false)
-            Borland.Vcl.Windows.Unit.PostMessage(Handle, 1124, 0, 0);
+        if (HandleAllocated() && Borland.Vcl.Windows.Unit.PeekMessage(out Message, Handle, Unit.cm_DeferLayout, Unit.cm_DeferLayout, 0) == false)
+            Borland.Vcl.Windows.Unit.PostMessage(Handle, Unit.cm_DeferLayout, 0, 0);
         CancelLayout();
     }
 
@@ -655,7 +655,7 @@ namespace XDBGrids
                      else if (FFillerIndex < -1 && Math.Abs(FFillerIndex) - 2 < Indicators.Count)
                         Unit.DrawImages(Indicators, Canvas, Context.ARect, ((Context.ARect.Left + Context.ARect.Right) >>>
                         1) - ((Indicators.Width) >>> 1), ((Context.ARect.Top + Context.ARect.Bottom) >>> 1) - ((Indicators.Height)
-                        >>> 1), Math.Abs(FFillerIndex) - 2, (Math.Abs(FFillerIndex) - 2) <= 5, Context.IsThemed);
+                        >>> 1), Math.Abs(FFillerIndex) - 2, (Math.Abs(FFillerIndex) - 2) <= Unit.iiMenu, Context.IsThemed);
                     if (FPressed && FTrackCol == null)
                         OffsetRectUnlessThemed(ref Context, ref Context.ARect, -1, -1);
                 }
@@ -681,7 +681,7 @@ namespace XDBGrids
                     // Default indicator indexes: 1 is edit, 2 is insert, 4 is a multi-selected
                     // current row, 3 is another multi-selected row, and -1 is none. Marked rows
                     // map -1 to 6 and 3 to 7. CalcImageIndex may then override the result.
-                    DI = 0;
+                    DI = Unit.iiArrow;
                     if (FDataLink.DataSet != null)
                     {
                         if (Context.ARow == FDataLink.ActiveRecord)
@@ -689,29 +689,29 @@ namespace XDBGrids
                             switch (FDataLink.DataSet.State)
                             {
                                 case TDataSetState.dsEdit:
-                                    DI = 1;
+                                    DI = Unit.iiEdit;
                                     break;
                                 case TDataSetState.dsInsert:
-                                    DI = 2;
+                                    DI = Unit.iiInsert;
                                     break;
                                 case TDataSetState.dsBrowse:
                                     if (MultiSelected)
-                                        DI = 4;
+                                        DI = Unit.iiMultiArrow;
                                     break;
                             }
                         }
                          else if (MultiSelected)
-                            DI = 3;
+                            DI = Unit.iiMultiDot;
                          else
-                            DI = -1;
+                            DI = Unit.iiClear;
                     }
 
                     if (Marked)
                     {
-                        if (DI == -1)
-                            DI = 6;
-                         else if (DI == 3)
-                            DI = 7;
+                        if (DI == Unit.iiClear)
+                            DI = Unit.iiAnchor;
+                         else if (DI == Unit.iiMultiDot)
+                            DI = Unit.iiMultiAnchor;
                     }
 
                     OldRow = FDataLink.ActiveRecord;
@@ -731,7 +731,7 @@ namespace XDBGrids
                     if ((Options & TXDBGridOptions.dgIndicatorMarkOff) == 0 && DI >= 0 && DI < Indicators.Count)
                         Unit.DrawImages(Indicators, Canvas, Context.ARect, ((Context.ARect.Left + Context.ARect.Right) >>>
                         1) - ((Indicators.Width) >>> 1), ((Context.ARect.Top + Context.ARect.Bottom) >>> 1) - ((Indicators.Height)
-                        >>> 1), DI, (DI <= 5), Context.IsThemed);
+                        >>> 1), DI, (DI <= Unit.iiMenu), Context.IsThemed);
                     if (Context.ARow == FDataLink.ActiveRecord)
                         FSelRow = (Context.ARow + FTitleOffset);
                 }
@@ -957,12 +957,12 @@ namespace XDBGrids
                                         Borland.Vcl.Windows.Unit.DrawFocusRect(Canvas.Handle, ref Context.ARect);
                                         break;
                                     case TFocusRect.frGray:
-                                        Borland.Vcl.Windows.Unit.DrawEdge(Canvas.Handle, ref Context.ARect, 8, 3);
-                                        Borland.Vcl.Windows.Unit.DrawEdge(Canvas.Handle, ref Context.ARect, 1, 12);
+                                        Borland.Vcl.Windows.Unit.DrawEdge(Canvas.Handle, ref Context.ARect, BDR_SUNKENINNER, BF_TOPLEFT);
+                                        Borland.Vcl.Windows.Unit.DrawEdge(Canvas.Handle, ref Context.ARect, BDR_RAISEDOUTER, BF_BOTTOMRIGHT);
                                         break;
                                     case TFocusRect.frMild:
-                                        Borland.Vcl.Windows.Unit.DrawEdge(Canvas.Handle, ref Context.ARect, 2, 3);
-                                        Borland.Vcl.Windows.Unit.DrawEdge(Canvas.Handle, ref Context.ARect, 4, 12);
+                                        Borland.Vcl.Windows.Unit.DrawEdge(Canvas.Handle, ref Context.ARect, BDR_SUNKENOUTER, BF_TOPLEFT);
+                                        Borland.Vcl.Windows.Unit.DrawEdge(Canvas.Handle, ref Context.ARect, BDR_RAISEDINNER, BF_BOTTOMRIGHT);
                                         break;
                                 }
                 }
@@ -1067,7 +1067,7 @@ namespace XDBGrids
 
     protected internal virtual TFocusRect FocusRectStyle()
     {
-        if (FFocusRect != 0)
+        if (FFocusRect != TFocusRect.frAuto)
             return FFocusRect;
         return TFocusRect.frDefault;
     }

@@ -237,7 +237,7 @@ namespace XDBGrids
       FLinesCountMax = -1;
       FLinesCountMin = 1;
       FHintOptions = TXHintOptions.hoTitleHints | TXHintOptions.hoShowTitleHints | TXHintOptions.hoEditorHints | TXHintOptions.hoShowToolTips;
-      FIndicatorWidth = 20;
+      FIndicatorWidth = Unit.IndicatorWidth;
       FResizeOptions = TXResizeOptions.roColumnResize | TXResizeOptions.roOptimalWidth | TXResizeOptions.roDefaultWidth | TXResizeOptions.roColumnMoving;
       FScrollBars = TScrollStyle.ssBoth;
       FSelectCellColor = Borland.Vcl.Graphics.Unit.clDefault;
@@ -324,9 +324,9 @@ namespace XDBGrids
     {
       if (((TComponentState.csLoading | TComponentState.csDestroying) & TComponentHelper.get_ComponentState(this)) == 0)
       {
-        // Any queued deferred-layout message (WM_USER + 100, handled by CMDeferLayout) is dropped,
+        // Any queued deferred-layout message (cm_DeferLayout, handled by CMDeferLayout) is dropped,
         // because the layout is being done now.
-        if (HandleAllocated()) Unit.KillMessage(Handle, Borland.Vcl.Messages.Unit.WM_USER + 100);
+        if (HandleAllocated()) Unit.KillMessage(Handle, Unit.cm_DeferLayout);
         InternalLayoutStart(this);
         FIndicatorOffset = 0;
         if ((Options & TXDBGridOptions.dgIndicator) != 0) FIndicatorOffset++;
@@ -466,9 +466,9 @@ namespace XDBGrids
       {
         TRect R = FullTitleRect(Columns[RawToDataColumn(C.X)], C.Y, ref MasterCol);
         // The button is drawn only when the title is at least a scroll-arrow width plus 2 pixels
-        // wide. Style 0 also needs an expandable column, and styles from 2 upward always get it.
+        // wide. cesAuto also needs an expandable column, and cesDropDown and above always get it.
         result = (R.Right - R.Left >= Borland.Vcl.Windows.Unit.GetSystemMetrics(Borland.Vcl.Windows.Unit.SM_CXHSCROLL) + 2) &&
-                        ((MasterCol.Expandable && (byte) MasterCol.ExpandStyle == 0) || (byte) MasterCol.ExpandStyle >= 2) ;
+                        ((MasterCol.Expandable && MasterCol.ExpandStyle == TXColumnExpandStyle.cesAuto) || MasterCol.ExpandStyle >= TXColumnExpandStyle.cesDropDown) ;
         if (result)
         {
           Borland.Vcl.Windows.Unit.InflateRect(ref R, 1, 1);
@@ -614,7 +614,7 @@ namespace XDBGrids
           if ((Changes & (TXDBGridOptions.dgTitles | TXDBGridOptions.dgIndicator | TXDBGridOptions.dgColLines | TXDBGridOptions.dgRowLines | TXDBGridOptions.dgTitleHeaders | TXDBGridOptions.dgTitleWidthOff)) != 0) InvalidateEditor();
           if ((Changes & (TXDBGridOptions.dgIndicator | TXDBGridOptions.dgColLines | TXDBGridOptions.dgTitleWidthOff)) != 0) StretchGrid();
           if ((Changes & (TXDBGridOptions.dgMarkerAutoSwitch | TXDBGridOptions.dgMarkerAutoToggle | TXDBGridOptions.dgMarkerAscendOnly)) != 0) Columns.UpdateMarkers();
-          if ((Changes & (TXDBGridOptions.dgColLines | TXDBGridOptions.dgRowLines)) != 0) UpdateBorder(this.IsGridThemed() || (FixedStyle == TFixedStyle.fsSoft || (byte) FixedStyle >= 4 && (byte) FixedStyle < 6));
+          if ((Changes & (TXDBGridOptions.dgColLines | TXDBGridOptions.dgRowLines)) != 0) UpdateBorder(this.IsGridThemed() || (FixedStyle == TFixedStyle.fsSoft || FixedStyle >= TFixedStyle.fsFine && FixedStyle <= TFixedStyle.fsMild));
         }
         finally
         {
@@ -815,7 +815,7 @@ namespace XDBGrids
     /// handler for TControl. CMParentFontChanged - is for internal use only and cannot
     /// be called in code.
     /// </remarks>
-    [MessageMethod(45320)]
+    [MessageMethod(Borland.Vcl.Controls.Unit.CM_PARENTFONTCHANGED)]
     public virtual void CMParentFontChanged(ref TCMParentFontChanged Message)
     {
       base.CMParentFontChanged(ref Message);
@@ -838,7 +838,7 @@ namespace XDBGrids
       }
     }
 
-    [MessageMethod(Borland.Vcl.Messages.Unit.WM_USER + 100)]
+    [MessageMethod(Unit.cm_DeferLayout)]
     public virtual void CMDeferLayout(ref object Message)
     {
       FScrollLock = FScrollLock + 1;
@@ -867,9 +867,9 @@ namespace XDBGrids
           return;
         }
       TXColumn masterCol = null;
-      // Style-0 expand buttons stay clickable in the designer when the columns are customized.
+      // cesAuto expand buttons stay clickable in the designer when the columns are customized.
       if (((Msg.Result == 0) && (FDataLink != null) && (FDataLink.Active) && (Columns.State == TDBGridColumnsState.csCustomized) && PtInExpandButton(Msg.XPos, Msg.YPos, ref masterCol)
-                  && (byte) masterCol.ExpandStyle == 0) )
+                  && masterCol.ExpandStyle == TXColumnExpandStyle.cesAuto) )
         Msg.Result = 1;
     }
 
