@@ -487,7 +487,6 @@ namespace XDBGrids
         bool result = false;
         TDataSet DataSet = null;
         FHintPause = 0;
-        result = false;
         if (OnMouseWheelDown != null)
             OnMouseWheelDown(this, Shift, MousePos, ref result);
         // The handler can set result to claim the wheel event. The method always returns true, so
@@ -533,7 +532,6 @@ namespace XDBGrids
         bool result = false;
         TDataSet DataSet = null;
         FHintPause = 0;
-        result = false;
         if (OnMouseWheelUp != null)
             OnMouseWheelUp(this, Shift, MousePos, ref result);
         if (result == false && FDataLink.Active == true)
@@ -1111,7 +1109,6 @@ namespace XDBGrids
     protected internal TField GetColField(int DataCol)
     {
         TField result = null;
-        result = null;
         // Returns null for an out-of-range column or an inactive link instead of throwing.
         if (DataCol >= 0 && FDataLink.Active && DataCol < Columns.Count)
             result = Columns[DataCol].Field;

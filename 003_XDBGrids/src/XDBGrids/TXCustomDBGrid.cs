@@ -368,7 +368,7 @@ namespace XDBGrids
             // If that widening swallowed every column, the fixed area is pulled back to start at
             // that top-level group instead, leaving the whole group scrollable. With 6 columns,
             // FFixedCols 3 and a group spanning indexes 2 to 5, the value becomes 2.
-            if (FFixedCols == FColumns.Count) FFixedCols = ColumnAtDepth(FColumns[FFixedCols - 1], 0).Index + 1 - 1;
+            if (FFixedCols == FColumns.Count) FFixedCols = ColumnAtDepth(FColumns[FFixedCols - 1], 0).Index;
           }
           base.FixedCols = FIndicatorOffset + FFixedCols;
         }
@@ -772,7 +772,7 @@ namespace XDBGrids
         if (TComponentHelper.get_Components(this, i) is TXCustomDBGrid)
         {
           TXCustomDBGrid Grid = (TXCustomDBGrid)TComponentHelper.get_Components(this, i);
-          if (Grid.Parent != null) ((TControl)Grid.Parent).BiDiMode = BiDiMode;
+          if (Grid.Parent != null) Grid.Parent.BiDiMode = BiDiMode;
         }
       }
       Synchronize();
