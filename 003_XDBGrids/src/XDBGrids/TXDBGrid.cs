@@ -1,23 +1,12 @@
-using XDBGrids;
-
 namespace XDBGrids
 {
 	public partial class TXDBGrid : TXCustomDBGrid
 	{
-		/// <summary>
-		/// Internal route to base.ManageGrid, which the public read-only ManageGrid property goes
-		/// through. Keep the two in step if the lookup changes.
-		/// </summary>
-		internal TXCustomDBGrid GetManageGrid()
-		{
-			return base.ManageGrid;
-		}
-
 		[System.ComponentModel.Browsable(false)]
 		public Borland.Vcl.Graphics.TCanvas Canvas { get { return base.Canvas; } }
 
 		[System.ComponentModel.Browsable(false)]
-		public TXCustomDBGrid ManageGrid { get { return GetManageGrid(); } }
+		public TXCustomDBGrid ManageGrid { get { return base.ManageGrid; } }
 
 		[System.ComponentModel.Browsable(false)]
 		public TXBookmarkList SelectedRows { get { return base.SelectedRows; } }
