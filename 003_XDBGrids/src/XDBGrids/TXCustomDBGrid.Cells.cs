@@ -570,17 +570,17 @@ namespace XDBGrids
         Context.ARow = ARow;
         Context.ACol = ACol;
         int OldRow = 0;
-        int DI = 0;
+        int ImageIndex = 0;
         string S = "";
         bool MultiSelected = false;
         bool Marked = false;
         TBitmap Data = null;
         TGraphic Picture = null;
         MarshalByRefObject Graphic = null;
-        TColor Colors;
+        TColor CellColor;
         TXColumn Column = null;
         TCanvas Canvas = base.Canvas;
-        bool FrameRectPending = false;
+        bool OrientationSwapped = false;
         if ((TComponentHelper.get_ComponentState(this) & TComponentState.csLoading) != 0)
         {
             Canvas.Brush.Color = Color;
@@ -679,7 +679,7 @@ namespace XDBGrids
                     // Default indicator indexes: 1 is edit, 2 is insert, 4 is a multi-selected
                     // current row, 3 is another multi-selected row, and -1 is none. Marked rows
                     // map -1 to 6 and 3 to 7. CalcImageIndex may then override the result.
-                    DI = Unit.iiArrow;
+                    ImageIndex = Unit.iiArrow;
                     if (FDataLink.DataSet != null)
                     {
                         if (Context.ARow == FDataLink.ActiveRecord)
@@ -687,29 +687,29 @@ namespace XDBGrids
                             switch (FDataLink.DataSet.State)
                             {
                                 case TDataSetState.dsEdit:
-                                    DI = Unit.iiEdit;
+                                    ImageIndex = Unit.iiEdit;
                                     break;
                                 case TDataSetState.dsInsert:
-                                    DI = Unit.iiInsert;
+                                    ImageIndex = Unit.iiInsert;
                                     break;
                                 case TDataSetState.dsBrowse:
                                     if (MultiSelected)
-                                        DI = Unit.iiMultiArrow;
+                                        ImageIndex = Unit.iiMultiArrow;
                                     break;
                             }
                         }
                          else if (MultiSelected)
-                            DI = Unit.iiMultiDot;
+                            ImageIndex = Unit.iiMultiDot;
                          else
-                            DI = Unit.iiClear;
+                            ImageIndex = Unit.iiClear;
                     }
 
                     if (Marked)
                     {
-                        if (DI == Unit.iiClear)
-                            DI = Unit.iiAnchor;
-                         else if (DI == Unit.iiMultiDot)
-                            DI = Unit.iiMultiAnchor;
+                        if (ImageIndex == Unit.iiClear)
+                            ImageIndex = Unit.iiAnchor;
+                         else if (ImageIndex == Unit.iiMultiDot)
+                            ImageIndex = Unit.iiMultiAnchor;
                     }
 
                     OldRow = FDataLink.ActiveRecord;
@@ -717,7 +717,7 @@ namespace XDBGrids
                     {
                         FDataLink.ActiveRecord = Context.ARow;
                         FRowNumber = Context.ARow - OldRow;
-                        CalcImageIndex(null, ref DI);
+                        CalcImageIndex(null, ref ImageIndex);
                     }
                     finally {
                         FDataLink.ActiveRecord = OldRow;
@@ -726,10 +726,10 @@ namespace XDBGrids
 
                     // Indicator indexes 0 to 5 are passed as the flag that treats them as built-in
                     // indicator images. Higher indexes are drawn without it.
-                    if ((Options & TXDBGridOptions.dgIndicatorMarkOff) == 0 && DI >= 0 && DI < Indicators.Count)
+                    if ((Options & TXDBGridOptions.dgIndicatorMarkOff) == 0 && ImageIndex >= 0 && ImageIndex < Indicators.Count)
                         Unit.DrawImages(Indicators, Canvas, Context.ARect, ((Context.ARect.Left + Context.ARect.Right) >>>
                         1) - ((Indicators.Width) >>> 1), ((Context.ARect.Top + Context.ARect.Bottom) >>> 1) - ((Indicators.Height)
-                        >>> 1), DI, (DI <= Unit.iiMenu), Context.IsThemed);
+                        >>> 1), ImageIndex, (ImageIndex <= Unit.iiMenu), Context.IsThemed);
                     if (Context.ARow == FDataLink.ActiveRecord)
                         FSelRow = (Context.ARow + FTitleOffset);
                 }
@@ -760,14 +760,14 @@ namespace XDBGrids
                         Canvas.FillRect(Context.ARect);
                 }
                  else {
-                    FrameRectPending = false;
+                    OrientationSwapped = false;
                     // For right-to-left canvases with SuppressRTL set, the orientation is flipped
                     // for painting and flipped back in the outer finally block, so the rect is
                     // restored even if painting throws.
                     if ((Column.SuppressRTL == false || Canvas.CanvasOrientation != TCanvasOrientation.coRightToLeft)
                         == false)
-                        FrameRectPending = true;
-                    if (FrameRectPending)
+                        OrientationSwapped = true;
+                    if (OrientationSwapped)
                         SwapOrientation(this, ref Context.ARect, false);
                     try
                     {
@@ -818,7 +818,7 @@ namespace XDBGrids
                             if (DrawEnabled() == false)
                                 Canvas.Font.Color = Borland.Vcl.Graphics.Unit.clGrayText;
                             // FSelections is rebuilt for each cell and passed to PaintColumnCell,
-                            // which can change the brush color through Colors.
+                            // which can change the brush color through CellColor.
                             FSelections = 0;
                             if ((Context.AState & TGridDrawState.gdSelected) != 0)
                                 if ((Options & TXDBGridOptions.dgAlwaysShowSelection) != 0 || this.Focused())
@@ -886,9 +886,9 @@ namespace XDBGrids
                                     if (Column.Images == null)
                                         Graphic = null;
                                      else {
-                                        DI = Column.GetImageIndex();
-                                        CalcImageIndex(Column, ref DI);
-                                        Graphic = Column.GetImage(DI, ref Data);
+                                        ImageIndex = Column.GetImageIndex();
+                                        CalcImageIndex(Column, ref ImageIndex);
+                                        Graphic = Column.GetImage(ImageIndex, ref Data);
                                     }
 
                                     if (Graphic == null)
@@ -898,10 +898,10 @@ namespace XDBGrids
                                             Graphic = Column.GetGraphicImage(ref Picture);
                                          else
                                             Graphic = null;
-                                    Colors = Canvas.Brush.Color;
-                                    PaintColumnCell(Context.ARect, Context.ACol, Column, FHighlight, FSelections, ref Colors, Canvas.Font,
+                                    CellColor = Canvas.Brush.Color;
+                                    PaintColumnCell(Context.ARect, Context.ACol, Column, FHighlight, FSelections, ref CellColor, Canvas.Font,
                                     ref Graphic);
-                                    Canvas.Brush.Color = Colors;
+                                    Canvas.Brush.Color = CellColor;
                                     if (Graphic != null)
                                     {
                                         Unit.DrawImage(Canvas, Context.ARect, Graphic, Column.Alignment, UseRightToLeftAlignmentForField(Column.Field,
@@ -939,7 +939,7 @@ namespace XDBGrids
 
                     }
                     finally {
-                        if (FrameRectPending)
+                        if (OrientationSwapped)
                             SwapOrientation(this, ref Context.ARect, true);
                     }
 
