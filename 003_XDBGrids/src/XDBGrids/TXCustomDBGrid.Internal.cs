@@ -17,7 +17,7 @@ namespace XDBGrids
                                 SetEnabled(Borland.Vcl.Windows.Unit.FindWindow(FLastGetText, null) *  Borland.Vcl.Windows.Unit.FindWindow(FLastSetText, null) !=  0);
                 }
 
-                [Borland.Delphi.System.MessageMethod(5)]
+                [Borland.Delphi.System.MessageMethod(Borland.Vcl.Messages.Unit.WM_SIZE)]
                 public virtual void WMSize(ref Borland.Vcl.Messages.TWMSize Message)
                 {
                         base.WMSize(ref Message);
@@ -31,7 +31,7 @@ namespace XDBGrids
                         StretchGrid();
                 }
 
-                [Borland.Delphi.System.MessageMethod(277)]
+                [Borland.Delphi.System.MessageMethod(Borland.Vcl.Messages.Unit.WM_VSCROLL)]
                 public virtual unsafe void WMVScroll(ref Borland.Vcl.Messages.TWMScroll Message)
                 {
                         if (AcquireFocus())
@@ -63,7 +63,7 @@ break;
 if (this.ForcedSequence())
 {Borland.Vcl.Windows.tagSCROLLINFO ScrollInfo  = new Borland.Vcl.Windows.tagSCROLLINFO();
 ScrollInfo.cbSize = (uint)sizeof(Borland.Vcl.Windows.tagSCROLLINFO);
-ScrollInfo.fMask = 23; // SIF_ALL
+ScrollInfo.fMask = Borland.Vcl.Windows.Unit.SIF_ALL;
 Borland.Vcl.FlatSB.Unit.FlatSB_GetScrollInfo(Handle, 1, ref ScrollInfo); // SB_VERT
 // Track positions at or below 1, or at or past the record count, are sent to First or Last so the
 // ends are always reachable.
@@ -78,7 +78,7 @@ else if( ds.IsSequenced() )
 // when ds.RecordCount > Высоты грида столбцы не корректно считаются
 {Borland.Vcl.Windows.tagSCROLLINFO ScrollInfo = new Borland.Vcl.Windows.tagSCROLLINFO();
 ScrollInfo.cbSize = (uint)sizeof(Borland.Vcl.Windows.tagSCROLLINFO);
-ScrollInfo.fMask = 23; // SIF_ALL
+ScrollInfo.fMask = Borland.Vcl.Windows.Unit.SIF_ALL;
 Borland.Vcl.FlatSB.Unit.FlatSB_GetScrollInfo(Handle, 1, ref ScrollInfo); // SB_VERT
 if( ScrollInfo.nTrackPos <= 1)
 ds.First();
@@ -108,14 +108,14 @@ finally
 }
         }
 
-        [Borland.Delphi.System.MessageMethod(269)]
+        [Borland.Delphi.System.MessageMethod(Borland.Vcl.Messages.Unit.WM_IME_STARTCOMPOSITION)]
         public virtual void WMIMEStartComp(ref Borland.Vcl.Messages.TMessage Message)
         {
 base.WMIMEStartComp(ref Message);
 ShowEditor();
 }
 
-        [Borland.Delphi.System.MessageMethod(7)]
+        [Borland.Delphi.System.MessageMethod(Borland.Vcl.Messages.Unit.WM_SETFOCUS)]
         public virtual void WMSetFocus(ref Borland.Vcl.Messages.TWMSetFocus Message)
         {
 // When focus comes back from the grid's own in-place editor, the IME is already set, so SetIme is
@@ -125,7 +125,7 @@ SetIme();
 base.WMSetFocus(ref Message);
 }
 
-        [Borland.Delphi.System.MessageMethod(8)]
+        [Borland.Delphi.System.MessageMethod(Borland.Vcl.Messages.Unit.WM_KILLFOCUS)]
         public virtual void WMKillFocus(ref Borland.Vcl.Messages.TWMKillFocus Message)
         {
 // On Far East locales the IME and keyboard layout go back to the screen defaults on focus loss.
@@ -401,7 +401,7 @@ if((ss ==  Borland.Vcl.StdCtrls.TScrollStyle.ssBoth) || (ss ==  Borland.Vcl.StdC
 {Borland.Vcl.FlatSB.Unit.FlatSB_GetScrollRange(Handle, 0, out Min, out Max); // SB_HORZ
 // A scroll range with Min equal to Max means the bar is not shown, so it adds no height.
 if( Min !=  Max )
-Result = Borland.Vcl.Windows.Unit.GetSystemMetrics(3);} // SM_CYHSCROLL
+Result = Borland.Vcl.Windows.Unit.GetSystemMetrics(Borland.Vcl.Windows.Unit.SM_CYHSCROLL);}
 return Result;
 }
 
@@ -414,7 +414,7 @@ if((ss ==  Borland.Vcl.StdCtrls.TScrollStyle.ssBoth) || (ss ==  Borland.Vcl.StdC
 {Borland.Vcl.FlatSB.Unit.FlatSB_GetScrollRange(Handle, 1, out Min, out Max); // SB_VERT
 // The same rule applies here: the vertical bar width counts only when its range is not empty.
 if( Min !=  Max )
-Result = Borland.Vcl.Windows.Unit.GetSystemMetrics(2);} // SM_CXVSCROLL
+Result = Borland.Vcl.Windows.Unit.GetSystemMetrics(Borland.Vcl.Windows.Unit.SM_CXVSCROLL);}
 return Result;
 }
 
@@ -469,8 +469,7 @@ return Result;
 
         internal int HeaderRow(int Y, TXColumn Column)
         {
-int Result = 0;
-Result = -1;
+int Result = -1;
 if(Column != null && ((Options & TXDBGridOptions.dgTitleHeaders) !=  0))
 {Y -= CellRect(DataToRawColumn(Column.Index), Column.Depth()).Top;
 // Y is made relative to the column's title cell; outside the header band the result stays -1.
@@ -534,12 +533,12 @@ else
 ms = MarkerStyle;
 bool TempTransparent;
 if(MarkerTransparent == TMarkerTransparent.mtAuto)
-TempTransparent = (int)ms < 7 ;
+TempTransparent = ms < TMarkerStyle.msLoweredDark ;
 else
 TempTransparent = MarkerTransparent == TMarkerTransparent.mtTrue ;
 // The transparent variants are offset by 12 so they never share a key with opaque ones. The bitmap
 // is rebuilt only when this key changes.
-NewStyle = TempTransparent ?  12 + (int)ms : +(int)ms ;
+NewStyle = TempTransparent ?  12 + (int)ms : (int)ms ;
 if(NewStyle != FLoadedStyle)
 {System.Reflection.Assembly StreamOwner = System.Reflection.Assembly.GetExecutingAssembly();
 TempBitmap = new Borland.Vcl.Graphics.TBitmap();
@@ -551,7 +550,7 @@ FMarkers = null;
 // The marker images are square, with each side equal to the bitmap height; olive pixels become the
 // mask.
 FMarkers = new Borland.Vcl.Controls.TImageList(TempBitmap.Height, TempBitmap.Height);
-FMarkers.AddMasked(TempBitmap, (Borland.Vcl.Graphics.TColor)0x008080);} // clOlive
+FMarkers.AddMasked(TempBitmap, Borland.Vcl.Graphics.TColor.clOlive);}
 finally
 {TempBitmap.Free();
 }
@@ -1127,7 +1126,7 @@ SelectionChanged(TSelectAction.saUnselect);}
 // fsFine or fsMild, with column and row lines) and on otherwise; the base setter is used, as
 // SetCtl3D would end Ctl3DAuto. Value asks for the frame to be repainted at once.
 if(FCtl3DAuto)
-{bool OwnFrame = (Options & (TXDBGridOptions.dgColLines | TXDBGridOptions.dgRowLines)) == (TXDBGridOptions.dgColLines | TXDBGridOptions.dgRowLines) && (IsGridThemed() || FixedStyle == TFixedStyle.fsSoft || (byte)FixedStyle >= 4 && (byte)FixedStyle < 6);
+{bool OwnFrame = (Options & (TXDBGridOptions.dgColLines | TXDBGridOptions.dgRowLines)) == (TXDBGridOptions.dgColLines | TXDBGridOptions.dgRowLines) && (IsGridThemed() || FixedStyle == TFixedStyle.fsSoft || FixedStyle >= TFixedStyle.fsFine && FixedStyle <= TFixedStyle.fsMild);
 if(base.Ctl3D == OwnFrame)
 base.Ctl3D = !OwnFrame;}
 if(Value)
@@ -1150,7 +1149,7 @@ if(FlatSBMode && FFlatSBInit && HandleAllocated() && (FScrollBars == Borland.Vcl
 && (FScrollProp.AutoHidden == Borland.Vcl.StdCtrls.TScrollStyle.ssHorizontal || FScrollProp.AutoHidden == Borland.Vcl.StdCtrls.TScrollStyle.ssBoth) && GetColumnsWidth() <= ClientWidth)
 {Borland.Vcl.Windows.tagSCROLLINFO ScrollInfo = new Borland.Vcl.Windows.tagSCROLLINFO();
 ScrollInfo.cbSize = (uint)System.Runtime.InteropServices.Marshal.SizeOf(typeof(Borland.Vcl.Windows.tagSCROLLINFO));
-ScrollInfo.fMask = 23; // SIF_ALL
+ScrollInfo.fMask = Borland.Vcl.Windows.Unit.SIF_ALL;
 Borland.Vcl.FlatSB.Unit.FlatSB_GetScrollInfo(Handle, 0, ref ScrollInfo); // SB_HORZ
 if(ScrollInfo.nMax != ScrollInfo.nMin)
 {HideScrollInfo(ref ScrollInfo);

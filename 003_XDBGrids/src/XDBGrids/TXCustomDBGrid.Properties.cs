@@ -840,7 +840,7 @@ namespace XDBGrids
                         // repainted and ScrollWindowEx is skipped. The return still runs the
                         // finally block, so the editor is shown again.
                         if (!InvalidateTile(TImageDraw.idTileCol))
-                            if ((Math.Abs(Distance) > VisibleRowCount) || (StripeColor != (TColor)536870911))
+                            if ((Math.Abs(Distance) > VisibleRowCount) || (StripeColor != TColor.clNone))
                             {
                                 Invalidate();
                                 return;
@@ -1051,7 +1051,7 @@ namespace XDBGrids
                     {
                         DataSet = FDataLink.DataSet;
                         W1.cbSize = (uint)sizeof(Borland.Vcl.Windows.tagSCROLLINFO);
-                        W1.fMask = (uint)Borland.Vcl.Windows.Unit.SIF_ALL;
+                        W1.fMask = Borland.Vcl.Windows.Unit.SIF_ALL;
                         Borland.Vcl.FlatSB.Unit.FlatSB_GetScrollInfo(Handle, 1, ref W1);
                         W2 = W1;
                         // In forced-sequence mode the position comes from the grid's own FRecCount
@@ -1231,18 +1231,18 @@ namespace XDBGrids
                 }
                 CalcDrawInfo(ref DrawInfo);
                 // When dragging past the fixed area or the last fully visible cell, the grid sends
-                // WM_HSCROLL (276) with a line left or line right code, scrolls one column, and
+                // WM_HSCROLL with a line left or line right code, scrolls one column, and
                 // rejects this step of the move.
                 if (((Destination < Origin) && (Destination < DrawInfo.Horz.FirstGridCell)) || ((Destination == Origin) && (MousePt.X < DrawInfo.Horz.FixedBoundary)))
                 {
-                    Borland.Vcl.Windows.Unit.SendMessage(Handle, 276, 0, 0);
+                    Borland.Vcl.Windows.Unit.SendMessage(Handle, Borland.Vcl.Messages.Unit.WM_HSCROLL, 0, 0);
                     Update();
                     result = false;
                 }
                 else
                     if (((Destination > Origin) && (Destination > DrawInfo.Horz.LastFullVisibleCell)) || ((Destination == Origin) && (MousePt.X > DrawInfo.Horz.GridBoundary)))
                     {
-                        Borland.Vcl.Windows.Unit.SendMessage(Handle, 276, 1, 0);
+                        Borland.Vcl.Windows.Unit.SendMessage(Handle, Borland.Vcl.Messages.Unit.WM_HSCROLL, 1, 0);
                         Update();
                         result = false;
                     }

@@ -323,7 +323,7 @@ namespace XDBGrids
                 // last visible one are wrapped. The last line keeps the rest of the text and is
                 // then cut by EllipsisText.
                 if (WordWrap)
-                    WordWrapText(ref Text, ACanvas, ARect.Right - ARect.Left - Margin, Count * (sbyte)(Ellipsis ? 1 : 0) - 1);
+                    WordWrapText(ref Text, ACanvas, ARect.Right - ARect.Left - Margin, Count * (Ellipsis ? 1 : 0) - 1);
                 // Never draw more lines than the text has, so the vertical centring and bottom
                 // alignment below use the real height of the block.
                 Count = Min(TextLinesCount(Text), Count);
@@ -390,7 +390,7 @@ namespace XDBGrids
                     if (Count == 0)
                         Count = 1;
                     if (WordWrap)
-                        WordWrapText(ref Text, ACanvas, R.Right - R.Left, Count * (sbyte)(Ellipsis ? 1 : 0) - 1);
+                        WordWrapText(ref Text, ACanvas, R.Right - R.Left, Count * (Ellipsis ? 1 : 0) - 1);
                     Count = Min(TextLinesCount(Text), Count);
                     if (VAlignment == TVAlignment.tvCenter)
                         R.Top = R.Top + Max(0, R.Bottom - R.Top - DY + 1 - Count * H) / 2;
@@ -674,11 +674,11 @@ namespace XDBGrids
         internal static void ApplyMarkerStyle(TCanvas Canvas, TMarkerStyle MarkerStyle, bool Transparent)
         {
             TColor[] Colors;
-            Colors = new TColor[] { (TColor)16777215, Borland.Vcl.Graphics.Unit.cl3DLight, Borland.Vcl.Graphics.Unit.clBtnShadow, Borland.Vcl.Graphics.Unit.cl3DDkShadow, (TColor)0, Borland.Vcl.Graphics.Unit.clOlive };
+            Colors = new TColor[] { Borland.Vcl.Graphics.Unit.clWhite, Borland.Vcl.Graphics.Unit.cl3DLight, Borland.Vcl.Graphics.Unit.clBtnShadow, Borland.Vcl.Graphics.Unit.cl3DDkShadow, Borland.Vcl.Graphics.Unit.clBlack, Borland.Vcl.Graphics.Unit.clOlive };
             // When not transparent, the Lime areas get the same colour as Colors[0] instead of
             // clOlive.
             if (!Transparent)
-                Colors[5] = (TColor)16777215;
+                Colors[5] = Borland.Vcl.Graphics.Unit.clWhite;
             if (MarkerStyle >= TMarkerStyle.msRaisedDark && MarkerStyle < TMarkerStyle.msLoweredDark)
                 Colors[1] = Borland.Vcl.Graphics.Unit.clOlive;
             // Rows start at the third TMarkerStyle value, so MarkerStyle must be at least that and
