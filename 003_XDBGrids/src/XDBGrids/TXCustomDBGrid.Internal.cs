@@ -223,14 +223,14 @@ return ((Options & TXDBGridOptions.dgColLines) !=  0 ? 1 : 0) * GridLineWidth;
 int i;
 TXColumn Column;
 int LineWidth = ColLineWidth;
-int count = ((Options & TXDBGridOptions.dgIndicator) !=  0 ? 1 : 0) * (IndicatorWidth + LineWidth);
+int Result = ((Options & TXDBGridOptions.dgIndicator) !=  0 ? 1 : 0) * (IndicatorWidth + LineWidth);
 for (i = 0; i <= Unit.Min(Count, Columns.Count) - 1; i++)
 {Column = Columns[i];
 if(Column.Showing)
-count += Column.Width + LineWidth;
+Result += Column.Width + LineWidth;
 }
 
-return count;
+return Result;
 }
 
         internal int GetColumnsWidth()
@@ -316,7 +316,7 @@ return FTitleMarkers;
         {
 int I = 0;
 TXColumn Column;
-string As = "";
+string Result = "";
 // Default columns with no active dataset fall back to the last built order text, because the
 // column list then holds no field order.
 if (Columns.State == TDBGridColumnsState.csDefault)
@@ -325,14 +325,14 @@ return FLastOrderFields;
 for (I = 0; I <= Columns.Order.Count - 1; I++)
 {Column = Columns.Order.get_Items(I) as TXColumn;
 if (I > 0)
-As = As + ",";
+Result = Result + ",";
 // Builds text such as "Name,Date DESC": comma-separated field names in Columns.Order, with DESC
 // added only for descending markers.
-As = As + Column.FieldName;
+Result = Result + Column.FieldName;
 if(Column.Title.Marker ==  TMarker.tmDescend)
-As = As + " DESC";}
+Result = Result + " DESC";}
 
-return As;
+return Result;
 }
 
         internal bool GetParentCtl3D()
@@ -431,10 +431,10 @@ return Result;
         internal Borland.Vcl.Types.TRect HeaderRect(TXColumn Column, int Index, Borland.Vcl.Types.TRect TitleRect, ref Borland.Vcl.Types.TRect DrawRect)
         {
 TXColumn iColumn;
-int i1;
+int I;
 int LineWidth = ColLineWidth;
 //rekalc real index with skipping gcIndicator columns
-int j = LeftCol - FIndicatorOffset;
+int LeftDataCol = LeftCol - FIndicatorOffset;
 Borland.Vcl.Types.TRect Result = TitleRect;
 // Each header level is one HeaderRowHeight tall; level Index starts Index rows below the title
 // top.
@@ -450,11 +450,11 @@ if(iColumn == null)
 break;
 Result.Left -= iColumn.ExpandWidth;
 if(iColumn.Expanded)
-{for (i1 = iColumn.ExpandIndex; i1 >= iColumn.Index + 1; i1--)
-{if( !((Column.ExpandIndex >= j) ^ (i1 >= j)) && ! Columns[i1].Expanded )
-DrawRect.Left -= (Columns[i1].Width + LineWidth);}
+{for (I = iColumn.ExpandIndex; I >= iColumn.Index + 1; I--)
+{if( !((Column.ExpandIndex >= LeftDataCol) ^ (I >= LeftDataCol)) && ! Columns[I].Expanded )
+DrawRect.Left -= (Columns[I].Width + LineWidth);}
 }
-else if( !((Column.ExpandIndex >= j) ^ (iColumn.Index >= j)) )
+else if( !((Column.ExpandIndex >= LeftDataCol) ^ (iColumn.Index >= LeftDataCol)) )
 DrawRect.Left -= (iColumn.Width + LineWidth);}
 iColumn = Column;
 while (true)
@@ -462,7 +462,7 @@ while (true)
 if(iColumn == null)
 break;
 Result.Right += iColumn.ExpandWidth;
-if( !((Column.ExpandIndex >= j) ^ (iColumn.Index >= j)) )
+if( !((Column.ExpandIndex >= LeftDataCol) ^ (iColumn.Index >= LeftDataCol)) )
 DrawRect.Right += iColumn.ExpandWidth;}
 return Result;
 }
@@ -517,34 +517,34 @@ OrderFields = Reader.ReadString();
         internal void RecreateMarkers()
         {
 Borland.Vcl.Graphics.TBitmap TempBitmap;
-TMarkerStyle ms;
+TMarkerStyle Style;
 int NewStyle = 0;
 if( MarkerStyle ==  TMarkerStyle.msAuto )
 {if(IsGridThemed())
-ms = TMarkerStyle.msRaisedMild;
+Style = TMarkerStyle.msRaisedMild;
 else
-ms = MarkerStyleTable.AutoMarkerStyle[(int)FixedStyle];}
+Style = MarkerStyleTable.AutoMarkerStyle[(int)FixedStyle];}
 else if( MarkerStyle ==  TMarkerStyle.msAutoGray)
 {if(IsGridThemed())
-ms = TMarkerStyle.msRaisedGray;
+Style = TMarkerStyle.msRaisedGray;
 else
-ms = MarkerStyleTable.AutoGrayMarkerStyle[(int)FixedStyle];}
+Style = MarkerStyleTable.AutoGrayMarkerStyle[(int)FixedStyle];}
 else
-ms = MarkerStyle;
+Style = MarkerStyle;
 bool TempTransparent;
 if(MarkerTransparent == TMarkerTransparent.mtAuto)
-TempTransparent = ms < TMarkerStyle.msLoweredDark ;
+TempTransparent = Style < TMarkerStyle.msLoweredDark ;
 else
 TempTransparent = MarkerTransparent == TMarkerTransparent.mtTrue ;
 // The transparent variants are offset by 12 so they never share a key with opaque ones. The bitmap
 // is rebuilt only when this key changes.
-NewStyle = TempTransparent ?  12 + (int)ms : (int)ms ;
+NewStyle = TempTransparent ?  12 + (int)Style : (int)Style ;
 if(NewStyle != FLoadedStyle)
 {System.Reflection.Assembly StreamOwner = System.Reflection.Assembly.GetExecutingAssembly();
 TempBitmap = new Borland.Vcl.Graphics.TBitmap();
 try
 {TempBitmap.LoadFromResourceName("XDBMARKERS", "XDBGrids", StreamOwner, null);
-Unit.ApplyMarkerStyle(TempBitmap.Canvas, ms, TempTransparent);
+Unit.ApplyMarkerStyle(TempBitmap.Canvas, Style, TempTransparent);
 FMarkers.Free();
 FMarkers = null;
 // The marker images are square, with each side equal to the bitmap height; olive pixels become the

@@ -1042,35 +1042,35 @@ namespace XDBGrids
 
         protected internal virtual unsafe void UpdateScrollBar()
         {
-            Borland.Vcl.Windows.tagSCROLLINFO W1 = default(Borland.Vcl.Windows.tagSCROLLINFO);
-            Borland.Vcl.Windows.tagSCROLLINFO W2;
+            Borland.Vcl.Windows.tagSCROLLINFO OldScrollInfo = default(Borland.Vcl.Windows.tagSCROLLINFO);
+            Borland.Vcl.Windows.tagSCROLLINFO ScrollInfo;
             TDataSet DataSet;
             if ((FScrollBars == TScrollStyle.ssVertical) || (FScrollBars == TScrollStyle.ssBoth))
                 if (FDataLink.Active)
                     if (HandleAllocated())
                     {
                         DataSet = FDataLink.DataSet;
-                        W1.cbSize = (uint)sizeof(Borland.Vcl.Windows.tagSCROLLINFO);
-                        W1.fMask = Borland.Vcl.Windows.Unit.SIF_ALL;
-                        Borland.Vcl.FlatSB.Unit.FlatSB_GetScrollInfo(Handle, 1, ref W1);
-                        W2 = W1;
+                        OldScrollInfo.cbSize = (uint)sizeof(Borland.Vcl.Windows.tagSCROLLINFO);
+                        OldScrollInfo.fMask = Borland.Vcl.Windows.Unit.SIF_ALL;
+                        Borland.Vcl.FlatSB.Unit.FlatSB_GetScrollInfo(Handle, 1, ref OldScrollInfo);
+                        ScrollInfo = OldScrollInfo;
                         // In forced-sequence mode the position comes from the grid's own FRecCount
                         // and FRecNumber counters rather than from the dataset.
                         if (ForcedSequence())
                         {
-                            W2.nMin = 1;
+                            ScrollInfo.nMin = 1;
                             if (FScrollProp.ThumbBar == TScrollStyle.ssVertical || FScrollProp.ThumbBar == TScrollStyle.ssBoth)
                             {
-                                W2.nPage = (uint)VisibleRowCount;
+                                ScrollInfo.nPage = (uint)VisibleRowCount;
                                 // With a proportional thumb, nMax is extended by nPage-1 so the
                                 // thumb can reach the last record. Example: 100 records with 20
                                 // visible rows gives nMax 119 and page 20.
-                                W2.nMax = FRecCount + (int)(W2.nPage - 1);
+                                ScrollInfo.nMax = FRecCount + (int)(ScrollInfo.nPage - 1);
                             }
                             else
                             {
-                                W2.nPage = 0;
-                                W2.nMax = FRecCount;
+                                ScrollInfo.nPage = 0;
+                                ScrollInfo.nMax = FRecCount;
                             }
                             if (DataSet.State == TDataSetState.dsInactive || DataSet.State == TDataSetState.dsBrowse || DataSet.State == TDataSetState.dsEdit)
                             {
@@ -1081,41 +1081,41 @@ namespace XDBGrids
                                 else
                                     if (FDataLink.Eof)
                                         SetupRecNumber(FRecCount);
-                                W2.nPos = FRecNumber;
+                                ScrollInfo.nPos = FRecNumber;
                             }
                             if (FlatSBMode && FFlatSBInit && (FScrollProp.AutoHidden == TScrollStyle.ssVertical || FScrollProp.AutoHidden == TScrollStyle.ssBoth))
                             {
                                 if (FRecCount <= VisibleRowCount)
-                                    HideScrollInfo(ref W2);
+                                    HideScrollInfo(ref ScrollInfo);
                             }
                             else
-                                if (W2.nMin >= W2.nMax)
-                                    W2.nMax = W2.nMin + 1;
+                                if (ScrollInfo.nMin >= ScrollInfo.nMax)
+                                    ScrollInfo.nMax = ScrollInfo.nMin + 1;
                         }
                         else
                             if (DataSet.IsSequenced())
                             {
-                                W2.nMin = 1;
+                                ScrollInfo.nMin = 1;
                                 if (FScrollProp.ThumbBar == TScrollStyle.ssVertical || FScrollProp.ThumbBar == TScrollStyle.ssBoth)
                                 {
-                                    W2.nPage = (uint)VisibleRowCount;
-                                    W2.nMax = DataSet.RecordCount + (int)(W2.nPage - 1);
+                                    ScrollInfo.nPage = (uint)VisibleRowCount;
+                                    ScrollInfo.nMax = DataSet.RecordCount + (int)(ScrollInfo.nPage - 1);
                                 }
                                 else
                                 {
-                                    W2.nPage = 0;
-                                    W2.nMax = DataSet.RecordCount;
+                                    ScrollInfo.nPage = 0;
+                                    ScrollInfo.nMax = DataSet.RecordCount;
                                 }
                                 if (DataSet.State == TDataSetState.dsInactive || DataSet.State == TDataSetState.dsBrowse || DataSet.State == TDataSetState.dsEdit)
-                                    W2.nPos = DataSet.RecNo;
+                                    ScrollInfo.nPos = DataSet.RecNo;
                                 if (FlatSBMode && FFlatSBInit && (FScrollProp.AutoHidden == TScrollStyle.ssVertical || FScrollProp.AutoHidden == TScrollStyle.ssBoth))
                                 {
                                     if (DataSet.RecordCount <= VisibleRowCount)
-                                        HideScrollInfo(ref W2);
+                                        HideScrollInfo(ref ScrollInfo);
                                 }
                                 else
-                                    if (W2.nMin >= W2.nMax)
-                                        W2.nMax = W2.nMin + 1;
+                                    if (ScrollInfo.nMin >= ScrollInfo.nMax)
+                                        ScrollInfo.nMax = ScrollInfo.nMin + 1;
                             }
                             else
                             {
@@ -1123,34 +1123,34 @@ namespace XDBGrids
                                 // of 0 to 4 (or 5 with a thumb page of 2) is used, with the
                                 // position at the top, the middle or the end for BOF, a middle
                                 // record or EOF.
-                                W2.nMin = 0;
+                                ScrollInfo.nMin = 0;
                                 if (FScrollProp.ThumbBar == TScrollStyle.ssVertical || FScrollProp.ThumbBar == TScrollStyle.ssBoth)
                                 {
-                                    W2.nPage = 2;
-                                    W2.nMax = 5;
+                                    ScrollInfo.nPage = 2;
+                                    ScrollInfo.nMax = 5;
                                 }
                                 else
                                 {
-                                    W2.nPage = 0;
-                                    W2.nMax = 4;
+                                    ScrollInfo.nPage = 0;
+                                    ScrollInfo.nMax = 4;
                                 }
                                 if (FDataLink.BOF)
-                                    W2.nPos = 0;
+                                    ScrollInfo.nPos = 0;
                                 else
                                     if (FDataLink.Eof)
-                                        W2.nPos = W2.nMax;
+                                        ScrollInfo.nPos = ScrollInfo.nMax;
                                     else
-                                        W2.nPos = 2;
+                                        ScrollInfo.nPos = 2;
                                 if (FlatSBMode)
                                     if (FFlatSBInit)
                                         if (FScrollProp.AutoHidden == TScrollStyle.ssVertical || FScrollProp.AutoHidden == TScrollStyle.ssBoth)
                                             if (VisibleRowCount < (ClientHeight - TitleHeight) / RowHeight)
-                                                W2.nMax = W2.nMin;
+                                                ScrollInfo.nMax = ScrollInfo.nMin;
                             }
                         // SetScrollInfo is called only when a value changed, which avoids flicker
                         // and redundant redraws.
-                        if ((W2.nMin != W1.nMin) || (W2.nMax != W1.nMax) || (W2.nPage != W1.nPage) || (W2.nPos != W1.nPos))
-                            Borland.Vcl.FlatSB.Unit.FlatSB_SetScrollInfo(Handle, 1, W2, true);
+                        if ((ScrollInfo.nMin != OldScrollInfo.nMin) || (ScrollInfo.nMax != OldScrollInfo.nMax) || (ScrollInfo.nPage != OldScrollInfo.nPage) || (ScrollInfo.nPos != OldScrollInfo.nPos))
+                            Borland.Vcl.FlatSB.Unit.FlatSB_SetScrollInfo(Handle, 1, ScrollInfo, true);
                     }
         }
 

@@ -151,9 +151,9 @@ namespace XDBGrids
             UserCount = UserCount - 1;
             if (UserCount == 0)
             {
-                object obj_ = DrawBitmap;
-                Borland.Vcl.SysUtils.Unit.FreeAndNil(ref obj_);
-                DrawBitmap = obj_ as TBitmap;
+                object Bitmap = DrawBitmap;
+                Borland.Vcl.SysUtils.Unit.FreeAndNil(ref Bitmap);
+                DrawBitmap = Bitmap as TBitmap;
             }
         }
 
@@ -268,9 +268,9 @@ namespace XDBGrids
             result = ARect;
             if (ACanvas.CanvasOrientation == TCanvasOrientation.coRightToLeft)
             {
-                int tmp_ = result.Left;
+                int Left = result.Left;
                 result.Left = result.Right;
-                result.Right = tmp_;
+                result.Right = Left;
             }
             return result;
         }
