@@ -513,7 +513,7 @@ namespace XDBGrids
                             else
                                 State = 0;
                             Borland.Vcl.Themes.Unit.ThemeServices().DrawElement(DC,
-                              Borland.Vcl.Themes.Unit.ThemeServices().GetElementDetails(d.DropDown[State]), R);
+                              Borland.Vcl.Themes.Unit.ThemeServices().GetElementDetails(ButtonElements.DropDown[State]), R);
                         }
                         else if (ScrollStyle != TScrollBarStyle.ssRegular)
                         {
@@ -543,12 +543,12 @@ namespace XDBGrids
                         else
                             State = 0;
                         Borland.Vcl.Themes.Unit.ThemeServices().DrawElement(DC,
-                          Borland.Vcl.Themes.Unit.ThemeServices().GetElementDetails(d.DropDown[State]), R);
+                          Borland.Vcl.Themes.Unit.ThemeServices().GetElementDetails(ButtonElements.DropDown[State]), R);
                         // The thumb image is clipped 3 pixels inside the button so the drop-down
                         // frame drawn first stays visible around it; the clip is then removed.
                         Borland.Vcl.Windows.Unit.IntersectClipRect(DC, R.Left + 3, R.Top + 3, R.Right - 3, R.Bottom - 3);
                         Borland.Vcl.Themes.Unit.ThemeServices().DrawElement(DC,
-                          Borland.Vcl.Themes.Unit.ThemeServices().GetElementDetails(d.ThumbBtn[State]), R);
+                          Borland.Vcl.Themes.Unit.ThemeServices().GetElementDetails(ButtonElements.ThumbBtn[State]), R);
                         Borland.Vcl.Windows.Unit.SelectClipRgn(DC, 0);
                         X = R.Left + ((R.Right - R.Left) >> 1) - 1;
                         Y = R.Top + ((R.Bottom - R.Top) >> 1) - 1;

@@ -109,7 +109,7 @@ namespace XDBGrids
         /// <summary>
         /// The scroll bar style by FixedStyle: regular for the 3D styles, flat for the flat ones.
         /// </summary>
-        internal static class b
+        internal static class ScrollBarStyles
         {
             internal static readonly TScrollBarStyle[] DefaultStyle = { TScrollBarStyle.ssRegular, TScrollBarStyle.ssRegular, TScrollBarStyle.ssRegular, TScrollBarStyle.ssFlat, TScrollBarStyle.ssFlat, TScrollBarStyle.ssHotTrack };
         }
@@ -117,7 +117,7 @@ namespace XDBGrids
         /// <summary>
         /// The flat scroll bar mode by scroll bar style: regular 0, flat 2, hot track (encarta) 1.
         /// </summary>
-        internal static class c
+        internal static class FlatSBModes
         {
             internal static readonly int[] Styles = { 0, 2, 1 };
         }
@@ -128,7 +128,7 @@ namespace XDBGrids
         /// <summary>
         /// Themed editor buttons by state (as above): the drop-down button and the ellipsis face.
         /// </summary>
-        internal static class d
+        internal static class ButtonElements
         {
             internal static readonly TThemedComboBox[] DropDown = { TThemedComboBox.tcDropDownButtonNormal, TThemedComboBox.tcDropDownButtonPressed, TThemedComboBox.tcDropDownButtonHot, TThemedComboBox.tcDropDownButtonDisabled };
             internal static readonly TThemedButton[] ThumbBtn = { TThemedButton.tbPushButtonNormal, TThemedButton.tbPushButtonPressed, TThemedButton.tbPushButtonHot, TThemedButton.tbPushButtonDisabled };
