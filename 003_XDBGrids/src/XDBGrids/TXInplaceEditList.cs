@@ -55,14 +55,14 @@ namespace XDBGrids
                 CloseUp(false);
         }
 
-        [MessageMethod(Consts.Wm_CancelMode)]
+        [MessageMethod(Borland.Vcl.Messages.Unit.WM_CANCELMODE)]
         public virtual void WMCancelMode(ref TWMNoParams Message)
         {
             StopTracking();
             base.WMCancelMode(ref Message);
         }
 
-        [MessageMethod(Consts.Wm_KillFocus)]
+        [MessageMethod(Borland.Vcl.Messages.Unit.WM_KILLFOCUS)]
         public virtual void WMKillFocus(ref TWMKillFocus Message)
         {
             // On East Asian locales the input method and keyboard layout are reset to the screen
@@ -82,20 +82,20 @@ namespace XDBGrids
             CloseUp(false);
         }
 
-        [MessageMethod(Consts.Wm_LButtonDblClk)]
+        [MessageMethod(Borland.Vcl.Messages.Unit.WM_LBUTTONDBLCLK)]
         public virtual void WMLButtonDblClk(ref TWMMouse Message)
         {
             if ((EditStyle == TXEditStyle.esSimple) || !OverButton(Borland.Vcl.Types.Unit.Point(Message.XPos, Message.YPos)))
                 base.WMLButtonDblClk(ref Message);
         }
 
-        [MessageMethod(Consts.Wm_Paint)]
+        [MessageMethod(Borland.Vcl.Messages.Unit.WM_PAINT)]
         public virtual void WMPaint(ref TWMPaint Message)
         {
             PaintHandler(ref Message);
         }
 
-        [MessageMethod(Consts.Wm_SetCursor)]
+        [MessageMethod(Borland.Vcl.Messages.Unit.WM_SETCURSOR)]
         public virtual void WMSetCursor(ref TWMSetCursor Message)
         {
             TPoint P;
@@ -107,7 +107,7 @@ namespace XDBGrids
                 base.WMSetCursor(ref Message);
         }
 
-        [MessageMethod(CM.Mouseenter)]
+        [MessageMethod(Borland.Vcl.Controls.Unit.CM_MOUSEENTER)]
         public virtual void CMMouseEnter(ref TMessage Message)
         {
             base.CMMouseEnter(ref Message);
@@ -118,7 +118,7 @@ namespace XDBGrids
             }
         }
 
-        [MessageMethod(CM.Mouseleave)]
+        [MessageMethod(Borland.Vcl.Controls.Unit.CM_MOUSELEAVE)]
         public virtual void CMMouseLeave(ref TMessage Message)
         {
             base.CMMouseLeave(ref Message);
@@ -182,7 +182,7 @@ namespace XDBGrids
                 // tracking the button ends before the list is hidden.
                 if (Borland.Vcl.Windows.Unit.GetCapture() != 0)
                 {
-                    Borland.Vcl.Windows.Unit.SendMessage(Borland.Vcl.Windows.Unit.GetCapture(), Consts.Wm_CancelMode, 0, 0);
+                    Borland.Vcl.Windows.Unit.SendMessage(Borland.Vcl.Windows.Unit.GetCapture(), Borland.Vcl.Messages.Unit.WM_CANCELMODE, 0, 0);
                 }
                 object PickValue;
                 if (PickList.ItemIndex != -1)
@@ -203,7 +203,7 @@ namespace XDBGrids
                     if (!Borland.Vcl.Variants.Unit.VarIsEmpty(PickValue) || Borland.Vcl.Variants.Unit.VarIsNull(PickValue))
                         if (Borland.Vcl.Variants.Unit.VarToStr(PickValue) != Text)
                         {
-                            Perform(Consts.Wm_SetText, 0, Borland.Vcl.Variants.Unit.VarToStr(PickValue));
+                            Perform(Borland.Vcl.Messages.Unit.WM_SETTEXT, 0, Borland.Vcl.Variants.Unit.VarToStr(PickValue));
                             Modified = true;
                             TXCustomDBGrid g = Grid as TXCustomDBGrid;
                             g.SetEditText(g.Col, g.Row, Borland.Vcl.Variants.Unit.VarToStr(PickValue));
@@ -230,7 +230,7 @@ namespace XDBGrids
                             I = 0;
                         PickList.ItemIndex = I;
                         string S = PickList.Items.get_Strings(PickList.ItemIndex);
-                        Perform(Consts.Wm_SetText, 0, S);
+                        Perform(Borland.Vcl.Messages.Unit.WM_SETTEXT, 0, S);
                         Modified = true;
                         TXCustomDBGrid DBGrid = Grid as TXCustomDBGrid;
                         DBGrid.SetEditText(DBGrid.Col, DBGrid.Row, S);
@@ -274,7 +274,7 @@ namespace XDBGrids
                         else
                         {
                             CloseUp(true);
-                            Unit.KillMessage(Handle, Consts.Wm_Char);
+                            Unit.KillMessage(Handle, Borland.Vcl.Messages.Unit.WM_CHAR);
                         }
                         Key = 0;
                     }
@@ -389,7 +389,7 @@ namespace XDBGrids
                     // the button action, and its character message is removed so it is not typed.
                     if ((Key == Consts.Vk_Return) && (Shift == TShiftState.ssCtrl) || (Key == Consts.Vk_F2) && ((Shift & (TShiftState.ssAlt | TShiftState.ssCtrl)) == 0))
                     {
-                        Unit.KillMessage(Handle, Consts.Wm_Char);
+                        Unit.KillMessage(Handle, Borland.Vcl.Messages.Unit.WM_CHAR);
                         DoEditButtonClick();
                         return;
                     }
@@ -440,7 +440,7 @@ namespace XDBGrids
                     if (Borland.Vcl.Types.Unit.PtInRect(ActiveList.ClientRect, P))
                     {
                         StopTracking();
-                        Borland.Vcl.Windows.Unit.SendMessage(ActiveList.Handle, Consts.Wm_Lbuttondown, 0, Borland.Vcl.WinUtils.Unit.PointToLParam(P));
+                        Borland.Vcl.Windows.Unit.SendMessage(ActiveList.Handle, Borland.Vcl.Messages.Unit.WM_LBUTTONDOWN, 0, Borland.Vcl.WinUtils.Unit.PointToLParam(P));
                         return;
                     }
                 }
@@ -630,13 +630,13 @@ namespace XDBGrids
             // In pick-list style, key-down messages go through the drop-down key handling first
             // (a character code is no key code: 'q' is VK_F2); any key it did not use is sent
             // straight to the open list so arrows and typing move its selection.
-            if ((Message.Msg == Consts.Wm_KeyDown) || (Message.Msg == Consts.Wm_SysKeyDown) || (Message.Msg == Consts.Wm_Char))
+            if ((Message.Msg == Borland.Vcl.Messages.Unit.WM_KEYDOWN) || (Message.Msg == Borland.Vcl.Messages.Unit.WM_SYSKEYDOWN) || (Message.Msg == Borland.Vcl.Messages.Unit.WM_CHAR))
             {
                 if (EditStyle == TXEditStyle.esPickList)
                 {
                     TWMKey Msg = new TWMKey(Message);
                     ushort Key = Msg.CharCode;
-                    if (Message.Msg != Consts.Wm_Char)
+                    if (Message.Msg != Borland.Vcl.Messages.Unit.WM_CHAR)
                         DoDropDownKeys(ref Key, Borland.Vcl.Forms.Unit.KeyDataToShiftState(Msg.KeyData));
                     Msg.CharCode = Key;
                     if ((Msg.CharCode != 0) && ListVisible)
@@ -653,7 +653,7 @@ namespace XDBGrids
             base(Owner)
         {
             // The button is as wide as a standard vertical scroll bar.
-            FButtonWidth = Borland.Vcl.Windows.Unit.GetSystemMetrics(Consts.Sm_CxVScroll);
+            FButtonWidth = Borland.Vcl.Windows.Unit.GetSystemMetrics(Borland.Vcl.Windows.Unit.SM_CXVSCROLL);
             FEditStyle = TXEditStyle.esSimple;
         }
 

@@ -140,21 +140,11 @@ namespace XDBGrids
     /// </summary>
     internal static class Consts
     {
-        internal const int Wm_KillFocus = 0x8, Wm_SetText = 0xC, Wm_Paint = 0xF, Wm_CancelMode = 0x1F, Wm_SetCursor = 0x20;
-        internal const int Wm_KeyDown = 0x100, Wm_Char = 0x102, Wm_SysKeyDown = 0x104, Wm_Lbuttondown = 0x201, Wm_LButtonDblClk = 0x203;
         internal const int Em_SetRectNp = 0xB4, Em_SetMargins = 0xD3;
         internal const int Vk_Return = 0xD, Vk_Escape = 0x1B, Vk_Up = 0x26, Vk_Down = 0x28, Vk_F2 = 0x71;
         internal const int Swp_Nosize = 0x1, Swp_Nomove = 0x2, Swp_Nozorder = 0x4, Swp_Noactivate = 0x10, Swp_Showwindow = 0x40, Swp_Hidewindow = 0x80;
         internal const int Dfc_Scroll = 3, Dfcs_ScrollComboBox = 0x5, Dfcs_Inactive = 0x100, Dfcs_Pushed = 0x200, Dfcs_Flat = 0x4000;
         internal const int Bdr_RaisedInner = 0x4, Bdr_SunkenInner = 0x8, Edge_Raised = 0x5, Bf_Rect = 0xF, Bf_Middle = 0x800, Bf_Flat = 0x4000;
-        internal const int SPI_GetWorkArea = 0x30, Sm_CxVScroll = 2, Klf_Activate = 1, Idc_Arrow = 32512, Blackness = 0x42;
-    }
-
-    /// <summary>
-    /// The VCL control messages the in-place editor handles.
-    /// </summary>
-    internal static class CM
-    {
-        internal const int Mouseenter = Borland.Vcl.Controls.Unit.CM_MOUSEENTER, Mouseleave = Borland.Vcl.Controls.Unit.CM_MOUSELEAVE;
+        internal const int SPI_GetWorkArea = 0x30, Klf_Activate = 1, Idc_Arrow = 32512, Blackness = 0x42;
     }
 }
