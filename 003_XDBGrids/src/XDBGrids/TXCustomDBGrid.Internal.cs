@@ -43,7 +43,7 @@ namespace XDBGrids
                                 try
                                 {
 if (FDataLink.Active)
-{Borland.Vcl.Db.TDataSet ds = FDataLink.DataSet;
+{Borland.Vcl.Db.TDataSet DataSet = FDataLink.DataSet;
 switch (Message.ScrollCode)
 {case 0 : FDataLink.MoveBy(-FDataLink.ActiveRecord - 1); break; // SB_LINEUP
 // RecordCount - ActiveRecord moves to one record past the last buffered row; with 10 buffered rows
@@ -68,37 +68,37 @@ Borland.Vcl.FlatSB.Unit.FlatSB_GetScrollInfo(Handle, 1, ref ScrollInfo); // SB_V
 // Track positions at or below 1, or at or past the record count, are sent to First or Last so the
 // ends are always reachable.
 if( ScrollInfo.nTrackPos <= 1)
-ds.First();
+DataSet.First();
 else if( ScrollInfo.nTrackPos >= RecCount)
-ds.Last();
+DataSet.Last();
 else
 RecNumber = ScrollInfo.nTrackPos;}
-else if( ds.IsSequenced() )
+else if( DataSet.IsSequenced() )
 //все остальные варианты приводят к глюкам
-// when ds.RecordCount > Высоты грида столбцы не корректно считаются
+// when DataSet.RecordCount > Высоты грида столбцы не корректно считаются
 {Borland.Vcl.Windows.tagSCROLLINFO ScrollInfo = new Borland.Vcl.Windows.tagSCROLLINFO();
 ScrollInfo.cbSize = (uint)sizeof(Borland.Vcl.Windows.tagSCROLLINFO);
 ScrollInfo.fMask = Borland.Vcl.Windows.Unit.SIF_ALL;
 Borland.Vcl.FlatSB.Unit.FlatSB_GetScrollInfo(Handle, 1, ref ScrollInfo); // SB_VERT
 if( ScrollInfo.nTrackPos <= 1)
-ds.First();
-else if( ScrollInfo.nTrackPos >= ds.RecordCount )
-ds.Last();
+DataSet.First();
+else if( ScrollInfo.nTrackPos >= DataSet.RecordCount )
+DataSet.Last();
 else
-ds.RecNo = ScrollInfo.nTrackPos;}
+DataSet.RecNo = ScrollInfo.nTrackPos;}
 else
 {switch( Message.Pos )
-{case 0 : ds.First(); break;
+{case 0 : DataSet.First(); break;
 case 1 : FDataLink.MoveBy(-VisibleRowCount); break;
 case 2 : break;
 case 3 : FDataLink.MoveBy(VisibleRowCount); break;
-case 4 : ds.Last(); break;}}
+case 4 : DataSet.Last(); break;}}
 break;
 case 7 : // SB_BOTTOM
-ds.Last();
+DataSet.Last();
 break;
 case 6 : // SB_TOP
-ds.First();
+DataSet.First();
 break;}
 }
 }
@@ -135,7 +135,7 @@ if( Borland.Vcl.SysUtils.Unit.SysLocale.FarEast)
 ImeMode = Borland.Vcl.Controls.TImeMode.imDontCare ;
 base.WMKillFocus(ref Message);
 if(InplaceEditor == null || Message.OriginalMessage.WParam != (int)InplaceEditor.Handle)
-Borland.Vcl.Windows.Unit.ActivateKeyboardLayout(Borland.Vcl.Forms.Unit.Screen.DefaultKbLayout, 1);} // KLF_ACTIVATE
+Borland.Vcl.Windows.Unit.ActivateKeyboardLayout(Borland.Vcl.Forms.Unit.Screen.DefaultKbLayout, Consts.Klf_Activate);}
 else
 base.WMKillFocus(ref Message);
 }
@@ -360,26 +360,26 @@ return 0;
 
         internal int GetRecNumber()
         {
-int RN;
+int Result;
 // With a forced sequence the record number is the buffer base plus the row offset. While
 // inserting, a row at Eof counts one further on, a positive row offset counts one less, and row 0
 // gives -1.
 if (ForcedSequence())
-{RN = FRecNumber + FRowNumber;
-Borland.Vcl.Db.TDataSet ds = DataLink.DataSet;
-if( ds.State ==  Borland.Vcl.Db.TDataSetState.dsInsert)
-{if( ds.Eof )
-RN++;
+{Result = FRecNumber + FRowNumber;
+Borland.Vcl.Db.TDataSet DataSet = DataLink.DataSet;
+if( DataSet.State ==  Borland.Vcl.Db.TDataSetState.dsInsert)
+{if( DataSet.Eof )
+Result++;
 if( FRowNumber > 0 )
-RN--;
+Result--;
 else if( FRowNumber ==  0 )
-RN = -1;}
+Result = -1;}
 }
 else if(DataLink.Active)
-RN = DataLink.DataSet.RecNo;
+Result = DataLink.DataSet.RecNo;
 else
-RN = -1;
-return RN;
+Result = -1;
+return Result;
 }
 
         internal int GetRowHeight()

@@ -84,15 +84,15 @@ namespace XDBGrids
     /// </summary>
     internal static class ThemedCheckBoxes
     {
-        private static readonly TThemedButton[] N = { TThemedButton.tbCheckBoxUncheckedNormal, TThemedButton.tbCheckBoxCheckedNormal, TThemedButton.tbCheckBoxMixedNormal };
-        private static readonly TThemedButton[] P = { TThemedButton.tbCheckBoxUncheckedPressed, TThemedButton.tbCheckBoxCheckedPressed, TThemedButton.tbCheckBoxMixedPressed };
-        private static readonly TThemedButton[] H = { TThemedButton.tbCheckBoxUncheckedHot, TThemedButton.tbCheckBoxCheckedHot, TThemedButton.tbCheckBoxMixedHot };
-        private static readonly TThemedButton[] D = { TThemedButton.tbCheckBoxUncheckedDisabled, TThemedButton.tbCheckBoxCheckedDisabled, TThemedButton.tbCheckBoxMixedDisabled };
+        private static readonly TThemedButton[] Normal = { TThemedButton.tbCheckBoxUncheckedNormal, TThemedButton.tbCheckBoxCheckedNormal, TThemedButton.tbCheckBoxMixedNormal };
+        private static readonly TThemedButton[] Pressed = { TThemedButton.tbCheckBoxUncheckedPressed, TThemedButton.tbCheckBoxCheckedPressed, TThemedButton.tbCheckBoxMixedPressed };
+        private static readonly TThemedButton[] Hot = { TThemedButton.tbCheckBoxUncheckedHot, TThemedButton.tbCheckBoxCheckedHot, TThemedButton.tbCheckBoxMixedHot };
+        private static readonly TThemedButton[] Disabled = { TThemedButton.tbCheckBoxUncheckedDisabled, TThemedButton.tbCheckBoxCheckedDisabled, TThemedButton.tbCheckBoxMixedDisabled };
         internal static readonly TThemedButton[,] Elements = {
-            { N[0], N[1], N[2], N[0], N[1], N[2], N[0], N[1], N[2] },
-            { P[0], P[1], P[2], P[0], P[1], P[2], P[0], P[1], P[2] },
-            { H[0], H[1], H[2], H[0], H[1], H[2], H[0], H[1], H[2] },
-            { D[0], D[1], D[2], D[0], D[1], D[2], D[0], D[1], D[2] } };
+            { Normal[0], Normal[1], Normal[2], Normal[0], Normal[1], Normal[2], Normal[0], Normal[1], Normal[2] },
+            { Pressed[0], Pressed[1], Pressed[2], Pressed[0], Pressed[1], Pressed[2], Pressed[0], Pressed[1], Pressed[2] },
+            { Hot[0], Hot[1], Hot[2], Hot[0], Hot[1], Hot[2], Hot[0], Hot[1], Hot[2] },
+            { Disabled[0], Disabled[1], Disabled[2], Disabled[0], Disabled[1], Disabled[2], Disabled[0], Disabled[1], Disabled[2] } };
     }
 
     /// <summary>
