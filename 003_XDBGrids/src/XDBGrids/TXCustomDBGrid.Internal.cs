@@ -17,7 +17,7 @@ namespace XDBGrids
                                 SetEnabled(Borland.Vcl.Windows.Unit.FindWindow(FLastGetText, null) *  Borland.Vcl.Windows.Unit.FindWindow(FLastSetText, null) !=  0);
                 }
 
-                [Borland.Delphi.System.MessageMethod(5)]
+                [Borland.Delphi.System.MessageMethod(Borland.Vcl.Messages.Unit.WM_SIZE)]
                 public virtual void WMSize(ref Borland.Vcl.Messages.TWMSize Message)
                 {
                         base.WMSize(ref Message);
@@ -31,7 +31,7 @@ namespace XDBGrids
                         StretchGrid();
                 }
 
-                [Borland.Delphi.System.MessageMethod(277)]
+                [Borland.Delphi.System.MessageMethod(Borland.Vcl.Messages.Unit.WM_VSCROLL)]
                 public virtual unsafe void WMVScroll(ref Borland.Vcl.Messages.TWMScroll Message)
                 {
                         if (AcquireFocus())
@@ -43,7 +43,7 @@ namespace XDBGrids
                                 try
                                 {
 if (FDataLink.Active)
-{Borland.Vcl.Db.TDataSet ds = FDataLink.DataSet;
+{Borland.Vcl.Db.TDataSet DataSet = FDataLink.DataSet;
 switch (Message.ScrollCode)
 {case 0 : FDataLink.MoveBy(-FDataLink.ActiveRecord - 1); break; // SB_LINEUP
 // RecordCount - ActiveRecord moves to one record past the last buffered row; with 10 buffered rows
@@ -63,42 +63,42 @@ break;
 if (this.ForcedSequence())
 {Borland.Vcl.Windows.tagSCROLLINFO ScrollInfo  = new Borland.Vcl.Windows.tagSCROLLINFO();
 ScrollInfo.cbSize = (uint)sizeof(Borland.Vcl.Windows.tagSCROLLINFO);
-ScrollInfo.fMask = 23; // SIF_ALL
+ScrollInfo.fMask = Borland.Vcl.Windows.Unit.SIF_ALL;
 Borland.Vcl.FlatSB.Unit.FlatSB_GetScrollInfo(Handle, 1, ref ScrollInfo); // SB_VERT
 // Track positions at or below 1, or at or past the record count, are sent to First or Last so the
 // ends are always reachable.
 if( ScrollInfo.nTrackPos <= 1)
-ds.First();
+DataSet.First();
 else if( ScrollInfo.nTrackPos >= RecCount)
-ds.Last();
+DataSet.Last();
 else
 RecNumber = ScrollInfo.nTrackPos;}
-else if( ds.IsSequenced() )
+else if( DataSet.IsSequenced() )
 //все остальные варианты приводят к глюкам
-// when ds.RecordCount > Высоты грида столбцы не корректно считаются
+// when DataSet.RecordCount > Высоты грида столбцы не корректно считаются
 {Borland.Vcl.Windows.tagSCROLLINFO ScrollInfo = new Borland.Vcl.Windows.tagSCROLLINFO();
 ScrollInfo.cbSize = (uint)sizeof(Borland.Vcl.Windows.tagSCROLLINFO);
-ScrollInfo.fMask = 23; // SIF_ALL
+ScrollInfo.fMask = Borland.Vcl.Windows.Unit.SIF_ALL;
 Borland.Vcl.FlatSB.Unit.FlatSB_GetScrollInfo(Handle, 1, ref ScrollInfo); // SB_VERT
 if( ScrollInfo.nTrackPos <= 1)
-ds.First();
-else if( ScrollInfo.nTrackPos >= ds.RecordCount )
-ds.Last();
+DataSet.First();
+else if( ScrollInfo.nTrackPos >= DataSet.RecordCount )
+DataSet.Last();
 else
-ds.RecNo = ScrollInfo.nTrackPos;}
+DataSet.RecNo = ScrollInfo.nTrackPos;}
 else
 {switch( Message.Pos )
-{case 0 : ds.First(); break;
+{case 0 : DataSet.First(); break;
 case 1 : FDataLink.MoveBy(-VisibleRowCount); break;
 case 2 : break;
 case 3 : FDataLink.MoveBy(VisibleRowCount); break;
-case 4 : ds.Last(); break;}}
+case 4 : DataSet.Last(); break;}}
 break;
 case 7 : // SB_BOTTOM
-ds.Last();
+DataSet.Last();
 break;
 case 6 : // SB_TOP
-ds.First();
+DataSet.First();
 break;}
 }
 }
@@ -108,14 +108,14 @@ finally
 }
         }
 
-        [Borland.Delphi.System.MessageMethod(269)]
+        [Borland.Delphi.System.MessageMethod(Borland.Vcl.Messages.Unit.WM_IME_STARTCOMPOSITION)]
         public virtual void WMIMEStartComp(ref Borland.Vcl.Messages.TMessage Message)
         {
 base.WMIMEStartComp(ref Message);
 ShowEditor();
 }
 
-        [Borland.Delphi.System.MessageMethod(7)]
+        [Borland.Delphi.System.MessageMethod(Borland.Vcl.Messages.Unit.WM_SETFOCUS)]
         public virtual void WMSetFocus(ref Borland.Vcl.Messages.TWMSetFocus Message)
         {
 // When focus comes back from the grid's own in-place editor, the IME is already set, so SetIme is
@@ -125,7 +125,7 @@ SetIme();
 base.WMSetFocus(ref Message);
 }
 
-        [Borland.Delphi.System.MessageMethod(8)]
+        [Borland.Delphi.System.MessageMethod(Borland.Vcl.Messages.Unit.WM_KILLFOCUS)]
         public virtual void WMKillFocus(ref Borland.Vcl.Messages.TWMKillFocus Message)
         {
 // On Far East locales the IME and keyboard layout go back to the screen defaults on focus loss.
@@ -135,7 +135,7 @@ if( Borland.Vcl.SysUtils.Unit.SysLocale.FarEast)
 ImeMode = Borland.Vcl.Controls.TImeMode.imDontCare ;
 base.WMKillFocus(ref Message);
 if(InplaceEditor == null || Message.OriginalMessage.WParam != (int)InplaceEditor.Handle)
-Borland.Vcl.Windows.Unit.ActivateKeyboardLayout(Borland.Vcl.Forms.Unit.Screen.DefaultKbLayout, 1);} // KLF_ACTIVATE
+Borland.Vcl.Windows.Unit.ActivateKeyboardLayout(Borland.Vcl.Forms.Unit.Screen.DefaultKbLayout, Consts.Klf_Activate);}
 else
 base.WMKillFocus(ref Message);
 }
@@ -223,14 +223,14 @@ return ((Options & TXDBGridOptions.dgColLines) !=  0 ? 1 : 0) * GridLineWidth;
 int i;
 TXColumn Column;
 int LineWidth = ColLineWidth;
-int count = ((Options & TXDBGridOptions.dgIndicator) !=  0 ? 1 : 0) * (IndicatorWidth + LineWidth);
+int Result = ((Options & TXDBGridOptions.dgIndicator) !=  0 ? 1 : 0) * (IndicatorWidth + LineWidth);
 for (i = 0; i <= Unit.Min(Count, Columns.Count) - 1; i++)
 {Column = Columns[i];
 if(Column.Showing)
-count += Column.Width + LineWidth;
+Result += Column.Width + LineWidth;
 }
 
-return count;
+return Result;
 }
 
         internal int GetColumnsWidth()
@@ -316,7 +316,7 @@ return FTitleMarkers;
         {
 int I = 0;
 TXColumn Column;
-string As = "";
+string Result = "";
 // Default columns with no active dataset fall back to the last built order text, because the
 // column list then holds no field order.
 if (Columns.State == TDBGridColumnsState.csDefault)
@@ -325,14 +325,14 @@ return FLastOrderFields;
 for (I = 0; I <= Columns.Order.Count - 1; I++)
 {Column = Columns.Order.get_Items(I) as TXColumn;
 if (I > 0)
-As = As + ",";
+Result = Result + ",";
 // Builds text such as "Name,Date DESC": comma-separated field names in Columns.Order, with DESC
 // added only for descending markers.
-As = As + Column.FieldName;
+Result = Result + Column.FieldName;
 if(Column.Title.Marker ==  TMarker.tmDescend)
-As = As + " DESC";}
+Result = Result + " DESC";}
 
-return As;
+return Result;
 }
 
         internal bool GetParentCtl3D()
@@ -360,26 +360,26 @@ return 0;
 
         internal int GetRecNumber()
         {
-int RN;
+int Result;
 // With a forced sequence the record number is the buffer base plus the row offset. While
 // inserting, a row at Eof counts one further on, a positive row offset counts one less, and row 0
 // gives -1.
 if (ForcedSequence())
-{RN = FRecNumber + FRowNumber;
-Borland.Vcl.Db.TDataSet ds = DataLink.DataSet;
-if( ds.State ==  Borland.Vcl.Db.TDataSetState.dsInsert)
-{if( ds.Eof )
-RN++;
+{Result = FRecNumber + FRowNumber;
+Borland.Vcl.Db.TDataSet DataSet = DataLink.DataSet;
+if( DataSet.State ==  Borland.Vcl.Db.TDataSetState.dsInsert)
+{if( DataSet.Eof )
+Result++;
 if( FRowNumber > 0 )
-RN--;
+Result--;
 else if( FRowNumber ==  0 )
-RN = -1;}
+Result = -1;}
 }
 else if(DataLink.Active)
-RN = DataLink.DataSet.RecNo;
+Result = DataLink.DataSet.RecNo;
 else
-RN = -1;
-return RN;
+Result = -1;
+return Result;
 }
 
         internal int GetRowHeight()
@@ -401,7 +401,7 @@ if((ss ==  Borland.Vcl.StdCtrls.TScrollStyle.ssBoth) || (ss ==  Borland.Vcl.StdC
 {Borland.Vcl.FlatSB.Unit.FlatSB_GetScrollRange(Handle, 0, out Min, out Max); // SB_HORZ
 // A scroll range with Min equal to Max means the bar is not shown, so it adds no height.
 if( Min !=  Max )
-Result = Borland.Vcl.Windows.Unit.GetSystemMetrics(3);} // SM_CYHSCROLL
+Result = Borland.Vcl.Windows.Unit.GetSystemMetrics(Borland.Vcl.Windows.Unit.SM_CYHSCROLL);}
 return Result;
 }
 
@@ -414,7 +414,7 @@ if((ss ==  Borland.Vcl.StdCtrls.TScrollStyle.ssBoth) || (ss ==  Borland.Vcl.StdC
 {Borland.Vcl.FlatSB.Unit.FlatSB_GetScrollRange(Handle, 1, out Min, out Max); // SB_VERT
 // The same rule applies here: the vertical bar width counts only when its range is not empty.
 if( Min !=  Max )
-Result = Borland.Vcl.Windows.Unit.GetSystemMetrics(2);} // SM_CXVSCROLL
+Result = Borland.Vcl.Windows.Unit.GetSystemMetrics(Borland.Vcl.Windows.Unit.SM_CXVSCROLL);}
 return Result;
 }
 
@@ -431,10 +431,10 @@ return Result;
         internal Borland.Vcl.Types.TRect HeaderRect(TXColumn Column, int Index, Borland.Vcl.Types.TRect TitleRect, ref Borland.Vcl.Types.TRect DrawRect)
         {
 TXColumn iColumn;
-int i1;
+int I;
 int LineWidth = ColLineWidth;
 //rekalc real index with skipping gcIndicator columns
-int j = LeftCol - FIndicatorOffset;
+int LeftDataCol = LeftCol - FIndicatorOffset;
 Borland.Vcl.Types.TRect Result = TitleRect;
 // Each header level is one HeaderRowHeight tall; level Index starts Index rows below the title
 // top.
@@ -450,11 +450,11 @@ if(iColumn == null)
 break;
 Result.Left -= iColumn.ExpandWidth;
 if(iColumn.Expanded)
-{for (i1 = iColumn.ExpandIndex; i1 >= iColumn.Index + 1; i1--)
-{if( !((Column.ExpandIndex >= j) ^ (i1 >= j)) && ! Columns[i1].Expanded )
-DrawRect.Left -= (Columns[i1].Width + LineWidth);}
+{for (I = iColumn.ExpandIndex; I >= iColumn.Index + 1; I--)
+{if( !((Column.ExpandIndex >= LeftDataCol) ^ (I >= LeftDataCol)) && ! Columns[I].Expanded )
+DrawRect.Left -= (Columns[I].Width + LineWidth);}
 }
-else if( !((Column.ExpandIndex >= j) ^ (iColumn.Index >= j)) )
+else if( !((Column.ExpandIndex >= LeftDataCol) ^ (iColumn.Index >= LeftDataCol)) )
 DrawRect.Left -= (iColumn.Width + LineWidth);}
 iColumn = Column;
 while (true)
@@ -462,15 +462,14 @@ while (true)
 if(iColumn == null)
 break;
 Result.Right += iColumn.ExpandWidth;
-if( !((Column.ExpandIndex >= j) ^ (iColumn.Index >= j)) )
+if( !((Column.ExpandIndex >= LeftDataCol) ^ (iColumn.Index >= LeftDataCol)) )
 DrawRect.Right += iColumn.ExpandWidth;}
 return Result;
 }
 
         internal int HeaderRow(int Y, TXColumn Column)
         {
-int Result = 0;
-Result = -1;
+int Result = -1;
 if(Column != null && ((Options & TXDBGridOptions.dgTitleHeaders) !=  0))
 {Y -= CellRect(DataToRawColumn(Column.Index), Column.Depth()).Top;
 // Y is made relative to the column's title cell; outside the header band the result stays -1.
@@ -518,40 +517,40 @@ OrderFields = Reader.ReadString();
         internal void RecreateMarkers()
         {
 Borland.Vcl.Graphics.TBitmap TempBitmap;
-TMarkerStyle ms;
+TMarkerStyle Style;
 int NewStyle = 0;
 if( MarkerStyle ==  TMarkerStyle.msAuto )
 {if(IsGridThemed())
-ms = TMarkerStyle.msRaisedMild;
+Style = TMarkerStyle.msRaisedMild;
 else
-ms = MarkerStyleTable.AutoMarkerStyle[(int)FixedStyle];}
+Style = MarkerStyleTable.AutoMarkerStyle[(int)FixedStyle];}
 else if( MarkerStyle ==  TMarkerStyle.msAutoGray)
 {if(IsGridThemed())
-ms = TMarkerStyle.msRaisedGray;
+Style = TMarkerStyle.msRaisedGray;
 else
-ms = MarkerStyleTable.AutoGrayMarkerStyle[(int)FixedStyle];}
+Style = MarkerStyleTable.AutoGrayMarkerStyle[(int)FixedStyle];}
 else
-ms = MarkerStyle;
+Style = MarkerStyle;
 bool TempTransparent;
 if(MarkerTransparent == TMarkerTransparent.mtAuto)
-TempTransparent = (int)ms < 7 ;
+TempTransparent = Style < TMarkerStyle.msLoweredDark ;
 else
 TempTransparent = MarkerTransparent == TMarkerTransparent.mtTrue ;
 // The transparent variants are offset by 12 so they never share a key with opaque ones. The bitmap
 // is rebuilt only when this key changes.
-NewStyle = TempTransparent ?  12 + (int)ms : +(int)ms ;
+NewStyle = TempTransparent ?  12 + (int)Style : (int)Style ;
 if(NewStyle != FLoadedStyle)
 {System.Reflection.Assembly StreamOwner = System.Reflection.Assembly.GetExecutingAssembly();
 TempBitmap = new Borland.Vcl.Graphics.TBitmap();
 try
 {TempBitmap.LoadFromResourceName("XDBMARKERS", "XDBGrids", StreamOwner, null);
-Unit.ApplyMarkerStyle(TempBitmap.Canvas, ms, TempTransparent);
+Unit.ApplyMarkerStyle(TempBitmap.Canvas, Style, TempTransparent);
 FMarkers.Free();
 FMarkers = null;
 // The marker images are square, with each side equal to the bitmap height; olive pixels become the
 // mask.
 FMarkers = new Borland.Vcl.Controls.TImageList(TempBitmap.Height, TempBitmap.Height);
-FMarkers.AddMasked(TempBitmap, (Borland.Vcl.Graphics.TColor)0x008080);} // clOlive
+FMarkers.AddMasked(TempBitmap, Borland.Vcl.Graphics.TColor.clOlive);}
 finally
 {TempBitmap.Free();
 }
@@ -1127,7 +1126,7 @@ SelectionChanged(TSelectAction.saUnselect);}
 // fsFine or fsMild, with column and row lines) and on otherwise; the base setter is used, as
 // SetCtl3D would end Ctl3DAuto. Value asks for the frame to be repainted at once.
 if(FCtl3DAuto)
-{bool OwnFrame = (Options & (TXDBGridOptions.dgColLines | TXDBGridOptions.dgRowLines)) == (TXDBGridOptions.dgColLines | TXDBGridOptions.dgRowLines) && (IsGridThemed() || FixedStyle == TFixedStyle.fsSoft || (byte)FixedStyle >= 4 && (byte)FixedStyle < 6);
+{bool OwnFrame = (Options & (TXDBGridOptions.dgColLines | TXDBGridOptions.dgRowLines)) == (TXDBGridOptions.dgColLines | TXDBGridOptions.dgRowLines) && (IsGridThemed() || FixedStyle == TFixedStyle.fsSoft || FixedStyle >= TFixedStyle.fsFine && FixedStyle <= TFixedStyle.fsMild);
 if(base.Ctl3D == OwnFrame)
 base.Ctl3D = !OwnFrame;}
 if(Value)
@@ -1150,7 +1149,7 @@ if(FlatSBMode && FFlatSBInit && HandleAllocated() && (FScrollBars == Borland.Vcl
 && (FScrollProp.AutoHidden == Borland.Vcl.StdCtrls.TScrollStyle.ssHorizontal || FScrollProp.AutoHidden == Borland.Vcl.StdCtrls.TScrollStyle.ssBoth) && GetColumnsWidth() <= ClientWidth)
 {Borland.Vcl.Windows.tagSCROLLINFO ScrollInfo = new Borland.Vcl.Windows.tagSCROLLINFO();
 ScrollInfo.cbSize = (uint)System.Runtime.InteropServices.Marshal.SizeOf(typeof(Borland.Vcl.Windows.tagSCROLLINFO));
-ScrollInfo.fMask = 23; // SIF_ALL
+ScrollInfo.fMask = Borland.Vcl.Windows.Unit.SIF_ALL;
 Borland.Vcl.FlatSB.Unit.FlatSB_GetScrollInfo(Handle, 0, ref ScrollInfo); // SB_HORZ
 if(ScrollInfo.nMax != ScrollInfo.nMin)
 {HideScrollInfo(ref ScrollInfo);
