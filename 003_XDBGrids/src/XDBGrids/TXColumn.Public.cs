@@ -192,7 +192,7 @@ namespace XDBGrids {
             if (!Object.Equals(vGrid, null))
                 return vGrid.Color;
             else
-                return ColorWindow;
+                return TColor.clWindow;
         }
         public TFont DefaultFont() {
             TXCustomDBGrid vGrid = null;
@@ -478,7 +478,7 @@ namespace XDBGrids {
             FToolTipsWidth =
                 TToolTipsWidth.ttAutoWidth;
             FTransparentColor =
-                ColorDefault;
+                TColor.clNone;
             FPickText.Free();
             FPickText =
                 null;

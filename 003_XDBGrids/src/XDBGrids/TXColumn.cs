@@ -11,9 +11,6 @@ using Borland.Vcl.Types;
 
 namespace XDBGrids {
     public partial class TXColumn : TCollectionItem {
-        private const TColor ColorDefault = (TColor) 0x1FFFFFFF;
-        private const TColor ColorWindow = (TColor) unchecked((int) 0xFF000005);
-        private const TColor ColorWhite = (TColor) 0xFFFFFF;
         private const uint BDR_RAISEDOUTER = 1;
         private const uint BDR_SUNKENOUTER = 2;
         private const uint BDR_RAISEDINNER = 4;
@@ -870,7 +867,7 @@ namespace XDBGrids {
                 }
                 // White is the fixed transparent color of the returned bitmap.
                 Bitmap.TransparentMode = TTransparentMode.tmFixed;
-                Bitmap.TransparentColor = ColorWhite;
+                Bitmap.TransparentColor = TColor.clWhite;
                 result = Bitmap;
             }
             return result;
@@ -963,8 +960,8 @@ namespace XDBGrids {
                         vImageList.BlendColor = vEnabledColor;
                     }
                 }
-                // ColorDefault means no transparent color was chosen.
-                if (FTransparentColor != ColorDefault) {
+                // clNone means no transparent color was chosen.
+                if (FTransparentColor != TColor.clNone) {
                     Bitmap.TransparentMode = TTransparentMode.tmFixed;
                     Bitmap.TransparentColor = FTransparentColor;
                 }
@@ -1179,12 +1176,12 @@ namespace XDBGrids {
                 if (!Object.Equals(Value, null)) {
                     vGrid = GetGrid();
                     Value.FreeNotification(vGrid);
-                    // In the designer, outside loading, a list whose background is ColorDefault
+                    // In the designer, outside loading, a list whose background is clNone
                     // turns transparency on once.
                     if (!Object.Equals(vGrid, null)
                         && (TComponentHelper.get_ComponentState(vGrid) & (TComponentState.csLoading | TComponentState.csDesigning)) == TComponentState.csDesigning
                         && !FTransparent &&
-                        Value.BkColor == ColorDefault)
+                        Value.BkColor == TColor.clNone)
                         FTransparent = true;
                 }
                 Changed(false);
