@@ -398,8 +398,8 @@ namespace XDBGrids {
                                     vGrid.ColGetText(this,
                                         "",
                                         TTextKind.tkDisplay);
-                            vMax = (int) System.Math.Max((long) vMax,
-                                (long) Unit.TextLinesWidth(vText, vGrid.Canvas)
+                            vMax = System.Math.Max(vMax,
+                                Unit.TextLinesWidth(vText, vGrid.Canvas)
                                 + 4);
                         }
                         if (vGrid.EditorMode &&

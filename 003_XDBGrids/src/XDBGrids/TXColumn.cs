@@ -87,7 +87,7 @@ namespace XDBGrids {
             try {
                 FFont = new TFont();
                 FFont.Assign(DefaultFont());
-                ((TGraphicsObject) FFont).OnChange = FontChanged;
+                FFont.OnChange = FontChanged;
                 FImeMode = TImeMode.imDontCare;
                 FImeName = Borland.Vcl.Forms.Unit.Screen.DefaultIme;
                 FTitle = CreateTitle();
@@ -179,13 +179,13 @@ namespace XDBGrids {
         /// </summary>
         protected internal void RefreshDefaultFont() {
             if ((FAssignedValues & TColumnValues.cvFont) == 0) {
-                TNotifyEvent vOnChange = ((TGraphicsObject) FFont).OnChange;
-                ((TGraphicsObject) FFont).OnChange = null;
+                TNotifyEvent vOnChange = FFont.OnChange;
+                FFont.OnChange = null;
                 try {
                     FFont.Assign(DefaultFont());
                 }
                 finally {
-                    ((TGraphicsObject) FFont).OnChange = vOnChange;
+                    FFont.OnChange = vOnChange;
                 }
             }
         }
@@ -316,10 +316,10 @@ namespace XDBGrids {
             TFont result = default(TFont);
             if ((FAssignedValues & TColumnValues.cvFont) == 0
                 && FFont.Handle != DefaultFont().Handle) {
-                TNotifyEvent vOnChange = ((TGraphicsObject) FFont).OnChange;
-                ((TGraphicsObject) FFont).OnChange = null;
+                TNotifyEvent vOnChange = FFont.OnChange;
+                FFont.OnChange = null;
                 FFont.Assign(DefaultFont());
-                ((TGraphicsObject) FFont).OnChange = vOnChange;
+                FFont.OnChange = vOnChange;
             }
             result = FFont;
             return result;
@@ -654,9 +654,9 @@ namespace XDBGrids {
             }
             else {
                 PickList.Assign(Value);
-                // A repaint is requested only when one of the pick-option bits in mask 14 is set.
-                // Otherwise the list content has no visible effect.
-                if (((byte) PickOptions & 14) != 0)
+                // A repaint is requested only when poListItemsOnly, poSelectPickText or
+                // poStoreItemIndex is set. Otherwise the list content has no visible effect.
+                if ((PickOptions & (TXPickOptions.poListItemsOnly | TXPickOptions.poSelectPickText | TXPickOptions.poStoreItemIndex)) != 0)
                     Changed(false);
             }
         }
@@ -731,8 +731,8 @@ namespace XDBGrids {
                 for (I = Index + 1, S = vGrid.Columns.Count - 1; I <= S; I++)
                     if (
                         Object.Equals(vGrid.Columns[I].ParentColumn, this))
-                        result = (int) System.Math.Max(result,
-                            (long) vGrid.Columns[I].ExpandIndex);
+                        result = System.Math.Max(result,
+                            vGrid.Columns[I].ExpandIndex);
             return result;
         }
         /// <summary>
@@ -1150,7 +1150,7 @@ namespace XDBGrids {
         internal void SetImageDraw(TImageDraw Value) {
             // Check boxes allow only the first three draw modes; larger values fall back to
             // centred.
-            if (CheckBox && ((byte) Value >= 3))
+            if (CheckBox && Value >= TImageDraw.idScaled)
                 Value = TImageDraw.idCenter;
             if (Value != FImageDraw) {
                 FImageDraw = Value;
@@ -1207,7 +1207,7 @@ namespace XDBGrids {
             }
             else {
                 PickText.Assign(Value);
-                if (((byte) PickOptions & 14) != 0)
+                if ((PickOptions & (TXPickOptions.poListItemsOnly | TXPickOptions.poSelectPickText | TXPickOptions.poStoreItemIndex)) != 0)
                     Changed(false);
             }
         }
@@ -1334,9 +1334,9 @@ namespace XDBGrids {
                 if (!Enabled)
                     vStyle = TCheckBoxStyle.cbMild;
                 else if (Self.CheckBoxStyle == TCheckBoxStyle.cbAuto)
-                    vStyle = CheckBoxDefaults.AutoCheckBoxes[(int)(byte) Self.Grid.FixedStyle];
+                    vStyle = CheckBoxDefaults.AutoCheckBoxes[(int) Self.Grid.FixedStyle];
                 else if (Self.CheckBoxStyle == TCheckBoxStyle.cbAutoGray)
-                    vStyle = CheckBoxDefaults.AutoGrayCheckBoxes[(int)(byte) Self.Grid.FixedStyle];
+                    vStyle = CheckBoxDefaults.AutoGrayCheckBoxes[(int) Self.Grid.FixedStyle];
                 else
                     vStyle = Self.CheckBoxStyle;
                 switch (vStyle) {
