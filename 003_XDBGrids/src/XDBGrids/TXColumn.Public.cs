@@ -437,8 +437,8 @@ namespace XDBGrids {
         /// items only when the font, and so possibly the row height, changes.
         /// </summary>
         public virtual void RestoreDefaults() {
-            bool vIsExistsFont = false;
-            vIsExistsFont = (FAssignedValues & TColumnValues.cvFont) != 0;
+            bool vFontAssigned = false;
+            vFontAssigned = (FAssignedValues & TColumnValues.cvFont) != 0;
             FTitle.RestoreDefaults();
             FAssignedValues = (TColumnValues) 0;
             RefreshDefaultFont();
@@ -504,7 +504,7 @@ namespace XDBGrids {
                 null;
             FLookupKeyField = "";
             FLookupListFields = "";
-            Changed(vIsExistsFont);
+            Changed(vFontAssigned);
         }
         /// <summary>
         /// Copies expansion, visibility and width to the same index in ManageGrid. FManagement

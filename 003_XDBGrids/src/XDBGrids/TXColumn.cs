@@ -448,18 +448,16 @@ namespace XDBGrids {
         /// </summary>
         internal bool GetVisible() {
             bool result = false;
-            bool vResult = false;
             TXColumn vColumn = null;
             result = FVisible;
             if (result) {
                 vColumn = ParentColumn;
-                vResult = 
+                result = 
                     (result
                         && (Object.Equals(vColumn, null)
                         || vColumn.Visible))
                             ? true
                             : false;
-                result = vResult;
             }
             return result;
         }
@@ -623,7 +621,6 @@ namespace XDBGrids {
         internal void SetFieldName([In] string Value) {
             TXCustomDBGrid vGrid = null;
             TField vField = null;
-            vField = null;
             vGrid = GetGrid();
             if (!Object.Equals(vGrid, null) && vGrid.DataLink.DataSet != null
                 && ((TComponentHelper.get_ComponentState(vGrid) & TComponentState.csLoading) == 0)) {
@@ -723,12 +720,12 @@ namespace XDBGrids {
         /// </summary>
         internal int GetExpandIndex() {
             int result = 0;
-            int I = 0, S = 0;
+            int I = 0, vLast = 0;
             TXCustomDBGrid vGrid = null;
             result = Index;
             vGrid = GetGrid();
             if (Expandable)
-                for (I = Index + 1, S = vGrid.Columns.Count - 1; I <= S; I++)
+                for (I = Index + 1, vLast = vGrid.Columns.Count - 1; I <= vLast; I++)
                     if (
                         Object.Equals(vGrid.Columns[I].ParentColumn, this))
                         result = System.Math.Max(result,
@@ -742,13 +739,13 @@ namespace XDBGrids {
         /// </summary>
         internal int GetExpandWidth() {
             int result = 0;
-            int I = 0, S = 0;
+            int I = 0, vLast = 0;
             TXCustomDBGrid vGrid = null;
             result = 0;
             if (Visible) {
                 vGrid = GetGrid();
                 if (Expanded) {
-                    for (I = Index + 1, S = vGrid.Columns.Count - 1; I <= S; I++)
+                    for (I = Index + 1, vLast = vGrid.Columns.Count - 1; I <= vLast; I++)
                         if (
                             Object.Equals(vGrid.Columns[I].ParentColumn, this))
                             result += vGrid.Columns[I].ExpandWidth;
@@ -798,7 +795,7 @@ namespace XDBGrids {
             TXCustomDBGrid vGrid = null;
             TImageList vImageList = default(TImageList);
             int vState = 0;
-            TColor vEnabledColor = 0;
+            TColor vBlendColor = 0;
             TDrawingStyle vDrawingStyle = 0;
             Borland.Vcl.Themes.TThemedElementDetails vDetails = new Borland.Vcl.Themes.TThemedElementDetails();
 
@@ -849,7 +846,7 @@ namespace XDBGrids {
                         // For a disabled grid the image list is drawn blended with the fixed
                         // color. Its blend settings are restored in the finally block because the
                         // list is shared by the grid.
-                        vEnabledColor = vImageList.BlendColor;
+                        vBlendColor = vImageList.BlendColor;
                         vDrawingStyle = vImageList.DrawingStyle;
                         vImageList.BlendColor = vGrid.FixedColor;
                         vImageList.DrawingStyle = TDrawingStyle.dsSelected;
@@ -861,7 +858,7 @@ namespace XDBGrids {
                         }
                         finally {
                             vImageList.DrawingStyle = vDrawingStyle;
-                            vImageList.BlendColor = vEnabledColor;
+                            vImageList.BlendColor = vBlendColor;
                         }
                     }
                 }
@@ -937,7 +934,7 @@ namespace XDBGrids {
             MarshalByRefObject result = default(MarshalByRefObject);
             TImageList vImageList = default(TImageList);
             TXCustomDBGrid vGrid = null;
-            TColor vEnabledColor = 0;
+            TColor vBlendColor = 0;
             TDrawingStyle vDrawingStyle = 0;
             result = null;
             vGrid = GetGrid();
@@ -948,7 +945,7 @@ namespace XDBGrids {
                 if (vGrid.DrawEnabled())
                     vImageList.GetBitmap(Index, Bitmap);
                 else {
-                    vEnabledColor = vImageList.BlendColor;
+                    vBlendColor = vImageList.BlendColor;
                     vDrawingStyle = vImageList.DrawingStyle;
                     vImageList.BlendColor = vGrid.FixedColor;
                     vImageList.DrawingStyle = TDrawingStyle.dsSelected;
@@ -957,7 +954,7 @@ namespace XDBGrids {
                     }
                     finally {
                         vImageList.DrawingStyle = vDrawingStyle;
-                        vImageList.BlendColor = vEnabledColor;
+                        vImageList.BlendColor = vBlendColor;
                     }
                 }
                 // clNone means no transparent color was chosen.
