@@ -36,7 +36,7 @@ namespace XDBGrids {
             FColumn = Column;
             FFont = new TFont();
             FFont.Assign(DefaultFont());
-            ((TGraphicsObject) FFont).OnChange = FontChanged;
+            FFont.OnChange = FontChanged;
             FMarkerIndex = -1;
             RestoreDefaults();
         }
@@ -79,7 +79,7 @@ namespace XDBGrids {
         }
         public TColor DefaultColor() {
             TXCustomDBGrid vGrid = FColumn.GetGrid();
-            return vGrid != null ? vGrid.FixedColor : (TColor) (-16777201);
+            return vGrid != null ? vGrid.FixedColor : TColor.clBtnFace;
         }
         public TFont DefaultFont() {
             TXCustomDBGrid vGrid = FColumn.GetGrid();
@@ -91,13 +91,13 @@ namespace XDBGrids {
         /// </summary>
         protected internal void RefreshDefaultFont() {
             if ((FColumn.FAssignedValues & TColumnValues.cvTitleFont) == 0) {
-                TNotifyEvent vOnChange = ((TGraphicsObject) FFont).OnChange;
-                ((TGraphicsObject) FFont).OnChange = null;
+                TNotifyEvent vOnChange = FFont.OnChange;
+                FFont.OnChange = null;
                 try {
                     FFont.Assign(DefaultFont());
                 }
                 finally {
-                    ((TGraphicsObject) FFont).OnChange = vOnChange;
+                    FFont.OnChange = vOnChange;
                 }
             }
         }
