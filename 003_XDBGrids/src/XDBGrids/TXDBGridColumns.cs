@@ -88,7 +88,7 @@ namespace XDBGrids
       }
     }
 
-    public TXDBGridColumns(TXCustomDBGrid Grid, [TAliasType(typeof(TXColumnClass))] TXColumn.MetaTXColumn ColumnClass) : base((Borland.Vcl.Classes.TCollectionItem.MetaTCollectionItem)ColumnClass)
+    public TXDBGridColumns(TXCustomDBGrid Grid, [TAliasType(typeof(TXColumnClass))] TXColumn.MetaTXColumn ColumnClass) : base(ColumnClass)
     {
       FGrid = Grid;
       FOrder = new Borland.Vcl.Classes.TList();
@@ -236,25 +236,25 @@ namespace XDBGrids
           int i;
           bool Descend;
           TXColumnTitle Title;
-          Descend = !((FGrid.Options & TXDBGridOptions.dgMarkerAscendOnly) != (TXDBGridOptions)0);
-          if (((FGrid.Options & TXDBGridOptions.dgMarkerAutoSwitch) != (TXDBGridOptions)0) && Order.Count > 0)
+          Descend = !((FGrid.Options & TXDBGridOptions.dgMarkerAscendOnly) != 0);
+          if (((FGrid.Options & TXDBGridOptions.dgMarkerAutoSwitch) != 0) && Order.Count > 0)
           {
             Title = (Order[0] as TXColumn).Title;
             Descend = Title.Marker == TMarker.tmDescend && Descend;
             RemoveMarkers();
-            Title.MarkerIndex = (sbyte)(Descend ? 1 : 0);
+            Title.MarkerIndex = Descend ? 1 : 0;
           }
           else
-            if ((FGrid.Options & TXDBGridOptions.dgMarkerAutoToggle) != (TXDBGridOptions)0)
+            if ((FGrid.Options & TXDBGridOptions.dgMarkerAutoToggle) != 0)
           {
             for (i = 0; i < Order.Count; i++)
             {
               Title = (Order[i] as TXColumn).Title;
-              Title.MarkerIndex = (sbyte)(2 + 2 * i + (Title.Marker == TMarker.tmDescend && Descend ? 1 : 0));
+              Title.MarkerIndex = 2 + 2 * i + (Title.Marker == TMarker.tmDescend && Descend ? 1 : 0);
             }
           }
           else
-            if ((FGrid.Options & TXDBGridOptions.dgMarkerAscendOnly) != (TXDBGridOptions)0)
+            if ((FGrid.Options & TXDBGridOptions.dgMarkerAscendOnly) != 0)
           {
             for (i = 0; i < Order.Count; i++)
               (Order[i] as TXColumn).Title.Marker = TMarker.tmAscend;
