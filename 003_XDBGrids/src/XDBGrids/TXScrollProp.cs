@@ -11,7 +11,6 @@ namespace XDBGrids
 
   public partial class TXScrollProp : System.MarshalByRefObject, Borland.Vcl.Classes.IPersistentMethods
   {
-    private const int clBtnHighlight = -16777196;
     internal TXCustomDBGrid FGrid;
     internal Borland.Vcl.StdCtrls.TScrollStyle FAutoHidden;
     internal Borland.Vcl.Graphics.TColor FColor;
@@ -51,9 +50,9 @@ namespace XDBGrids
       if (Value != FParentColor)
       {
         FParentColor = Value;
-        if (Value && FColor != (Borland.Vcl.Graphics.TColor)clBtnHighlight)
+        if (Value && FColor != Borland.Vcl.Graphics.TColor.clBtnHighlight)
         {
-          FColor = (Borland.Vcl.Graphics.TColor)clBtnHighlight;
+          FColor = Borland.Vcl.Graphics.TColor.clBtnHighlight;
           UpdateFlatSB();
         }
       }
@@ -133,7 +132,7 @@ namespace XDBGrids
       Borland.Vcl.Classes.TPersistentHelper.Create(this);
       FGrid = AGrid;
       FAutoHidden = Borland.Vcl.StdCtrls.TScrollStyle.ssHorizontal;
-      FColor = (Borland.Vcl.Graphics.TColor)clBtnHighlight;
+      FColor = Borland.Vcl.Graphics.TColor.clBtnHighlight;
       FParentColor = true;
       FParentStyle = true;
       FStyle = Borland.Vcl.Forms.TScrollBarStyle.ssRegular;
@@ -164,7 +163,7 @@ namespace XDBGrids
       }
     }
 
-    [DefaultValue(clBtnHighlight)]
+    [DefaultValue(Borland.Vcl.Graphics.TColor.clBtnHighlight)]
     [Browsable(true)]
     public Borland.Vcl.Graphics.TColor Color
     {
