@@ -101,7 +101,7 @@ namespace XDBGrids
     protected internal void AdjustStyle()
     {
       Borland.Vcl.Forms.TScrollBarStyle AStyle;
-      AStyle = b.DefaultStyle[(int)Grid.FFixedStyle];
+      AStyle = StyleDefaults.DefaultStyle[(int)Grid.FFixedStyle];
       if (AStyle != FStyle)
       {
         FStyle = AStyle;
@@ -115,8 +115,8 @@ namespace XDBGrids
       {
         Borland.Vcl.FlatSB.Unit.FlatSB_SetScrollProp(Control.Handle, 128, Borland.Vcl.Graphics.Unit.ColorToRGB(Color), true);
         Borland.Vcl.FlatSB.Unit.FlatSB_SetScrollProp(Control.Handle, 64, Borland.Vcl.Graphics.Unit.ColorToRGB(Color), true);
-        Borland.Vcl.FlatSB.Unit.FlatSB_SetScrollProp(Control.Handle, 512, c.Styles[(int)Style], true);
-        Borland.Vcl.FlatSB.Unit.FlatSB_SetScrollProp(Control.Handle, 256, c.Styles[(int)Style], true);
+        Borland.Vcl.FlatSB.Unit.FlatSB_SetScrollProp(Control.Handle, 512, FlatSBModes.Styles[(int)Style], true);
+        Borland.Vcl.FlatSB.Unit.FlatSB_SetScrollProp(Control.Handle, 256, FlatSBModes.Styles[(int)Style], true);
       }
     }
     

@@ -109,7 +109,7 @@ namespace XDBGrids
         /// <summary>
         /// The scroll bar style by FixedStyle: regular for the 3D styles, flat for the flat ones.
         /// </summary>
-        internal static class b
+        internal static class StyleDefaults
         {
             internal static readonly TScrollBarStyle[] DefaultStyle = { TScrollBarStyle.ssRegular, TScrollBarStyle.ssRegular, TScrollBarStyle.ssRegular, TScrollBarStyle.ssFlat, TScrollBarStyle.ssFlat, TScrollBarStyle.ssHotTrack };
         }
@@ -117,7 +117,7 @@ namespace XDBGrids
         /// <summary>
         /// The flat scroll bar mode by scroll bar style: regular 0, flat 2, hot track (encarta) 1.
         /// </summary>
-        internal static class c
+        internal static class FlatSBModes
         {
             internal static readonly int[] Styles = { 0, 2, 1 };
         }
