@@ -407,7 +407,7 @@ namespace XDBGrids {
                             null)) {
                             vInplaceEdit = vGrid.InplaceEditor as
                                 TXDBGridInplaceEdit;
-                            if (vInplaceEdit.EditStyle != 0)
+                            if (vInplaceEdit.EditStyle != TXEditStyle.esSimple)
                                 vMax +=
                                     vInplaceEdit.ButtonWidth;
                         }
