@@ -192,7 +192,7 @@ namespace XDBGrids {
             if (!Object.Equals(vGrid, null))
                 return vGrid.Color;
             else
-                return ColorWindow;
+                return TColor.clWindow;
         }
         public TFont DefaultFont() {
             TXCustomDBGrid vGrid = null;
@@ -398,8 +398,8 @@ namespace XDBGrids {
                                     vGrid.ColGetText(this,
                                         "",
                                         TTextKind.tkDisplay);
-                            vMax = (int) System.Math.Max((long) vMax,
-                                (long) Unit.TextLinesWidth(vText, vGrid.Canvas)
+                            vMax = System.Math.Max(vMax,
+                                Unit.TextLinesWidth(vText, vGrid.Canvas)
                                 + 4);
                         }
                         if (vGrid.EditorMode &&
@@ -407,7 +407,7 @@ namespace XDBGrids {
                             null)) {
                             vInplaceEdit = vGrid.InplaceEditor as
                                 TXDBGridInplaceEdit;
-                            if (vInplaceEdit.EditStyle != 0)
+                            if (vInplaceEdit.EditStyle != TXEditStyle.esSimple)
                                 vMax +=
                                     vInplaceEdit.ButtonWidth;
                         }
@@ -437,8 +437,8 @@ namespace XDBGrids {
         /// items only when the font, and so possibly the row height, changes.
         /// </summary>
         public virtual void RestoreDefaults() {
-            bool vIsExistsFont = false;
-            vIsExistsFont = (FAssignedValues & TColumnValues.cvFont) != 0;
+            bool vFontAssigned = false;
+            vFontAssigned = (FAssignedValues & TColumnValues.cvFont) != 0;
             FTitle.RestoreDefaults();
             FAssignedValues = (TColumnValues) 0;
             RefreshDefaultFont();
@@ -478,7 +478,7 @@ namespace XDBGrids {
             FToolTipsWidth =
                 TToolTipsWidth.ttAutoWidth;
             FTransparentColor =
-                ColorDefault;
+                TColor.clNone;
             FPickText.Free();
             FPickText =
                 null;
@@ -504,7 +504,7 @@ namespace XDBGrids {
                 null;
             FLookupKeyField = "";
             FLookupListFields = "";
-            Changed(vIsExistsFont);
+            Changed(vFontAssigned);
         }
         /// <summary>
         /// Copies expansion, visibility and width to the same index in ManageGrid. FManagement

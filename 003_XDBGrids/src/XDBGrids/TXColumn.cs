@@ -11,9 +11,6 @@ using Borland.Vcl.Types;
 
 namespace XDBGrids {
     public partial class TXColumn : TCollectionItem {
-        private const TColor ColorDefault = (TColor) 0x1FFFFFFF;
-        private const TColor ColorWindow = (TColor) unchecked((int) 0xFF000005);
-        private const TColor ColorWhite = (TColor) 0xFFFFFF;
         private const uint BDR_RAISEDOUTER = 1;
         private const uint BDR_SUNKENOUTER = 2;
         private const uint BDR_RAISEDINNER = 4;
@@ -90,7 +87,7 @@ namespace XDBGrids {
             try {
                 FFont = new TFont();
                 FFont.Assign(DefaultFont());
-                ((TGraphicsObject) FFont).OnChange = FontChanged;
+                FFont.OnChange = FontChanged;
                 FImeMode = TImeMode.imDontCare;
                 FImeName = Borland.Vcl.Forms.Unit.Screen.DefaultIme;
                 FTitle = CreateTitle();
@@ -182,13 +179,13 @@ namespace XDBGrids {
         /// </summary>
         protected internal void RefreshDefaultFont() {
             if ((FAssignedValues & TColumnValues.cvFont) == 0) {
-                TNotifyEvent vOnChange = ((TGraphicsObject) FFont).OnChange;
-                ((TGraphicsObject) FFont).OnChange = null;
+                TNotifyEvent vOnChange = FFont.OnChange;
+                FFont.OnChange = null;
                 try {
                     FFont.Assign(DefaultFont());
                 }
                 finally {
-                    ((TGraphicsObject) FFont).OnChange = vOnChange;
+                    FFont.OnChange = vOnChange;
                 }
             }
         }
@@ -319,10 +316,10 @@ namespace XDBGrids {
             TFont result = default(TFont);
             if ((FAssignedValues & TColumnValues.cvFont) == 0
                 && FFont.Handle != DefaultFont().Handle) {
-                TNotifyEvent vOnChange = ((TGraphicsObject) FFont).OnChange;
-                ((TGraphicsObject) FFont).OnChange = null;
+                TNotifyEvent vOnChange = FFont.OnChange;
+                FFont.OnChange = null;
                 FFont.Assign(DefaultFont());
-                ((TGraphicsObject) FFont).OnChange = vOnChange;
+                FFont.OnChange = vOnChange;
             }
             result = FFont;
             return result;
@@ -451,18 +448,16 @@ namespace XDBGrids {
         /// </summary>
         internal bool GetVisible() {
             bool result = false;
-            bool vResult = false;
             TXColumn vColumn = null;
             result = FVisible;
             if (result) {
                 vColumn = ParentColumn;
-                vResult = 
+                result = 
                     (result
                         && (Object.Equals(vColumn, null)
                         || vColumn.Visible))
                             ? true
                             : false;
-                result = vResult;
             }
             return result;
         }
@@ -626,7 +621,6 @@ namespace XDBGrids {
         internal void SetFieldName([In] string Value) {
             TXCustomDBGrid vGrid = null;
             TField vField = null;
-            vField = null;
             vGrid = GetGrid();
             if (!Object.Equals(vGrid, null) && vGrid.DataLink.DataSet != null
                 && ((TComponentHelper.get_ComponentState(vGrid) & TComponentState.csLoading) == 0)) {
@@ -657,9 +651,9 @@ namespace XDBGrids {
             }
             else {
                 PickList.Assign(Value);
-                // A repaint is requested only when one of the pick-option bits in mask 14 is set.
-                // Otherwise the list content has no visible effect.
-                if (((byte) PickOptions & 14) != 0)
+                // A repaint is requested only when poListItemsOnly, poSelectPickText or
+                // poStoreItemIndex is set. Otherwise the list content has no visible effect.
+                if ((PickOptions & (TXPickOptions.poListItemsOnly | TXPickOptions.poSelectPickText | TXPickOptions.poStoreItemIndex)) != 0)
                     Changed(false);
             }
         }
@@ -726,16 +720,16 @@ namespace XDBGrids {
         /// </summary>
         internal int GetExpandIndex() {
             int result = 0;
-            int I = 0, S = 0;
+            int I = 0, vLast = 0;
             TXCustomDBGrid vGrid = null;
             result = Index;
             vGrid = GetGrid();
             if (Expandable)
-                for (I = Index + 1, S = vGrid.Columns.Count - 1; I <= S; I++)
+                for (I = Index + 1, vLast = vGrid.Columns.Count - 1; I <= vLast; I++)
                     if (
                         Object.Equals(vGrid.Columns[I].ParentColumn, this))
-                        result = (int) System.Math.Max(result,
-                            (long) vGrid.Columns[I].ExpandIndex);
+                        result = System.Math.Max(result,
+                            vGrid.Columns[I].ExpandIndex);
             return result;
         }
         /// <summary>
@@ -745,13 +739,13 @@ namespace XDBGrids {
         /// </summary>
         internal int GetExpandWidth() {
             int result = 0;
-            int I = 0, S = 0;
+            int I = 0, vLast = 0;
             TXCustomDBGrid vGrid = null;
             result = 0;
             if (Visible) {
                 vGrid = GetGrid();
                 if (Expanded) {
-                    for (I = Index + 1, S = vGrid.Columns.Count - 1; I <= S; I++)
+                    for (I = Index + 1, vLast = vGrid.Columns.Count - 1; I <= vLast; I++)
                         if (
                             Object.Equals(vGrid.Columns[I].ParentColumn, this))
                             result += vGrid.Columns[I].ExpandWidth;
@@ -801,7 +795,7 @@ namespace XDBGrids {
             TXCustomDBGrid vGrid = null;
             TImageList vImageList = default(TImageList);
             int vState = 0;
-            TColor vEnabledColor = 0;
+            TColor vBlendColor = 0;
             TDrawingStyle vDrawingStyle = 0;
             Borland.Vcl.Themes.TThemedElementDetails vDetails = new Borland.Vcl.Themes.TThemedElementDetails();
 
@@ -852,7 +846,7 @@ namespace XDBGrids {
                         // For a disabled grid the image list is drawn blended with the fixed
                         // color. Its blend settings are restored in the finally block because the
                         // list is shared by the grid.
-                        vEnabledColor = vImageList.BlendColor;
+                        vBlendColor = vImageList.BlendColor;
                         vDrawingStyle = vImageList.DrawingStyle;
                         vImageList.BlendColor = vGrid.FixedColor;
                         vImageList.DrawingStyle = TDrawingStyle.dsSelected;
@@ -864,13 +858,13 @@ namespace XDBGrids {
                         }
                         finally {
                             vImageList.DrawingStyle = vDrawingStyle;
-                            vImageList.BlendColor = vEnabledColor;
+                            vImageList.BlendColor = vBlendColor;
                         }
                     }
                 }
                 // White is the fixed transparent color of the returned bitmap.
                 Bitmap.TransparentMode = TTransparentMode.tmFixed;
-                Bitmap.TransparentColor = ColorWhite;
+                Bitmap.TransparentColor = TColor.clWhite;
                 result = Bitmap;
             }
             return result;
@@ -940,7 +934,7 @@ namespace XDBGrids {
             MarshalByRefObject result = default(MarshalByRefObject);
             TImageList vImageList = default(TImageList);
             TXCustomDBGrid vGrid = null;
-            TColor vEnabledColor = 0;
+            TColor vBlendColor = 0;
             TDrawingStyle vDrawingStyle = 0;
             result = null;
             vGrid = GetGrid();
@@ -951,7 +945,7 @@ namespace XDBGrids {
                 if (vGrid.DrawEnabled())
                     vImageList.GetBitmap(Index, Bitmap);
                 else {
-                    vEnabledColor = vImageList.BlendColor;
+                    vBlendColor = vImageList.BlendColor;
                     vDrawingStyle = vImageList.DrawingStyle;
                     vImageList.BlendColor = vGrid.FixedColor;
                     vImageList.DrawingStyle = TDrawingStyle.dsSelected;
@@ -960,11 +954,11 @@ namespace XDBGrids {
                     }
                     finally {
                         vImageList.DrawingStyle = vDrawingStyle;
-                        vImageList.BlendColor = vEnabledColor;
+                        vImageList.BlendColor = vBlendColor;
                     }
                 }
-                // ColorDefault means no transparent color was chosen.
-                if (FTransparentColor != ColorDefault) {
+                // clNone means no transparent color was chosen.
+                if (FTransparentColor != TColor.clNone) {
                     Bitmap.TransparentMode = TTransparentMode.tmFixed;
                     Bitmap.TransparentColor = FTransparentColor;
                 }
@@ -1153,7 +1147,7 @@ namespace XDBGrids {
         internal void SetImageDraw(TImageDraw Value) {
             // Check boxes allow only the first three draw modes; larger values fall back to
             // centred.
-            if (CheckBox && ((byte) Value >= 3))
+            if (CheckBox && Value >= TImageDraw.idScaled)
                 Value = TImageDraw.idCenter;
             if (Value != FImageDraw) {
                 FImageDraw = Value;
@@ -1179,12 +1173,12 @@ namespace XDBGrids {
                 if (!Object.Equals(Value, null)) {
                     vGrid = GetGrid();
                     Value.FreeNotification(vGrid);
-                    // In the designer, outside loading, a list whose background is ColorDefault
+                    // In the designer, outside loading, a list whose background is clNone
                     // turns transparency on once.
                     if (!Object.Equals(vGrid, null)
                         && (TComponentHelper.get_ComponentState(vGrid) & (TComponentState.csLoading | TComponentState.csDesigning)) == TComponentState.csDesigning
                         && !FTransparent &&
-                        Value.BkColor == ColorDefault)
+                        Value.BkColor == TColor.clNone)
                         FTransparent = true;
                 }
                 Changed(false);
@@ -1210,7 +1204,7 @@ namespace XDBGrids {
             }
             else {
                 PickText.Assign(Value);
-                if (((byte) PickOptions & 14) != 0)
+                if ((PickOptions & (TXPickOptions.poListItemsOnly | TXPickOptions.poSelectPickText | TXPickOptions.poStoreItemIndex)) != 0)
                     Changed(false);
             }
         }
@@ -1337,9 +1331,9 @@ namespace XDBGrids {
                 if (!Enabled)
                     vStyle = TCheckBoxStyle.cbMild;
                 else if (Self.CheckBoxStyle == TCheckBoxStyle.cbAuto)
-                    vStyle = CheckBoxDefaults.AutoCheckBoxes[(int)(byte) Self.Grid.FixedStyle];
+                    vStyle = CheckBoxDefaults.AutoCheckBoxes[(int) Self.Grid.FixedStyle];
                 else if (Self.CheckBoxStyle == TCheckBoxStyle.cbAutoGray)
-                    vStyle = CheckBoxDefaults.AutoGrayCheckBoxes[(int)(byte) Self.Grid.FixedStyle];
+                    vStyle = CheckBoxDefaults.AutoGrayCheckBoxes[(int) Self.Grid.FixedStyle];
                 else
                     vStyle = Self.CheckBoxStyle;
                 switch (vStyle) {
