@@ -44,7 +44,7 @@ namespace XDBGrids
             return FPickList;
         }
 
-        [MessageMethod(45316)]
+        [MessageMethod(Borland.Vcl.Controls.Unit.CM_CANCELMODE)]
         public virtual void CMCancelMode(ref TCMCancelMode Message)
         {
             // Closes the list only when cancel mode comes from some other control: the editor
@@ -205,8 +205,8 @@ namespace XDBGrids
                         {
                             Perform(Consts.Wm_SetText, 0, Borland.Vcl.Variants.Unit.VarToStr(PickValue));
                             Modified = true;
-                            TXCustomDBGrid g = Grid as TXCustomDBGrid;
-                            g.SetEditText(g.Col, g.Row, Borland.Vcl.Variants.Unit.VarToStr(PickValue));
+                            TXCustomDBGrid DBGrid = Grid as TXCustomDBGrid;
+                            DBGrid.SetEditText(DBGrid.Col, DBGrid.Row, Borland.Vcl.Variants.Unit.VarToStr(PickValue));
                         }
             }
         }
