@@ -13,25 +13,18 @@ namespace XDBGrids
 {
     internal partial class TXDBGridInplaceEdit : TXInplaceEditList
     {
-        private const UInt32 WM_CANCELMODE = 0x001F;
-        private const UInt32 WM_KEYDOWN = 0x0100;
-        private const Int32 WM_CHAR = 0x0102;
         private const Int32 VK_F2 = 0x71;
         private const UInt32 SWP_NOSIZE = 0x0001;
         private const UInt32 SWP_NOMOVE = 0x0002;
         private const UInt32 SWP_NOZORDER = 0x0004;
         private const UInt32 SWP_NOACTIVATE = 0x0010;
         private const UInt32 SWP_HIDEWINDOW = 0x0080;
-        private const Borland.Vcl.Graphics.TColor clNone = (Borland.Vcl.Graphics.TColor)0x1FFFFFFF;
-        private const Borland.Vcl.Graphics.TColor clDefault = (Borland.Vcl.Graphics.TColor)0x20000000;
-        private const Borland.Vcl.Graphics.TColor clWindow = (Borland.Vcl.Graphics.TColor)(-16777211);
-        private const Borland.Vcl.Graphics.TColor clBtnFace = (Borland.Vcl.Graphics.TColor)(-16777201);
 
         public TXDBGridInplaceEdit(System.ComponentModel.Component Owner) : base(Owner)
         {
             FLookupSource = new Borland.Vcl.Db.TDataSource(this);
         }
-        [Borland.Delphi.System.MessageMethodAttribute((Int32)(0x203))]public virtual void WMLButtonDblClk(ref Borland.Vcl.Messages.TWMMouse Message)
+        [Borland.Delphi.System.MessageMethodAttribute(Borland.Vcl.Messages.Unit.WM_LBUTTONDBLCLK)]public virtual void WMLButtonDblClk(ref Borland.Vcl.Messages.TWMMouse Message)
         {
             // A double click in the text area, or anywhere in a simple editor, moves to the next
             // value. The base handler runs only when no value was selected.
@@ -99,7 +92,7 @@ namespace XDBGrids
                     // Any control holding the mouse capture is told to cancel its mode first, so a
                     // drag or button press inside the popup cannot keep running after the list is
                     // hidden.
-                    Borland.Vcl.Windows.Unit.SendMessage(Borland.Vcl.Windows.Unit.GetCapture(), WM_CANCELMODE, 0, 0);
+                    Borland.Vcl.Windows.Unit.SendMessage(Borland.Vcl.Windows.Unit.GetCapture(), Borland.Vcl.Messages.Unit.WM_CANCELMODE, 0, 0);
                 }
                 // The value is read from the active popup before it is hidden and unhooked below.
                 // A pick list with no selected item leaves this empty string, which is still
@@ -266,7 +259,7 @@ namespace XDBGrids
                 // or '-' is typed into the text.
                 if (((Byte)(6 & (Byte)(Borland.Delphi.System.Unit.ConvertSet((UInt32)Shift, 1, 0, 1, 0)))) == 0 && SelectNextValue(Key == 107))
                 {
-                    Unit.KillMessage(Handle, WM_CHAR);
+                    Unit.KillMessage(Handle, Borland.Vcl.Messages.Unit.WM_CHAR);
                     return;
                 }
             }
@@ -424,15 +417,15 @@ namespace XDBGrids
             TXColumn Column = DBGrid.Columns[DBGrid.SelectedIndex];
             // clNone means the grid sets no editor colour and the window colour is used. clDefault
             // asks the grid for its default colour.
-            if (DBGrid.EditorColor != clNone)
+            if (DBGrid.EditorColor != Borland.Vcl.Graphics.Unit.clNone)
             {
-                if (DBGrid.EditorColor != clDefault)
+                if (DBGrid.EditorColor != Borland.Vcl.Graphics.Unit.clDefault)
                     Color = DBGrid.EditorColor;
                 else
                     Color = DBGrid.DefaultEditorColor();
             }
             else
-                Color = clWindow;
+                Color = Borland.Vcl.Graphics.Unit.clWindow;
             // A drop-down-only pick column is read-only, so values can change only through the
             // list, cycling or clearing.
             ReadOnly = Column.ReadOnly || (Column.PickOptions & TXPickOptions.poDropDownList) != 0;
@@ -459,10 +452,10 @@ namespace XDBGrids
                         Calendar.CreateWnd();
                 }
                 if (ReferenceEquals(ActiveList, Calculator))
-                    if (DBGrid.EditorColor != clNone)
+                    if (DBGrid.EditorColor != Borland.Vcl.Graphics.Unit.clNone)
                         Calculator.Color = Color;
                     else
-                        Calculator.Color = clBtnFace;
+                        Calculator.Color = Borland.Vcl.Graphics.Unit.clBtnFace;
             }
             Font.Assign(Column.Font);
             ImeMode = Column.ImeMode;
@@ -475,7 +468,7 @@ namespace XDBGrids
                 FLastCol = TempDBGrid.Col;
                 FLastRow = TempDBGrid.Row;
                 if ((Column.ListOptions & TXListOptions.loAutoDropDown) != 0)
-                    Borland.Vcl.Windows.Unit.PostMessage(Handle, WM_KEYDOWN, VK_F2, 0);
+                    Borland.Vcl.Windows.Unit.PostMessage(Handle, Borland.Vcl.Messages.Unit.WM_KEYDOWN, VK_F2, 0);
             }
         }
 
