@@ -28,7 +28,7 @@ namespace XDBGrids
         {
             // A double click in the text area, or anywhere in a simple editor, moves to the next
             // value. The base handler runs only when no value was selected.
-            if ((EditStyle == TXEditStyle.esSimple || !OverButton(Borland.Vcl.Types.Unit.Point(((Borland.Vcl.Messages.TWMPosition)Message).XPos, ((Borland.Vcl.Messages.TWMPosition)Message).YPos))) && !SelectNextValue(true))
+            if ((EditStyle == TXEditStyle.esSimple || !OverButton(Borland.Vcl.Types.Unit.Point(Message.XPos, Message.YPos))) && !SelectNextValue(true))
                 base.WMLButtonDblClk(ref Message);
         }
         internal Borland.Vcl.DBCtrls.TDBLookupListBox FDataList;
@@ -52,7 +52,7 @@ namespace XDBGrids
                 if (ActiveList != null && ReferenceEquals(ActiveList, DataList))
                 {
                     DBGrid = (TXCustomDBGrid)(Grid);
-                    Column = (TXColumn)(DBGrid.Columns[DBGrid.SelectedIndex]);
+                    Column = DBGrid.Columns[DBGrid.SelectedIndex];
                     Borland.Vcl.Db.TField Field;
                     Borland.Vcl.Db.TField TempField = Column.Field;
                     if (TempField.FieldKind != Borland.Vcl.Db.TFieldKind.fkLookup)
@@ -69,12 +69,12 @@ namespace XDBGrids
                 else
                 {
                     DBGrid = (TXCustomDBGrid)(Grid);
-                    TempColumn = (TXColumn)(DBGrid.Columns[DBGrid.SelectedIndex]);
+                    TempColumn = DBGrid.Columns[DBGrid.SelectedIndex];
                     if ((TempColumn.ListOptions & TXListOptions.loAllowClearValue) != 0 && (TempColumn.PickOptions & TXPickOptions.poDropDownList) != 0 && EditCanModify())
                     {
                         // Empty text is passed through the grid's ColSetText, so a pick-text
                         // mapping turns it into the stored value.
-                        TempColumn.Field.Text = DBGrid.ColSetText((TXColumn)(DBGrid.Columns[DBGrid.SelectedIndex]), "");
+                        TempColumn.Field.Text = DBGrid.ColSetText(DBGrid.Columns[DBGrid.SelectedIndex], "");
                         SelectAll();
                         Result = true;
                     }
@@ -146,7 +146,7 @@ namespace XDBGrids
                     {
                         DBGrid = (TXCustomDBGrid)(Grid);
                         Borland.Vcl.Db.TField Field, TempField;
-                        TXColumn TempColumn = (TXColumn)(DBGrid.Columns[DBGrid.SelectedIndex]);
+                        TXColumn TempColumn = DBGrid.Columns[DBGrid.SelectedIndex];
                         TempField = TempColumn.Field;
                         if (TempField.FieldKind != Borland.Vcl.Db.TFieldKind.fkLookup)
                         {
@@ -167,8 +167,7 @@ namespace XDBGrids
                     else if (!Borland.Vcl.Variants.Unit.VarIsNull(Value) && EditCanModify())
                     {
                         DBGrid = (TXCustomDBGrid)(Grid);
-                        Borland.Vcl.Db.TField TempField = DBGrid.Columns[DBGrid.SelectedIndex].Field;
-                        TempField.Text = DBGrid.ColSetText((TXColumn)(DBGrid.Columns[DBGrid.SelectedIndex]), Borland.Vcl.Variants.Unit.VarToStr(Value));
+                        DBGrid.Columns[DBGrid.SelectedIndex].Field.Text = DBGrid.ColSetText(DBGrid.Columns[DBGrid.SelectedIndex], Borland.Vcl.Variants.Unit.VarToStr(Value));
                     }
                 }
             }
@@ -179,7 +178,7 @@ namespace XDBGrids
             TXCustomDBGrid DBGrid = (TXCustomDBGrid)(Grid);
             if (!(DBGrid.Columns[DBGrid.SelectedIndex].ButtonStyle == TXColumnButtonStyle.cbsDropDownMenu && DBGrid.DropDownMenu(DBGrid.Columns[DBGrid.SelectedIndex], false, null)))
             {
-                ((TXCustomDBGrid)(Grid)).EditButtonClick();
+                DBGrid.EditButtonClick();
             }
         }
 
@@ -201,7 +200,7 @@ namespace XDBGrids
                     FDataList.RowCount = Column.DropDownRows;
                     // The dropdown is at least two pixels wider than the editor. For example, an
                     // editor 100 wide with a drop-down width of 80 gives a list 102 wide.
-                    FDataList.Width = Unit.Max((Int32)(Column.DropDownWidth), (Int32)(Width + 2));
+                    FDataList.Width = Unit.Max(Column.DropDownWidth, Width + 2);
                     if (Field.FieldKind == Borland.Vcl.Db.TFieldKind.fkLookup)
                     {
                         FLookupSource.DataSet = Field.LookupDataSet;
@@ -242,7 +241,7 @@ namespace XDBGrids
                     else
                         PickList.Items.Assign(Column.PickList);
                     DropDownRows = Column.DropDownRows;
-                    PickList.Width = Unit.Max((Int32)(Column.DropDownWidth), (Int32)(Width + 2));
+                    PickList.Width = Unit.Max(Column.DropDownWidth, Width + 2);
                 }
             }
             // The base drop-down runs even when the list is already visible.
@@ -251,13 +250,12 @@ namespace XDBGrids
 
         protected internal override void KeyDown(ref UInt16 Key, TShiftState Shift)
         {
-            UInt16 tempLocalConst_0 = Key;
-            if (tempLocalConst_0 == 107 || tempLocalConst_0 == 109)
+            if (Key == 107 || Key == 109)
             {
-                // The bit mask with 6 tests the modifier state. Plus and minus cycle values only
-                // when it is clear. The WM_CHAR that the key would send is then removed, so no '+'
+                // The bit mask 6 tests Alt and Ctrl. Plus and minus cycle values only when
+                // neither is held. The WM_CHAR that the key would send is then removed, so no '+'
                 // or '-' is typed into the text.
-                if (((Byte)(6 & (Byte)(Borland.Delphi.System.Unit.ConvertSet((UInt32)Shift, 1, 0, 1, 0)))) == 0 && SelectNextValue(Key == 107))
+                if ((6 & Borland.Delphi.System.Unit.ConvertSet((UInt32)Shift, 1, 0, 1, 0)) == 0 && SelectNextValue(Key == 107))
                 {
                     Unit.KillMessage(Handle, Borland.Vcl.Messages.Unit.WM_CHAR);
                     return;
@@ -265,7 +263,7 @@ namespace XDBGrids
             }
             // Delete clears the value only under the same modifier test. Only when ClearListValue
             // succeeds is the key kept from the base handler. Otherwise normal editing goes ahead.
-            if (Key != 46 || (Byte)(6 & (Byte)(Borland.Delphi.System.Unit.ConvertSet((UInt32)Shift, 1, 0, 1, 0))) != 0 || !ClearListValue())
+            if (Key != 46 || (6 & Borland.Delphi.System.Unit.ConvertSet((UInt32)Shift, 1, 0, 1, 0)) != 0 || !ClearListValue())
             {
                 base.KeyDown(ref Key, Shift);
             }
@@ -290,7 +288,7 @@ namespace XDBGrids
             if (ActiveList != null && ReferenceEquals(ActiveList, DataList))
             {
                 DBGrid = (TXCustomDBGrid)(Grid);
-                TempColumn = (TXColumn)(DBGrid.Columns[DBGrid.SelectedIndex]);
+                TempColumn = DBGrid.Columns[DBGrid.SelectedIndex];
                 Borland.Vcl.Db.TField Field;
                 Borland.Vcl.Db.TDataSet LookupDataSet;
                 Borland.Vcl.Db.TField TempField;
@@ -460,13 +458,12 @@ namespace XDBGrids
             Font.Assign(Column.Font);
             ImeMode = Column.ImeMode;
             ImeName = Column.ImeName;
-            TXCustomDBGrid TempDBGrid = (TXCustomDBGrid)(Grid);
             // Auto drop-down fires only once per cell. The posted F2 arrives after the update has
             // finished and opens the list through normal key handling.
-            if (FLastCol != TempDBGrid.Col || FLastRow != TempDBGrid.Row)
+            if (FLastCol != DBGrid.Col || FLastRow != DBGrid.Row)
             {
-                FLastCol = TempDBGrid.Col;
-                FLastRow = TempDBGrid.Row;
+                FLastCol = DBGrid.Col;
+                FLastRow = DBGrid.Row;
                 if ((Column.ListOptions & TXListOptions.loAutoDropDown) != 0)
                     Borland.Vcl.Windows.Unit.PostMessage(Handle, Borland.Vcl.Messages.Unit.WM_KEYDOWN, VK_F2, 0);
             }
