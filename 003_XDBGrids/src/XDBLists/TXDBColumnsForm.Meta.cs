@@ -38,11 +38,11 @@ namespace XDBLists
             /// </summary>
             public override object Create(System.ComponentModel.Component AOwner) => new TXDBColumnsForm(AOwner);
             /// <summary>
-            /// Second factory that passes Dummy and BorderStyle straight through to the matching
+            /// Second factory that passes Dummy and AConstructing straight through to the matching
             /// form constructor. Both default to the zero value of their type when they are left
             /// out.
             /// </summary>
-            public override object CreateNew(System.ComponentModel.Component AOwner, [System.Runtime.InteropServices.DefaultParameterValueAttribute(default(int))] int Dummy, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.DefaultParameterValueAttribute(default(Borland.Vcl.Forms.TCreateNewTag))] Borland.Vcl.Forms.TCreateNewTag BorderStyle) => new TXDBColumnsForm(AOwner, Dummy, BorderStyle);
+            public override object CreateNew(System.ComponentModel.Component AOwner, [System.Runtime.InteropServices.DefaultParameterValueAttribute(default(int))] int Dummy, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.DefaultParameterValueAttribute(default(Borland.Vcl.Forms.TCreateNewTag))] Borland.Vcl.Forms.TCreateNewTag AConstructing) => new TXDBColumnsForm(AOwner, Dummy, AConstructing);
         }
     }
 }

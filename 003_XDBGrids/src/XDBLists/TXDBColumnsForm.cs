@@ -112,9 +112,9 @@ namespace XDBLists
 
         public void ColumnsListKeyDown(object Sender, ref ushort Key, TShiftState Shift)
         {
-            // Shift is tested as bit 1 of the shift state. Key 40 moves down and key 38 moves up.
+            // Moving needs Shift held. Key 40 moves down and key 38 moves up.
             // Key is set to 0 so the list does not also move its own selection.
-            if (((Options & TXDBColumnsOptions.coAllowMoving) != 0) && ((int)Shift & 1) != 0)
+            if (((Options & TXDBColumnsOptions.coAllowMoving) != 0) && (Shift & TShiftState.ssShift) != 0)
                 if ((Key == 38) || (Key == 40))
                 {
                     int Index;
