@@ -97,14 +97,14 @@ namespace XDBGrids
                 // The value is read from the active popup before it is hidden and unhooked below.
                 // A pick list with no selected item leaves this empty string, which is still
                 // written back when Accept is true.
-                object Value = Borland.Vcl.Variants.VariantHelper.op_Implicit("");
+                object Value = "";
                 if (ReferenceEquals(ActiveList, Calendar))
                 {
-                    Value = Borland.Vcl.Variants.VariantHelper.op_Implicit(Calendar.Result);
+                    Value = Calendar.Result;
                 }
                 else if (ReferenceEquals(ActiveList, Calculator))
                 {
-                    Value = Borland.Vcl.Variants.VariantHelper.op_Implicit(Calculator.Result);
+                    Value = Calculator.Result;
                 }
                 else if (ReferenceEquals(ActiveList, DataList))
                 {
@@ -112,7 +112,7 @@ namespace XDBGrids
                 }
                 else if (PickList.ItemIndex != -1)
                 {
-                    Value = Borland.Vcl.Variants.VariantHelper.op_Implicit(PickList.Items[PickList.ItemIndex]);
+                    Value = PickList.Items[PickList.ItemIndex];
                 }
                 // The popup is hidden through the window API with no activation, so focus stays
                 // with the editor instead of moving to another window.
