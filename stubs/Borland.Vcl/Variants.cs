@@ -4,11 +4,6 @@ using System.Globalization;
 
 namespace Borland.Vcl.Variants
 {
-    public static class VariantHelper
-    {
-        public static object op_Implicit(string Value) => Value;
-    }
-
     public static class Unit
     {
         public static object Null() => DBNull.Value;
