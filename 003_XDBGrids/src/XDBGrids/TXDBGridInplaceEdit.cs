@@ -13,29 +13,22 @@ namespace XDBGrids
 {
     internal partial class TXDBGridInplaceEdit : TXInplaceEditList
     {
-        private const UInt32 WM_CANCELMODE = 0x001F;
-        private const UInt32 WM_KEYDOWN = 0x0100;
-        private const Int32 WM_CHAR = 0x0102;
         private const Int32 VK_F2 = 0x71;
         private const UInt32 SWP_NOSIZE = 0x0001;
         private const UInt32 SWP_NOMOVE = 0x0002;
         private const UInt32 SWP_NOZORDER = 0x0004;
         private const UInt32 SWP_NOACTIVATE = 0x0010;
         private const UInt32 SWP_HIDEWINDOW = 0x0080;
-        private const Borland.Vcl.Graphics.TColor clNone = (Borland.Vcl.Graphics.TColor)0x1FFFFFFF;
-        private const Borland.Vcl.Graphics.TColor clDefault = (Borland.Vcl.Graphics.TColor)0x20000000;
-        private const Borland.Vcl.Graphics.TColor clWindow = (Borland.Vcl.Graphics.TColor)(-16777211);
-        private const Borland.Vcl.Graphics.TColor clBtnFace = (Borland.Vcl.Graphics.TColor)(-16777201);
 
         public TXDBGridInplaceEdit(System.ComponentModel.Component Owner) : base(Owner)
         {
             FLookupSource = new Borland.Vcl.Db.TDataSource(this);
         }
-        [Borland.Delphi.System.MessageMethodAttribute((Int32)(0x203))]public virtual void WMLButtonDblClk(ref Borland.Vcl.Messages.TWMMouse Message)
+        [Borland.Delphi.System.MessageMethodAttribute(Borland.Vcl.Messages.Unit.WM_LBUTTONDBLCLK)]public virtual void WMLButtonDblClk(ref Borland.Vcl.Messages.TWMMouse Message)
         {
             // A double click in the text area, or anywhere in a simple editor, moves to the next
             // value. The base handler runs only when no value was selected.
-            if ((EditStyle == TXEditStyle.esSimple || !OverButton(Borland.Vcl.Types.Unit.Point(((Borland.Vcl.Messages.TWMPosition)Message).XPos, ((Borland.Vcl.Messages.TWMPosition)Message).YPos))) && !SelectNextValue(true))
+            if ((EditStyle == TXEditStyle.esSimple || !OverButton(Borland.Vcl.Types.Unit.Point(Message.XPos, Message.YPos))) && !SelectNextValue(true))
                 base.WMLButtonDblClk(ref Message);
         }
         internal Borland.Vcl.DBCtrls.TDBLookupListBox FDataList;
@@ -59,7 +52,7 @@ namespace XDBGrids
                 if (ActiveList != null && ReferenceEquals(ActiveList, DataList))
                 {
                     DBGrid = (TXCustomDBGrid)(Grid);
-                    Column = (TXColumn)(DBGrid.Columns[DBGrid.SelectedIndex]);
+                    Column = DBGrid.Columns[DBGrid.SelectedIndex];
                     Borland.Vcl.Db.TField Field;
                     Borland.Vcl.Db.TField TempField = Column.Field;
                     if (TempField.FieldKind != Borland.Vcl.Db.TFieldKind.fkLookup)
@@ -76,12 +69,12 @@ namespace XDBGrids
                 else
                 {
                     DBGrid = (TXCustomDBGrid)(Grid);
-                    TempColumn = (TXColumn)(DBGrid.Columns[DBGrid.SelectedIndex]);
+                    TempColumn = DBGrid.Columns[DBGrid.SelectedIndex];
                     if ((TempColumn.ListOptions & TXListOptions.loAllowClearValue) != 0 && (TempColumn.PickOptions & TXPickOptions.poDropDownList) != 0 && EditCanModify())
                     {
                         // Empty text is passed through the grid's ColSetText, so a pick-text
                         // mapping turns it into the stored value.
-                        TempColumn.Field.Text = DBGrid.ColSetText((TXColumn)(DBGrid.Columns[DBGrid.SelectedIndex]), "");
+                        TempColumn.Field.Text = DBGrid.ColSetText(DBGrid.Columns[DBGrid.SelectedIndex], "");
                         SelectAll();
                         Result = true;
                     }
@@ -99,19 +92,19 @@ namespace XDBGrids
                     // Any control holding the mouse capture is told to cancel its mode first, so a
                     // drag or button press inside the popup cannot keep running after the list is
                     // hidden.
-                    Borland.Vcl.Windows.Unit.SendMessage(Borland.Vcl.Windows.Unit.GetCapture(), WM_CANCELMODE, 0, 0);
+                    Borland.Vcl.Windows.Unit.SendMessage(Borland.Vcl.Windows.Unit.GetCapture(), Borland.Vcl.Messages.Unit.WM_CANCELMODE, 0, 0);
                 }
                 // The value is read from the active popup before it is hidden and unhooked below.
                 // A pick list with no selected item leaves this empty string, which is still
                 // written back when Accept is true.
-                object Value = Borland.Vcl.Variants.VariantHelper.op_Implicit("");
+                object Value = "";
                 if (ReferenceEquals(ActiveList, Calendar))
                 {
-                    Value = Borland.Vcl.Variants.VariantHelper.op_Implicit(Calendar.Result);
+                    Value = Calendar.Result;
                 }
                 else if (ReferenceEquals(ActiveList, Calculator))
                 {
-                    Value = Borland.Vcl.Variants.VariantHelper.op_Implicit(Calculator.Result);
+                    Value = Calculator.Result;
                 }
                 else if (ReferenceEquals(ActiveList, DataList))
                 {
@@ -119,7 +112,7 @@ namespace XDBGrids
                 }
                 else if (PickList.ItemIndex != -1)
                 {
-                    Value = Borland.Vcl.Variants.VariantHelper.op_Implicit(PickList.Items[PickList.ItemIndex]);
+                    Value = PickList.Items[PickList.ItemIndex];
                 }
                 // The popup is hidden through the window API with no activation, so focus stays
                 // with the editor instead of moving to another window.
@@ -153,7 +146,7 @@ namespace XDBGrids
                     {
                         DBGrid = (TXCustomDBGrid)(Grid);
                         Borland.Vcl.Db.TField Field, TempField;
-                        TXColumn TempColumn = (TXColumn)(DBGrid.Columns[DBGrid.SelectedIndex]);
+                        TXColumn TempColumn = DBGrid.Columns[DBGrid.SelectedIndex];
                         TempField = TempColumn.Field;
                         if (TempField.FieldKind != Borland.Vcl.Db.TFieldKind.fkLookup)
                         {
@@ -174,8 +167,7 @@ namespace XDBGrids
                     else if (!Borland.Vcl.Variants.Unit.VarIsNull(Value) && EditCanModify())
                     {
                         DBGrid = (TXCustomDBGrid)(Grid);
-                        Borland.Vcl.Db.TField TempField = DBGrid.Columns[DBGrid.SelectedIndex].Field;
-                        TempField.Text = DBGrid.ColSetText((TXColumn)(DBGrid.Columns[DBGrid.SelectedIndex]), Borland.Vcl.Variants.Unit.VarToStr(Value));
+                        DBGrid.Columns[DBGrid.SelectedIndex].Field.Text = DBGrid.ColSetText(DBGrid.Columns[DBGrid.SelectedIndex], Borland.Vcl.Variants.Unit.VarToStr(Value));
                     }
                 }
             }
@@ -186,7 +178,7 @@ namespace XDBGrids
             TXCustomDBGrid DBGrid = (TXCustomDBGrid)(Grid);
             if (!(DBGrid.Columns[DBGrid.SelectedIndex].ButtonStyle == TXColumnButtonStyle.cbsDropDownMenu && DBGrid.DropDownMenu(DBGrid.Columns[DBGrid.SelectedIndex], false, null)))
             {
-                ((TXCustomDBGrid)(Grid)).EditButtonClick();
+                DBGrid.EditButtonClick();
             }
         }
 
@@ -208,7 +200,7 @@ namespace XDBGrids
                     FDataList.RowCount = Column.DropDownRows;
                     // The dropdown is at least two pixels wider than the editor. For example, an
                     // editor 100 wide with a drop-down width of 80 gives a list 102 wide.
-                    FDataList.Width = Unit.Max((Int32)(Column.DropDownWidth), (Int32)(Width + 2));
+                    FDataList.Width = Unit.Max(Column.DropDownWidth, Width + 2);
                     if (Field.FieldKind == Borland.Vcl.Db.TFieldKind.fkLookup)
                     {
                         FLookupSource.DataSet = Field.LookupDataSet;
@@ -249,7 +241,7 @@ namespace XDBGrids
                     else
                         PickList.Items.Assign(Column.PickList);
                     DropDownRows = Column.DropDownRows;
-                    PickList.Width = Unit.Max((Int32)(Column.DropDownWidth), (Int32)(Width + 2));
+                    PickList.Width = Unit.Max(Column.DropDownWidth, Width + 2);
                 }
             }
             // The base drop-down runs even when the list is already visible.
@@ -258,21 +250,20 @@ namespace XDBGrids
 
         protected internal override void KeyDown(ref UInt16 Key, TShiftState Shift)
         {
-            UInt16 tempLocalConst_0 = Key;
-            if (tempLocalConst_0 == 107 || tempLocalConst_0 == 109)
+            if (Key == 107 || Key == 109)
             {
-                // The bit mask with 6 tests the modifier state. Plus and minus cycle values only
-                // when it is clear. The WM_CHAR that the key would send is then removed, so no '+'
+                // The bit mask 6 tests Alt and Ctrl. Plus and minus cycle values only when
+                // neither is held. The WM_CHAR that the key would send is then removed, so no '+'
                 // or '-' is typed into the text.
-                if (((Byte)(6 & (Byte)(Borland.Delphi.System.Unit.ConvertSet((UInt32)Shift, 1, 0, 1, 0)))) == 0 && SelectNextValue(Key == 107))
+                if ((6 & Borland.Delphi.System.Unit.ConvertSet((UInt32)Shift, 1, 0, 1, 0)) == 0 && SelectNextValue(Key == 107))
                 {
-                    Unit.KillMessage(Handle, WM_CHAR);
+                    Unit.KillMessage(Handle, Borland.Vcl.Messages.Unit.WM_CHAR);
                     return;
                 }
             }
             // Delete clears the value only under the same modifier test. Only when ClearListValue
             // succeeds is the key kept from the base handler. Otherwise normal editing goes ahead.
-            if (Key != 46 || (Byte)(6 & (Byte)(Borland.Delphi.System.Unit.ConvertSet((UInt32)Shift, 1, 0, 1, 0))) != 0 || !ClearListValue())
+            if (Key != 46 || (6 & Borland.Delphi.System.Unit.ConvertSet((UInt32)Shift, 1, 0, 1, 0)) != 0 || !ClearListValue())
             {
                 base.KeyDown(ref Key, Shift);
             }
@@ -297,7 +288,7 @@ namespace XDBGrids
             if (ActiveList != null && ReferenceEquals(ActiveList, DataList))
             {
                 DBGrid = (TXCustomDBGrid)(Grid);
-                TempColumn = (TXColumn)(DBGrid.Columns[DBGrid.SelectedIndex]);
+                TempColumn = DBGrid.Columns[DBGrid.SelectedIndex];
                 Borland.Vcl.Db.TField Field;
                 Borland.Vcl.Db.TDataSet LookupDataSet;
                 Borland.Vcl.Db.TField TempField;
@@ -424,15 +415,15 @@ namespace XDBGrids
             TXColumn Column = DBGrid.Columns[DBGrid.SelectedIndex];
             // clNone means the grid sets no editor colour and the window colour is used. clDefault
             // asks the grid for its default colour.
-            if (DBGrid.EditorColor != clNone)
+            if (DBGrid.EditorColor != Borland.Vcl.Graphics.Unit.clNone)
             {
-                if (DBGrid.EditorColor != clDefault)
+                if (DBGrid.EditorColor != Borland.Vcl.Graphics.Unit.clDefault)
                     Color = DBGrid.EditorColor;
                 else
                     Color = DBGrid.DefaultEditorColor();
             }
             else
-                Color = clWindow;
+                Color = Borland.Vcl.Graphics.Unit.clWindow;
             // A drop-down-only pick column is read-only, so values can change only through the
             // list, cycling or clearing.
             ReadOnly = Column.ReadOnly || (Column.PickOptions & TXPickOptions.poDropDownList) != 0;
@@ -459,23 +450,22 @@ namespace XDBGrids
                         Calendar.CreateWnd();
                 }
                 if (ReferenceEquals(ActiveList, Calculator))
-                    if (DBGrid.EditorColor != clNone)
+                    if (DBGrid.EditorColor != Borland.Vcl.Graphics.Unit.clNone)
                         Calculator.Color = Color;
                     else
-                        Calculator.Color = clBtnFace;
+                        Calculator.Color = Borland.Vcl.Graphics.Unit.clBtnFace;
             }
             Font.Assign(Column.Font);
             ImeMode = Column.ImeMode;
             ImeName = Column.ImeName;
-            TXCustomDBGrid TempDBGrid = (TXCustomDBGrid)(Grid);
             // Auto drop-down fires only once per cell. The posted F2 arrives after the update has
             // finished and opens the list through normal key handling.
-            if (FLastCol != TempDBGrid.Col || FLastRow != TempDBGrid.Row)
+            if (FLastCol != DBGrid.Col || FLastRow != DBGrid.Row)
             {
-                FLastCol = TempDBGrid.Col;
-                FLastRow = TempDBGrid.Row;
+                FLastCol = DBGrid.Col;
+                FLastRow = DBGrid.Row;
                 if ((Column.ListOptions & TXListOptions.loAutoDropDown) != 0)
-                    Borland.Vcl.Windows.Unit.PostMessage(Handle, WM_KEYDOWN, VK_F2, 0);
+                    Borland.Vcl.Windows.Unit.PostMessage(Handle, Borland.Vcl.Messages.Unit.WM_KEYDOWN, VK_F2, 0);
             }
         }
 
