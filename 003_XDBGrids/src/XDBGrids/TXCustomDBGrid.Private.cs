@@ -831,7 +831,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
                 }
                 context.Heights = newHeights;
                 CalcTitleHeights(ref context, Self, 0, Self.FColumns.Count - 1, 0);
-                bu(ref context, Self, 0, Self.FColumns.Count - 1, 0);
+                CalcCollapsedTitleHeights(ref context, Self, 0, Self.FColumns.Count - 1, 0);
                 // If no expanded column set the first title row, a default height is used so row 0
                 // is never 0.
                 if (context.Heights[0] == 0)
@@ -909,7 +909,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
     /// own depth to the last one, so the last row grows until those rows hold its title. Expanded
     /// columns pass the check on to their children at the next depth.
     /// </summary>
-    private static void bu([System.Runtime.InteropServices.In] ref RowHeightsContext context, [System.Runtime.InteropServices.In] TXCustomDBGrid Self, int First, int Last, int Depth)
+    private static void CalcCollapsedTitleHeights([System.Runtime.InteropServices.In] ref RowHeightsContext context, [System.Runtime.InteropServices.In] TXCustomDBGrid Self, int First, int Last, int Depth)
     {
         int lastRow = context.Heights.Length - 1;
         for (int index = First; index <= Last; index++)
@@ -918,7 +918,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
             if (column.Depth() != Depth)
                 continue;
             if (column.Expanded)
-                bu(ref context, Self, column.Index + 1, column.ExpandIndex, Depth + 1);
+                CalcCollapsedTitleHeights(ref context, Self, column.Index + 1, column.ExpandIndex, Depth + 1);
             else if (column.Showing)
             {
                 int height = 0;
