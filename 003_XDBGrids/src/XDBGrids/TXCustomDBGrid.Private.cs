@@ -22,11 +22,8 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
     private const uint WM_HSCROLL = 276;
     private const int SB_ENDSCROLL = 8;
     private const int ETO_RTLREADING = 128;
-    private const int GridDrawStateFixed = 4;
     private const int RowSelectionOptions = 20480;
     private const int AnchorSelectionOptions = 12288;
-    private const int MsgDlgOKCancel = 12;
-    private const int ModalResultCancel = 2;
 
     /// <summary>
     /// Draws a themed title or header background. The state indexes the FixedThemeElements arrays:
@@ -146,7 +143,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
     /// </summary>
     private static void DrawFixedFrame([System.Runtime.InteropServices.In] TXCustomDBGrid Self, [System.Runtime.InteropServices.In] ref DrawFixedCellContext frame, Borland.Vcl.Graphics.TCanvas Canvas, ref Borland.Vcl.Types.TRect ARect, TXColumn MasterCol, bool CheckButton)
     {
-        if (((byte)frame.AState & GridDrawStateFixed) != 0 && !frame.IsThemed)
+        if ((frame.AState & Borland.Vcl.Grids.TGridDrawState.gdFixed) != 0 && !frame.IsThemed)
         {
             int rowLine;
             bool rightToLeft = Canvas.CanvasOrientation == Borland.Vcl.Graphics.TCanvasOrientation.coRightToLeft;
@@ -570,7 +567,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
             titleRect.Left = titleRect.Left - shift;
             // The fixed flag is cleared so the base grid does not draw its own fixed frame over
             // this one.
-            AState = (Borland.Vcl.Grids.TGridDrawState)(byte)((byte)AState & ~GridDrawStateFixed);
+            AState = AState & ~Borland.Vcl.Grids.TGridDrawState.gdFixed;
         }
     }
 
@@ -589,7 +586,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
     }
 
     /// <summary>
-    /// Moves Direction rows (+1 or -1). With Shift held (bit 1 of Shift), the move extends or
+    /// Moves Direction rows (+1 or -1). With Shift held, the move extends or
     /// shrinks the multi-row selection from the anchor. Any other move clears the selection.
     /// </summary>
     private static void MoveRowBy([System.Runtime.InteropServices.In] ref ShiftStateContext context, [System.Runtime.InteropServices.In] TXCustomDBGrid Self, bool Select, int Direction)
@@ -599,7 +596,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
         try
         {
             if ((Self.Options & TXDBGridOptions.dgMultiSelect) != 0 && Self.FDataLink.Active)
-                if (Select && ((int)context.Shift & 1) != 0)
+                if (Select && (context.Shift & Borland.Vcl.Classes.TShiftState.ssShift) != 0)
                     if (!Self.FSelecting)
                     {
                         // The first shifted move anchors at the current row and selects it.
@@ -722,7 +719,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
         else
             message = Borland.Vcl.DBConsts.Unit.SDeleteRecordQuestion;
         int result;
-        if ((Self.Options & TXDBGridOptions.dgConfirmDelete) != 0 && Borland.Vcl.Dialogs.Unit.MessageDlg(message, Borland.Vcl.Dialogs.TMsgDlgType.mtConfirmation, (Borland.Vcl.Dialogs.TMsgDlgButtons)MsgDlgOKCancel, 0) == ModalResultCancel)
+        if ((Self.Options & TXDBGridOptions.dgConfirmDelete) != 0 && Borland.Vcl.Dialogs.Unit.MessageDlg(message, Borland.Vcl.Dialogs.TMsgDlgType.mtConfirmation, Borland.Vcl.Dialogs.TMsgDlgButtons.mbOK | Borland.Vcl.Dialogs.TMsgDlgButtons.mbCancel, 0) == Borland.Vcl.Controls.Unit.mrCancel)
             result = 0;
         else
             result = 1;
@@ -988,7 +985,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
     {
         Borland.Vcl.Windows.tagSCROLLINFO info = new Borland.Vcl.Windows.tagSCROLLINFO();
         info.cbSize = (uint)Marshal.SizeOf(typeof(Borland.Vcl.Windows.tagSCROLLINFO));
-        info.fMask = 23; // SIF_ALL
+        info.fMask = Borland.Vcl.Windows.Unit.SIF_ALL;
         HideScrollInfo(ref info);
         Borland.Vcl.FlatSB.Unit.FlatSB_SetScrollInfo(Self.Handle, 1, info, true); // SB_VERT
     }
@@ -1005,7 +1002,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
         {
             Borland.Vcl.Windows.tagSCROLLINFO info = new Borland.Vcl.Windows.tagSCROLLINFO();
             info.cbSize = (uint)Marshal.SizeOf(typeof(Borland.Vcl.Windows.tagSCROLLINFO));
-            info.fMask = 23; // SIF_ALL
+            info.fMask = Borland.Vcl.Windows.Unit.SIF_ALL;
             info.nMin = 0;
             info.nMax = 1;
             info.nPage = 2;
