@@ -36,7 +36,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
         if (!Self.DrawEnabled())
             state = 3;
         else
-            if (CheckButton && object.Equals((object)MasterCol, (object)Self.FTrackCol) && frame.ARow < 0 && !Self.FExpandButton)
+            if (CheckButton && object.Equals(MasterCol, Self.FTrackCol) && frame.ARow < 0 && !Self.FExpandButton)
                 if (Self.FPressed)
                     state = 1;
                 else
@@ -179,7 +179,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
                 if (rightToLeft && colLine != 0)
                 {
                     if (rowLine != 0)
-                        lineColor = FixedStyleColors.Colors[(int)(byte)Self.FixedStyle];
+                        lineColor = FixedStyleColors.Colors[(int)Self.FixedStyle];
                     else
                         lineColor = Borland.Vcl.Graphics.TColor.clBlack;
                     DrawLine(Canvas, lineColor, ARect.Left - rowLine - 1, ARect.Top - rowLine, ARect.Left - rowLine - 1, ARect.Bottom + rowLine + rowLine);
@@ -204,7 +204,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
                     Borland.Vcl.Windows.Unit.DrawEdge(Canvas.Handle, ref ARect, BDR_RAISEDINNER, (uint)(BF_BOTTOMRIGHT + frame.BR_Flags));
                     Borland.Vcl.Windows.Unit.DrawEdge(Canvas.Handle, ref ARect, BDR_RAISEDINNER, (uint)(BF_TOPLEFT + frame.TL_Flags));
                 }
-                if (CheckButton && object.Equals((object)MasterCol, (object)Self.FTrackCol) && frame.ARow < 0)
+                if (CheckButton && object.Equals(MasterCol, Self.FTrackCol) && frame.ARow < 0)
                 {
                     // The left and right edges are narrowed to the expand button below. They are
                     // restored at the end of this block because the caller reuses ARect.
@@ -360,9 +360,8 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
                 frame.FirstRow = false;
             if ((Self.Options & TXDBGridOptions.dgTitleHeaders) != 0)
             {
-                int firstRow = 0;
                 int rowEnd = masterCol.Title.HeaderRowCount - 1;
-                pos = firstRow;
+                pos = 0;
                 // Header rows are drawn top to bottom, from 0 to HeaderRowCount - 1. Nothing is
                 // drawn when the count is 0.
                 if (rowEnd >= pos)
@@ -387,7 +386,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
                         Self.Canvas.Font = Self.HeaderFont;
                         Self.Canvas.Brush.Color = Self.HeaderColor;
                         if (frame.IsThemed)
-                            DrawThemedFrame(ref frame, Self, Self.Canvas, headerRect, (TXColumn)null, false);
+                            DrawThemedFrame(ref frame, Self, Self.Canvas, headerRect, null, false);
                         // Header text is clipped to its own row so long captions do not spill into
                         // the next header row.
                         Borland.Vcl.Windows.Unit.IntersectClipRect(Self.Canvas.Handle, headerRect.Left, headerRect.Top, headerRect.Right, headerRect.Bottom);
@@ -395,7 +394,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
                         Borland.Vcl.Windows.Unit.SelectClipRgn(Self.Canvas.Handle, 0u);
                         // A null column with CheckButton false means header rows never show
                         // pressed or hot button edges.
-                        DrawFixedFrame(Self, ref frame, Self.Canvas, ref headerRect, (TXColumn)null, false);
+                        DrawFixedFrame(Self, ref frame, Self.Canvas, ref headerRect, null, false);
                         if ((Self.Options & TXDBGridOptions.dgRowLines) != 0)
                             for (int line = 1, lineCount = Self.GridLineWidth; line <= lineCount; line++)
                             {
@@ -422,11 +421,11 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
             else
                 Self.Canvas.FillRect(titleRect);
             titleRect.Left = titleRect.Left - shift;
-            if (Self.FPressed && object.Equals((object)masterCol, (object)Self.FTrackCol))
+            if (Self.FPressed && object.Equals(masterCol, Self.FTrackCol))
                 OffsetRectUnlessThemed(ref frame, ref titleRect, 1, 1);
             textRect = titleRect;
             // Text moves back when only the expand button is pressed, so the caption stays still.
-            if (Self.FPressed && object.Equals((object)masterCol, (object)Self.FTrackCol) && Self.FExpandButton)
+            if (Self.FPressed && object.Equals(masterCol, Self.FTrackCol) && Self.FExpandButton)
                 OffsetRectUnlessThemed(ref frame, ref textRect, -1, -1);
             pos = Borland.Vcl.Windows.Unit.GetSystemMetrics(SM_CXHSCROLL);
             // A button is drawn only if the title is at least one scroll-bar width wide.
@@ -476,7 +475,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
                         if (!Self.DrawEnabled())
                             buttonState = 3;
                         else
-                            if (object.Equals((object)masterCol, (object)Self.FTrackCol) && Self.FExpandButton)
+                            if (object.Equals(masterCol, Self.FTrackCol) && Self.FExpandButton)
                                 if (Self.FPressed)
                                     buttonState = 1;
                                 else
@@ -496,7 +495,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
                             if ((byte)masterCol.ExpandStyle >= 2)
                                 buttonState = 9;
                             else
-                                buttonState = 11 - (int)(rightToLeft ^ masterCol.Expanded ? 1 : 0);
+                                buttonState = 11 - (rightToLeft ^ masterCol.Expanded ? 1 : 0);
                             // The image is centred in the button. For example, Left 100, Right 116
                             // and width 16 give X = 108 - 8 = 100.
                             Unit.DrawImages(Self.Indicators, Self.Canvas, buttonRect, (int)((uint)(buttonRect.Left + buttonRect.Right) >> 1) - (int)((uint)Self.Indicators.Width >> 1), (int)((uint)(buttonRect.Top + buttonRect.Bottom) >> 1) - (int)((uint)Self.Indicators.Height >> 1), buttonState, false, false);
@@ -551,7 +550,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
                 }
                 pos = (int)((uint)(buttonRect.Top + buttonRect.Bottom) >> 1) - (int)((uint)Self.Markers.Height >> 1);
                 if (frame.IsThemed)
-                    pos += (int)(byte)Self.FixedTheme - 2;
+                    pos += (int)Self.FixedTheme - 2;
                 Unit.DrawImages(Self.Markers, Self.Canvas, buttonRect, buttonRect.Left + 2 - frame.FrameOffs, pos, masterCol.Title.MarkerIndex, false, frame.IsThemed);
             }
             // The caption is clipped to the visible part of the title, not to the full, possibly
@@ -560,7 +559,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
             if (textRect.Right > textRect.Left)
                 Unit.WriteText(Self.Canvas, textRect, frame.FrameOffs, frame.FrameOffs, masterCol.Title.Caption, masterCol.Title.Alignment, Self.IsRightToLeft(), masterCol.Title.Ellipsis, masterCol.Title.WordWrap, masterCol.Title.VAlignment);
             Borland.Vcl.Windows.Unit.SelectClipRgn(Self.Canvas.Handle, 0u);
-            if (Self.FPressed && object.Equals((object)masterCol, (object)Self.FTrackCol))
+            if (Self.FPressed && object.Equals(masterCol, Self.FTrackCol))
                 OffsetRectUnlessThemed(ref frame, ref titleRect, -1, -1);
             titleRect.Left = titleRect.Left + shift;
             DrawFixedFrame(Self, ref frame, Self.Canvas, ref titleRect, masterCol, true);
@@ -744,9 +743,8 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
         TXColumn column;
         int last, index;
         bool foundUnstored = false;
-        int first = 0;
         last = Self.FColumns.Count - 1;
-        index = first;
+        index = 0;
         if (last >= index)
         {
             last++;
@@ -807,24 +805,21 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
                 }
                 // Resizes the heights array to FTitleOffset entries, one per title row, copying
                 // any old values and treating negative counts as 0.
-                int[] oldHeights = context.Heights;
                 int count = Self.FTitleOffset;
-                int[] source = oldHeights;
+                int[] source = context.Heights;
                 int newLength = count;
                 if (count < 0)
                 {
                     newLength = 0;
                 }
                 int[] newHeights = new int[newLength];
-                int[] target;
-                target = newHeights;
                 if (count > 0 && source != null)
                 {
                     int copyCount;
                     if ((copyCount = source.Length) > count)
                         copyCount = count;
                     if (copyCount > 0)
-                        System.Array.Copy((System.Array)source, (System.Array)target, copyCount);
+                        System.Array.Copy(source, newHeights, copyCount);
                 }
                 context.Heights = newHeights;
                 CalcTitleHeights(ref context, Self, 0, Self.FColumns.Count - 1, 0);
@@ -836,9 +831,8 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
                     Self.Canvas.Font = Self.FTitleFont;
                     context.Heights[0] = Self.Canvas.TextHeight("Wg") + Self.GridStyle.TitleRowSpace;
                 }
-                int firstRow = 0;
                 rowEnd = Self.FTitleOffset - 1;
-                row = firstRow;
+                row = 0;
                 if (rowEnd >= row)
                 {
                     rowEnd++;
@@ -881,10 +875,9 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
     /// </summary>
     private static void CalcTitleHeights([System.Runtime.InteropServices.In] ref RowHeightsContext context, [System.Runtime.InteropServices.In] TXCustomDBGrid Self, int First, int Last, int Depth)
     {
-        int first = First;
         int index;
         int lastIndex = Last;
-        index = first;
+        index = First;
         if (lastIndex >= index)
         {
             lastIndex++;
