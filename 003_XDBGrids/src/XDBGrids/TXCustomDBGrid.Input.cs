@@ -45,8 +45,8 @@ namespace XDBGrids
             int Result = 0;
             if (SelectedField != null)
             {
-                TFieldType T = SelectedField.DataType;
-                if (((T == TFieldType.ftString) || (T == TFieldType.ftWideString)))
+                TFieldType DataType = SelectedField.DataType;
+                if (((DataType == TFieldType.ftString) || (DataType == TFieldType.ftWideString)))
                 {
                     // Indexed by SelectedIndex, not by a column argument, so the limit always
                     // follows the currently selected data column.
@@ -165,8 +165,8 @@ namespace XDBGrids
                                         (!Column.ReadOnly))) Result = TXEditStyle.esPickList;
                             else
                             {
-                                TFieldType readDataType = Field.DataType;
-                                if (((readDataType == TFieldType.ftDate) || (readDataType == TFieldType.ftDateTime)))
+                                TFieldType DataType = Field.DataType;
+                                if (((DataType == TFieldType.ftDate) || (DataType == TFieldType.ftDateTime)))
                                     if (!Column.ReadOnly)
                                     {
                                         Result = TXEditStyle.esPickList;
@@ -257,24 +257,24 @@ namespace XDBGrids
             [System.Runtime.InteropServices.In] string Value, TGridDrawState AState)
         {
             bool Result = false;
-            int B = default(int);
+            int Index = default(int);
             // 20480 is a mask over the TXDBGridOptions bits and is tested as a raw integer. Fixed
             // cells are never highlighted through bookmarks.
             if ((((int)(Options) & 20480) != 0) && (DataLink.Active) && ((AState & TGridDrawState.gdFixed) == 0))
-                Result = FBookmarks.Find(DataLink.DataSource.DataSet.Bookmark, ref B);
+                Result = FBookmarks.Find(DataLink.DataSource.DataSet.Bookmark, ref Index);
             if (!Result)
             {
-                bool readFocused;
+                bool Highlight;
                 // A selected cell is not highlighted when the grid is unfocused and
                 // dgAlwaysShowSelection is off. It is also not highlighted during an update lock
                 // unless whole rows are selected.
                 if (((AState & TGridDrawState.gdSelected) == 0) ||
                     (((Options & TXDBGridOptions.dgAlwaysShowSelection) == 0) && (!this.Focused()) ||
                      ((UpdateLock != 0) && ((Options & TXDBGridOptions.dgRowSelect) == 0))))
-                    readFocused = false;
-                else readFocused = true;
+                    Highlight = false;
+                else Highlight = true;
 
-                Result = readFocused;
+                Result = Highlight;
             }
             return Result;
         }
@@ -406,13 +406,13 @@ namespace XDBGrids
         {
             int J;
             bool Result = false;
-            int _temp = FVisibleColumns.Count - 1;
+            int LastIndex = FVisibleColumns.Count - 1;
             J = 0;
-            if (_temp >= J)
+            if (LastIndex >= J)
             {
                 // This is an inclusive loop over 0..Count-1 written as a do/while. For example, 3
                 // columns run J = 0, 1, 2 and stop when J reaches 3.
-                _temp++;
+                LastIndex++;
                 do
                 {
                     TImageDraw Value = (FVisibleColumns[J] as TXColumn).ImageDraw;
@@ -426,7 +426,7 @@ namespace XDBGrids
                     }
                     J++;
                 }
-                while (J != _temp);
+                while (J != LastIndex);
             }
             return Result;
         }
@@ -471,17 +471,17 @@ namespace XDBGrids
                     do
                     {
                         int _temp263 = R.Top;
-                        var _temp = R.Bottom;
+                        var LastRow = R.Bottom;
                         I = _temp263;
-                        if (_temp >= I)
+                        if (LastRow >= I)
                         {
-                            _temp++;
+                            LastRow++;
                             do
                             {
                                 InvalidateCell(J, I);
                                 I++;
                             }
-                            while (I != _temp);
+                            while (I != LastRow);
                         }
                         J++;
                     }
@@ -499,11 +499,11 @@ namespace XDBGrids
         protected internal void InvalidateTitles()
         {
             TRect R;
-            TGridDrawInfo P = default(TGridDrawInfo);
+            TGridDrawInfo DrawInfo = default(TGridDrawInfo);
             if ((HandleAllocated() && ((Options & TXDBGridOptions.dgTitles) != 0)))
             {
-                CalcFixedInfo(ref P);
-                R = Borland.Vcl.Types.Unit.Rect(0, 0, Width, P.Vert.FixedBoundary);
+                CalcFixedInfo(ref DrawInfo);
+                R = Borland.Vcl.Types.Unit.Rect(0, 0, Width, DrawInfo.Vert.FixedBoundary);
                 Borland.Vcl.Windows.Unit.InvalidateRect(Handle, ref R, false);
             }
         }
@@ -519,14 +519,14 @@ namespace XDBGrids
         /// </summary>
         protected internal override void KeyDown(ref ushort Key, TShiftState Shift)
         {
-            ShiftStateContext S = new ShiftStateContext();
-            S.Shift = Shift;
+            ShiftStateContext Context = new ShiftStateContext();
+            Context.Shift = Shift;
             // The shift state is saved so later mouse and selection logic can read the last
             // modifier keys.
-            FLastShiftState = S.Shift;
+            FLastShiftState = Context.Shift;
             FHintPause = 0;
-            if ((OnKeyDown != null)) OnKeyDown(this, ref Key, S.Shift);
-            if ((FDataLink.Active && CanGridAcceptKey(Key, S.Shift)))
+            if ((OnKeyDown != null)) OnKeyDown(this, ref Key, Context.Shift);
+            if ((FDataLink.Active && CanGridAcceptKey(Key, Context.Shift)))
             {
                 // In right-to-left layouts the left and right arrows are swapped, so "left" always
                 // moves toward the logical start.
@@ -534,7 +534,7 @@ namespace XDBGrids
                     if ((Key == VK_LEFT)) Key = VK_RIGHT;
                     else if ((Key == VK_RIGHT)) Key = VK_LEFT;
                 TDataSet Dataset = FDataLink.DataSet;
-                if (((int)(S.Shift) & (int)(TShiftState.ssCtrl)) != 0)
+                if (((int)(Context.Shift) & (int)(TShiftState.ssCtrl)) != 0)
                 {
                     ushort _temp265 = Key;
                     // Ctrl with PgUp, PgDn, End, Home, Up or Down drops the multi-row selection
@@ -634,12 +634,12 @@ namespace XDBGrids
                     {
                         case VK_UP:
                             {
-                                PriorRow(ref S, this, true);
+                                PriorRow(ref Context, this, true);
                                 break;
                             }
                         case VK_DOWN:
                             {
-                                NextRow(ref S, this, true);
+                                NextRow(ref Context, this, true);
                                 break;
                             }
                         case VK_LEFT:
@@ -650,7 +650,7 @@ namespace XDBGrids
                                 }
                                 else if (((Options & TXDBGridOptions.dgRowSelect) != 0))
                                 {
-                                    PriorRow(ref S, this, false);
+                                    PriorRow(ref Context, this, false);
                                 }
                                 else
                                     MoveCol(Col - 1, -1);
@@ -664,7 +664,7 @@ namespace XDBGrids
                                 }
                                 else if (((Options & TXDBGridOptions.dgRowSelect) != 0))
                                 {
-                                    NextRow(ref S, this, false);
+                                    NextRow(ref Context, this, false);
                                 }
                                 else
                                     MoveCol(Col + 1, 1);
@@ -726,8 +726,8 @@ namespace XDBGrids
                         case VK_TAB:
                             {
                                 // Alt+Tab is left alone so it is not taken as a field move.
-                                if ((((int)(S.Shift) & (int)(TShiftState.ssAlt)) != 0)) break;
-                                TabToColumn(ref S, this, !((((int)(S.Shift) & (int)(TShiftState.ssShift)) != 0)));
+                                if ((((int)(Context.Shift) & (int)(TShiftState.ssAlt)) != 0)) break;
+                                TabToColumn(ref Context, this, !((((int)(Context.Shift) & (int)(TShiftState.ssShift)) != 0)));
                                 break;
                             }
                         case VK_ESCAPE:
@@ -910,7 +910,7 @@ namespace XDBGrids
 
         protected internal override void MouseDown(TMouseButton Button, TShiftState Shift, int X, int Y)
         {
-            TXColumn ACol = null, AColumn = null;
+            TXColumn Column = null, AColumn = null;
             // Nothing runs unless the grid can take focus. AcquireFocus may post edits in another
             // control first.
             if ((AcquireFocus()))
@@ -959,12 +959,12 @@ namespace XDBGrids
                         // toggles the column only in the designer with cesAuto style. At run time
                         // it is just consumed.
                         if (((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) != 0 || ((Options & TXDBGridOptions.dgTitleButtons) == 0)))
-                            if ((PtInExpandButton(X, Y, ref ACol)))
+                            if ((PtInExpandButton(X, Y, ref Column)))
                             {
                                 if (((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) == 0) ||
-                                    ((ACol.ExpandStyle) != TXColumnExpandStyle.cesAuto))
+                                    ((Column.ExpandStyle) != TXColumnExpandStyle.cesAuto))
                                     return;
-                                ACol.Expanded = !(ACol.Expanded);
+                                Column.Expanded = !(Column.Expanded);
                                 Borland.Vcl.Windows.Unit.ReleaseCapture();
                                 return;
                             }
@@ -1040,7 +1040,7 @@ namespace XDBGrids
                                     MoveCol(C.X, 0);
                                 if ((Button == TMouseButton.mbLeft && ((Options & TXDBGridOptions.dgMultiSelect) != 0) && FDataLink.Active))
                                 {
-                                    TXBookmarkList L = FBookmarks;
+                                    TXBookmarkList Bookmarks = FBookmarks;
                                     FSelecting = false;
                                     // Extended-select modifiers, in priority order: Shift+Alt
                                     // selects all, Alt+Ctrl inverts all, Alt alone clears,
@@ -1061,13 +1061,13 @@ namespace XDBGrids
                                         SelectRows();
                                     else if (((int)(Shift) & (int)(TShiftState.ssCtrl)) != 0)
                                     {
-                                        L.CurrentRowSelected = !L.CurrentRowSelected;
+                                        Bookmarks.CurrentRowSelected = !Bookmarks.CurrentRowSelected;
                                         SelectionAnchor = FBookmarks.CurrentRow();
                                     }
                                     else if ((Options & TXDBGridOptions.dgAutoUnselectOff) == 0)
                                     {
-                                        L.Clear();
-                                        L.CurrentRowSelected = true;
+                                        Bookmarks.Clear();
+                                        Bookmarks.CurrentRowSelected = true;
                                         SelectionAnchor = FBookmarks.CurrentRow();
                                     }
                                     if ((((int)(Options) & 0x802400) != 0) &&
@@ -1075,12 +1075,12 @@ namespace XDBGrids
                                         Col = ((-1));
                                 }
                                 FSelectedCell = (Button == TMouseButton.mbLeft && C.X == Col && C.Y == Row);
-                                ACol = Columns[SelectedIndex];
+                                Column = Columns[SelectedIndex];
                                 // A second click on the current cell opens the editor, unless the
                                 // column is a checkbox. The return keeps the drag and OnMouseDown
                                 // logic from running once the editor takes over.
                                 if ((Button == TMouseButton.mbLeft) &&
-                                    ((C.X == Col && C.Y == Row && !ACol.CheckBox && ACol.ShowEdit) || ((Options & TXDBGridOptions.dgAlwaysShowEditor) != 0)))
+                                    ((C.X == Col && C.Y == Row && !Column.CheckBox && Column.ShowEdit) || ((Options & TXDBGridOptions.dgAlwaysShowEditor) != 0)))
                                 {
                                     ShowEditor();
                                     if (CanEditShow()) return;
@@ -1135,7 +1135,7 @@ namespace XDBGrids
             FLastShiftState = Shift;
             TGridState State;
             bool Tracking;
-            TXColumn P;
+            TXColumn Column;
             bool CellTracking;
             TGridCoord RCoord, TCoord;
             bool WasButton = FExpandButton;
@@ -1157,7 +1157,7 @@ namespace XDBGrids
                 base.MouseCapture = false;
             State = FGridState;
             base.MouseUp(Button, Shift, X, Y);
-            TXColumn _G64 = default(TXColumn);
+            TXColumn ExpandColumn = default(TXColumn);
             switch (State)
             {
                 // Ending a resize never fires a click.
@@ -1176,8 +1176,8 @@ namespace XDBGrids
                         if (((InplaceEditor == null) || !InplaceEditor.Visible() || !Borland.Vcl.Types.Unit.PtInRect(InplaceEditor.BoundsRect, Borland.Vcl.Types.Unit.Point(X, Y))))
                         {
                             RCoord = MouseCoord(X, Y);
-                            if (RCoord.X < FIndicatorOffset) P = null;
-                            else P = Columns[RawToDataColumn(RCoord.X)];
+                            if (RCoord.X < FIndicatorOffset) Column = null;
+                            else Column = Columns[RawToDataColumn(RCoord.X)];
                             if (Button == Borland.Vcl.Controls.TMouseButton.mbLeft && RCoord.X >= 0 && RCoord.Y >= 0)
                                 if (RCoord.Y < FTitleOffset)
                                 {
@@ -1200,8 +1200,8 @@ namespace XDBGrids
                                             else if (Tracking)
                                                 if ((WasButton))
                                                 {
-                                                    if ((PtInExpandButton(X, Y, ref _G64)))
-                                                        ExpandClick(_G64);
+                                                    if ((PtInExpandButton(X, Y, ref ExpandColumn)))
+                                                        ExpandClick(ExpandColumn);
                                                 }
                                                 else
                                                 {
@@ -1212,17 +1212,17 @@ namespace XDBGrids
                                         }
                                     }
                                     else if (Y >= 0 && X >= 0)
-                                        if ((P == null))
+                                        if ((Column == null))
                                             FillerClick();
-                                        else if ((HeaderRow(Y, P) >= 0))
-                                            HeaderClick(P, HeaderRow(Y, P));
-                                        else if ((PtInExpandButton(X, Y, ref _G64)))
-                                            ExpandClick(_G64);
+                                        else if ((HeaderRow(Y, Column) >= 0))
+                                            HeaderClick(Column, HeaderRow(Y, Column));
+                                        else if ((PtInExpandButton(X, Y, ref ExpandColumn)))
+                                            ExpandClick(ExpandColumn);
                                         else
                                         {
-                                            if (((Options & TXDBGridOptions.dgMarkerAutoToggle) != 0 && P.Title.AutoToggle))
-                                                P.Title.ToggleMarker(!((((int)(Shift) & (int)(TShiftState.ssCtrl)) != 0)));
-                                            TitleClick(P);
+                                            if (((Options & TXDBGridOptions.dgMarkerAutoToggle) != 0 && Column.Title.AutoToggle))
+                                                Column.Title.ToggleMarker(!((((int)(Shift) & (int)(TShiftState.ssCtrl)) != 0)));
+                                            TitleClick(Column);
                                         }
                                 }
                                 else if (!((((Options & TXDBGridOptions.dgTitleButtons) != 0) & Tracking)))
@@ -1233,11 +1233,11 @@ namespace XDBGrids
                                         if (((RCoord.X == TCoord.X) && (RCoord.Y == TCoord.Y)))
                                             CellClick(Columns[RawToDataColumn(RCoord.X)]);
                                     }
-                                    else if ((P == null))
+                                    else if ((Column == null))
                                         IndicatorClick();
-                                    else if ((!P.CanCellTrack()))
+                                    else if ((!Column.CanCellTrack()))
                                         if ((RowScroll()) || (RCoord.X < (FIndicatorOffset + FixedCols)))
-                                            CellClick(P);
+                                            CellClick(Column);
                                         else CellClick(Columns[SelectedIndex]);
                         }
                         break;
