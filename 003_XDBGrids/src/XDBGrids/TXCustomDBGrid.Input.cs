@@ -258,9 +258,9 @@ namespace XDBGrids
         {
             bool Result = false;
             int Index = default(int);
-            // 20480 is a mask over the TXDBGridOptions bits and is tested as a raw integer. Fixed
-            // cells are never highlighted through bookmarks.
-            if ((((int)(Options) & 20480) != 0) && (DataLink.Active) && ((AState & TGridDrawState.gdFixed) == 0))
+            // RowSelectionOptions is a mask over the TXDBGridOptions bits, tested as a raw integer.
+            // Fixed cells are never highlighted through bookmarks.
+            if ((((int)(Options) & RowSelectionOptions) != 0) && (DataLink.Active) && ((AState & TGridDrawState.gdFixed) == 0))
                 Result = FBookmarks.Find(DataLink.DataSource.DataSet.Bookmark, ref Index);
             if (!Result)
             {
@@ -338,17 +338,17 @@ namespace XDBGrids
                 uint DC = Borland.Vcl.Windows.Unit.GetWindowDC(Handle);
                 try
                 {
-                    // -16 is GWL_STYLE. 1048576 and 2097152 are WS_HSCROLL and WS_VSCROLL, and the
-                    // corner exists only when both scroll bars are shown.
-                    Style = (int)Borland.Vcl.Windows.Unit.GetWindowLong(Handle, -16);
+                    // 1048576 and 2097152 are WS_HSCROLL and WS_VSCROLL, and the corner exists only
+                    // when both scroll bars are shown.
+                    Style = Borland.Vcl.Windows.Unit.GetWindowLong(Handle, Borland.Vcl.Windows.Unit.GWL_STYLE);
                     if (((Style & 1048576) != 0) && ((Style & 2097152) != 0))
                     {
                         int O, W;
                         TRect R;
-                        // 2 is SM_CXVSCROLL, the vertical bar's width. 3 is SM_CYHSCROLL, the
+                        // SM_CXVSCROLL is the vertical bar's width. SM_CYHSCROLL is the
                         // horizontal bar's height, which sizes the square.
-                        W = (int)Borland.Vcl.Windows.Unit.GetSystemMetrics(2);
-                        O = (int)Borland.Vcl.Windows.Unit.GetSystemMetrics(3);
+                        W = Borland.Vcl.Windows.Unit.GetSystemMetrics(Borland.Vcl.Windows.Unit.SM_CXVSCROLL);
+                        O = Borland.Vcl.Windows.Unit.GetSystemMetrics(Borland.Vcl.Windows.Unit.SM_CYHSCROLL);
                         R = Borland.Vcl.Types.Unit.Rect(0, Height - O, W, Height);
                         // Shifts the square inward past the border. For example, Ctl3D with a
                         // single border gives an offset of 1 + 1 = 2 pixels right and up.
@@ -732,10 +732,10 @@ namespace XDBGrids
                             }
                         case VK_ESCAPE:
                             {
-                                // 18 is the primary language ID that FIsESCKey is tied to. The
+                                // FIsESCKey is set only under the Korean primary language. The
                                 // flag marks that Escape was pressed and is cleared again on the
                                 // next KeyPress.
-                                if ((Borland.Vcl.SysUtils.Unit.SysLocale.PriLangID == 18)) FIsESCKey = true;
+                                if ((Borland.Vcl.SysUtils.Unit.SysLocale.PriLangID == Borland.Vcl.Windows.Unit.LANG_KOREAN)) FIsESCKey = true;
                                 // Escape discards pending edits by resetting the data link. The
                                 // editor stays visible when dgAlwaysShowEditor is on.
                                 FDataLink.Reset();
@@ -838,9 +838,9 @@ namespace XDBGrids
                 UpdateScrollBar();
                 UpdateRowCount();
                 SetStretchActive();
-                // Column state 0 means default columns. In that case the sort markers are restored
-                // from the last order-field text.
-                if ((Value && ((byte)(Columns.State) == 0)))
+                // Default columns get their sort markers restored from the last order-field
+                // text.
+                if ((Value && (Columns.State == TDBGridColumnsState.csDefault)))
                     SetupOrderFields(FLastOrderFields);
                 if ((Value && (MasterGrid != null))) MasterGrid.Synchronize();
                 if ((Value && ((Options & TXDBGridOptions.dgAlwaysShowEditor) != 0)))
