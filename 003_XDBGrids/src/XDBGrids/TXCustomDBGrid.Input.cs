@@ -98,8 +98,7 @@ namespace XDBGrids
             (InplaceEditor as TXDBGridInplaceEdit).DataEditor = TXDataEditor.dePickList;
             Column = Columns[SelectedIndex];
             Result = TXEditStyle.esSimple;
-            TXColumnButtonStyle readButtonStyle = Column.ButtonStyle;
-            switch (readButtonStyle)
+            switch (Column.ButtonStyle)
             {
                 case TXColumnButtonStyle.cbsEllipsis:
                     {
@@ -175,11 +174,10 @@ namespace XDBGrids
                                         // check below is skipped for writable date columns.
                                         break;
                                     }
-                                TFieldType readDataType159 = Field.DataType;
                                 // Relies on the declared order of TFieldType. Every type from
                                 // ftReference up to, but not including, ftOraBlob gets an ellipsis
                                 // button.
-                                if (((readDataType159 >= TFieldType.ftReference) && (readDataType159 < TFieldType.ftOraBlob)))
+                                if (((DataType >= TFieldType.ftReference) && (DataType < TFieldType.ftOraBlob)))
                                     Result = TXEditStyle.esEllipsis;
                             }
                         }
@@ -290,7 +288,7 @@ namespace XDBGrids
         {
             if (FHotButtons != THotButtons.hbAuto)
                 return FHotButtons;
-            else return GridDefaults.AutoHotButtons[(int)(byte)(FFixedStyle)];
+            else return GridDefaults.AutoHotButtons[(int)FFixedStyle];
         }
         #endregion
         #region IndicatorClick
@@ -470,9 +468,8 @@ namespace XDBGrids
                     C++;
                     do
                     {
-                        int _temp263 = R.Top;
                         var LastRow = R.Bottom;
-                        I = _temp263;
+                        I = R.Top;
                         if (LastRow >= I)
                         {
                             LastRow++;
@@ -534,13 +531,12 @@ namespace XDBGrids
                     if ((Key == VK_LEFT)) Key = VK_RIGHT;
                     else if ((Key == VK_RIGHT)) Key = VK_LEFT;
                 TDataSet Dataset = FDataLink.DataSet;
-                if (((int)(Context.Shift) & (int)(TShiftState.ssCtrl)) != 0)
+                if ((Context.Shift & TShiftState.ssCtrl) != 0)
                 {
-                    ushort _temp265 = Key;
                     // Ctrl with PgUp, PgDn, End, Home, Up or Down drops the multi-row selection
                     // before the jump. Ctrl+Left, Ctrl+Right and Ctrl+Delete keep it.
-                    if ((_temp265 >= VK_PRIOR)) if ((_temp265 < VK_LEFT) || (_temp265 == VK_UP) ||
-                                                    (_temp265 == VK_DOWN)) ClearSelection(this);
+                    if ((Key >= VK_PRIOR)) if ((Key < VK_LEFT) || (Key == VK_UP) ||
+                                               (Key == VK_DOWN)) ClearSelection(this);
                     switch (Key)
                     {
                         case VK_PRIOR:
@@ -726,8 +722,8 @@ namespace XDBGrids
                         case VK_TAB:
                             {
                                 // Alt+Tab is left alone so it is not taken as a field move.
-                                if ((((int)(Context.Shift) & (int)(TShiftState.ssAlt)) != 0)) break;
-                                TabToColumn(ref Context, this, !((((int)(Context.Shift) & (int)(TShiftState.ssShift)) != 0)));
+                                if (((Context.Shift & TShiftState.ssAlt) != 0)) break;
+                                TabToColumn(ref Context, this, !(((Context.Shift & TShiftState.ssShift) != 0)));
                                 break;
                             }
                         case VK_ESCAPE:
@@ -922,7 +918,7 @@ namespace XDBGrids
                 if ((InplaceEditor != null)) (InplaceEditor as TXDBGridInplaceEdit).FLastCol = -1;
                 // A left double-click on a column divider sets the best-fit width when
                 // roOptimalWidth is on. Otherwise it counts as a normal double-click.
-                if (((int)(Shift) & (int)(TShiftState.ssDouble)) != 0 && Button == TMouseButton.mbLeft)
+                if ((Shift & TShiftState.ssDouble) != 0 && Button == TMouseButton.mbLeft)
                     if (((ResizeOptions & TXResizeOptions.roOptimalWidth) != 0) && ((FSizingCol) != null))
                         FSizingCol.WidthBase = FSizingCol.OptimalWidth();
                     else this.DblClick();
@@ -1052,14 +1048,14 @@ namespace XDBGrids
                                     else if (((Options & TXDBGridOptions.dgExtendedSelect) != 0) &&
                                              ((Shift & (TShiftState.ssAlt | TShiftState.ssCtrl)) == (TShiftState.ssAlt | TShiftState.ssCtrl)))
                                         InvertAll();
-                                    else if (((((int)(Options) & 0x802400) != 0) && ((int)(Shift) & (int)(TShiftState.ssAlt)) != 0))
+                                    else if (((((int)(Options) & 0x802400) != 0) && (Shift & TShiftState.ssAlt) != 0))
                                         UnselectAll();
                                     else if (((Options & TXDBGridOptions.dgExtendedSelect) != 0) &&
                                              ((Shift & (TShiftState.ssShift | TShiftState.ssCtrl)) == (TShiftState.ssShift | TShiftState.ssCtrl)))
                                         InvertRows();
-                                    else if (((Options & TXDBGridOptions.dgExtendedSelect) != 0) && ((int)(Shift) & (int)(TShiftState.ssShift)) != 0)
+                                    else if (((Options & TXDBGridOptions.dgExtendedSelect) != 0) && (Shift & TShiftState.ssShift) != 0)
                                         SelectRows();
-                                    else if (((int)(Shift) & (int)(TShiftState.ssCtrl)) != 0)
+                                    else if ((Shift & TShiftState.ssCtrl) != 0)
                                     {
                                         Bookmarks.CurrentRowSelected = !Bookmarks.CurrentRowSelected;
                                         SelectionAnchor = FBookmarks.CurrentRow();
@@ -1072,7 +1068,7 @@ namespace XDBGrids
                                     }
                                     if ((((int)(Options) & 0x802400) != 0) &&
                                         ((Shift & (TShiftState.ssShift | TShiftState.ssAlt | TShiftState.ssCtrl)) != 0))
-                                        Col = ((-1));
+                                        Col = -1;
                                 }
                                 FSelectedCell = (Button == TMouseButton.mbLeft && C.X == Col && C.Y == Row);
                                 Column = Columns[SelectedIndex];
@@ -1116,10 +1112,10 @@ namespace XDBGrids
             // Button tracking and cell tracking stay live while the mouse is held down.
             // Hot-tracking updates only while the left button is up.
             if ((FTracking)) TrackButton(X, Y);
-            if (((int)(Shift) & (int)(TShiftState.ssLeft)) == 0)
+            if ((Shift & TShiftState.ssLeft) == 0)
                 UpdateHotButtons(X, Y);
             if ((FCellTracking)) TrackCell(X, Y);
-            if (((int)(Shift) & (int)(TShiftState.ssLeft)) == 0)
+            if ((Shift & TShiftState.ssLeft) == 0)
                 UpdateHotCells(X, Y);
             base.MouseMove(Shift, X, Y);
         }
@@ -1206,7 +1202,7 @@ namespace XDBGrids
                                                 else
                                                 {
                                                     if (((Options & TXDBGridOptions.dgMarkerAutoToggle) != 0 && FTrackCol.Title.AutoToggle))
-                                                        FTrackCol.Title.ToggleMarker(!((((int)(Shift) & (int)(TShiftState.ssCtrl)) != 0)));
+                                                        FTrackCol.Title.ToggleMarker(!(((Shift & TShiftState.ssCtrl) != 0)));
                                                     TitleClick(FTrackCol);
                                                 }
                                         }
@@ -1221,7 +1217,7 @@ namespace XDBGrids
                                         else
                                         {
                                             if (((Options & TXDBGridOptions.dgMarkerAutoToggle) != 0 && Column.Title.AutoToggle))
-                                                Column.Title.ToggleMarker(!((((int)(Shift) & (int)(TShiftState.ssCtrl)) != 0)));
+                                                Column.Title.ToggleMarker(!(((Shift & TShiftState.ssCtrl) != 0)));
                                             TitleClick(Column);
                                         }
                                 }
