@@ -158,13 +158,13 @@ namespace XDBGrids
         public void DefaultDrawColumnCell(TRect Rect, int DataCol, TXColumn Column, TGridDrawState State)
         {
             byte PaintOptions;
-            Boolean Default;
+            Boolean IsThemed;
             bool UseRightToLeftAlign;
             TBitmap Image = null;
             TGraphic Graphic = null;
             String CellText;
-            MarshalByRefObject Tmp;
-            Int32 TmpIndex;
+            MarshalByRefObject CellImage;
+            Int32 ImageIndex;
             TColor Color;
             // Fixed cells with both column and row lines use paint option 1; all other cells use
             // 2, and only option 1 can give themed drawing.
@@ -173,9 +173,9 @@ namespace XDBGrids
             else
                 PaintOptions = 2;
             if((byte) PaintOptions == 1 && IsGridThemed())
-                Default = true;
+                IsThemed = true;
             else
-                Default = false;
+                IsThemed = false;
             if(Column.Field != null)
             {
                 if(Column.ShowBlob && (Column.Field.DataType == TFieldType.ftMemo || Column.Field.DataType == TFieldType.ftFmtMemo))
@@ -189,43 +189,43 @@ namespace XDBGrids
             {
                 if(Column.Images != null)
                 {
-                    TmpIndex = Column.GetImageIndex();
-                    CalcImageIndex(Column , ref TmpIndex);
+                    ImageIndex = Column.GetImageIndex();
+                    CalcImageIndex(Column , ref ImageIndex);
                     // A column image list is tried first; when it yields no image, the check box
                     // image and then the blob graphic are tried.
-                    Tmp = Column.GetImage(TmpIndex, ref Image);
+                    CellImage = Column.GetImage(ImageIndex, ref Image);
                 }
                 else
-                    Tmp = null;
-                if(Tmp == null)
+                    CellImage = null;
+                if(CellImage == null)
                 {
                     if(Column.CheckBox)
-                        Tmp = Column.GetCheckBoxImage(ref Image);
+                        CellImage = Column.GetCheckBoxImage(ref Image);
                     else if(Column.ShowBlob)
-                        Tmp = Column.GetGraphicImage(ref Graphic);
+                        CellImage = Column.GetGraphicImage(ref Graphic);
                     else
-                        Tmp = null;
+                        CellImage = null;
                 }
                 Color = Canvas.Brush.Color;
                 // The cell's brush color is passed by reference so the paint step can change it,
                 // and the new color is written back to the canvas.
-                PaintColumnCell(Rect, DataCol, Column, FHighlight, FSelections, ref Color, Canvas.Font, ref Tmp);
+                PaintColumnCell(Rect, DataCol, Column, FHighlight, FSelections, ref Color, Canvas.Font, ref CellImage);
                 Canvas.Brush.Color = Color;
-                if(Tmp != null)
+                if(CellImage != null)
                 {
                     if(UseRightToLeftAlignmentForField(Column.Field, Column.Alignment) && !Column.SuppressRTL)
                         UseRightToLeftAlign=true;
                     else
                         UseRightToLeftAlign=false;
-                    Unit.DrawImage(Canvas, Rect, Tmp, Column.Alignment, UseRightToLeftAlign, Column.VAlignment, Column.ImageDraw, Column.ImageOffsetX, Column.ImageOffsetY, Column.QuickDraw, Column.Transparent, Default);
+                    Unit.DrawImage(Canvas, Rect, CellImage, Column.Alignment, UseRightToLeftAlign, Column.VAlignment, Column.ImageDraw, Column.ImageOffsetX, Column.ImageOffsetY, Column.QuickDraw, Column.Transparent, IsThemed);
                 }
                 // A transparent brush lets the text draw over a wallpaper image or a themed fixed
                 // cell without erasing it.
-                if((Tmp != null && Column.Wallpaper) || Default)
+                if((CellImage != null && Column.Wallpaper) || IsThemed)
                     Canvas.Brush.Style = TBrushStyle.bsClear;
                 // Text is drawn only when there is no image, or when the image is a wallpaper
                 // behind the text.
-                if(Tmp==null||Column.Wallpaper)
+                if(CellImage==null||Column.Wallpaper)
                 {
                     if(UseRightToLeftAlignmentForField(Column.Field, Column.Alignment) && !Column.SuppressRTL)
                         UseRightToLeftAlign=true;
@@ -751,9 +751,9 @@ namespace XDBGrids
                     // taken off below.
                     GridWidth = ClientWidth - (((int)Options & (int)TXDBGridOptions.dgIndicator) != 0 ? 1 : 0) * (IndicatorWidth + LineWidth);
                     ColsWidth = 0;
-                    for(int __limit = Columns.Count - 1, __index = 0; __index <= __limit; __index++)
+                    for(int Last = Columns.Count - 1, Index = 0; Index <= Last; Index++)
                     {
-                        Column = Columns[__index];
+                        Column = Columns[Index];
                         if(Column.Showing)
                         {
                             GridWidth -= LineWidth;
@@ -774,9 +774,9 @@ namespace XDBGrids
                         TotalWidth = GridWidth;
                         TotalColsWidth = ColsWidth;
                         Changed = false;
-                        for(int __limit = Columns.Count - 1, __index = 0; __index <= __limit; __index++)
+                        for(int Last = Columns.Count - 1, Index = 0; Index <= Last; Index++)
                         {
-                            Column = Columns[__index];
+                            Column = Columns[Index];
                             if(Column.Showing && Column.FLockWidth == 0)
                             {
                                 // Each column gets a share of the free width in proportion to its
@@ -823,9 +823,9 @@ namespace XDBGrids
                         {
                             Retry = false;
                             Changed = false;
-                            for(int __limit = Columns.Count - 1, __index = 0; __index <= __limit; __index++)
+                            for(int Last = Columns.Count - 1, Index = 0; Index <= Last; Index++)
                             {
-                                Column = Columns[__index];
+                                Column = Columns[Index];
                                 if(Column.Showing && Column.FLockWidth == 1)
                                 {
                                     ColsWidth += Column.FBaseWidth;
@@ -845,9 +845,9 @@ namespace XDBGrids
                     } while(Changed && GridWidth > 0 && ColsWidth > 0);
                     FGridWidth = GridWidth;
                     FColsWidth = ColsWidth;
-                    for(int __limit = Columns.Count - 1, __index = 0; __index <= __limit; __index++)
+                    for(int Last = Columns.Count - 1, Index = 0; Index <= Last; Index++)
                     {
-                        Column = Columns[__index];
+                        Column = Columns[Index];
                         if(Column.Showing)
                         {
                             if(Column.FLockWidth == 1)
