@@ -172,7 +172,7 @@ namespace XDBGrids
                 PaintOptions = 1;
             else
                 PaintOptions = 2;
-            if((byte) PaintOptions == 1 && IsGridThemed())
+            if(PaintOptions == 1 && IsGridThemed())
                 IsThemed = true;
             else
                 IsThemed = false;
@@ -274,7 +274,7 @@ namespace XDBGrids
                     {
                         // A title cell gives its title menu only when the click is not on a header
                         // row of the title and column moving does not apply to it.
-                        if((Coord.X < FIndicatorOffset + FFixedCols || (ResizeOptions & TXResizeOptions.roColumnMoving) == 0 || (2147483664u & (uint)Borland.Delphi.System.Unit.ConvertSet((ulong)(uint)Options, 4, 0, 4, 0)) != 2147483664u) && ((Options & TXDBGridOptions.dgTitleHeaders) == 0 || HeaderRow(M.YPos, Columns[RawToDataColumn(Coord.X)]) < 0))
+                        if((Coord.X < FIndicatorOffset + FFixedCols || (ResizeOptions & TXResizeOptions.roColumnMoving) == 0 || (Options & (TXDBGridOptions.dgRightMoving | TXDBGridOptions.dgColumnResize)) != (TXDBGridOptions.dgRightMoving | TXDBGridOptions.dgColumnResize)) && ((Options & TXDBGridOptions.dgTitleHeaders) == 0 || HeaderRow(M.YPos, Columns[RawToDataColumn(Coord.X)]) < 0))
                             PopupMenu = Columns[RawToDataColumn(Coord.X)].Title.PopupMenu;
                     }
                     else
@@ -494,7 +494,7 @@ namespace XDBGrids
         public bool ForcedSequence()
         {
             return
-                ((int)Options & (int)TXDBGridOptions.dgForceSequence) != 0 && FDataLink.Active;
+                (Options & TXDBGridOptions.dgForceSequence) != 0 && FDataLink.Active;
         }
         public Boolean GotoPosition(int Position, string Bookmark = "")
         {
@@ -526,7 +526,7 @@ namespace XDBGrids
                         // InternalGotoBookmark is protected on the data set, so it is reached
                         // through reflection; it repositions the cursor without the usual scroll
                         // notifications.
-                        Data.DataSet.GetType().InvokeMember("InternalGotoBookmark", BindingFlags.ExactBinding | BindingFlags.InvokeMethod | BindingFlags.NonPublic | BindingFlags.Instance, null, Data.DataSet, new object[] {(object) HGlobal});
+                        Data.DataSet.GetType().InvokeMember("InternalGotoBookmark", BindingFlags.ExactBinding | BindingFlags.InvokeMethod | BindingFlags.NonPublic | BindingFlags.Instance, null, Data.DataSet, new object[] {HGlobal});
                     }
                     finally
                     {
@@ -749,7 +749,7 @@ namespace XDBGrids
                     // The space left for columns is the client width minus the indicator column
                     // and its line when the indicator is shown; each visible column's grid line is
                     // taken off below.
-                    GridWidth = ClientWidth - (((int)Options & (int)TXDBGridOptions.dgIndicator) != 0 ? 1 : 0) * (IndicatorWidth + LineWidth);
+                    GridWidth = ClientWidth - ((Options & TXDBGridOptions.dgIndicator) != 0 ? 1 : 0) * (IndicatorWidth + LineWidth);
                     ColsWidth = 0;
                     for(int Last = Columns.Count - 1, Index = 0; Index <= Last; Index++)
                     {
