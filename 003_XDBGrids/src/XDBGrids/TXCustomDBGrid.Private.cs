@@ -115,7 +115,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
         }
         finally
         {
-            ((Borland.Vcl.Graphics.TGraphicsObject)savedPen).Free();
+            savedPen.Free();
         }
     }
 
