@@ -45,8 +45,8 @@ namespace XDBGrids
             int Result = 0;
             if (SelectedField != null)
             {
-                TFieldType T = SelectedField.DataType;
-                if (((T == TFieldType.ftString) || (T == TFieldType.ftWideString)))
+                TFieldType DataType = SelectedField.DataType;
+                if (((DataType == TFieldType.ftString) || (DataType == TFieldType.ftWideString)))
                 {
                     // Indexed by SelectedIndex, not by a column argument, so the limit always
                     // follows the currently selected data column.
@@ -98,8 +98,7 @@ namespace XDBGrids
             (InplaceEditor as TXDBGridInplaceEdit).DataEditor = TXDataEditor.dePickList;
             Column = Columns[SelectedIndex];
             Result = TXEditStyle.esSimple;
-            TXColumnButtonStyle readButtonStyle = Column.ButtonStyle;
-            switch (readButtonStyle)
+            switch (Column.ButtonStyle)
             {
                 case TXColumnButtonStyle.cbsEllipsis:
                     {
@@ -165,8 +164,8 @@ namespace XDBGrids
                                         (!Column.ReadOnly))) Result = TXEditStyle.esPickList;
                             else
                             {
-                                TFieldType readDataType = Field.DataType;
-                                if (((readDataType == TFieldType.ftDate) || (readDataType == TFieldType.ftDateTime)))
+                                TFieldType DataType = Field.DataType;
+                                if (((DataType == TFieldType.ftDate) || (DataType == TFieldType.ftDateTime)))
                                     if (!Column.ReadOnly)
                                     {
                                         Result = TXEditStyle.esPickList;
@@ -175,11 +174,10 @@ namespace XDBGrids
                                         // check below is skipped for writable date columns.
                                         break;
                                     }
-                                TFieldType readDataType159 = Field.DataType;
                                 // Relies on the declared order of TFieldType. Every type from
                                 // ftReference up to, but not including, ftOraBlob gets an ellipsis
                                 // button.
-                                if (((readDataType159 >= TFieldType.ftReference) && (readDataType159 < TFieldType.ftOraBlob)))
+                                if (((DataType >= TFieldType.ftReference) && (DataType < TFieldType.ftOraBlob)))
                                     Result = TXEditStyle.esEllipsis;
                             }
                         }
@@ -257,24 +255,24 @@ namespace XDBGrids
             [System.Runtime.InteropServices.In] string Value, TGridDrawState AState)
         {
             bool Result = false;
-            int B = default(int);
-            // 20480 is a mask over the TXDBGridOptions bits and is tested as a raw integer. Fixed
-            // cells are never highlighted through bookmarks.
-            if ((((int)(Options) & 20480) != 0) && (DataLink.Active) && ((AState & TGridDrawState.gdFixed) == 0))
-                Result = FBookmarks.Find(DataLink.DataSource.DataSet.Bookmark, ref B);
+            int Index = default(int);
+            // RowSelectionOptions is a mask over the TXDBGridOptions bits, tested as a raw integer.
+            // Fixed cells are never highlighted through bookmarks.
+            if ((((int)(Options) & RowSelectionOptions) != 0) && (DataLink.Active) && ((AState & TGridDrawState.gdFixed) == 0))
+                Result = FBookmarks.Find(DataLink.DataSource.DataSet.Bookmark, ref Index);
             if (!Result)
             {
-                bool readFocused;
+                bool Highlight;
                 // A selected cell is not highlighted when the grid is unfocused and
                 // dgAlwaysShowSelection is off. It is also not highlighted during an update lock
                 // unless whole rows are selected.
                 if (((AState & TGridDrawState.gdSelected) == 0) ||
                     (((Options & TXDBGridOptions.dgAlwaysShowSelection) == 0) && (!this.Focused()) ||
                      ((UpdateLock != 0) && ((Options & TXDBGridOptions.dgRowSelect) == 0))))
-                    readFocused = false;
-                else readFocused = true;
+                    Highlight = false;
+                else Highlight = true;
 
-                Result = readFocused;
+                Result = Highlight;
             }
             return Result;
         }
@@ -290,7 +288,7 @@ namespace XDBGrids
         {
             if (FHotButtons != THotButtons.hbAuto)
                 return FHotButtons;
-            else return GridDefaults.AutoHotButtons[(int)(byte)(FFixedStyle)];
+            else return GridDefaults.AutoHotButtons[(int)FFixedStyle];
         }
         #endregion
         #region IndicatorClick
@@ -338,17 +336,17 @@ namespace XDBGrids
                 uint DC = Borland.Vcl.Windows.Unit.GetWindowDC(Handle);
                 try
                 {
-                    // -16 is GWL_STYLE. 1048576 and 2097152 are WS_HSCROLL and WS_VSCROLL, and the
-                    // corner exists only when both scroll bars are shown.
-                    Style = (int)Borland.Vcl.Windows.Unit.GetWindowLong(Handle, -16);
+                    // 1048576 and 2097152 are WS_HSCROLL and WS_VSCROLL, and the corner exists only
+                    // when both scroll bars are shown.
+                    Style = Borland.Vcl.Windows.Unit.GetWindowLong(Handle, Borland.Vcl.Windows.Unit.GWL_STYLE);
                     if (((Style & 1048576) != 0) && ((Style & 2097152) != 0))
                     {
                         int O, W;
                         TRect R;
-                        // 2 is SM_CXVSCROLL, the vertical bar's width. 3 is SM_CYHSCROLL, the
+                        // SM_CXVSCROLL is the vertical bar's width. SM_CYHSCROLL is the
                         // horizontal bar's height, which sizes the square.
-                        W = (int)Borland.Vcl.Windows.Unit.GetSystemMetrics(2);
-                        O = (int)Borland.Vcl.Windows.Unit.GetSystemMetrics(3);
+                        W = Borland.Vcl.Windows.Unit.GetSystemMetrics(Borland.Vcl.Windows.Unit.SM_CXVSCROLL);
+                        O = Borland.Vcl.Windows.Unit.GetSystemMetrics(Borland.Vcl.Windows.Unit.SM_CYHSCROLL);
                         R = Borland.Vcl.Types.Unit.Rect(0, Height - O, W, Height);
                         // Shifts the square inward past the border. For example, Ctl3D with a
                         // single border gives an offset of 1 + 1 = 2 pixels right and up.
@@ -406,13 +404,13 @@ namespace XDBGrids
         {
             int J;
             bool Result = false;
-            int _temp = FVisibleColumns.Count - 1;
+            int LastIndex = FVisibleColumns.Count - 1;
             J = 0;
-            if (_temp >= J)
+            if (LastIndex >= J)
             {
                 // This is an inclusive loop over 0..Count-1 written as a do/while. For example, 3
                 // columns run J = 0, 1, 2 and stop when J reaches 3.
-                _temp++;
+                LastIndex++;
                 do
                 {
                     TImageDraw Value = (FVisibleColumns[J] as TXColumn).ImageDraw;
@@ -426,7 +424,7 @@ namespace XDBGrids
                     }
                     J++;
                 }
-                while (J != _temp);
+                while (J != LastIndex);
             }
             return Result;
         }
@@ -470,18 +468,17 @@ namespace XDBGrids
                     C++;
                     do
                     {
-                        int _temp263 = R.Top;
-                        var _temp = R.Bottom;
-                        I = _temp263;
-                        if (_temp >= I)
+                        var LastRow = R.Bottom;
+                        I = R.Top;
+                        if (LastRow >= I)
                         {
-                            _temp++;
+                            LastRow++;
                             do
                             {
                                 InvalidateCell(J, I);
                                 I++;
                             }
-                            while (I != _temp);
+                            while (I != LastRow);
                         }
                         J++;
                     }
@@ -499,11 +496,11 @@ namespace XDBGrids
         protected internal void InvalidateTitles()
         {
             TRect R;
-            TGridDrawInfo P = default(TGridDrawInfo);
+            TGridDrawInfo DrawInfo = default(TGridDrawInfo);
             if ((HandleAllocated() && ((Options & TXDBGridOptions.dgTitles) != 0)))
             {
-                CalcFixedInfo(ref P);
-                R = Borland.Vcl.Types.Unit.Rect(0, 0, Width, P.Vert.FixedBoundary);
+                CalcFixedInfo(ref DrawInfo);
+                R = Borland.Vcl.Types.Unit.Rect(0, 0, Width, DrawInfo.Vert.FixedBoundary);
                 Borland.Vcl.Windows.Unit.InvalidateRect(Handle, ref R, false);
             }
         }
@@ -519,14 +516,14 @@ namespace XDBGrids
         /// </summary>
         protected internal override void KeyDown(ref ushort Key, TShiftState Shift)
         {
-            ShiftStateContext S = new ShiftStateContext();
-            S.Shift = Shift;
+            ShiftStateContext Context = new ShiftStateContext();
+            Context.Shift = Shift;
             // The shift state is saved so later mouse and selection logic can read the last
             // modifier keys.
-            FLastShiftState = S.Shift;
+            FLastShiftState = Context.Shift;
             FHintPause = 0;
-            if ((OnKeyDown != null)) OnKeyDown(this, ref Key, S.Shift);
-            if ((FDataLink.Active && CanGridAcceptKey(Key, S.Shift)))
+            if ((OnKeyDown != null)) OnKeyDown(this, ref Key, Context.Shift);
+            if ((FDataLink.Active && CanGridAcceptKey(Key, Context.Shift)))
             {
                 // In right-to-left layouts the left and right arrows are swapped, so "left" always
                 // moves toward the logical start.
@@ -534,13 +531,12 @@ namespace XDBGrids
                     if ((Key == VK_LEFT)) Key = VK_RIGHT;
                     else if ((Key == VK_RIGHT)) Key = VK_LEFT;
                 TDataSet Dataset = FDataLink.DataSet;
-                if (((int)(S.Shift) & (int)(TShiftState.ssCtrl)) != 0)
+                if ((Context.Shift & TShiftState.ssCtrl) != 0)
                 {
-                    ushort _temp265 = Key;
                     // Ctrl with PgUp, PgDn, End, Home, Up or Down drops the multi-row selection
                     // before the jump. Ctrl+Left, Ctrl+Right and Ctrl+Delete keep it.
-                    if ((_temp265 >= VK_PRIOR)) if ((_temp265 < VK_LEFT) || (_temp265 == VK_UP) ||
-                                                    (_temp265 == VK_DOWN)) ClearSelection(this);
+                    if ((Key >= VK_PRIOR)) if ((Key < VK_LEFT) || (Key == VK_UP) ||
+                                               (Key == VK_DOWN)) ClearSelection(this);
                     switch (Key)
                     {
                         case VK_PRIOR:
@@ -634,12 +630,12 @@ namespace XDBGrids
                     {
                         case VK_UP:
                             {
-                                PriorRow(ref S, this, true);
+                                PriorRow(ref Context, this, true);
                                 break;
                             }
                         case VK_DOWN:
                             {
-                                NextRow(ref S, this, true);
+                                NextRow(ref Context, this, true);
                                 break;
                             }
                         case VK_LEFT:
@@ -650,7 +646,7 @@ namespace XDBGrids
                                 }
                                 else if (((Options & TXDBGridOptions.dgRowSelect) != 0))
                                 {
-                                    PriorRow(ref S, this, false);
+                                    PriorRow(ref Context, this, false);
                                 }
                                 else
                                     MoveCol(Col - 1, -1);
@@ -664,7 +660,7 @@ namespace XDBGrids
                                 }
                                 else if (((Options & TXDBGridOptions.dgRowSelect) != 0))
                                 {
-                                    NextRow(ref S, this, false);
+                                    NextRow(ref Context, this, false);
                                 }
                                 else
                                     MoveCol(Col + 1, 1);
@@ -726,16 +722,16 @@ namespace XDBGrids
                         case VK_TAB:
                             {
                                 // Alt+Tab is left alone so it is not taken as a field move.
-                                if ((((int)(S.Shift) & (int)(TShiftState.ssAlt)) != 0)) break;
-                                TabToColumn(ref S, this, !((((int)(S.Shift) & (int)(TShiftState.ssShift)) != 0)));
+                                if (((Context.Shift & TShiftState.ssAlt) != 0)) break;
+                                TabToColumn(ref Context, this, !(((Context.Shift & TShiftState.ssShift) != 0)));
                                 break;
                             }
                         case VK_ESCAPE:
                             {
-                                // 18 is the primary language ID that FIsESCKey is tied to. The
+                                // FIsESCKey is set only under the Korean primary language. The
                                 // flag marks that Escape was pressed and is cleared again on the
                                 // next KeyPress.
-                                if ((Borland.Vcl.SysUtils.Unit.SysLocale.PriLangID == 18)) FIsESCKey = true;
+                                if ((Borland.Vcl.SysUtils.Unit.SysLocale.PriLangID == Borland.Vcl.Windows.Unit.LANG_KOREAN)) FIsESCKey = true;
                                 // Escape discards pending edits by resetting the data link. The
                                 // editor stays visible when dgAlwaysShowEditor is on.
                                 FDataLink.Reset();
@@ -838,9 +834,9 @@ namespace XDBGrids
                 UpdateScrollBar();
                 UpdateRowCount();
                 SetStretchActive();
-                // Column state 0 means default columns. In that case the sort markers are restored
-                // from the last order-field text.
-                if ((Value && ((byte)(Columns.State) == 0)))
+                // Default columns get their sort markers restored from the last order-field
+                // text.
+                if ((Value && (Columns.State == TDBGridColumnsState.csDefault)))
                     SetupOrderFields(FLastOrderFields);
                 if ((Value && (MasterGrid != null))) MasterGrid.Synchronize();
                 if ((Value && ((Options & TXDBGridOptions.dgAlwaysShowEditor) != 0)))
@@ -910,7 +906,7 @@ namespace XDBGrids
 
         protected internal override void MouseDown(TMouseButton Button, TShiftState Shift, int X, int Y)
         {
-            TXColumn ACol = null, AColumn = null;
+            TXColumn Column = null, AColumn = null;
             // Nothing runs unless the grid can take focus. AcquireFocus may post edits in another
             // control first.
             if ((AcquireFocus()))
@@ -922,7 +918,7 @@ namespace XDBGrids
                 if ((InplaceEditor != null)) (InplaceEditor as TXDBGridInplaceEdit).FLastCol = -1;
                 // A left double-click on a column divider sets the best-fit width when
                 // roOptimalWidth is on. Otherwise it counts as a normal double-click.
-                if (((int)(Shift) & (int)(TShiftState.ssDouble)) != 0 && Button == TMouseButton.mbLeft)
+                if ((Shift & TShiftState.ssDouble) != 0 && Button == TMouseButton.mbLeft)
                     if (((ResizeOptions & TXResizeOptions.roOptimalWidth) != 0) && ((FSizingCol) != null))
                         FSizingCol.WidthBase = FSizingCol.OptimalWidth();
                     else this.DblClick();
@@ -959,12 +955,12 @@ namespace XDBGrids
                         // toggles the column only in the designer with cesAuto style. At run time
                         // it is just consumed.
                         if (((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) != 0 || ((Options & TXDBGridOptions.dgTitleButtons) == 0)))
-                            if ((PtInExpandButton(X, Y, ref ACol)))
+                            if ((PtInExpandButton(X, Y, ref Column)))
                             {
                                 if (((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) == 0) ||
-                                    ((ACol.ExpandStyle) != TXColumnExpandStyle.cesAuto))
+                                    ((Column.ExpandStyle) != TXColumnExpandStyle.cesAuto))
                                     return;
-                                ACol.Expanded = !(ACol.Expanded);
+                                Column.Expanded = !(Column.Expanded);
                                 Borland.Vcl.Windows.Unit.ReleaseCapture();
                                 return;
                             }
@@ -1040,7 +1036,7 @@ namespace XDBGrids
                                     MoveCol(C.X, 0);
                                 if ((Button == TMouseButton.mbLeft && ((Options & TXDBGridOptions.dgMultiSelect) != 0) && FDataLink.Active))
                                 {
-                                    TXBookmarkList L = FBookmarks;
+                                    TXBookmarkList Bookmarks = FBookmarks;
                                     FSelecting = false;
                                     // Extended-select modifiers, in priority order: Shift+Alt
                                     // selects all, Alt+Ctrl inverts all, Alt alone clears,
@@ -1052,35 +1048,35 @@ namespace XDBGrids
                                     else if (((Options & TXDBGridOptions.dgExtendedSelect) != 0) &&
                                              ((Shift & (TShiftState.ssAlt | TShiftState.ssCtrl)) == (TShiftState.ssAlt | TShiftState.ssCtrl)))
                                         InvertAll();
-                                    else if (((((int)(Options) & 0x802400) != 0) && ((int)(Shift) & (int)(TShiftState.ssAlt)) != 0))
+                                    else if (((((int)(Options) & 0x802400) != 0) && (Shift & TShiftState.ssAlt) != 0))
                                         UnselectAll();
                                     else if (((Options & TXDBGridOptions.dgExtendedSelect) != 0) &&
                                              ((Shift & (TShiftState.ssShift | TShiftState.ssCtrl)) == (TShiftState.ssShift | TShiftState.ssCtrl)))
                                         InvertRows();
-                                    else if (((Options & TXDBGridOptions.dgExtendedSelect) != 0) && ((int)(Shift) & (int)(TShiftState.ssShift)) != 0)
+                                    else if (((Options & TXDBGridOptions.dgExtendedSelect) != 0) && (Shift & TShiftState.ssShift) != 0)
                                         SelectRows();
-                                    else if (((int)(Shift) & (int)(TShiftState.ssCtrl)) != 0)
+                                    else if ((Shift & TShiftState.ssCtrl) != 0)
                                     {
-                                        L.CurrentRowSelected = !L.CurrentRowSelected;
+                                        Bookmarks.CurrentRowSelected = !Bookmarks.CurrentRowSelected;
                                         SelectionAnchor = FBookmarks.CurrentRow();
                                     }
                                     else if ((Options & TXDBGridOptions.dgAutoUnselectOff) == 0)
                                     {
-                                        L.Clear();
-                                        L.CurrentRowSelected = true;
+                                        Bookmarks.Clear();
+                                        Bookmarks.CurrentRowSelected = true;
                                         SelectionAnchor = FBookmarks.CurrentRow();
                                     }
                                     if ((((int)(Options) & 0x802400) != 0) &&
                                         ((Shift & (TShiftState.ssShift | TShiftState.ssAlt | TShiftState.ssCtrl)) != 0))
-                                        Col = ((-1));
+                                        Col = -1;
                                 }
                                 FSelectedCell = (Button == TMouseButton.mbLeft && C.X == Col && C.Y == Row);
-                                ACol = Columns[SelectedIndex];
+                                Column = Columns[SelectedIndex];
                                 // A second click on the current cell opens the editor, unless the
                                 // column is a checkbox. The return keeps the drag and OnMouseDown
                                 // logic from running once the editor takes over.
                                 if ((Button == TMouseButton.mbLeft) &&
-                                    ((C.X == Col && C.Y == Row && !ACol.CheckBox && ACol.ShowEdit) || ((Options & TXDBGridOptions.dgAlwaysShowEditor) != 0)))
+                                    ((C.X == Col && C.Y == Row && !Column.CheckBox && Column.ShowEdit) || ((Options & TXDBGridOptions.dgAlwaysShowEditor) != 0)))
                                 {
                                     ShowEditor();
                                     if (CanEditShow()) return;
@@ -1116,10 +1112,10 @@ namespace XDBGrids
             // Button tracking and cell tracking stay live while the mouse is held down.
             // Hot-tracking updates only while the left button is up.
             if ((FTracking)) TrackButton(X, Y);
-            if (((int)(Shift) & (int)(TShiftState.ssLeft)) == 0)
+            if ((Shift & TShiftState.ssLeft) == 0)
                 UpdateHotButtons(X, Y);
             if ((FCellTracking)) TrackCell(X, Y);
-            if (((int)(Shift) & (int)(TShiftState.ssLeft)) == 0)
+            if ((Shift & TShiftState.ssLeft) == 0)
                 UpdateHotCells(X, Y);
             base.MouseMove(Shift, X, Y);
         }
@@ -1135,7 +1131,7 @@ namespace XDBGrids
             FLastShiftState = Shift;
             TGridState State;
             bool Tracking;
-            TXColumn P;
+            TXColumn Column;
             bool CellTracking;
             TGridCoord RCoord, TCoord;
             bool WasButton = FExpandButton;
@@ -1157,7 +1153,7 @@ namespace XDBGrids
                 base.MouseCapture = false;
             State = FGridState;
             base.MouseUp(Button, Shift, X, Y);
-            TXColumn _G64 = default(TXColumn);
+            TXColumn ExpandColumn = default(TXColumn);
             switch (State)
             {
                 // Ending a resize never fires a click.
@@ -1176,8 +1172,8 @@ namespace XDBGrids
                         if (((InplaceEditor == null) || !InplaceEditor.Visible() || !Borland.Vcl.Types.Unit.PtInRect(InplaceEditor.BoundsRect, Borland.Vcl.Types.Unit.Point(X, Y))))
                         {
                             RCoord = MouseCoord(X, Y);
-                            if (RCoord.X < FIndicatorOffset) P = null;
-                            else P = Columns[RawToDataColumn(RCoord.X)];
+                            if (RCoord.X < FIndicatorOffset) Column = null;
+                            else Column = Columns[RawToDataColumn(RCoord.X)];
                             if (Button == Borland.Vcl.Controls.TMouseButton.mbLeft && RCoord.X >= 0 && RCoord.Y >= 0)
                                 if (RCoord.Y < FTitleOffset)
                                 {
@@ -1200,29 +1196,29 @@ namespace XDBGrids
                                             else if (Tracking)
                                                 if ((WasButton))
                                                 {
-                                                    if ((PtInExpandButton(X, Y, ref _G64)))
-                                                        ExpandClick(_G64);
+                                                    if ((PtInExpandButton(X, Y, ref ExpandColumn)))
+                                                        ExpandClick(ExpandColumn);
                                                 }
                                                 else
                                                 {
                                                     if (((Options & TXDBGridOptions.dgMarkerAutoToggle) != 0 && FTrackCol.Title.AutoToggle))
-                                                        FTrackCol.Title.ToggleMarker(!((((int)(Shift) & (int)(TShiftState.ssCtrl)) != 0)));
+                                                        FTrackCol.Title.ToggleMarker(!(((Shift & TShiftState.ssCtrl) != 0)));
                                                     TitleClick(FTrackCol);
                                                 }
                                         }
                                     }
                                     else if (Y >= 0 && X >= 0)
-                                        if ((P == null))
+                                        if ((Column == null))
                                             FillerClick();
-                                        else if ((HeaderRow(Y, P) >= 0))
-                                            HeaderClick(P, HeaderRow(Y, P));
-                                        else if ((PtInExpandButton(X, Y, ref _G64)))
-                                            ExpandClick(_G64);
+                                        else if ((HeaderRow(Y, Column) >= 0))
+                                            HeaderClick(Column, HeaderRow(Y, Column));
+                                        else if ((PtInExpandButton(X, Y, ref ExpandColumn)))
+                                            ExpandClick(ExpandColumn);
                                         else
                                         {
-                                            if (((Options & TXDBGridOptions.dgMarkerAutoToggle) != 0 && P.Title.AutoToggle))
-                                                P.Title.ToggleMarker(!((((int)(Shift) & (int)(TShiftState.ssCtrl)) != 0)));
-                                            TitleClick(P);
+                                            if (((Options & TXDBGridOptions.dgMarkerAutoToggle) != 0 && Column.Title.AutoToggle))
+                                                Column.Title.ToggleMarker(!(((Shift & TShiftState.ssCtrl) != 0)));
+                                            TitleClick(Column);
                                         }
                                 }
                                 else if (!((((Options & TXDBGridOptions.dgTitleButtons) != 0) & Tracking)))
@@ -1233,11 +1229,11 @@ namespace XDBGrids
                                         if (((RCoord.X == TCoord.X) && (RCoord.Y == TCoord.Y)))
                                             CellClick(Columns[RawToDataColumn(RCoord.X)]);
                                     }
-                                    else if ((P == null))
+                                    else if ((Column == null))
                                         IndicatorClick();
-                                    else if ((!P.CanCellTrack()))
+                                    else if ((!Column.CanCellTrack()))
                                         if ((RowScroll()) || (RCoord.X < (FIndicatorOffset + FixedCols)))
-                                            CellClick(P);
+                                            CellClick(Column);
                                         else CellClick(Columns[SelectedIndex]);
                         }
                         break;

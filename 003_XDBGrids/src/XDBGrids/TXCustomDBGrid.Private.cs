@@ -22,11 +22,8 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
     private const uint WM_HSCROLL = 276;
     private const int SB_ENDSCROLL = 8;
     private const int ETO_RTLREADING = 128;
-    private const int GridDrawStateFixed = 4;
     private const int RowSelectionOptions = 20480;
     private const int AnchorSelectionOptions = 12288;
-    private const int MsgDlgOKCancel = 12;
-    private const int ModalResultCancel = 2;
 
     /// <summary>
     /// Draws a themed title or header background. The state indexes the FixedThemeElements arrays:
@@ -39,7 +36,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
         if (!Self.DrawEnabled())
             state = 3;
         else
-            if (CheckButton && object.Equals((object)MasterCol, (object)Self.FTrackCol) && frame.ARow < 0 && !Self.FExpandButton)
+            if (CheckButton && object.Equals(MasterCol, Self.FTrackCol) && frame.ARow < 0 && !Self.FExpandButton)
                 if (Self.FPressed)
                     state = 1;
                 else
@@ -118,7 +115,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
         }
         finally
         {
-            ((Borland.Vcl.Graphics.TGraphicsObject)savedPen).Free();
+            savedPen.Free();
         }
     }
 
@@ -146,7 +143,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
     /// </summary>
     private static void DrawFixedFrame([System.Runtime.InteropServices.In] TXCustomDBGrid Self, [System.Runtime.InteropServices.In] ref DrawFixedCellContext frame, Borland.Vcl.Graphics.TCanvas Canvas, ref Borland.Vcl.Types.TRect ARect, TXColumn MasterCol, bool CheckButton)
     {
-        if (((byte)frame.AState & GridDrawStateFixed) != 0 && !frame.IsThemed)
+        if ((frame.AState & Borland.Vcl.Grids.TGridDrawState.gdFixed) != 0 && !frame.IsThemed)
         {
             int rowLine;
             bool rightToLeft = Canvas.CanvasOrientation == Borland.Vcl.Graphics.TCanvasOrientation.coRightToLeft;
@@ -182,7 +179,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
                 if (rightToLeft && colLine != 0)
                 {
                     if (rowLine != 0)
-                        lineColor = FixedStyleColors.Colors[(int)(byte)Self.FixedStyle];
+                        lineColor = FixedStyleColors.Colors[(int)Self.FixedStyle];
                     else
                         lineColor = Borland.Vcl.Graphics.TColor.clBlack;
                     DrawLine(Canvas, lineColor, ARect.Left - rowLine - 1, ARect.Top - rowLine, ARect.Left - rowLine - 1, ARect.Bottom + rowLine + rowLine);
@@ -207,7 +204,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
                     Borland.Vcl.Windows.Unit.DrawEdge(Canvas.Handle, ref ARect, BDR_RAISEDINNER, (uint)(BF_BOTTOMRIGHT + frame.BR_Flags));
                     Borland.Vcl.Windows.Unit.DrawEdge(Canvas.Handle, ref ARect, BDR_RAISEDINNER, (uint)(BF_TOPLEFT + frame.TL_Flags));
                 }
-                if (CheckButton && object.Equals((object)MasterCol, (object)Self.FTrackCol) && frame.ARow < 0)
+                if (CheckButton && object.Equals(MasterCol, Self.FTrackCol) && frame.ARow < 0)
                 {
                     // The left and right edges are narrowed to the expand button below. They are
                     // restored at the end of this block because the caller reuses ARect.
@@ -363,9 +360,8 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
                 frame.FirstRow = false;
             if ((Self.Options & TXDBGridOptions.dgTitleHeaders) != 0)
             {
-                int firstRow = 0;
                 int rowEnd = masterCol.Title.HeaderRowCount - 1;
-                pos = firstRow;
+                pos = 0;
                 // Header rows are drawn top to bottom, from 0 to HeaderRowCount - 1. Nothing is
                 // drawn when the count is 0.
                 if (rowEnd >= pos)
@@ -390,7 +386,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
                         Self.Canvas.Font = Self.HeaderFont;
                         Self.Canvas.Brush.Color = Self.HeaderColor;
                         if (frame.IsThemed)
-                            DrawThemedFrame(ref frame, Self, Self.Canvas, headerRect, (TXColumn)null, false);
+                            DrawThemedFrame(ref frame, Self, Self.Canvas, headerRect, null, false);
                         // Header text is clipped to its own row so long captions do not spill into
                         // the next header row.
                         Borland.Vcl.Windows.Unit.IntersectClipRect(Self.Canvas.Handle, headerRect.Left, headerRect.Top, headerRect.Right, headerRect.Bottom);
@@ -398,7 +394,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
                         Borland.Vcl.Windows.Unit.SelectClipRgn(Self.Canvas.Handle, 0u);
                         // A null column with CheckButton false means header rows never show
                         // pressed or hot button edges.
-                        DrawFixedFrame(Self, ref frame, Self.Canvas, ref headerRect, (TXColumn)null, false);
+                        DrawFixedFrame(Self, ref frame, Self.Canvas, ref headerRect, null, false);
                         if ((Self.Options & TXDBGridOptions.dgRowLines) != 0)
                             for (int line = 1, lineCount = Self.GridLineWidth; line <= lineCount; line++)
                             {
@@ -425,11 +421,11 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
             else
                 Self.Canvas.FillRect(titleRect);
             titleRect.Left = titleRect.Left - shift;
-            if (Self.FPressed && object.Equals((object)masterCol, (object)Self.FTrackCol))
+            if (Self.FPressed && object.Equals(masterCol, Self.FTrackCol))
                 OffsetRectUnlessThemed(ref frame, ref titleRect, 1, 1);
             textRect = titleRect;
             // Text moves back when only the expand button is pressed, so the caption stays still.
-            if (Self.FPressed && object.Equals((object)masterCol, (object)Self.FTrackCol) && Self.FExpandButton)
+            if (Self.FPressed && object.Equals(masterCol, Self.FTrackCol) && Self.FExpandButton)
                 OffsetRectUnlessThemed(ref frame, ref textRect, -1, -1);
             pos = Borland.Vcl.Windows.Unit.GetSystemMetrics(SM_CXHSCROLL);
             // A button is drawn only if the title is at least one scroll-bar width wide.
@@ -479,7 +475,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
                         if (!Self.DrawEnabled())
                             buttonState = 3;
                         else
-                            if (object.Equals((object)masterCol, (object)Self.FTrackCol) && Self.FExpandButton)
+                            if (object.Equals(masterCol, Self.FTrackCol) && Self.FExpandButton)
                                 if (Self.FPressed)
                                     buttonState = 1;
                                 else
@@ -499,7 +495,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
                             if ((byte)masterCol.ExpandStyle >= 2)
                                 buttonState = 9;
                             else
-                                buttonState = 11 - (int)(rightToLeft ^ masterCol.Expanded ? 1 : 0);
+                                buttonState = 11 - (rightToLeft ^ masterCol.Expanded ? 1 : 0);
                             // The image is centred in the button. For example, Left 100, Right 116
                             // and width 16 give X = 108 - 8 = 100.
                             Unit.DrawImages(Self.Indicators, Self.Canvas, buttonRect, (int)((uint)(buttonRect.Left + buttonRect.Right) >> 1) - (int)((uint)Self.Indicators.Width >> 1), (int)((uint)(buttonRect.Top + buttonRect.Bottom) >> 1) - (int)((uint)Self.Indicators.Height >> 1), buttonState, false, false);
@@ -554,7 +550,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
                 }
                 pos = (int)((uint)(buttonRect.Top + buttonRect.Bottom) >> 1) - (int)((uint)Self.Markers.Height >> 1);
                 if (frame.IsThemed)
-                    pos += (int)(byte)Self.FixedTheme - 2;
+                    pos += (int)Self.FixedTheme - 2;
                 Unit.DrawImages(Self.Markers, Self.Canvas, buttonRect, buttonRect.Left + 2 - frame.FrameOffs, pos, masterCol.Title.MarkerIndex, false, frame.IsThemed);
             }
             // The caption is clipped to the visible part of the title, not to the full, possibly
@@ -563,14 +559,14 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
             if (textRect.Right > textRect.Left)
                 Unit.WriteText(Self.Canvas, textRect, frame.FrameOffs, frame.FrameOffs, masterCol.Title.Caption, masterCol.Title.Alignment, Self.IsRightToLeft(), masterCol.Title.Ellipsis, masterCol.Title.WordWrap, masterCol.Title.VAlignment);
             Borland.Vcl.Windows.Unit.SelectClipRgn(Self.Canvas.Handle, 0u);
-            if (Self.FPressed && object.Equals((object)masterCol, (object)Self.FTrackCol))
+            if (Self.FPressed && object.Equals(masterCol, Self.FTrackCol))
                 OffsetRectUnlessThemed(ref frame, ref titleRect, -1, -1);
             titleRect.Left = titleRect.Left + shift;
             DrawFixedFrame(Self, ref frame, Self.Canvas, ref titleRect, masterCol, true);
             titleRect.Left = titleRect.Left - shift;
             // The fixed flag is cleared so the base grid does not draw its own fixed frame over
             // this one.
-            AState = (Borland.Vcl.Grids.TGridDrawState)(byte)((byte)AState & ~GridDrawStateFixed);
+            AState = AState & ~Borland.Vcl.Grids.TGridDrawState.gdFixed;
         }
     }
 
@@ -589,7 +585,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
     }
 
     /// <summary>
-    /// Moves Direction rows (+1 or -1). With Shift held (bit 1 of Shift), the move extends or
+    /// Moves Direction rows (+1 or -1). With Shift held, the move extends or
     /// shrinks the multi-row selection from the anchor. Any other move clears the selection.
     /// </summary>
     private static void MoveRowBy([System.Runtime.InteropServices.In] ref ShiftStateContext context, [System.Runtime.InteropServices.In] TXCustomDBGrid Self, bool Select, int Direction)
@@ -599,7 +595,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
         try
         {
             if ((Self.Options & TXDBGridOptions.dgMultiSelect) != 0 && Self.FDataLink.Active)
-                if (Select && ((int)context.Shift & 1) != 0)
+                if (Select && (context.Shift & Borland.Vcl.Classes.TShiftState.ssShift) != 0)
                     if (!Self.FSelecting)
                     {
                         // The first shifted move anchors at the current row and selects it.
@@ -722,7 +718,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
         else
             message = Borland.Vcl.DBConsts.Unit.SDeleteRecordQuestion;
         int result;
-        if ((Self.Options & TXDBGridOptions.dgConfirmDelete) != 0 && Borland.Vcl.Dialogs.Unit.MessageDlg(message, Borland.Vcl.Dialogs.TMsgDlgType.mtConfirmation, (Borland.Vcl.Dialogs.TMsgDlgButtons)MsgDlgOKCancel, 0) == ModalResultCancel)
+        if ((Self.Options & TXDBGridOptions.dgConfirmDelete) != 0 && Borland.Vcl.Dialogs.Unit.MessageDlg(message, Borland.Vcl.Dialogs.TMsgDlgType.mtConfirmation, Borland.Vcl.Dialogs.TMsgDlgButtons.mbOK | Borland.Vcl.Dialogs.TMsgDlgButtons.mbCancel, 0) == Borland.Vcl.Controls.Unit.mrCancel)
             result = 0;
         else
             result = 1;
@@ -747,9 +743,8 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
         TXColumn column;
         int last, index;
         bool foundUnstored = false;
-        int first = 0;
         last = Self.FColumns.Count - 1;
-        index = first;
+        index = 0;
         if (last >= index)
         {
             last++;
@@ -810,28 +805,25 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
                 }
                 // Resizes the heights array to FTitleOffset entries, one per title row, copying
                 // any old values and treating negative counts as 0.
-                int[] oldHeights = context.Heights;
                 int count = Self.FTitleOffset;
-                int[] source = oldHeights;
+                int[] source = context.Heights;
                 int newLength = count;
                 if (count < 0)
                 {
                     newLength = 0;
                 }
                 int[] newHeights = new int[newLength];
-                int[] target;
-                target = newHeights;
                 if (count > 0 && source != null)
                 {
                     int copyCount;
                     if ((copyCount = source.Length) > count)
                         copyCount = count;
                     if (copyCount > 0)
-                        System.Array.Copy((System.Array)source, (System.Array)target, copyCount);
+                        System.Array.Copy(source, newHeights, copyCount);
                 }
                 context.Heights = newHeights;
                 CalcTitleHeights(ref context, Self, 0, Self.FColumns.Count - 1, 0);
-                bu(ref context, Self, 0, Self.FColumns.Count - 1, 0);
+                CalcCollapsedTitleHeights(ref context, Self, 0, Self.FColumns.Count - 1, 0);
                 // If no expanded column set the first title row, a default height is used so row 0
                 // is never 0.
                 if (context.Heights[0] == 0)
@@ -839,9 +831,8 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
                     Self.Canvas.Font = Self.FTitleFont;
                     context.Heights[0] = Self.Canvas.TextHeight("Wg") + Self.GridStyle.TitleRowSpace;
                 }
-                int firstRow = 0;
                 rowEnd = Self.FTitleOffset - 1;
-                row = firstRow;
+                row = 0;
                 if (rowEnd >= row)
                 {
                     rowEnd++;
@@ -884,10 +875,9 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
     /// </summary>
     private static void CalcTitleHeights([System.Runtime.InteropServices.In] ref RowHeightsContext context, [System.Runtime.InteropServices.In] TXCustomDBGrid Self, int First, int Last, int Depth)
     {
-        int first = First;
         int index;
         int lastIndex = Last;
-        index = first;
+        index = First;
         if (lastIndex >= index)
         {
             lastIndex++;
@@ -909,7 +899,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
     /// own depth to the last one, so the last row grows until those rows hold its title. Expanded
     /// columns pass the check on to their children at the next depth.
     /// </summary>
-    private static void bu([System.Runtime.InteropServices.In] ref RowHeightsContext context, [System.Runtime.InteropServices.In] TXCustomDBGrid Self, int First, int Last, int Depth)
+    private static void CalcCollapsedTitleHeights([System.Runtime.InteropServices.In] ref RowHeightsContext context, [System.Runtime.InteropServices.In] TXCustomDBGrid Self, int First, int Last, int Depth)
     {
         int lastRow = context.Heights.Length - 1;
         for (int index = First; index <= Last; index++)
@@ -918,7 +908,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
             if (column.Depth() != Depth)
                 continue;
             if (column.Expanded)
-                bu(ref context, Self, column.Index + 1, column.ExpandIndex, Depth + 1);
+                CalcCollapsedTitleHeights(ref context, Self, column.Index + 1, column.ExpandIndex, Depth + 1);
             else if (column.Showing)
             {
                 int height = 0;
@@ -988,7 +978,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
     {
         Borland.Vcl.Windows.tagSCROLLINFO info = new Borland.Vcl.Windows.tagSCROLLINFO();
         info.cbSize = (uint)Marshal.SizeOf(typeof(Borland.Vcl.Windows.tagSCROLLINFO));
-        info.fMask = 23; // SIF_ALL
+        info.fMask = Borland.Vcl.Windows.Unit.SIF_ALL;
         HideScrollInfo(ref info);
         Borland.Vcl.FlatSB.Unit.FlatSB_SetScrollInfo(Self.Handle, 1, info, true); // SB_VERT
     }
@@ -1005,7 +995,7 @@ public partial class TXCustomDBGrid : Borland.Vcl.Grids.TCustomGrid
         {
             Borland.Vcl.Windows.tagSCROLLINFO info = new Borland.Vcl.Windows.tagSCROLLINFO();
             info.cbSize = (uint)Marshal.SizeOf(typeof(Borland.Vcl.Windows.tagSCROLLINFO));
-            info.fMask = 23; // SIF_ALL
+            info.fMask = Borland.Vcl.Windows.Unit.SIF_ALL;
             info.nMin = 0;
             info.nMax = 1;
             info.nPage = 2;
