@@ -13,19 +13,19 @@ using Borland.Delphi.System;
 namespace XDBListsReg {
   public class Unit {
     public static void Register() {
-      Borland.Delphi.System._TClass[] r = new Borland.Delphi.System._TClass[1 - 1 + 1];
-      r[0] = XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance;
-      Borland.Vcl.Classes.Unit.RegisterComponents("Data Controls", r);
+      Borland.Delphi.System._TClass[] componentClasses = new Borland.Delphi.System._TClass[1];
+      componentClasses[0] = XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance;
+      Borland.Vcl.Classes.Unit.RegisterComponents("Data Controls", componentClasses);
       Borland.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance, TXDBColumnsDialogEditor.MetaTXDBColumnsDialogEditor.Instance);
-      string[] _76 = new string[1 - 1 + 1];
+      string[] _76 = new string[1];
       _76[0] = "DBGrid";
       Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Linkage", XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance, _76);
-      string[] _77 = new string[3 - 1 + 1];
+      string[] _77 = new string[3];
       _77[0] = "ButtonsTitles";
       _77[1] = "ColumnsTitle";
       _77[2] = "Title";
       Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Localizable", XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance, _77);
-      string[] _78 = new string[7 - 1 + 1];
+      string[] _78 = new string[7];
       _78[0] = "ButtonsTitles";
       _78[1] = "ColumnsTitle";
       _78[2] = "DefaultCount";
@@ -34,7 +34,7 @@ namespace XDBListsReg {
       _78[5] = "MinimumWidth";
       _78[6] = "Title";
       Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Visual", XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance, _78);
-      string[] _79 = new string[11 - 1 + 1];
+      string[] _79 = new string[11];
       _79[0] = "BorderStyle";
       _79[1] = "ButtonsTitles";
       _79[2] = "ColumnsTitle";
@@ -47,7 +47,7 @@ namespace XDBListsReg {
       _79[9] = "Options";
       _79[10] = "Title";
       Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("XDBColumnsDialog", XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance, _79);
-      string[] _80 = new string[4 - 1 + 1];
+      string[] _80 = new string[4];
       _80[0] = "OnApply";
       _80[1] = "OnClose";
       _80[2] = "OnCreate";
