@@ -7,7 +7,7 @@ namespace IDEGridsDlg {
 /// window for the grid (the window's only creator).
 /// </summary>
 public class TXDBGridColumnsProperty : TClassProperty {
-public override TPropertyAttributes GetAttributes () => (TPropertyAttributes)((1 << (int)TPropertyAttribute.paDialog) | (1 << (int)TPropertyAttribute.paReadOnly));
+public override TPropertyAttributes GetAttributes () => TPropertyAttributes.paDialog | TPropertyAttributes.paReadOnly;
 public override void Edit () {
 XDBGrids.TXDBGrid grid = (XDBGrids.TXDBGrid)GetComponent(0);
 // A window already open for this grid is shown again rather than opened twice; the window frees

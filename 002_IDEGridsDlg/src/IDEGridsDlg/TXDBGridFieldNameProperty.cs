@@ -11,7 +11,7 @@ namespace IDEGridsDlg {
 /// object fields included, as a sorted drop-down list.
 /// </summary>
 public class TXDBGridFieldNameProperty : TStringProperty {
-public override TPropertyAttributes GetAttributes () => (TPropertyAttributes)((1 << (int)TPropertyAttribute.paValueList) | (1 << (int)TPropertyAttribute.paMultiSelect) | (1 << (int)TPropertyAttribute.paSortList) | (1 << (int)TPropertyAttribute.paRevertable));
+public override TPropertyAttributes GetAttributes () => TPropertyAttributes.paValueList | TPropertyAttributes.paMultiSelect | TPropertyAttributes.paSortList | TPropertyAttributes.paRevertable;
 public override void GetValues (TGetStrProc Proc) {
 FieldNameCallback callback;
 callback.Proc = Proc;

@@ -60,7 +60,7 @@ GetPropInfo().Name == "FillerIndex")
 images = (component as XDBGrids.TXDBGrid).Indicators;
 return images;
 }
-public override TPropertyAttributes GetAttributes () => (TPropertyAttributes)((1 << (int)TPropertyAttribute.paValueList) | (1 << (int)TPropertyAttribute.paMultiSelect) | (1 << (int)TPropertyAttribute.paRevertable));
+public override TPropertyAttributes GetAttributes () => TPropertyAttributes.paValueList | TPropertyAttributes.paMultiSelect | TPropertyAttributes.paRevertable;
 public override void GetValues (TGetStrProc Proc) {
 int index;
 Borland.Vcl.Controls.TImageList images = GetImageList();

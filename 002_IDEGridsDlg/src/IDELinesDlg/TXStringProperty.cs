@@ -7,7 +7,7 @@ namespace IDELinesDlg {
 /// line break ("\r", as the grid reads them) and writes them back on OK.
 /// </summary>
 public class TXStringProperty : TStringProperty {
-public override TPropertyAttributes GetAttributes () => base.GetAttributes() | (TPropertyAttributes)(1 << (int)TPropertyAttribute.paDialog);
+public override TPropertyAttributes GetAttributes () => base.GetAttributes() | TPropertyAttributes.paDialog;
 public override void Edit () { string S = GetValue(); if (TXLinesForm.Execute(GetName(), ref S, Separator)) SetValue(S); }
 protected virtual string Separator => "\r";
 public TXStringProperty (IDesigner ADesigner, int APropCount) : base(ADesigner, APropCount) { }
