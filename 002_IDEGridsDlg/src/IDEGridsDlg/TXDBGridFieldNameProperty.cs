@@ -22,12 +22,11 @@ XDBGrids.TXDBGrid grid;
 // share one grid.
 grid = (GetComponent(0) as XDBGrids.TXColumn).Grid as XDBGrids.TXDBGrid;
 // Without a data source or dataset the list stays empty rather than failing.
-if ((object)grid.DataSource != null && (object)grid.DataSource.DataSet != null) {
+if (grid.DataSource != null && grid.DataSource.DataSet != null) {
 dataSet = grid.DataSource.DataSet;
 if (dataSet.Active) {
-int first = 0;
 int last = dataSet.FieldCount - 1;
-index = first;
+index = 0;
 if (last >= index) {
 // The end bound is bumped by one so the do-while stops after the last field; zero fields skip the
 // loop entirely.
@@ -44,9 +43,8 @@ else {
 dataSet.DisableControls();
 try {
 dataSet.Open();
-int first = 0;
 int last = dataSet.FieldCount - 1;
-index = first;
+index = 0;
 if (last >= index) {
 last++;
 do {
@@ -86,11 +84,10 @@ TObjectField objectField;
 TFieldType fieldType = Field.DataType;
 // Types from ftADT up to but excluding ftReference are treated as object fields that own child
 // fields.
-if (((uint)(fieldType) >= ((uint)(TFieldType.ftADT))) && ((uint)(fieldType) < ((uint)(TFieldType.ftReference)))) {
+if ((fieldType >= TFieldType.ftADT) && (fieldType < TFieldType.ftReference)) {
 objectField = Field as TObjectField;
-int first = 0;
 last = objectField.FieldCount - 1;
-index = first;
+index = 0;
 if (last >= index) {
 last++;
 do {

@@ -65,9 +65,8 @@ public override void GetValues (TGetStrProc Proc) {
 int index;
 Borland.Vcl.Controls.TImageList images = GetImageList();
 if (images != null) {
-int first = 0;
 int last = images.Count - 1;
-index = first;
+index = 0;
 if (last >= index) {
 last++;
 do {
@@ -80,9 +79,8 @@ index++;
 // never collide with -1 or with ordinary indexes.
 images = GetIndicators();
 if (images != null) {
-int first = 0;
 int last = images.Count - 1;
-index = first;
+index = 0;
 if (last >= index) {
 last++;
 do {
