@@ -13,7 +13,7 @@ namespace IDEGridsDlg {
 public class TXDBGridFieldNameProperty : TStringProperty {
 public override TPropertyAttributes GetAttributes () => TPropertyAttributes.paValueList | TPropertyAttributes.paMultiSelect | TPropertyAttributes.paSortList | TPropertyAttributes.paRevertable;
 public override void GetValues (TGetStrProc Proc) {
-FieldNameCallback callback;
+GetStrProcHolder callback;
 callback.Proc = Proc;
 TDataSet dataSet;
 int index;
@@ -70,14 +70,11 @@ public MetaTXDBGridFieldNameProperty () { FInstanceTypeHandle = typeof(TXDBGridF
 public override object CreateEditor (IDesigner ADesigner, int APropCount) => new TXDBGridFieldNameProperty(ADesigner, APropCount);
 }
 
-struct FieldNameCallback {
-public TGetStrProc Proc;
-}
 /// <summary>
 /// Emits a field's full name, then recurses into child fields of object-typed fields so nested
 /// names are listed too.
 /// </summary>
-static void AddFieldName ([In] ref FieldNameCallback callback, TField Field) {
+static void AddFieldName ([In] ref GetStrProcHolder callback, TField Field) {
 callback.Proc(Field.FullName);
 int last, index;
 TObjectField objectField;
