@@ -84,15 +84,14 @@ namespace IDEGridsDlg
         public void FormKeyPress(System.Object Sender, ref char Key)
         {
             // Enter hands editing to the IDE's modal edit with no starting character.
-            if (Key == (char)13)
+            if (Key == '\r')
                 ComponentDesigner.GetEnvironment().ModalEdit('\0', this as Borland.Vcl.Design.DesignIntf.IActivatable);
         }
         public void FormListViewKeyPress(System.Object Sender, ref char Key)
         {
-            char KeyChar = Key;
             // Printable characters 33 to 126 start an in-place edit seeded with that character;
             // the key is then cleared so the list view does not use it for incremental search.
-            if ((KeyChar >= (char)33) & (KeyChar <= (char)126))
+            if ((Key >= (char)33) & (Key <= (char)126))
             {
                 ComponentDesigner.GetEnvironment().ModalEdit(Key, this as Borland.Vcl.Design.DesignIntf.IActivatable);
                 Key = '\0';
@@ -118,7 +117,7 @@ namespace IDEGridsDlg
                 Column = Target.Data as TXColumn;
                 if (Column.Expandable)
                 {
-                    Target = FormListView.Items[Target.Index + Column.ExpandIndex - ((Borland.Vcl.Classes.TCollectionItem)Column).Index];
+                    Target = FormListView.Items[Target.Index + Column.ExpandIndex - Column.Index];
                 };
             };
             NextTarget = Target;
@@ -261,14 +260,12 @@ namespace IDEGridsDlg
         }
         public void DeleteExecute(System.Object Sender)
         {
-            Borland.Vcl.ComCtrls.TListView lLst=null;
             Borland.Vcl.ComCtrls.TListItem Item;
             int i=0;
             int lIdx=0;
-            lLst = FormListView;
             // Remembers the position of the first selected item, so the selection can stay near
             // that place after deleting.
-            lIdx = (lLst.SelCount == 0?-1:lLst.Items.IndexOf(lLst.Selected));
+            lIdx = (FormListView.SelCount == 0?-1:FormListView.Items.IndexOf(FormListView.Selected));
             if (Stretch.Checked)
                 DBGrid.StretchMode = false;
             DBGrid.Columns.BeginUpdate();
@@ -315,12 +312,10 @@ namespace IDEGridsDlg
         {
             int lI1=0;
             int lRet=0;
-            Borland.Vcl.ComCtrls.TListView lLst=null;
             int lIdx=0;
             Borland.Vcl.Db.TDataSet DS;
             int lLast=0;
-            lLst = FormListView;
-            lIdx = (lLst.SelCount == 0?-1:lLst.Items.IndexOf(lLst.Selected));
+            lIdx = (FormListView.SelCount == 0?-1:FormListView.Items.IndexOf(FormListView.Selected));
             FLockSelection = true;
             try
             {
@@ -520,7 +515,7 @@ namespace IDEGridsDlg
             // A column pasted into the edited grid joins the list at its place.
             if ((DBGrid != null) && (AItem is TXColumn) && System.Object.Equals((AItem as TXColumn).Collection, DBGrid.Columns))
             {
-                Item = FormListView.Items.Insert(((Borland.Vcl.Classes.TCollectionItem)(AItem as TXColumn)).Index);
+                Item = FormListView.Items.Insert((AItem as TXColumn).Index);
                 Item.Data = AItem;
                 UpdateListText();
             };
@@ -668,7 +663,7 @@ namespace IDEGridsDlg
                     // Sub-items follow their expandable column directly: the last one is at list
                     // index i + ExpandIndex - collection Index. Example: i 2, Index 2, ExpandIndex
                     // 5 covers list items 3 to 5.
-                    Last = i + (Expander.Data as TXColumn).ExpandIndex - ((Borland.Vcl.Classes.TCollectionItem)(Expander.Data as TXColumn)).Index;
+                    Last = i + (Expander.Data as TXColumn).ExpandIndex - (Expander.Data as TXColumn).Index;
                     for (I=First; I<=Last; I++)
                         Self.FormListView.Items[I].Selected = Select;
                     Self.FormListView.ItemFocused = Self.FormListView.Items[i];
