@@ -103,8 +103,8 @@ namespace IDEGridsDlg
             Borland.Vcl.ComCtrls.TListItem Temp=null;
             Borland.Vcl.ComCtrls.TListItem Prev=null;
             int i=0;
-            Borland.Vcl.ComCtrls.TListItem NextTarget;
-            bool Dir=false;
+            Borland.Vcl.ComCtrls.TListItem OldTarget;
+            bool Downward=false;
             TXColumn Column = null;
             Target = FormListView.GetItemAt(X, Y);
             Item = FormListView.Selected;
@@ -120,35 +120,35 @@ namespace IDEGridsDlg
                     Target = FormListView.Items[Target.Index + Column.ExpandIndex - Column.Index];
                 };
             };
-            NextTarget = Target;
-            // Dir is true for a downward move; items are then inserted after the target and each
+            OldTarget = Target;
+            // Moving downward, items are inserted after the target and each
             // later item goes after the previous inserted copy, which keeps their relative order.
-            Dir = Target.Index > Item.Index;
+            Downward = Target.Index > Item.Index;
             FormListView.Items.BeginUpdate();
             FLockSelection = true;
             try
             {
                 // Selects the sub-items of every selected expandable column, so a group always
                 // moves as a whole together with its parent.
-                PrivDynamicProcSet(this, true);
+                SelectSubItems(this, true);
                 // Each pass inserts a copy of one selected item at the target, moves on to the
                 // next selected item, and only then deletes the original; deleting first would
                 // shift Target.Index.
                 do
                 {
-                    Temp = FormListView.Items.Insert(Target.Index + (Dir?1:0));
+                    Temp = FormListView.Items.Insert(Target.Index + (Downward?1:0));
                     Temp.Selected = true;
                     Temp.Data = Item.Data;
                     FormListView.ItemFocused = Temp;
                     Prev = Item;
                     Item = FormListView.GetNextItem(Item, Borland.Vcl.ComCtrls.TSearchDirection.sdAll, Borland.Vcl.ComCtrls.TItemStates.isSelected);
-                    if (Dir)
+                    if (Downward)
                     {
                         Target = Temp;
                         // Moving downward, an item now lying between the old target and the newest
                         // copy is one of the inserted copies (they are selected), so the search
                         // restarts after Target to skip them.
-                        if ((Item != null) && (Item.Index > NextTarget.Index) && (Item.Index <= Target.Index))
+                        if ((Item != null) && (Item.Index > OldTarget.Index) && (Item.Index <= Target.Index))
                             Item = FormListView.GetNextItem(Target, Borland.Vcl.ComCtrls.TSearchDirection.sdAll, Borland.Vcl.ComCtrls.TItemStates.isSelected);
                     };
                     FormListView.Items.Delete(Prev.Index);
@@ -166,7 +166,7 @@ namespace IDEGridsDlg
                 DBGrid.Columns.EndUpdate();
                 // Clears the sub-item selection added above; it is skipped if an exception occurs,
                 // although the lock is still released.
-                PrivDynamicProcSet(this, false);
+                SelectSubItems(this, false);
             }
             finally
             {
@@ -178,8 +178,8 @@ namespace IDEGridsDlg
         }
         public void FormListViewDragOver(System.Object Sender, System.Object Source, int X, int Y, Borland.Vcl.Controls.TDragState State, ref bool Accept)
         {
-            Borland.Vcl.ComCtrls.TListItem ItemA=null;
-            int I=0;
+            Borland.Vcl.ComCtrls.TListItem ListItem=null;
+            int i=0;
             TXColumn MasterColumn = (FormListView.Selected.Data as TXColumn).ParentColumn;
             // A drop is allowed only within the list, onto an unselected item, and only when the
             // target and every selected item share the ParentColumn of the focused selection, so
@@ -187,10 +187,10 @@ namespace IDEGridsDlg
             Accept = ((System.Object.Equals(Source, FormListView)) && (!object.ReferenceEquals(FormListView.GetItemAt(X, Y), null)) && (!FormListView.GetItemAt(X, Y).Selected) && (System.Object.Equals((FormListView.GetItemAt(X, Y).Data as TXColumn).ParentColumn, MasterColumn)));
             if (Accept)
             {
-                for (I=0; I<=(FormListView.Items.Count - 1); I++)
+                for (i=0; i<=(FormListView.Items.Count - 1); i++)
                 {
-                    ItemA = FormListView.Items[I];
-                    if ((ItemA.Selected) & (!System.Object.Equals((ItemA.Data as TXColumn).ParentColumn, MasterColumn)))
+                    ListItem = FormListView.Items[i];
+                    if ((ListItem.Selected) & (!System.Object.Equals((ListItem.Data as TXColumn).ParentColumn, MasterColumn)))
                     {
                         Accept = false;
                         break;
@@ -219,28 +219,26 @@ namespace IDEGridsDlg
         }
         public void CheckedExecute(System.Object Sender)
         {
-            Borland.Vcl.ActnList.TAction Item = Sender as Borland.Vcl.ActnList.TAction;
-            Item.Checked = !Item.Checked;
+            Borland.Vcl.ActnList.TAction Action = Sender as Borland.Vcl.ActnList.TAction;
+            Action.Checked = !Action.Checked;
             // Checked gives ImageIndex 0, unchecked gives -1 (no image).
-            Item.ImageIndex = (Item.Checked?1:0) - 1;
+            Action.ImageIndex = (Action.Checked?1:0) - 1;
         }
         public void LabelsExecute(System.Object Sender)
         {
-            Borland.Vcl.ComCtrls.TToolBar lTemp=null;
             CheckedExecute(Sender);
-            lTemp = FormToolBar;
             if (Labels.Checked)
             {
                 // These heights must match the limits of 30 and 44 used in FormSplitterCanResize.
-                lTemp.Height = 44;
-                lTemp.ShowCaptions = true;
+                FormToolBar.Height = 44;
+                FormToolBar.ShowCaptions = true;
             }
             else
             {
-                lTemp.ShowCaptions = false;
-                lTemp.ButtonHeight = 22;
-                lTemp.ButtonWidth = 23;
-                lTemp.Height = 30;
+                FormToolBar.ShowCaptions = false;
+                FormToolBar.ButtonHeight = 22;
+                FormToolBar.ButtonWidth = 23;
+                FormToolBar.Height = 30;
             };
             FormResize(null);
         }
@@ -310,7 +308,7 @@ namespace IDEGridsDlg
         }
         public void AddAllExecute(System.Object Sender)
         {
-            int lI1=0;
+            int lFieldIndex=0;
             int lRet=0;
             int lIdx=0;
             Borland.Vcl.Db.TDataSet DS;
@@ -346,8 +344,8 @@ namespace IDEGridsDlg
                                 {
                                     DS = DBGrid.DataSource.DataSet;
                                     lLast = DS.FieldCount - 1;
-                                    for (lI1=0; lI1<=lLast; lI1++)
-                                        DBGrid.Columns.Add().FieldName = DS.Fields.get_Fields(lI1).FieldName;
+                                    for (lFieldIndex=0; lFieldIndex<=lLast; lFieldIndex++)
+                                        DBGrid.Columns.Add().FieldName = DS.Fields.get_Fields(lFieldIndex).FieldName;
                                 };
                             };
                         };
@@ -647,10 +645,10 @@ namespace IDEGridsDlg
             }
             
         }
-        internal static void PrivDynamicProcSet(TXDBGridColumnsEditor Self, bool Select)
+        internal static void SelectSubItems(TXDBGridColumnsEditor Self, bool Select)
         {
             int i=0;
-            int I=0;
+            int j=0;
             Borland.Vcl.ComCtrls.TListItem Expander;
             int First=0;
             int Last=0;
@@ -664,8 +662,8 @@ namespace IDEGridsDlg
                     // index i + ExpandIndex - collection Index. Example: i 2, Index 2, ExpandIndex
                     // 5 covers list items 3 to 5.
                     Last = i + (Expander.Data as TXColumn).ExpandIndex - (Expander.Data as TXColumn).Index;
-                    for (I=First; I<=Last; I++)
-                        Self.FormListView.Items[I].Selected = Select;
+                    for (j=First; j<=Last; j++)
+                        Self.FormListView.Items[j].Selected = Select;
                     Self.FormListView.ItemFocused = Self.FormListView.Items[i];
                 };
             };
