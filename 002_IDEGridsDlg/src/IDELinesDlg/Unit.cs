@@ -46,9 +46,9 @@ static Unit () { RuntimeHelpers.RunClassConstructor(typeof(Borland.Delphi.System
         // is.
         PosFound = Borland.Delphi.System.Unit.Pos(Old, S);
         if (PosFound > 0) do {
-            // Converts the 1-based position to Substring's 0-based start: text before the match,
-            // then New.
-            Result += S.Substring(1 - 1, PosFound - 1) + New;
+            // Takes the text before the match (PosFound - 1 characters, Pos being 1-based), then
+            // New.
+            Result += S.Substring(0, PosFound - 1) + New;
             // Continues after the match so replaced text is never searched again; "aaa" with "a"
             // to "aa" gives "aaaaaa".
             S = S.Substring(PosFound + (Old?.Length ?? 0) - 1);
