@@ -17,16 +17,16 @@ namespace IDEAboutDlg {
 
     [System.CLSCompliantAttribute(false)]
       [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-      protected internal partial class Meta : Borland.Vcl.Forms.TForm.MetaTForm {
-        public static new Meta Instance;
+      protected internal partial class MetaTXFCAboutForm : Borland.Vcl.Forms.TForm.MetaTForm {
+        public static new MetaTXFCAboutForm Instance;
 
-        public Meta() {
+        public MetaTXFCAboutForm() {
           FInstanceTypeHandle = typeof(TXFCAboutForm).TypeHandle;
           FClassParent = Borland.Vcl.Forms.TForm.MetaTForm.Instance;
         }
 
-        static Meta() {
-          Instance = new TXFCAboutForm.Meta();
+        static MetaTXFCAboutForm() {
+          Instance = new TXFCAboutForm.MetaTXFCAboutForm();
           System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TXFCAboutForm).TypeHandle);
         }
 
