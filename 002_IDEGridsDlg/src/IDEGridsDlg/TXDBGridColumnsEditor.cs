@@ -75,8 +75,8 @@ namespace IDEGridsDlg
         {
             // Only a close that is already allowed is turned into a free; caNone from elsewhere
             // still cancels the close.
-            if (Action != Borland.Vcl.Forms.TCloseAction.caNone)
-                Action = Borland.Vcl.Forms.TCloseAction.caFree;
+            if (Action != TCloseAction.caNone)
+                Action = TCloseAction.caFree;
         }
         public void FormResize(System.Object Sender)
         {
@@ -85,7 +85,7 @@ namespace IDEGridsDlg
         {
             // Enter hands editing to the IDE's modal edit with no starting character.
             if (Key == '\r')
-                ComponentDesigner.GetEnvironment().ModalEdit('\0', this as Borland.Vcl.Design.DesignIntf.IActivatable);
+                ComponentDesigner.GetEnvironment().ModalEdit('\0', this as IActivatable);
         }
         public void FormListViewKeyPress(System.Object Sender, ref char Key)
         {
@@ -93,7 +93,7 @@ namespace IDEGridsDlg
             // the key is then cleared so the list view does not use it for incremental search.
             if ((Key >= (char)33) & (Key <= (char)126))
             {
-                ComponentDesigner.GetEnvironment().ModalEdit(Key, this as Borland.Vcl.Design.DesignIntf.IActivatable);
+                ComponentDesigner.GetEnvironment().ModalEdit(Key, this as IActivatable);
                 Key = '\0';
             };
         }
@@ -141,7 +141,7 @@ namespace IDEGridsDlg
                     Temp.Data = Item.Data;
                     FormListView.ItemFocused = Temp;
                     Prev = Item;
-                    Item = FormListView.GetNextItem(Item, Borland.Vcl.ComCtrls.TSearchDirection.sdAll, Borland.Vcl.ComCtrls.TItemStates.isSelected);
+                    Item = FormListView.GetNextItem(Item, TSearchDirection.sdAll, TItemStates.isSelected);
                     if (Downward)
                     {
                         Target = Temp;
@@ -149,7 +149,7 @@ namespace IDEGridsDlg
                         // copy is one of the inserted copies (they are selected), so the search
                         // restarts after Target to skip them.
                         if ((Item != null) && (Item.Index > OldTarget.Index) && (Item.Index <= Target.Index))
-                            Item = FormListView.GetNextItem(Target, Borland.Vcl.ComCtrls.TSearchDirection.sdAll, Borland.Vcl.ComCtrls.TItemStates.isSelected);
+                            Item = FormListView.GetNextItem(Target, TSearchDirection.sdAll, TItemStates.isSelected);
                     };
                     FormListView.Items.Delete(Prev.Index);
                 }
@@ -449,7 +449,7 @@ namespace IDEGridsDlg
         {
             // Settings are shared under the IDE's collection editor key, in section
             // TDBGridColumns; the stored values are only defaults for a new window.
-            Borland.Vcl.Registry.TRegIniFile lReg = new Borland.Vcl.Registry.TRegIniFile(ComponentDesigner.GetEnvironment().GetBaseRegKey() + "\\Property Editors\\Collection Editor");
+            TRegIniFile lReg = new TRegIniFile(ComponentDesigner.GetEnvironment().GetBaseRegKey() + "\\Property Editors\\Collection Editor");
             try
             {
                 Height = lReg.ReadInteger("TDBGridColumns", "Height", Height);
@@ -468,7 +468,7 @@ namespace IDEGridsDlg
         }
         public void FormStorage()
         {
-            Borland.Vcl.Registry.TRegIniFile lReg = new Borland.Vcl.Registry.TRegIniFile(ComponentDesigner.GetEnvironment().GetBaseRegKey() + "\\Property Editors\\Collection Editor");
+            TRegIniFile lReg = new TRegIniFile(ComponentDesigner.GetEnvironment().GetBaseRegKey() + "\\Property Editors\\Collection Editor");
             try
             {
                 lReg.WriteInteger("TDBGridColumns", "Height", Height);
