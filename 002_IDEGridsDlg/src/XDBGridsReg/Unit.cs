@@ -10,73 +10,12 @@ using Borland.Vcl.SysUtils;
 using Borland.Vcl.Types;
 using Borland.Delphi.System;
 
-namespace XDBListsReg {
-  public class Unit {
-    public static void Register() {
-      Borland.Delphi.System._TClass[] r = new Borland.Delphi.System._TClass[1 - 1 + 1];
-      r[0] = XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance;
-      Borland.Vcl.Classes.Unit.RegisterComponents("Data Controls", r);
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance, TXDBColumnsDialogEditor.MetaTXDBColumnsDialogEditor.Instance);
-      string[] _76 = new string[1 - 1 + 1];
-      _76[0] = "DBGrid";
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Linkage", XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance, _76);
-      string[] _77 = new string[3 - 1 + 1];
-      _77[0] = "ButtonsTitles";
-      _77[1] = "ColumnsTitle";
-      _77[2] = "Title";
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Localizable", XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance, _77);
-      string[] _78 = new string[7 - 1 + 1];
-      _78[0] = "ButtonsTitles";
-      _78[1] = "ColumnsTitle";
-      _78[2] = "DefaultCount";
-      _78[3] = "DefaultWidth";
-      _78[4] = "MinimumCount";
-      _78[5] = "MinimumWidth";
-      _78[6] = "Title";
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Visual", XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance, _78);
-      string[] _79 = new string[11 - 1 + 1];
-      _79[0] = "BorderStyle";
-      _79[1] = "ButtonsTitles";
-      _79[2] = "ColumnsTitle";
-      _79[3] = "DBGrid";
-      _79[4] = "DefaultCount";
-      _79[5] = "DefaultWidth";
-      _79[6] = "HelpContext";
-      _79[7] = "MinimumCount";
-      _79[8] = "MinimumWidth";
-      _79[9] = "Options";
-      _79[10] = "Title";
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("XDBColumnsDialog", XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance, _79);
-      string[] _80 = new string[4 - 1 + 1];
-      _80[0] = "OnApply";
-      _80[1] = "OnClose";
-      _80[2] = "OnCreate";
-      _80[3] = "onShow";
-      Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("XDBColumnsDialog", XDBLists.TXDBColumnsDialog.MetaTXDBColumnsDialog.Instance, _80);
-    }
-
-    public static void XDBListsReg() {
-    }
-
-    // Initialization
-      static Unit() {
-        System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Delphi.System.Unit).TypeHandle);
-        System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Design.DesignIntf.Unit).TypeHandle);
-        System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Design.DesignEditors.Unit).TypeHandle);
-        System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Classes.Unit).TypeHandle);
-        System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(XDBLists.Unit).TypeHandle);
-        System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(IDEAboutDlg.Unit).TypeHandle);
-        XDBListsReg();
-      }
-  }
-}
-
 namespace XDBGridsReg {
   public class Unit {
     public static void Register() {
-      Borland.Delphi.System._TClass[] r = new Borland.Delphi.System._TClass[1 - 1 + 1];
-      r[0] = XDBGrids.TXDBGrid.MetaTXDBGrid.Instance;
-      Borland.Vcl.Classes.Unit.RegisterComponents("Data Controls", r);
+      Borland.Delphi.System._TClass[] componentClasses = new Borland.Delphi.System._TClass[1];
+      componentClasses[0] = XDBGrids.TXDBGrid.MetaTXDBGrid.Instance;
+      Borland.Vcl.Classes.Unit.RegisterComponents("Data Controls", componentClasses);
       Borland.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(XDBGrids.TXDBGrid.MetaTXDBGrid.Instance, TXDBGridEditor.MetaTXDBGridEditor.Instance);
       Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(XDBGrids.TXDBGridColumns), XDBGrids.TXDBGrid.MetaTXDBGrid.Instance, "Columns", IDEGridsDlg.TXDBGridColumnsProperty.MetaTXDBGridColumnsProperty.Instance);
       Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(XDBGrids.TXCustomDBGrid), XDBGrids.TXDBGrid.MetaTXDBGrid.Instance, "MasterGrid", IDEGridsDlg.TXDBGridMasterGridProperty.MetaTXDBGridMasterGridProperty.Instance);
@@ -93,14 +32,14 @@ namespace XDBGridsReg {
       Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), XDBGrids.TXColumnTitle.MetaTXColumnTitle.Instance, "Caption", IDELinesDlg.TXStringProperty.MetaTXStringProperty.Instance);
       Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), XDBGrids.TXColumnTitle.MetaTXColumnTitle.Instance, "Header", IDELinesDlg.TXHeaderProperty.MetaTXHeaderProperty.Instance);
       Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), XDBGrids.TXColumnTitle.MetaTXColumnTitle.Instance, "HeaderHint", IDELinesDlg.TXHeaderProperty.MetaTXHeaderProperty.Instance);
-      string[] _76 = new string[1 - 1 + 1];
+      string[] _76 = new string[1];
       _76[0] = "FieldName";
       Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Database", XDBGrids.TXColumn.MetaTXColumn.Instance, _76);
-      string[] _77 = new string[2 - 1 + 1];
+      string[] _77 = new string[2];
       _77[0] = "ToolTips";
       _77[1] = "ToolTipsWidth";
       Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Help and Hints", XDBGrids.TXColumn.MetaTXColumn.Instance, _77);
-      string[] _78 = new string[13 - 1 + 1];
+      string[] _78 = new string[13];
       _78[0] = "Alignment";
       _78[1] = "CheckBox";
       _78[2] = "CheckBoxToggle";
@@ -115,24 +54,24 @@ namespace XDBGridsReg {
       _78[11] = "VAlignment";
       _78[12] = "Wallpaper";
       Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Image", XDBGrids.TXColumn.MetaTXColumn.Instance, _78);
-      string[] _79 = new string[1 - 1 + 1];
+      string[] _79 = new string[1];
       _79[0] = "ShowEdit";
       Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Input", XDBGrids.TXColumn.MetaTXColumn.Instance, _79);
-      string[] _80 = new string[5 - 1 + 1];
+      string[] _80 = new string[5];
       _80[0] = "DropDownRows";
       _80[1] = "DropDownWidth";
       _80[2] = "WidthBase";
       _80[3] = "WidthMax";
       _80[4] = "WidthMin";
       Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Layout", XDBGrids.TXColumn.MetaTXColumn.Instance, _80);
-      string[] _81 = new string[5 - 1 + 1];
+      string[] _81 = new string[5];
       _81[0] = "EditorHint";
       _81[1] = "PickList";
       _81[2] = "PickText";
       _81[3] = "SuppressRTL";
       _81[4] = "Title";
       Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Localizable", XDBGrids.TXColumn.MetaTXColumn.Instance, _81);
-      string[] _82 = new string[11 - 1 + 1];
+      string[] _82 = new string[11];
       _82[0] = "AutoNumber";
       _82[1] = "CheckBox";
       _82[2] = "CheckBoxKind";
@@ -145,7 +84,7 @@ namespace XDBGridsReg {
       _82[9] = "WidthBase";
       _82[10] = "WordWrap";
       Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Visual", XDBGrids.TXColumn.MetaTXColumn.Instance, _82);
-      string[] _83 = new string[37 - 1 + 1];
+      string[] _83 = new string[37];
       _83[0] = "AutoNumber";
       _83[1] = "ButtonStyle";
       _83[2] = "CheckBox";
@@ -184,22 +123,22 @@ namespace XDBGridsReg {
       _83[35] = "WidthMin";
       _83[36] = "WordWrap";
       Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("XDBGrid", XDBGrids.TXColumn.MetaTXColumn.Instance, _83);
-      string[] _84 = new string[1 - 1 + 1];
+      string[] _84 = new string[1];
       _84[0] = "StretchMode";
       Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Action", XDBGrids.TXCustomDBGrid.MetaTXCustomDBGrid.Instance, _84);
-      string[] _85 = new string[3 - 1 + 1];
+      string[] _85 = new string[3];
       _85[0] = "Columns";
       _85[1] = "OrderFields";
       _85[2] = "OnOrderChanged";
       Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Database", XDBGrids.TXCustomDBGrid.MetaTXCustomDBGrid.Instance, _85);
-      string[] _86 = new string[5 - 1 + 1];
+      string[] _86 = new string[5];
       _86[0] = "FillerIndex";
       _86[1] = "IndicatorImages";
       _86[2] = "TitleImages";
       _86[3] = "TitleMarkers";
       _86[4] = "OnCalcImageIndex";
       Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Image", XDBGrids.TXCustomDBGrid.MetaTXCustomDBGrid.Instance, _86);
-      string[] _87 = new string[9 - 1 + 1];
+      string[] _87 = new string[9];
       _87[0] = "GridStyle";
       _87[1] = "HeaderLinesCount";
       _87[2] = "IndicatorWidth";
@@ -210,13 +149,13 @@ namespace XDBGridsReg {
       _87[7] = "StretchWidthMin";
       _87[8] = "TitleLinesCount";
       Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Layout", XDBGrids.TXCustomDBGrid.MetaTXCustomDBGrid.Instance, _87);
-      string[] _88 = new string[1 - 1 + 1];
+      string[] _88 = new string[1];
       _88[0] = "Ctl3DAuto";
       Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Legacy", XDBGrids.TXCustomDBGrid.MetaTXCustomDBGrid.Instance, _88);
-      string[] _89 = new string[1 - 1 + 1];
+      string[] _89 = new string[1];
       _89[0] = "FillerHint";
       Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Localizable", XDBGrids.TXCustomDBGrid.MetaTXCustomDBGrid.Instance, _89);
-      string[] _90 = new string[14 - 1 + 1];
+      string[] _90 = new string[14];
       _90[0] = "FixedCols";
       _90[1] = "FixedStyle";
       _90[2] = "FixedTheme";
@@ -232,7 +171,7 @@ namespace XDBGridsReg {
       _90[12] = "StretchMode";
       _90[13] = "TitleLinesCount";
       Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("Visual", XDBGrids.TXCustomDBGrid.MetaTXCustomDBGrid.Instance, _90);
-      string[] _91 = new string[45 - 1 + 1];
+      string[] _91 = new string[45];
       _91[0] = "Ctl3DAuto";
       _91[1] = "DoubleBuffered";
       _91[2] = "DragRows";
@@ -279,7 +218,7 @@ namespace XDBGridsReg {
       _91[43] = "TitleMarkers";
       _91[44] = "WheelScrollRows";
       Borland.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory("XDBGrid", XDBGrids.TXCustomDBGrid.MetaTXCustomDBGrid.Instance, _91);
-      string[] _92 = new string[16 - 1 + 1];
+      string[] _92 = new string[16];
       _92[0] = "OnCalcImageIndex";
       _92[1] = "OnCellHint";
       _92[2] = "OnColExpand";

@@ -75,8 +75,8 @@ namespace IDEGridsDlg
         {
             // Only a close that is already allowed is turned into a free; caNone from elsewhere
             // still cancels the close.
-            if (Action != Borland.Vcl.Forms.TCloseAction.caNone)
-                Action = Borland.Vcl.Forms.TCloseAction.caFree;
+            if (Action != TCloseAction.caNone)
+                Action = TCloseAction.caFree;
         }
         public void FormResize(System.Object Sender)
         {
@@ -84,17 +84,16 @@ namespace IDEGridsDlg
         public void FormKeyPress(System.Object Sender, ref char Key)
         {
             // Enter hands editing to the IDE's modal edit with no starting character.
-            if (Key == (char)13)
-                ComponentDesigner.GetEnvironment().ModalEdit('\0', this as Borland.Vcl.Design.DesignIntf.IActivatable);
+            if (Key == '\r')
+                ComponentDesigner.GetEnvironment().ModalEdit('\0', this as IActivatable);
         }
         public void FormListViewKeyPress(System.Object Sender, ref char Key)
         {
-            char KeyChar = Key;
             // Printable characters 33 to 126 start an in-place edit seeded with that character;
             // the key is then cleared so the list view does not use it for incremental search.
-            if ((KeyChar >= (char)33) & (KeyChar <= (char)126))
+            if ((Key >= (char)33) & (Key <= (char)126))
             {
-                ComponentDesigner.GetEnvironment().ModalEdit(Key, this as Borland.Vcl.Design.DesignIntf.IActivatable);
+                ComponentDesigner.GetEnvironment().ModalEdit(Key, this as IActivatable);
                 Key = '\0';
             };
         }
@@ -104,8 +103,8 @@ namespace IDEGridsDlg
             Borland.Vcl.ComCtrls.TListItem Temp=null;
             Borland.Vcl.ComCtrls.TListItem Prev=null;
             int i=0;
-            Borland.Vcl.ComCtrls.TListItem NextTarget;
-            bool Dir=false;
+            Borland.Vcl.ComCtrls.TListItem OldTarget;
+            bool Downward=false;
             TXColumn Column = null;
             Target = FormListView.GetItemAt(X, Y);
             Item = FormListView.Selected;
@@ -118,39 +117,39 @@ namespace IDEGridsDlg
                 Column = Target.Data as TXColumn;
                 if (Column.Expandable)
                 {
-                    Target = FormListView.Items[Target.Index + Column.ExpandIndex - ((Borland.Vcl.Classes.TCollectionItem)Column).Index];
+                    Target = FormListView.Items[Target.Index + Column.ExpandIndex - Column.Index];
                 };
             };
-            NextTarget = Target;
-            // Dir is true for a downward move; items are then inserted after the target and each
+            OldTarget = Target;
+            // Moving downward, items are inserted after the target and each
             // later item goes after the previous inserted copy, which keeps their relative order.
-            Dir = Target.Index > Item.Index;
+            Downward = Target.Index > Item.Index;
             FormListView.Items.BeginUpdate();
             FLockSelection = true;
             try
             {
                 // Selects the sub-items of every selected expandable column, so a group always
                 // moves as a whole together with its parent.
-                PrivDynamicProcSet(this, true);
+                SelectSubItems(this, true);
                 // Each pass inserts a copy of one selected item at the target, moves on to the
                 // next selected item, and only then deletes the original; deleting first would
                 // shift Target.Index.
                 do
                 {
-                    Temp = FormListView.Items.Insert(Target.Index + (Dir?1:0));
+                    Temp = FormListView.Items.Insert(Target.Index + (Downward?1:0));
                     Temp.Selected = true;
                     Temp.Data = Item.Data;
                     FormListView.ItemFocused = Temp;
                     Prev = Item;
-                    Item = FormListView.GetNextItem(Item, Borland.Vcl.ComCtrls.TSearchDirection.sdAll, Borland.Vcl.ComCtrls.TItemStates.isSelected);
-                    if (Dir)
+                    Item = FormListView.GetNextItem(Item, TSearchDirection.sdAll, TItemStates.isSelected);
+                    if (Downward)
                     {
                         Target = Temp;
                         // Moving downward, an item now lying between the old target and the newest
                         // copy is one of the inserted copies (they are selected), so the search
                         // restarts after Target to skip them.
-                        if ((Item != null) && (Item.Index > NextTarget.Index) && (Item.Index <= Target.Index))
-                            Item = FormListView.GetNextItem(Target, Borland.Vcl.ComCtrls.TSearchDirection.sdAll, Borland.Vcl.ComCtrls.TItemStates.isSelected);
+                        if ((Item != null) && (Item.Index > OldTarget.Index) && (Item.Index <= Target.Index))
+                            Item = FormListView.GetNextItem(Target, TSearchDirection.sdAll, TItemStates.isSelected);
                     };
                     FormListView.Items.Delete(Prev.Index);
                 }
@@ -167,7 +166,7 @@ namespace IDEGridsDlg
                 DBGrid.Columns.EndUpdate();
                 // Clears the sub-item selection added above; it is skipped if an exception occurs,
                 // although the lock is still released.
-                PrivDynamicProcSet(this, false);
+                SelectSubItems(this, false);
             }
             finally
             {
@@ -179,8 +178,8 @@ namespace IDEGridsDlg
         }
         public void FormListViewDragOver(System.Object Sender, System.Object Source, int X, int Y, Borland.Vcl.Controls.TDragState State, ref bool Accept)
         {
-            Borland.Vcl.ComCtrls.TListItem ItemA=null;
-            int I=0;
+            Borland.Vcl.ComCtrls.TListItem ListItem=null;
+            int i=0;
             TXColumn MasterColumn = (FormListView.Selected.Data as TXColumn).ParentColumn;
             // A drop is allowed only within the list, onto an unselected item, and only when the
             // target and every selected item share the ParentColumn of the focused selection, so
@@ -188,10 +187,10 @@ namespace IDEGridsDlg
             Accept = ((System.Object.Equals(Source, FormListView)) && (!object.ReferenceEquals(FormListView.GetItemAt(X, Y), null)) && (!FormListView.GetItemAt(X, Y).Selected) && (System.Object.Equals((FormListView.GetItemAt(X, Y).Data as TXColumn).ParentColumn, MasterColumn)));
             if (Accept)
             {
-                for (I=0; I<=(FormListView.Items.Count - 1); I++)
+                for (i=0; i<=(FormListView.Items.Count - 1); i++)
                 {
-                    ItemA = FormListView.Items[I];
-                    if ((ItemA.Selected) & (!System.Object.Equals((ItemA.Data as TXColumn).ParentColumn, MasterColumn)))
+                    ListItem = FormListView.Items[i];
+                    if ((ListItem.Selected) & (!System.Object.Equals((ListItem.Data as TXColumn).ParentColumn, MasterColumn)))
                     {
                         Accept = false;
                         break;
@@ -220,28 +219,26 @@ namespace IDEGridsDlg
         }
         public void CheckedExecute(System.Object Sender)
         {
-            Borland.Vcl.ActnList.TAction Item = Sender as Borland.Vcl.ActnList.TAction;
-            Item.Checked = !Item.Checked;
+            Borland.Vcl.ActnList.TAction Action = Sender as Borland.Vcl.ActnList.TAction;
+            Action.Checked = !Action.Checked;
             // Checked gives ImageIndex 0, unchecked gives -1 (no image).
-            Item.ImageIndex = (Item.Checked?1:0) - 1;
+            Action.ImageIndex = (Action.Checked?1:0) - 1;
         }
         public void LabelsExecute(System.Object Sender)
         {
-            Borland.Vcl.ComCtrls.TToolBar lTemp=null;
             CheckedExecute(Sender);
-            lTemp = FormToolBar;
             if (Labels.Checked)
             {
                 // These heights must match the limits of 30 and 44 used in FormSplitterCanResize.
-                lTemp.Height = 44;
-                lTemp.ShowCaptions = true;
+                FormToolBar.Height = 44;
+                FormToolBar.ShowCaptions = true;
             }
             else
             {
-                lTemp.ShowCaptions = false;
-                lTemp.ButtonHeight = 22;
-                lTemp.ButtonWidth = 23;
-                lTemp.Height = 30;
+                FormToolBar.ShowCaptions = false;
+                FormToolBar.ButtonHeight = 22;
+                FormToolBar.ButtonWidth = 23;
+                FormToolBar.Height = 30;
             };
             FormResize(null);
         }
@@ -261,14 +258,12 @@ namespace IDEGridsDlg
         }
         public void DeleteExecute(System.Object Sender)
         {
-            Borland.Vcl.ComCtrls.TListView lLst=null;
             Borland.Vcl.ComCtrls.TListItem Item;
             int i=0;
             int lIdx=0;
-            lLst = FormListView;
             // Remembers the position of the first selected item, so the selection can stay near
             // that place after deleting.
-            lIdx = (lLst.SelCount == 0?-1:lLst.Items.IndexOf(lLst.Selected));
+            lIdx = (FormListView.SelCount == 0?-1:FormListView.Items.IndexOf(FormListView.Selected));
             if (Stretch.Checked)
                 DBGrid.StretchMode = false;
             DBGrid.Columns.BeginUpdate();
@@ -313,14 +308,12 @@ namespace IDEGridsDlg
         }
         public void AddAllExecute(System.Object Sender)
         {
-            int lI1=0;
+            int lFieldIndex=0;
             int lRet=0;
-            Borland.Vcl.ComCtrls.TListView lLst=null;
             int lIdx=0;
             Borland.Vcl.Db.TDataSet DS;
             int lLast=0;
-            lLst = FormListView;
-            lIdx = (lLst.SelCount == 0?-1:lLst.Items.IndexOf(lLst.Selected));
+            lIdx = (FormListView.SelCount == 0?-1:FormListView.Items.IndexOf(FormListView.Selected));
             FLockSelection = true;
             try
             {
@@ -351,8 +344,8 @@ namespace IDEGridsDlg
                                 {
                                     DS = DBGrid.DataSource.DataSet;
                                     lLast = DS.FieldCount - 1;
-                                    for (lI1=0; lI1<=lLast; lI1++)
-                                        DBGrid.Columns.Add().FieldName = DS.Fields.get_Fields(lI1).FieldName;
+                                    for (lFieldIndex=0; lFieldIndex<=lLast; lFieldIndex++)
+                                        DBGrid.Columns.Add().FieldName = DS.Fields.get_Fields(lFieldIndex).FieldName;
                                 };
                             };
                         };
@@ -456,7 +449,7 @@ namespace IDEGridsDlg
         {
             // Settings are shared under the IDE's collection editor key, in section
             // TDBGridColumns; the stored values are only defaults for a new window.
-            Borland.Vcl.Registry.TRegIniFile lReg = new Borland.Vcl.Registry.TRegIniFile(ComponentDesigner.GetEnvironment().GetBaseRegKey() + "\\Property Editors\\Collection Editor");
+            TRegIniFile lReg = new TRegIniFile(ComponentDesigner.GetEnvironment().GetBaseRegKey() + "\\Property Editors\\Collection Editor");
             try
             {
                 Height = lReg.ReadInteger("TDBGridColumns", "Height", Height);
@@ -475,7 +468,7 @@ namespace IDEGridsDlg
         }
         public void FormStorage()
         {
-            Borland.Vcl.Registry.TRegIniFile lReg = new Borland.Vcl.Registry.TRegIniFile(ComponentDesigner.GetEnvironment().GetBaseRegKey() + "\\Property Editors\\Collection Editor");
+            TRegIniFile lReg = new TRegIniFile(ComponentDesigner.GetEnvironment().GetBaseRegKey() + "\\Property Editors\\Collection Editor");
             try
             {
                 lReg.WriteInteger("TDBGridColumns", "Height", Height);
@@ -520,7 +513,7 @@ namespace IDEGridsDlg
             // A column pasted into the edited grid joins the list at its place.
             if ((DBGrid != null) && (AItem is TXColumn) && System.Object.Equals((AItem as TXColumn).Collection, DBGrid.Columns))
             {
-                Item = FormListView.Items.Insert(((Borland.Vcl.Classes.TCollectionItem)(AItem as TXColumn)).Index);
+                Item = FormListView.Items.Insert((AItem as TXColumn).Index);
                 Item.Data = AItem;
                 UpdateListText();
             };
@@ -652,10 +645,10 @@ namespace IDEGridsDlg
             }
             
         }
-        internal static void PrivDynamicProcSet(TXDBGridColumnsEditor Self, bool Select)
+        internal static void SelectSubItems(TXDBGridColumnsEditor Self, bool Select)
         {
             int i=0;
-            int I=0;
+            int j=0;
             Borland.Vcl.ComCtrls.TListItem Expander;
             int First=0;
             int Last=0;
@@ -668,63 +661,12 @@ namespace IDEGridsDlg
                     // Sub-items follow their expandable column directly: the last one is at list
                     // index i + ExpandIndex - collection Index. Example: i 2, Index 2, ExpandIndex
                     // 5 covers list items 3 to 5.
-                    Last = i + (Expander.Data as TXColumn).ExpandIndex - ((Borland.Vcl.Classes.TCollectionItem)(Expander.Data as TXColumn)).Index;
-                    for (I=First; I<=Last; I++)
-                        Self.FormListView.Items[I].Selected = Select;
+                    Last = i + (Expander.Data as TXColumn).ExpandIndex - (Expander.Data as TXColumn).Index;
+                    for (j=First; j<=Last; j++)
+                        Self.FormListView.Items[j].Selected = Select;
                     Self.FormListView.ItemFocused = Self.FormListView.Items[i];
                 };
             };
-        }
-    }
-
-
-    /// <summary>
-    /// Property editor for MasterGrid that offers only grids whose MasterGrid chain does not lead
-    /// back to the grid being edited.
-    /// </summary>
-    public class TXDBGridMasterGridProperty : Borland.Vcl.Design.DesignEditors.TComponentProperty
-    {
-        internal Borland.Vcl.Classes.TGetStrProc FSourceProc;
-        internal void FilterProc([In]System.String AName)
-        {
-            TXDBGrid MasterGrid;
-            TXDBGrid Grid = (GetComponent(0) as TXDBGrid);
-            System.Collections.Generic.List<TXDBGrid> Seen = new System.Collections.Generic.List<TXDBGrid>();
-            MasterGrid = ((IDesigner60)Designer).GetComponent(AName) as TXDBGrid;
-            // Walks the candidate's master chain; reaching the edited grid means a cycle, so the
-            // name is withheld. A chain that itself loops back without meeting the grid stops at
-            // the first grid met again and is withheld too.
-            while ((MasterGrid != null) && (!System.Object.Equals(MasterGrid, Grid)) && !Seen.Contains(MasterGrid))
-            {
-                Seen.Add(MasterGrid);
-                MasterGrid = MasterGrid.MasterGrid as TXDBGrid;
-            }
-            if (MasterGrid == null)
-                FSourceProc.Invoke(AName);
-        }
-        public override void GetValues(Borland.Vcl.Classes.TGetStrProc Proc)
-        {
-            // The caller's callback is kept only while the base lists values through FilterProc,
-            // and cleared even if listing fails.
-            FSourceProc = Proc;
-            try
-            {
-                base.GetValues(new Borland.Vcl.Classes.TGetStrProc(this.FilterProc));
-            }
-            finally
-            {
-                FSourceProc = null;
-            };
-        }
-        public TXDBGridMasterGridProperty([In]Borland.Vcl.Design.DesignIntf.IDesigner ADesigner, int APropCount)
-              : base(ADesigner, APropCount)
-        {
-        }
-        public class MetaTXDBGridMasterGridProperty : TPropertyEditorClass
-        {
-            public static new MetaTXDBGridMasterGridProperty Instance = new MetaTXDBGridMasterGridProperty();
-            public MetaTXDBGridMasterGridProperty() { FInstanceTypeHandle = typeof(TXDBGridMasterGridProperty).TypeHandle; FClassParent = Of(typeof(TComponentProperty)); }
-            public override object CreateEditor(IDesigner ADesigner, int APropCount) => new TXDBGridMasterGridProperty(ADesigner, APropCount);
         }
     }
 }
